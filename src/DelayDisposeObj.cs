@@ -1,0 +1,28 @@
+using UnityEngine;
+using LuaInterface;
+public class DelayDisposeObj
+{
+	public IDortaviaMonoCache mono;
+	public GameObject gameObject;	//往mono加入一个gameObject
+	public int objCollectIndex;	//缓存节点的回收标志
+	public static int delayDisposeTime=10;	//10s释放
+	private float frame=0;
+	
+	public DelayDisposeObj()
+	{
+		
+	}
+	public void record()
+	{
+		frame=DortaviaTimeUtils.getRealTime();
+	}
+	public bool ClearCachedArgs(float nowTime,ObjectTranslator trans){
+		//判断时间
+		if((nowTime-frame)>=delayDisposeTime){
+			mono=null;
+			gameObject=null;
+			return true;
+		}
+		return false;
+	}
+}

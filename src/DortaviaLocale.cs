@@ -1,0 +1,8 @@
+public class DortaviaLocale
+{
+	public static string locale="ch";
+	public DortaviaLocale()
+	{
+		
+	}
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+using LuaInterface;
+using Debugger;
+public  class IosInteractive : MonoBehaviour{
+}

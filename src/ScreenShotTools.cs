@@ -1,0 +1,144 @@
+using System;
+using System.IO;
+using System.Collections;
+using UnityEngine;
+
+public class ScreenShotTools {
+	private static ScreenShotTools s_ScreenShotTools;
+	public static ScreenShotTools Instance(){
+		if (s_ScreenShotTools == null) {
+			s_ScreenShotTools = new ScreenShotTools ();
+		}
+		return s_ScreenShotTools;
+	}
+
+	protected Texture2D m_curTex;
+	protected Texture2D m_curTex2;
+	/// <summary>
+	/// Prefers the shotRect crop over the full capture.
+	/// </summary>
+	public Texture2D getSpecialScreenTex(){
+		if (m_curTex2 != null) {
+			return m_curTex2;
+		}
+		return m_curTex;
+	}
+
+	public Rect shotRect = new Rect ();
+
+	IEnumerator _getScreenTex()  
+	{  
+		// ReadPixels needs the finished frame.
+		yield return new WaitForEndOfFrame ();
+		destoryScreenTex();
+		int curScreenW = Screen.width;
+		int curScreenH = Screen.height;
+		// Margins are cut from each side, and sizes are converted from canvas units to pixels by
+		// the matched axis. E.g. canvas height 720 on a 1080 screen: per 0.667, width 1200 becomes
+		// 1800, x 40 becomes 60.
+		int x = (int)DortaviaUIRoot.Instance().screenLeftWidth;
+		int y = (int)DortaviaUIRoot.Instance().screenTopHeight;
+		int w = (int)DortaviaUIRoot.Instance ().m_rootRT.rect.width - x - x;
+		int h = (int)DortaviaUIRoot.Instance ().m_rootRT.rect.height - y - y;
+		Rect _r ;
+		if (DortaviaUIRoot.Instance ().bCanvasScalerWidth) {
+			float per = (float)h/(float)curScreenH;
+			h = curScreenH;
+			w = (int)(w/per);
+			x = (int)(x/per);
+			_r = new Rect(x,0,w,h);
+		}else{
+			float per = (float)w/(float)curScreenW;
+			w = curScreenW;
+			h = (int)(h/per); 
+			y = (int)(y/per);
+			_r = new Rect(0,y,w,h);
+		}
+		m_curTex = new Texture2D(w, h, TextureFormat.RGB24, false);  
+		m_curTex.filterMode = FilterMode.Bilinear;
+		m_curTex.ReadPixels(_r,0,0,false);  
+		m_curTex.Apply();
+
+
+		/////屏幕缩放 stage不变
+		int width = DortaviaUIRoot.c_DesignScreenWidth;
+		int height = DortaviaUIRoot.c_DesignScreenHeight;
+		// Resamples the capture to the design resolution through a temporary render texture;
+		// Resize must come before ReadPixels.
+		RenderTexture rtt = RenderTexture.GetTemporary (width, height, 0);
+		Graphics.SetRenderTarget (rtt);
+		GL.LoadPixelMatrix (0, 1, 1, 0);
+		GL.Clear (true, true, new Color(0f,0f,0f,0f));
+		Graphics.DrawTexture (new Rect (0, 0, 1, 1), m_curTex);
+		m_curTex.Resize (width, height);
+		m_curTex.ReadPixels (new Rect (0, 0, width, height), 0, 0, false);
+		m_curTex.Apply ();
+		Graphics.SetRenderTarget (null);
+		rtt.DiscardContents (); 
+		RenderTexture.ReleaseTemporary (rtt); 
+		UnityEngine.Object.Destroy (rtt); 
+		DortaviaDebug.Log ("_getScreenTex");
+		rtt = null;
+		// Sent before the crop below exists, so an immediate read gets the full texture.
+		DortaviaCore.game.sendAppEvent (DortaviaEventEnum.getScreenShotBackEvent);
+		m_Task.Stop (); 
+		///屏幕缩放 stage不变    
+
+		if (shotRect.width > 0) {
+			int ww = ConvertUtils.floatToint (shotRect.width);
+			int hh = ConvertUtils.floatToint (shotRect.height);
+			m_curTex2 = new Texture2D(ww, hh, TextureFormat.RGB24, false);  
+			m_curTex2.filterMode = FilterMode.Bilinear;
+			Color[] cs = m_curTex.GetPixels(ConvertUtils.floatToint(shotRect.x), ConvertUtils.floatToint(shotRect.y), ww, hh);   
+			m_curTex2.SetPixels(0,0,ww,hh,cs);
+			m_curTex2.Apply();
+		}
+
+		// In the editor the crop is also written to a fixed local file.
+		if (ToolUtils.isEditor() && m_curTex2 != null) {
+			byte[] pngbytes = m_curTex2.EncodeToPNG();
+			DortaviaIO.writePngBytes(pngbytes,"C:\\1.png");
+		}
+	}  
+
+
+	Task m_Task;
+	public void destoryScreenTex(){
+		DortaviaDebug.Log ("destoryScreenTex");
+		if (m_curTex) {
+			UnityEngine.Object.Destroy(m_curTex);
+			m_curTex = null;
+		}
+		if (m_curTex2) {
+			UnityEngine.Object.Destroy(m_curTex2);
+			m_curTex2 = null;
+		}
+	}
+
+	public void genScreenTex(){
+		DortaviaDebug.Log ("genScreenTex");
+		m_Task = new Task (_getScreenTex (),true);
+	}
+	public void saveScreenTexFile(string filepath, int qulity,bool toPhoto = false){
+		
+		if (getSpecialScreenTex () == null) {
+			DortaviaDebug.LogWarning ("saveScreenTexFile error1");
+			return;
+		}
+		if (string.IsNullOrEmpty (filepath)) {
+			DortaviaDebug.LogWarning ("saveScreenTexFile error2");
+			return;
+		}
+
+		// Write failures are logged, not thrown.
+		try{
+			byte[] btye;
+			btye = getSpecialScreenTex().EncodeToJPG(qulity);
+			File.WriteAllBytes(    filepath, btye);
+			btye = null;
+		}catch(Exception){
+			DortaviaDebug.loadLog("get screen png error");
+		}
+		DortaviaDebug.Log (string.Format("截屏了一张图片: {0}", filepath));
+	}
+}

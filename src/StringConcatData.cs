@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class StringConcatData{
+    public string key;
+    public string[] array;
+    public string concatstr;
+
+    // 是否一致
+    public bool check(string[] tmp_a){
+        if(array.Length == tmp_a.Length)
+        {
+            bool isSame = true;
+            for (int i = 0; i < array.Length; i++)
+            {
+                if (array[i] != tmp_a[i])
+                {
+                    isSame = false;
+                    break;
+                }
+            }
+            if (isSame)
+            {
+                return true;
+            }
+        }
+
+        return false;
+
+    }
+}

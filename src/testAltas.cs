@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Networking;
+
+public class testAltas : MonoBehaviour {
+
+    // Use this for initialization
+    void Start () {
+	
+	}
+}
