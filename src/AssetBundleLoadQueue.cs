@@ -1,0 +1,6 @@
+public class AssetBundleLoadQueue
+{
+	public static void Update ()
+	{
+	}
+}

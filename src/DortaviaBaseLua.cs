@@ -1,0 +1,5 @@
+public class DortaviaBaseLua : DortaviaMonoBehaviour
+{
+	public bool forceSign;
+	public bool started;
+}

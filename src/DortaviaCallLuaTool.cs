@@ -1,0 +1,23 @@
+public class DortaviaCallLuaTool
+{
+	public static object[] callLua (string func, params object[] args)
+	{
+		if (LuaScriptMgr.Instance == null) {
+			return null;
+		}
+		return LuaScriptMgr.Instance.CallLuaFunction (func, args);
+	}
+
+	public static string callLuaReStr (string func, params object[] args)
+	{
+		object[] r = callLua (func, args);
+		return r == null || r.Length == 0 || r [0] == null ? "" : r [0].ToString ();
+	}
+
+	public static void removeByIdFromCS (int proxyId)
+	{
+		if (proxyId > 0) {
+			callLua ("LuaDataProxy.removeByIdFromCS", proxyId);
+		}
+	}
+}

@@ -1,0 +1,6 @@
+public class DortaviaCompRenderQueue
+{
+	public static void Update ()
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public class DortaviaSocketManager
+{
+	public static void closeAll ()
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public class ImageLoadQueue
+{
+	public static void Update ()
+	{
+	}
+}

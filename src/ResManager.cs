@@ -1,0 +1,6 @@
+public class ResManager
+{
+	public static void resUpdate ()
+	{
+	}
+}

@@ -1,0 +1,7 @@
+public class StringUtils
+{
+	public static string[] split (string str, char c)
+	{
+		return str.Split (c);
+	}
+}

@@ -1,0 +1,6 @@
+public class UGUIstatistics
+{
+	public static void Update ()
+	{
+	}
+}

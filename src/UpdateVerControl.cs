@@ -1,0 +1,10 @@
+public class UpdateVerControl
+{
+	public static void Update ()
+	{
+	}
+
+	public static void closeAll ()
+	{
+	}
+}
