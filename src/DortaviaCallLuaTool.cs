@@ -20,4 +20,10 @@ public class DortaviaCallLuaTool
 			callLua ("LuaDataProxy.removeByIdFromCS", proxyId);
 		}
 	}
+
+	public static DortaviaSocketReceiveDataProxy callLuaReObject (string func, ByteArray b, string scene, System.Type t)
+	{
+		object[] r = callLua (func, b, scene);
+		return r == null || r.Length == 0 ? null : r [0] as DortaviaSocketReceiveDataProxy;
+	}
 }

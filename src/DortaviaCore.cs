@@ -4,4 +4,7 @@ public class DortaviaCore
 	public static bool forcePC = false;
 	public static bool isTest2 = false;
 	public static bool eventDispatcher_float = false;
+	public static DortaviaSocketManager mainSocketManager;
+	public static bool RequestMessageQueueBool;
+	public static bool byteArrayData_flag2;
 }

@@ -1,0 +1,6 @@
+public class DisposeData
+{
+	public virtual void Dispose()
+	{
+	}
+}
