@@ -31,6 +31,21 @@ namespace LuaInterface
 			Lua.FromIntPtr(L).PushInteger(n);
 		}
 
+		public static string lua_tostring (IntPtr L, int idx)
+		{
+			return Lua.FromIntPtr(L).ToString(idx, false);
+		}
+
+		public static int luaL_loadbuffer (IntPtr L, byte[] buff, int size, string name)
+		{
+			byte[] b = buff;
+			if (size != buff.Length) {
+				b = new byte[size];
+				Array.Copy(buff, b, size);
+			}
+			return (int)Lua.FromIntPtr(L).LoadBuffer(b, name);
+		}
+
 		public static double luaL_checknumber (IntPtr L, int idx)
 		{
 			Lua l = Lua.FromIntPtr(L);

@@ -213,12 +213,7 @@ return wrap, newclass, amt, setmetatable({}, { __mode = 'v' })
 
 		public int LuaLoadBuffer (byte[] buffer, int size, string name)
 		{
-			byte[] b = buffer;
-			if (size != buffer.Length) {
-				b = new byte[size];
-				Array.Copy(buffer, b, size);
-			}
-			return (int)L.LoadBuffer(b, name);
+			return LuaDLL.luaL_loadbuffer(L.Handle, buffer, size, name);
 		}
 
 		public int ToLuaRef ()

@@ -37,7 +37,7 @@ namespace LuaInterface
 			return h < 0 ? null : LuaState.Get(L).translator.Get(h);
 		}
 
-		internal static object ToVarObject (IntPtr L, int idx)
+		public static object ToVarObject (IntPtr L, int idx)
 		{
 			Lua l = Lua.FromIntPtr(L);
 			switch (l.Type(idx)) {

@@ -1,15 +1,178 @@
+using System.Text;
 using LuaInterface;
+using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
+[Collection ("Engine")]
 public class LuaTests
 {
-	[Fact]
-	public void LuaStateRunsScriptAndReportsErrors ()
+	static LuaScriptMgr Start (string script)
 	{
-		using (LuaState L = new LuaState()) {
-			object[] r = L.DoString("return '中文' .. 1, select(2, pcall(error, 'x', 0))");
-			Assert.Equal(new object[] { "中文1", "x" }, r);
-			Assert.Throws<LuaException>(() => L.DoString("error('boom')"));
+		Engine.Start ();
+		if (LuaScriptMgr.Instance != null) {
+			LuaScriptMgr.Instance.Destroy ();
 		}
+		LuaScriptMgr mgr = new LuaScriptMgr ();
+		mgr.lua.DoString (script);
+		return mgr;
+	}
+
+	static object[] Call (LuaScriptMgr mgr, string name, params object[] args)
+	{
+		return mgr.CallLuaFunction (name, args);
+	}
+
+	[Fact]
+	public void CommandsRunFromAppEventsAndFromLua ()
+	{
+		LuaScriptMgr mgr = Start (@"
+got = {}
+local c, sub = DortaviaCommand.New(), DortaviaCommand.New()
+c:registerCommandLua({ execute = function(self, evt) got[#got + 1] = 'lua' end }, 'cmd_shop')
+sub:registerCommandLua({ execute = function(self, evt) got[#got + 1] = 'sub' end }, 'sub_shop')
+c:registerCommand(sub)
+DortaviaCommand.registerEventCommand('openShop', c)
+function check() c:execute(DortaviaEvent.New('x')) return table.concat(got, ','), c:getEvent(), c:getCommandSign(), tostring(DortaviaManaBase.New()) end");
+		DortaviaCore.game.sendAppEvent ("openShop");
+		Assert.Equal (new object[] { "lua,sub,lua,sub", "openShop", "cmd_shop", "DortaviaManaBase" }, Call (mgr, "check"));
+		DortaviaCore.game.eventDis.removeAllAppEventByDomain ("shop");
+		DortaviaCore.game.sendAppEvent ("openShop");
+		Assert.Equal ("lua,sub,lua,sub,lua,sub", Call (mgr, "check") [0]);
+		mgr.Destroy ();
+	}
+
+	[Fact]
+	public void AxisEventDataReadsAndWritesMoveFields ()
+	{
+		LuaScriptMgr mgr = Start (@"
+function axis(es)
+	local a = UnityEngine.EventSystems.AxisEventData(es)
+	a.moveVector = { x = 1, y = -2 }
+	a.moveDir = 3
+	return a, a.moveVector.y, a.moveDir
+end");
+		new GameObject ("es").AddComponent<EventSystem> ();
+		object[] r = Call (mgr, "axis", EventSystem.current);
+		AxisEventData a = (AxisEventData)r [0];
+		Assert.Equal (new Vector2 (1, -2), a.moveVector);
+		Assert.Equal (MoveDirection.Down, a.moveDir);
+		Assert.Equal (new object[] { -2.0, 3.0 }, new[] { r [1], r [2] });
+		mgr.Destroy ();
+	}
+
+	[Fact]
+	public void SceneRenderManagerSetsAndResetsMaterialFunctions ()
+	{
+		LuaScriptMgr mgr = Start (@"
+function render(sa, pl)
+	local m = DortaviaSceneRenderManager.New(sa, pl)
+	m:setFuncTexLightMap(2)
+	m:setFuncLerpValue(0.5)
+	local counts, set = m.m_materials.Length .. m.m_materialAlphaBlends.Length .. #m.m_materialRoles, m.m_funIDs[0]
+	m:resetNormalMap()
+	m.m_funIDAlphaBlends = { 7 }
+	return counts, set, m.m_funIDs[0], m.m_funIDAlphaBlends[0]
+end");
+		GameObject root = new GameObject ("scene");
+		Material opaque = new Material (), alpha = new Material { renderQueue = 3000 }, role = new Material ();
+		GameObject child = new GameObject ("mesh");
+		child.transform.SetParent (root.transform);
+		child.AddComponent<MeshRenderer> ().sharedMaterials = new[] { opaque, alpha };
+		child.AddComponent<SkinnedMeshRenderer> ().sharedMaterials = new[] { role };
+		object[] r = Call (mgr, "render", root.AddComponent<SceneAssets> (), root.AddComponent<PrefabLightmapData> ());
+		Assert.Equal (new object[] { "111", 2.0, 0.0, 7.0 }, r);
+		Assert.Equal (0.5f, role.GetFloat ("_LerpValue"));
+		Assert.Equal (2f, alpha.GetFloat ("_FunID"));
+		mgr.Destroy ();
+	}
+
+	[Fact]
+	public void WrongArgumentsGiveLuaErrorsThatPcallCatches ()
+	{
+		LuaScriptMgr mgr = Start (@"
+function bad()
+	local ok1, e1 = pcall(DortaviaCommand.registerEventCommand, 'e', 'notACommand')
+	local ok2, e2 = pcall(DortaviaSceneRenderManager.New, 1)
+	local ok3, e3 = pcall(function() DortaviaCommand.New():getEvent(1) end)
+	local ok4, e4 = pcall(function() local a = UnityEngine.EventSystems.AxisEventData(nil) a.nope = 1 end)
+	return ok1 or ok2 or ok3 or ok4, e1, e2, e3, e4
+end");
+		object[] r = Call (mgr, "bad");
+		Assert.Equal (false, r [0]);
+		Assert.Contains ("DortaviaCommand expected, got string", (string)r [1]);
+		Assert.Contains ("invalid arguments to ctor method: DortaviaSceneRenderManager.New", (string)r [2]);
+		Assert.Contains ("no overload for method takes '2' arguments", (string)r [3]);
+		Assert.Contains ("field or property nope does not exist", (string)r [4]);
+		Assert.Equal ("ok", Call (mgr, "tostring", "ok") [0]);
+		mgr.Destroy ();
+	}
+
+	[Fact]
+	public void CSharpCallsLuaAndReadsTypedResults ()
+	{
+		Start (@"
+T = {}
+function T.echo(...) return ... end
+function T.none() end
+function T.set(v) T.v = v end");
+		Assert.Equal ("中文", DortaviaCallLuaTool.callLuaReStr ("T.echo", "中文"));
+		Assert.Equal ("", DortaviaCallLuaTool.callLuaReStr ("T.none"));
+		Assert.Equal ("", DortaviaCallLuaTool.callLuaReStr ("T.missing"));
+		Assert.Equal (7, DortaviaCallLuaTool.callLuaReInt ("T.echo", 7));
+		Assert.Equal (1.5f, DortaviaCallLuaTool.callLuaReFloat ("T.echo", 1.5f));
+		Assert.Equal (1L << 40, DortaviaCallLuaTool.callLuaReLong ("T.echo", 1L << 40));
+		Assert.True (DortaviaCallLuaTool.callLuaReBool ("T.echo", true));
+		DortaviaCallLuaTool.callLua ("T.set", "x");
+		Assert.Equal ("x", DortaviaCallLuaTool.callLuaReStr ("T.echo", LuaScriptMgr.Instance.lua.GetTable ("T") ["v"]));
+		LuaScriptMgr.Instance.Destroy ();
+	}
+
+	[Fact]
+	public void LuaListenerGetsEventByProxyIdAndRemovalReleasesIt ()
+	{
+		LuaScriptMgr mgr = Start (@"
+LuaDataProxy = { got = {}, removed = {} }
+function LuaDataProxy.callFunc_event(id, index, sign)
+	local e = DortaviaEvent.getCurrEvent(index)
+	LuaDataProxy.got[#LuaDataProxy.got + 1] = id .. ':' .. e.name .. ':' .. e.data .. ':' .. sign
+end
+function LuaDataProxy.removeByIdFromCS(id) LuaDataProxy.removed[#LuaDataProxy.removed + 1] = id end
+function run()
+	local c = DortaviaManaBase.New()
+	c:addEventListener('hit', 12, 'ui_hit')
+	c:dispatchEvent(DortaviaEvent.New('hit', 'x'))
+	c:removeAllEventListener('hit')
+	c:dispatchEvent(DortaviaEvent.New('hit', 'y'))
+	return table.concat(LuaDataProxy.got, ','), table.concat(LuaDataProxy.removed, ',')
+end");
+		Assert.Equal (new object[] { "12:hit:x:ui_hit", "12" }, Call (mgr, "run"));
+		mgr.Destroy ();
+	}
+
+	[Fact]
+	public void ServerTimeReachesLua ()
+	{
+		LuaScriptMgr mgr = Start ("DortaviaCStoLua = { setServerTime = function(t) st = t end }");
+		DortaviaTimeUtils.serverTime = 1700000000123;
+		Assert.Equal (1700000000123.0, mgr.lua.DoString ("return st") [0]);
+		mgr.Destroy ();
+	}
+
+	[Fact]
+	public void RequireServesCachedChunks ()
+	{
+		Start ("");
+		LuaState l = LuaScriptMgr.Instance.getLuaStateNew ();
+		byte[] code = Encoding.UTF8.GetBytes ("return 'compiled'");
+		Assert.Equal (0, l.LuaLoadBuffer (code, code.Length, "mod.c"));
+		DortaviaLuaInit.luacacheNew ["mod.c"] = l.GetFunction (l.ToLuaRef ());
+		DortaviaLuaInit.luacache ["mod.b"] = Encoding.UTF8.GetBytes ("return ...");
+		DortaviaLuaInit.Instance.RegisterFunc ();
+		object[] r = l.DoString ("return require('mod.c'), require('mod.b'), pcall(require, 'mod.none')");
+		Assert.Equal (new object[] { "compiled", "mod.b", false }, new[] { r [0], r [1], r [2] });
+		DortaviaLuaInit.luacacheNew.Clear ();
+		DortaviaLuaInit.luacache.Clear ();
+		LuaScriptMgr.Instance.Destroy ();
 	}
 }

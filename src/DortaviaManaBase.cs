@@ -1,0 +1,6 @@
+public class DortaviaManaBase : DortaviaDyMonoBehaviour
+{
+	public DortaviaManaBase ()
+	{
+	}
+}

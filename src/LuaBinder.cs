@@ -1,0 +1,20 @@
+using LuaInterface;
+
+public static class LuaBinder
+{
+	public static void Bind (LuaState L)
+	{
+		L.BeginModule(null);
+		DortaviaDyMonoBehaviourWrap.Register(L);
+		DortaviaEventWrap.Register(L);
+		DortaviaSceneRenderManagerWrap.Register(L);
+		DortaviaCommandWrap.Register(L);
+		DortaviaManaBaseWrap.Register(L);
+		L.BeginModule("UnityEngine");
+		L.BeginModule("EventSystems");
+		UnityEngine_EventSystems_AxisEventDataWrap.Register(L);
+		L.EndModule();
+		L.EndModule();
+		L.EndModule();
+	}
+}
