@@ -4,4 +4,11 @@ public class DortaviaCore
 	public static bool forcePC = false;
 	public static bool isTest2 = false;
 	public static bool eventDispatcher_float = false;
+	public static bool RequestMessageQueueBool = true;
+	public static bool haveRoled = false;
+	public static bool haveRoled2 = false;
+	public static string timerNum1;
+	public static string timerNum2;
+	public static int reportId1 = 0;
+	public static int reportId2 = 0;
 }

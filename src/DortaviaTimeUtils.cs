@@ -59,7 +59,7 @@ public class DortaviaTimeUtils
 	public static double getNowSecond4()
 	{
 		TimeSpan ts1 = new TimeSpan(DateTime.Now.Ticks);
-		return Convert.ToInt32(ts1.TotalMilliseconds/1000);
+		return Convert.ToInt64(ts1.TotalMilliseconds/1000);
 	}
 
 	public static long getNowMillisecond2()

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class ProfilerPanel : MonoBehaviour
@@ -16,5 +17,13 @@ public class ProfilerPanel : MonoBehaviour
 			frames = 0;
 			lastTime = now;
 		}
+	}
+
+	public List<string> getGUIStr ()
+	{
+		List<string> ls = new List<string> ();
+		ls.Add ("fps:" + fps);
+		ls.Add ("memory:" + (System.GC.GetTotalMemory (false) >> 20) + "M");
+		return ls;
 	}
 }

@@ -142,8 +142,7 @@ public class StringConcat
     // 垃圾回收 StringBuilder => String
     public static string GarbageFreeString(StringBuilder sb)
     {
-        string backing_string = (string)typeof(StringBuilder).GetField("_str", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(sb);
-        return backing_string;
+        return sb.ToString();
     }
 
     /// <summary>

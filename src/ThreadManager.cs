@@ -13,4 +13,7 @@ public class ThreadManager
 	public void close ()
 	{
 	}
+
+	public WriteLogThread writeLogThread = new WriteLogThread ("outLog.txt");
+	public WriteLogThread writeLogThread2 = new WriteLogThread ("outWarning.txt");
 }

@@ -1,0 +1,4 @@
+public class DortaviaLuaIO
+{
+	public static bool isFirstInstall = false;
+}

@@ -1,0 +1,4 @@
+public class GameLoading
+{
+	public static SDK sdk = new SDK ();
+}

@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using ElviLix;
+using UnityEngine;
+using Xunit;
+
+[Collection ("Engine")]
+public class UtilTests
+{
+	[Fact]
+	public void TimeFormatsCountdownsUnixSecondsAndSameDay ()
+	{
+		Assert.Equal ("01:02:05", DortaviaTimeUtils.timerToString (3725));
+		Assert.Equal ("00:01:05", DortaviaTimeUtils.timerToString (65));
+		Assert.Equal ("01:01:01:01", DortaviaTimeUtils.timerToString2 (90061));
+		Assert.Equal ("2014/06/05 00:00:00", DortaviaTimeUtils.getTimeFormat ("2014", "6", "5"));
+		long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds ();
+		Assert.InRange (long.Parse (DortaviaTimeUtils.xDateSeconds ()), now - 2, now + 2);
+		Assert.InRange (DortaviaTimeUtils.getNowSecond4 (), 6.3e10, 6.6e10);
+		DateTime day = new DateTime (2020, 3, 4, 1, 0, 0);
+		Assert.True (DortaviaTimeUtils.checkSameDay (day.Ticks, day.AddHours (22).Ticks));
+		Assert.False (DortaviaTimeUtils.checkSameDay (day.Ticks, day.AddHours (23).Ticks));
+	}
+
+	[Fact]
+	public void StringConcatJoinsSkipsEmptiesAndCaches ()
+	{
+		Assert.Equal ("abc", StringConcat.concat1 ("a", "b", "c"));
+		Assert.Equal ("abc", StringConcat.concat2 ("a", "b", "c"));
+		Assert.Equal ("a b", StringConcat.concat3 (new[] { " a", "", " b " }));
+		Assert.Equal ("ab", StringConcat.concat5 ("a", "", "b"));
+		string first = StringConcat.concat6 ("k", "", "v");
+		Assert.Equal ("kv", first);
+		Assert.Same (first, StringConcat.concat6 ("k", "v"));
+		Assert.Equal ("abc", StringConcat.ToLower ("ABC"));
+	}
+
+	[Fact]
+	public void LanguageTableFillsFromShippedAsset ()
+	{
+		Engine.Fresh ();
+		DortaviaLang.Init ();
+		Assert.Equal ("Retry", DortaviaLang.s2);
+		Assert.Equal ("OK", DortaviaLang.s200);
+		Assert.Equal ("Time left: ", DortaviaLang.s703);
+		Assert.Equal ("The game data is damaged.\nPlease reinstall the game.", DortaviaLang.s9);
+		Assert.Equal ("nokey", Strings.Instance.Get ("nokey"));
+	}
+
+	[Fact]
+	public void DeviceInfoComesFromAndroidHelperOnlyOnAndroid ()
+	{
+		Engine.Fresh ();
+		new GameObject ("env").AddComponent<SystemEnv> ();
+		PlayerLoop.Frame ();
+		Assert.Equal ("", SystemEnv.model ());
+		Assert.Equal (-1, SystemEnv.getNetWorkType ());
+		Assert.Contains ("screen:w=1280,h=720", SystemEnv.getSystemInfo ());
+		Application.platform = RuntimePlatform.Android;
+		new GameObject ("env").AddComponent<SystemEnv> ();
+		PlayerLoop.Frame ();
+		Assert.Equal (SystemInfo.deviceModel, SystemEnv.model ());
+		Assert.Equal ("02:00:00:00:00:00", SystemEnv.getMacAddress ());
+		Assert.NotEqual (-1, SystemEnv.getNetWorkType ());
+	}
+
+	[Fact]
+	public void SdkFallsBackToSimpleSdkAndBuildsResults ()
+	{
+		Engine.Fresh ();
+		SDKProxyManager.Initialize ();
+		Assert.NotNull (SDKProxyManager.go);
+		Assert.Equal ("", SDKProxyManager.Get ("uid"));
+		SDKProxyManager.Set ("k", "v");
+		JsonObject msg = new JsonObject ();
+		msg ["eventName"] = ProxyEvent.SDK_PAY;
+		SDKProxyManager.Send (msg);
+		Assert.True (ProxyEvent.IsSuccess (ProxyEvent.ResultSuccess (msg, "ok", "{\"n\":5}")));
+		Assert.Equal ("{\"eventName\":\"doPay\",\"eventData\":{\"code\":\"100\",\"msg\":\"ok\",\"obj\":{\"n\":5}}}", msg.Serialize ());
+		Assert.False (ProxyEvent.IsSuccess (ProxyEvent.ResultFailed (msg, "no")));
+		SDKProxyManager.Deinitialize ();
+		PlayerLoop.Frame ();
+	}
+
+	class Target : IRequestMessage
+	{
+	}
+
+	[Theory]
+	[InlineData (true)]
+	[InlineData (false)]
+	public void WorkerPushRunsCallbackOnMainThreadUpdate (bool locking)
+	{
+		bool old = DortaviaCore.RequestMessageQueueBool;
+		DortaviaCore.RequestMessageQueueBool = locking;
+		RequestMessageQueue queue = new RequestMessageQueue (new DortaviaDyMonoBehaviour ());
+		List<string> got = new List<string> ();
+		int mainThread = Thread.CurrentThread.ManagedThreadId;
+		queue.queueFun = (f, o) => got.Add (o + "@" + (Thread.CurrentThread.ManagedThreadId == mainThread));
+		Thread worker = new Thread (() => {
+			queue.push (new RequestMessage (new Target (), "a"));
+			queue.push (new RequestMessage (new Target ()));
+		});
+		worker.Start ();
+		worker.Join ();
+		queue.Update ();
+		Assert.Equal (new[] { "a@True" }, got);
+		queue.Update ();
+		queue.Update ();
+		Assert.Equal (new[] { "a@True", "@True" }, got);
+		DortaviaCore.RequestMessageQueueBool = old;
+	}
+
+	[Fact]
+	public void AnimationCuesSendAppEventsOnlyInBattle ()
+	{
+		Engine.Start ();
+		List<DortaviaEvent> got = Engine.Listen ("camInter");
+		GameObject model = new GameObject ("model");
+		model.AddComponent<DortaviaEventGameobject> ();
+		DortaviaEventGameobject.battle_enabled = false;
+		model.SendMessage ("camInter", "far");
+		Assert.Empty (got);
+		DortaviaEventGameobject.battle_enabled = true;
+		model.SendMessage ("camInter", "far");
+		DortaviaEventGameobject.battle_enabled = false;
+		Assert.Equal ("far", Assert.Single (got).data);
+	}
+
+	[Fact]
+	public void ConfigCacheFindsTextAssetsByName ()
+	{
+		ConfigCache cache = ScriptableObject.CreateInstance<ConfigCache> ();
+		cache.setTextAsset ("a", new TextAsset ("<a/>") { name = "a" });
+		cache.setTextAsset ("b", new TextAsset ("<b/>") { name = "b" });
+		cache.parser ();
+		Assert.Equal ("<b/>", cache.getTextAsset ("b").text);
+		Assert.Null (cache.getTextAsset ("c"));
+	}
+
+	class Panel : Singleton<Panel>
+	{
+	}
+
+	[Fact]
+	public void SingletonFindsOneAndDropsDuplicates ()
+	{
+		Engine.Fresh ();
+		Panel first = new GameObject ("p1").AddComponent<Panel> ();
+		Panel second = new GameObject ("p2").AddComponent<Panel> ();
+		PlayerLoop.Frame ();
+		Assert.Same (first, Panel.Instance);
+		Assert.True (second == null);
+	}
+
+	[Fact]
+	public void DispatcherPoolReusesOnlyWhenFlag2IsOn ()
+	{
+		EventDispatcher a = EventDispatcherCache.getEvt ();
+		EventDispatcherCache.delEvt (a);
+		Assert.NotSame (a, EventDispatcherCache.getEvt ());
+		DortaviaEvent.flag2 = true;
+		EventDispatcherCache.delEvt (a);
+		Assert.Equal (1, EventDispatcherCache.getCount ());
+		Assert.Same (a, EventDispatcherCache.getEvt ());
+		DortaviaEvent.flag2 = false;
+	}
+}
