@@ -1,4 +1,5 @@
 using System.Collections;
+using UnityEngine;
 
 public class DortaviaMathUtils
 {
@@ -10,5 +11,20 @@ public class DortaviaMathUtils
 			a.Add(e.Current);
 		}
 		return a;
+	}
+
+	public static Vector3 strtoVector3(string s)
+	{
+		string[] a = s.Trim('(', ')', ' ').Split(',');
+		Vector3 v = Vector3.zero;
+		float f;
+		for(int i = 0; i < a.Length && i < 3; i++)
+		{
+			if(float.TryParse(a[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out f))
+			{
+				v[i] = f;
+			}
+		}
+		return v;
 	}
 }

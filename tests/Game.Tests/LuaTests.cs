@@ -175,4 +175,36 @@ end");
 		DortaviaLuaInit.luacache.Clear ();
 		LuaScriptMgr.Instance.Destroy ();
 	}
+
+	[Fact]
+	public void CSUserProxyReadsAndWritesLuaObject ()
+	{
+		LuaScriptMgr mgr = Start (@"
+local objs = { [5] = { name = 'hero', level = 3, pos = '1,2.5,-3', count = function(self, s) return #s end } }
+released = {}
+local function args(...) local a = table.pack(...) return table.unpack(a, 1, a.n - 1) end
+LuaDataProxy = {
+	getTableAttri = function(id, n, scene) return objs[id][n] end,
+	setTableAttri = function(id, n, v, scene) objs[id][n] = v end,
+	callTableFunRet = function(id, n, ...) return objs[id][n](objs[id], args(...)) end,
+	callTableFun = function(id, n, ...) if n == 'releasePID' then released[#released + 1] = id end end,
+}");
+		LuaUserProxy p = new LuaUserProxy ();
+		p.setUser (5);
+		Assert.Equal (-100, new LuaUserProxy ().Level);
+		Assert.Equal (new object[] { "hero", 3, new Vector3 (1, 2.5f, -3), 4 }, new object[] { p.Name, p.Level, p.Pos, p.Count ("abcd") });
+		p.Name = "名字";
+		Assert.Equal ("名字", p.Name);
+		p.setUser (0);
+		Assert.Equal (5.0, mgr.lua.DoString ("return released[1]") [0]);
+		mgr.Destroy ();
+	}
+}
+
+public class LuaUserProxy : CSUserProxy
+{
+	public string Name { get { return getstr ("name"); } set { setstr ("name", value); } }
+	public int Level { get { return getInt ("level"); } }
+	public Vector3 Pos { get { return getVector3 ("pos"); } }
+	public int Count (string s) { return callFunReInt ("count", s); }
 }
