@@ -199,6 +199,22 @@ LuaDataProxy = {
 		Assert.Equal (5.0, mgr.lua.DoString ("return released[1]") [0]);
 		mgr.Destroy ();
 	}
+
+	[Fact]
+	public void ServerCodesAndParsersComeFromLuaTables ()
+	{
+		LuaScriptMgr mgr = Start (@"
+Codes = { luaLogin = 3101, luaChat = 3102 }
+Parser = { luaLoginMsg = function(b, scene) return proxy end }");
+		DortaviaSocketReceiveDataProxy proxy = new DortaviaSocketReceiveDataProxy ();
+		mgr.lua.GetTable ("_G") ["proxy"] = proxy;
+		ServerCodeCollection.addServerInterfaceLua (mgr.lua.GetTable ("Codes"), "Codes");
+		ServerCodeCollection.addParserServerCodeLua (mgr.lua.GetTable ("Parser"), "Parser");
+		Assert.Equal ("luaChat", ServerCodeCollection.getSocketEvent (3102));
+		Assert.Same (proxy, ServerCodeCollection.invokeMethod ("luaLoginMsg", new ByteArray (4)));
+		ServerCodeCollection.clear ();
+		mgr.Destroy ();
+	}
 }
 
 public class LuaUserProxy : CSUserProxy
