@@ -103,4 +103,6 @@ public class DortaviaDyMonoBehaviour
 		eventDis.removeAllEventListener ();
 		EventDispatcherCache.delEvt (eventDis);
 	}
+
+	public ResTempData resData;
 }

@@ -1,0 +1,190 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using ICSharpCode.SharpZipLib.Zip;
+using UnityEngine;
+using UnityEngine.Networking;
+
+public class DortaviaLoader : DortaviaDyMonoBehaviour
+{
+	public static int loadTimeout = 30;
+	public static bool load_flag3 = false;
+	public bool fromImage;
+	public object loadTarget;
+	private byte[] bytes;
+	private string text;
+	private string error;
+	private Task task;
+	private UnityWebRequest request;
+
+	public string url {
+		get { return resData != null ? resData.url : string.Empty; }
+	}
+
+	public bool isHttp {
+		get { return resData != null && resData.url != null && (resData.url.StartsWith ("http://") || resData.url.StartsWith ("https://")); }
+	}
+
+	public bool child_Dispose_b {
+		get { return isDispose; }
+	}
+
+	public void load (ResTempData d)
+	{
+		unload ();
+		resData = d;
+		task = new Task (loading (), true);
+	}
+
+	private IEnumerator loading ()
+	{
+		if (isHttp) {
+			request = UnityWebRequest.Get (resData.url);
+			request.timeout = loadTimeout;
+			AsyncOperation op = request.Send ();
+			while (!op.isDone) {
+				dispatch (DortaviaEventEnum.onProgressEvent, op.progress, (int)(request.downloadedBytes / 1024));
+				yield return null;
+			}
+			if (request.isError || request.responseCode >= 400) {
+				fail (request.error ?? "http " + request.responseCode);
+				yield break;
+			}
+			bytes = request.downloadHandler.data;
+			request.Dispose ();
+			request = null;
+		} else {
+			string path = localPath (resData.url);
+			if (!File.Exists (path)) {
+				fail ("not found " + path);
+				yield break;
+			}
+			bytes = File.ReadAllBytes (path);
+		}
+		try {
+			store ();
+		} catch (Exception e) {
+			fail (e.Message);
+			yield break;
+		}
+		task = null;
+		dispatch (DortaviaEventEnum.onCompleteEvent, resData, null);
+	}
+
+	private void store ()
+	{
+		if (resData.unziptoCache) {
+			Dictionary<string, byte[]> files = new Dictionary<string, byte[]> ();
+			unzip (delegate(string name, byte[] b) {
+				files [name] = b;
+			});
+			resData.data = files;
+			return;
+		}
+		string dest = resData.clientURL;
+		if (string.IsNullOrEmpty (dest)) {
+			return;
+		}
+		if (Directory.Exists (dest) && localPath (resData.url).EndsWith (".zip")) {
+			unzip (delegate(string name, byte[] b) {
+				string f = Path.Combine (dest, name);
+				Directory.CreateDirectory (Path.GetDirectoryName (f));
+				File.WriteAllBytes (f, b);
+			});
+		} else if (Path.GetFullPath (dest) != Path.GetFullPath (localPath (resData.url))) {
+			string dir = Path.GetDirectoryName (Path.GetFullPath (dest));
+			Directory.CreateDirectory (dir);
+			File.WriteAllBytes (dest, bytes);
+		}
+	}
+
+	private void unzip (Action<string, byte[]> entry)
+	{
+		using (ZipInputStream zs = new ZipInputStream (new MemoryStream (bytes))) {
+			if (!string.IsNullOrEmpty (resData.Password)) {
+				zs.Password = resData.Password;
+			}
+			ZipEntry e;
+			while ((e = zs.GetNextEntry ()) != null) {
+				if (!e.IsFile) {
+					continue;
+				}
+				MemoryStream ms = new MemoryStream ();
+				zs.CopyTo (ms);
+				entry (e.Name, ms.ToArray ());
+			}
+		}
+	}
+
+	private static string localPath (string u)
+	{
+		int q = u.IndexOf ('?');
+		return q < 0 ? u : u.Substring (0, q);
+	}
+
+	private void fail (string msg)
+	{
+		error = msg;
+		task = null;
+		if (request != null) {
+			request.Dispose ();
+			request = null;
+		}
+		dispatch (DortaviaEventEnum.onErrorEvent, resData, msg);
+	}
+
+	private void dispatch (string name, object data, object data2)
+	{
+		DortaviaEvent evt = new DortaviaEvent (name, data, data2);
+		evt.target = this;
+		dispatchEvent (evt);
+	}
+
+	public string getText ()
+	{
+		if (text == null && bytes != null) {
+			text = new UTF8Encoding (false).GetString (bytes).TrimStart ('\uFEFF');
+		}
+		return text;
+	}
+
+
+	public string getError ()
+	{
+		return error;
+	}
+
+	public void unload ()
+	{
+		if (task != null) {
+			task.Stop ();
+			task = null;
+		}
+		if (request != null) {
+			request.Dispose ();
+			request = null;
+		}
+		bytes = null;
+		text = null;
+		error = null;
+	}
+
+	public void unload2 ()
+	{
+		unload ();
+		resData = null;
+	}
+
+	public override void Dispose ()
+	{
+		unload ();
+		base.Dispose ();
+	}
+
+	public void disposeAndDelCache (bool imm = true)
+	{
+		Dispose ();
+	}
+}
