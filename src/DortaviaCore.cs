@@ -4,4 +4,13 @@ public class DortaviaCore
 	public static bool forcePC = false;
 	public static bool isTest2 = false;
 	public static bool eventDispatcher_float = false;
+	public static VersionListVO packclientVersion;
+	public static VersionListVO clientVersion;
+	public static VersionListVO httpVersion;
+	public static PatchesVO patches;
+	public static bool noNeedUpdate = false;
+	public static bool isTest3 = false;
+	public static bool IsTest = false;
+	public static bool testHotUpdate = false;
+	public static bool useNewLuaLoader = false;
 }

@@ -1,0 +1,4 @@
+public class Services
+{
+	public static string clientUpdatePackURL;
+}
