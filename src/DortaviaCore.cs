@@ -13,4 +13,13 @@ public class DortaviaCore
 	public static int reportId2 = 0;
 	public static DortaviaSocketManager mainSocketManager;
 	public static bool byteArrayData_flag2;
+	public static VersionListVO packclientVersion;
+	public static VersionListVO clientVersion;
+	public static VersionListVO httpVersion;
+	public static PatchesVO patches;
+	public static bool noNeedUpdate = false;
+	public static bool isTest3 = false;
+	public static bool IsTest = false;
+	public static bool testHotUpdate = false;
+	public static bool useNewLuaLoader = false;
 }
