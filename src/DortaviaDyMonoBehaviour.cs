@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-public class DortaviaDyMonoBehaviour
+public class DortaviaDyMonoBehaviour : IRequestMessageQueue
 {
 	public EventDispatcher eventDis = EventDispatcherCache.getEvt ();
 	public bool enabled = true;

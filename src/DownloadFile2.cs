@@ -238,6 +238,7 @@ public class DownloadFile2 : ThreadBase
 			// A failure whose text contains "Satisfiable" is taken as the server refusing the
 			// resume range, so the file goes to the completion checks instead of being retried.
 			if(s.IndexOf("Satisfiable") != -1){
+				FileLength = count = sPosstion;
 				client_DownloadFileCompleted();
 				return;
 			}else{

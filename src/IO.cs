@@ -1116,7 +1116,7 @@ public class UnzipToCache : ThreadBase
         trace("unzip start 1",streamBytes.Length);
         // DefaultCodePage is a static setting, so this affects every later SharpZipLib use in the
         // process.
-        ICSharpCode.SharpZipLib.Zip.ZipConstants.DefaultCodePage = 0;
+        ICSharpCode.SharpZipLib.Zip.ZipStrings.CodePage = 0;
         
         fs = new MemoryStream (streamBytes);
         try

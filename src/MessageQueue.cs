@@ -9,7 +9,7 @@ public class RequestMessage
     public object data;
 
     public IRequestMessage target;
-    public RequestMessage(IRequestMessage d, object obj)
+    public RequestMessage(IRequestMessage d, object obj = null)
     {
         target = d;
         data = obj;

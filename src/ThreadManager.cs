@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 public class ThreadManager
 {
 	private static ThreadManager instance;
@@ -12,5 +14,37 @@ public class ThreadManager
 
 	public void close ()
 	{
+	}
+
+	public static bool checkTimeoutEnabled = true;
+	public RequestMessageQueue logQueue;
+	private List<DownloadFile> downThreads = new List<DownloadFile> ();
+	private int timeoutId;
+
+	public void addDownThread (DownloadFile d)
+	{
+		downThreads.Add (d);
+		if (timeoutId == 0) {
+			timeoutId = TimeManager.Instance ().setInterval (checkTimeout, 2, "ThreadManager");
+		}
+	}
+
+	public void removeDownThread (DownloadFile d)
+	{
+		downThreads.Remove (d);
+		if (downThreads.Count == 0) {
+			TimeManager.Instance ().clearSetTimeout (timeoutId);
+			timeoutId = 0;
+		}
+	}
+
+	private void checkTimeout (params object[] args)
+	{
+		if (!checkTimeoutEnabled) {
+			return;
+		}
+		foreach (DownloadFile d in downThreads.ToArray ()) {
+			d.checkTimeout ();
+		}
 	}
 }

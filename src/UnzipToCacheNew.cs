@@ -25,7 +25,7 @@ public class UnzipToCacheNew:ThreadBase
 	public void unzip()	
 	{
 		trace("unzip start 1",streamBytes.Length);
-		ZipConstants.DefaultCodePage = 0;
+		ZipStrings.CodePage = 0;
 		fs=new MemoryStream(streamBytes);	//让解压回调
 		byte[] data=new byte[1024*1024*8];
 		try
@@ -52,7 +52,7 @@ public class UnzipToCacheNew:ThreadBase
 							trace("UnzipToCacheNew data max",size);
 						}
 						//读取数据
-						s.Read(data, 0,size);	//fs可能包含多个文件，数据流读取方式不能读取总流
+						s.ReadExactly(data, 0,size);	//fs可能包含多个文件，数据流读取方式不能读取总流
 						string[] names=theEntry.Name.Split('.');	//第一个. 前面部分表示包名
 						string luaName=names[0].Replace('/','.');	//lua包名称
 						int top=l.LuaGetTop();

@@ -1,0 +1,4 @@
+public interface IlaterDispose
+{
+	bool checkDispose (int f);
+}
