@@ -7,5 +7,13 @@ public class DortaviaCore
 	public static bool RequestMessageQueueBool = true;
 	public static int disposeTime1 = 2;
 	public static int disposeTime2 = 5;
+	public static VersionListVO packclientVersion;
+	public static VersionListVO clientVersion;
+	public static VersionListVO httpVersion;
+	public static PatchesVO patches;
+	public static bool noNeedUpdate = false;
+	public static bool isTest3 = false;
+	public static bool IsTest = false;
+	public static bool testHotUpdate = false;
 	public static bool useNewLuaLoader = false;
 }
