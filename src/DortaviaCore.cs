@@ -13,6 +13,8 @@ public class DortaviaCore
 	public static int reportId2 = 0;
 	public static DortaviaSocketManager mainSocketManager;
 	public static bool byteArrayData_flag2;
+	public static int disposeTime1 = 2;
+	public static int disposeTime2 = 5;
 	public static VersionListVO packclientVersion;
 	public static VersionListVO clientVersion;
 	public static VersionListVO httpVersion;
