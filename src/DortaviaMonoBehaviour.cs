@@ -209,4 +209,7 @@ public class DortaviaMonoBehaviour : MonoBehaviour
 		destroyFromSys = true;
 		Dispose ();
 	}
+
+	public UnityEngine.UI.Image panel;
+	public IDortaviaBehaviourContext scene;
 }

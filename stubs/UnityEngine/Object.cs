@@ -498,6 +498,9 @@ namespace UnityEngine
 			localPosition = t.localPosition;
 			localRotation = t.localRotation;
 			localScale = t.localScale;
+			if (this is RectTransform && t is RectTransform) {
+				((RectTransform)this).CopyRect ((RectTransform)t);
+			}
 		}
 
 		public Transform parent {

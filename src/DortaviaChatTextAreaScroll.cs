@@ -1,0 +1,4 @@
+public class DortaviaChatTextAreaScroll : DortaviaTextImgAreaBase
+{
+	public bool bNeedEndDrag { get; set; }
+}

@@ -1,0 +1,4 @@
+public class DortaviaSceneEnum
+{
+	public static string scene50 = "scene50";
+}

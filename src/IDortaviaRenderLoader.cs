@@ -1,0 +1,10 @@
+public interface IDortaviaRenderLoader
+{
+	void startLoadInQueue ();
+
+	void stopLoadInQueue ();
+
+	void removeLoadInQueue ();
+
+	bool needCheckLoad ();
+}

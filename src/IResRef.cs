@@ -1,0 +1,4 @@
+public interface IResRef
+{
+	void addResRef ();
+}

@@ -1,0 +1,4 @@
+public class SceneEnum
+{
+	public static string scene0 = "scene0";
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ShaderManager
+{
+	public static Shader Find (string name)
+	{
+		return Shader.Find (name);
+	}
+}

@@ -1,0 +1,240 @@
+// Stand-in for the Unity engine's textures (decoded and encoded with StbImageSharp/StbImageWriteSharp), sprites, materials, shaders, camera, canvas, legacy animation and fonts: plain state, nothing is rendered.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using StbImageSharp;
+using StbImageWriteSharp;
+
+namespace UnityEngine
+{
+	public partial class Texture : Object
+	{
+		public virtual int width { get; set; }
+		public virtual int height { get; set; }
+	}
+
+	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+
+	public partial class Texture2D : Texture
+	{
+		internal byte[] pixels;
+
+		public Texture2D (int width, int height)
+		{
+			this.width = width;
+			this.height = height;
+			pixels = new byte[width * height * 4];
+		}
+
+		public Texture2D (int width, int height, TextureFormat format, bool mipChain) : this (width, height)
+		{
+		}
+
+		public bool LoadImage (byte[] data)
+		{
+			try {
+				ImageResult r = ImageResult.FromMemory (data, StbImageSharp.ColorComponents.RedGreenBlueAlpha);
+				width = r.Width;
+				height = r.Height;
+				pixels = r.Data;
+				return true;
+			} catch (Exception) {
+				return false;
+			}
+		}
+
+		public byte[] EncodeToPNG ()
+		{
+			using (MemoryStream ms = new MemoryStream ()) {
+				new ImageWriter ().WritePng (pixels, width, height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, ms);
+				return ms.ToArray ();
+			}
+		}
+
+		public byte[] EncodeToJPG (int quality = 75)
+		{
+			using (MemoryStream ms = new MemoryStream ()) {
+				new ImageWriter ().WriteJpg (pixels, width, height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, ms, quality);
+				return ms.ToArray ();
+			}
+		}
+
+		public void Apply ()
+		{
+		}
+	}
+
+	public partial class Sprite : Object
+	{
+		public Texture2D texture { get; private set; }
+		public Texture2D associatedAlphaSplitTexture { get; set; }
+		public Rect rect { get; private set; }
+
+		public static Sprite Create (Texture2D texture, Rect rect, Vector2 pivot)
+		{
+			return new Sprite { texture = texture, rect = rect };
+		}
+	}
+
+	public partial class Shader : Object
+	{
+		public static Shader Find (string name)
+		{
+			return new Shader { name = name };
+		}
+	}
+
+	public partial class Material : Object
+	{
+		List<string> keywords = new List<string> ();
+		public Shader shader { get; set; }
+
+		public Material (Shader shader)
+		{
+			this.shader = shader;
+			name = shader == null ? "" : shader.name;
+		}
+
+		public Material (Material source)
+		{
+			shader = source.shader;
+			name = source.name;
+			keywords.AddRange (source.keywords);
+		}
+
+		public void EnableKeyword (string k)
+		{
+			if (!keywords.Contains (k)) {
+				keywords.Add (k);
+			}
+		}
+
+		public void DisableKeyword (string k)
+		{
+			keywords.Remove (k);
+		}
+
+		public bool IsKeywordEnabled (string k)
+		{
+			return keywords.Contains (k);
+		}
+	}
+
+	public partial class Camera : Behaviour
+	{
+		public Vector3 ViewportToWorldPoint (Vector3 v)
+		{
+			return transform.position + new Vector3 ((v.x - 0.5f) * Screen.width, (v.y - 0.5f) * Screen.height, v.z);
+		}
+
+		public Vector3 ScreenToWorldPoint (Vector3 p)
+		{
+			return ViewportToWorldPoint (new Vector3 (p.x / Screen.width, p.y / Screen.height, p.z));
+		}
+	}
+
+	public partial class Canvas : Behaviour
+	{
+		public bool overrideSorting { get; set; }
+		public int sortingOrder { get; set; }
+	}
+
+	public partial class CanvasRenderer : Component
+	{
+		float alpha = 1f;
+
+		public float GetAlpha ()
+		{
+			return alpha;
+		}
+
+		public void SetAlpha (float a)
+		{
+			alpha = a;
+		}
+	}
+
+	public partial class AnimationClip : Object
+	{
+		public float length { get; set; }
+	}
+
+	public partial class AnimationState
+	{
+		public AnimationClip clip { get; internal set; }
+		public string name { get; internal set; }
+	}
+
+	public partial class Animation : Behaviour, IEnumerable
+	{
+		Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip> ();
+		float endTime = -1;
+		public bool playAutomatically { get; set; } = true;
+
+		public void AddClip (AnimationClip clip, string newName)
+		{
+			clips [newName] = clip;
+		}
+
+		public AnimationClip GetClip (string name)
+		{
+			AnimationClip c;
+			return clips.TryGetValue (name, out c) ? c : null;
+		}
+
+		public IEnumerator GetEnumerator ()
+		{
+			foreach (KeyValuePair<string, AnimationClip> p in clips) {
+				yield return new AnimationState { clip = p.Value, name = p.Key };
+			}
+		}
+
+		public bool Play (string name)
+		{
+			AnimationClip c = GetClip (name);
+			if (c == null || !enabled) {
+				return false;
+			}
+			endTime = Time.time + c.length;
+			return true;
+		}
+
+		public bool isPlaying { get { return enabled && Time.time < endTime; } }
+
+		public void Stop ()
+		{
+			endTime = -1;
+		}
+
+		public void Stop (string name)
+		{
+			Stop ();
+		}
+	}
+
+	public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
+
+	public partial struct CharacterInfo
+	{
+		public int advance;
+	}
+
+	public partial class Font : Object
+	{
+		public static int Advance (int size)
+		{
+			return Math.Max (1, (size <= 0 ? 14 : size) / 2);
+		}
+
+		public void RequestCharactersInTexture (string characters, int size = 0, FontStyle style = FontStyle.Normal)
+		{
+		}
+
+		public bool GetCharacterInfo (char ch, out CharacterInfo info, int size = 0, FontStyle style = FontStyle.Normal)
+		{
+			info = new CharacterInfo { advance = Advance (size) };
+			return true;
+		}
+	}
+}
