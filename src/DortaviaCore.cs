@@ -17,4 +17,11 @@ public class DortaviaCore
 			anim.AddClip (s.clip, s.name);
 		}
 	}
+	public static bool RequestMessageQueueBool = true;
+	public static bool haveRoled = false;
+	public static bool haveRoled2 = false;
+	public static string timerNum1;
+	public static string timerNum2;
+	public static int reportId1 = 0;
+	public static int reportId2 = 0;
 }
