@@ -121,7 +121,7 @@ public class DortaviaTweenBase : DortaviaDyMonoBehaviour
     /// </summary>
     public virtual void setUnscaledTime()
     {
-        unscaledTime = false;
+        unscaledTime = true;
     }
 
     protected void addFinish(UITweener tw)
