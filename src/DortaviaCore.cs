@@ -17,4 +17,22 @@ public class DortaviaCore
 			anim.AddClip (s.clip, s.name);
 		}
 	}
+	public static bool RequestMessageQueueBool = true;
+	public static bool haveRoled = false;
+	public static bool haveRoled2 = false;
+	public static string timerNum1;
+	public static string timerNum2;
+	public static int reportId1 = 0;
+	public static int reportId2 = 0;
+	public static DortaviaSocketManager mainSocketManager;
+	public static bool byteArrayData_flag2;
+	public static VersionListVO packclientVersion;
+	public static VersionListVO clientVersion;
+	public static VersionListVO httpVersion;
+	public static PatchesVO patches;
+	public static bool noNeedUpdate = false;
+	public static bool isTest3 = false;
+	public static bool IsTest = false;
+	public static bool testHotUpdate = false;
+	public static bool useNewLuaLoader = false;
 }
