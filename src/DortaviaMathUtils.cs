@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using UnityEngine;
 
@@ -26,5 +27,13 @@ public class DortaviaMathUtils
 			}
 		}
 		return v;
+	}
+
+	public static string toPKGSize (int kb)
+	{
+		if (kb < 1024) {
+			return kb + "K";
+		}
+		return Math.Round (kb / 1024.0, 2) + "M";
 	}
 }
