@@ -7,6 +7,7 @@ public static class LuaBinder
 		L.BeginModule(null);
 		DortaviaDyMonoBehaviourWrap.Register(L);
 		DortaviaEventWrap.Register(L);
+		VersionListVOWrap.Register(L);
 		DortaviaSceneRenderManagerWrap.Register(L);
 		DortaviaCommandWrap.Register(L);
 		DortaviaManaBaseWrap.Register(L);

@@ -24,6 +24,21 @@ public class LuaTests
 	}
 
 	[Fact]
+	public void VersionListVOParsesAndAnswersFromLua ()
+	{
+		LuaScriptMgr mgr = Start (@"
+function vo()
+	local client, http = VersionListVO.New(true), VersionListVO(false)
+	client.APPVERSION = '1.0.0'
+	local ok = http:parserJson('{""app_version"":""1.2.0"",""cdns"":[""a.cdn"",""b.cdn""],""func_open"":""67,101"",""res_v"":5}')
+	http.res_v = http.res_v + 1
+	return ok, client.isInPack, http.isInPack, http:getCDN(1), http:getCDN(5), http.cdns.Length, http:isOpen(101), http:isOpen(68), client:check_app_version(http), http.res_v, (pcall(VersionListVO.New, 1))
+end");
+		Assert.Equal (new object[] { true, true, false, "b.cdn", "", 2.0, true, false, true, 6.0, false }, Call (mgr, "vo"));
+		mgr.Destroy ();
+	}
+
+	[Fact]
 	public void CommandsRunFromAppEventsAndFromLua ()
 	{
 		LuaScriptMgr mgr = Start (@"
