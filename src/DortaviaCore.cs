@@ -4,4 +4,5 @@ public class DortaviaCore
 	public static bool forcePC = false;
 	public static bool isTest2 = false;
 	public static bool eventDispatcher_float = false;
+	public static UnityEngine.Light light;
 }

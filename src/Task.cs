@@ -23,6 +23,9 @@ public class Task
 
 	public void Start ()
 	{
+		if (Running) {
+			return;
+		}
 		Running = true;
 		coroutine = TimeManager.Instance ().runCoroutine (run ());
 	}

@@ -519,7 +519,7 @@ namespace ElviLix
         dstIndex += subMeshRef.indexCount;
       }
 
-      targetMesh.SetTriangles(triangleIndices, subMeshId, calculateBounds: false);
+      targetMesh.SetTriangles(triangleIndices, subMeshId, false, baseVertexIndex);
       triangleIndices = null;
     }
 

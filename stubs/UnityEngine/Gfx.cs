@@ -4,6 +4,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+	public partial class Component
+	{
+		public new string name { get { return gameObject.name; } set { gameObject.name = value; } }
+	}
+
 	public partial class AudioClip : Object
 	{
 		public float length { get; set; }

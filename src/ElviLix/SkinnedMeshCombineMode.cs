@@ -1,0 +1,9 @@
+namespace ElviLix
+{
+	public enum SkinnedMeshCombineMode
+	{
+		SingleRenderer,
+		MultipleRenderers,
+		SingleRendererU3DImpl
+	}
+}
