@@ -187,4 +187,23 @@ public class DortaviaLoader : DortaviaDyMonoBehaviour
 	{
 		Dispose ();
 	}
+
+	private static int[] amrFrameBytes = { 12, 13, 15, 17, 19, 20, 26, 31, 5, 0, 0, 0, 0, 0, 0, 0 };
+
+	public AudioClip getAudio ()
+	{
+		if (bytes == null) {
+			return null;
+		}
+		string name = Path.GetFileNameWithoutExtension (localPath (resData.url));
+		if (bytes.Length > 44 && Encoding.ASCII.GetString (bytes, 0, 4) == "RIFF") {
+			int channels = BitConverter.ToInt16 (bytes, 22), bits = BitConverter.ToInt16 (bytes, 34);
+			return AudioClip.Create (name, (bytes.Length - 44) / (channels * bits / 8), channels, BitConverter.ToInt32 (bytes, 24), false);
+		}
+		int frames = 0;
+		for (int i = 6; i < bytes.Length; i += amrFrameBytes [(bytes [i] >> 3) & 15] + 1) {
+			frames++;
+		}
+		return AudioClip.Create (name, frames * 160, 1, 8000, false);
+	}
 }

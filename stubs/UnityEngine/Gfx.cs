@@ -11,7 +11,13 @@ namespace UnityEngine
 
 	public partial class AudioClip : Object
 	{
-		public float length { get; set; }
+		int samples, frequency;
+		public float length { get { return frequency > 0 ? (float)samples / frequency : 0f; } }
+
+		public static AudioClip Create (string name, int lengthSamples, int channels, int frequency, bool stream)
+		{
+			return new AudioClip { name = name, samples = lengthSamples, frequency = frequency };
+		}
 	}
 
 	public partial class AudioSource : Behaviour
