@@ -37,4 +37,5 @@ public class DortaviaCore
 	public static bool IsTest = false;
 	public static bool testHotUpdate = false;
 	public static bool useNewLuaLoader = false;
+	public static UnityEngine.Light light;
 }
