@@ -55,7 +55,7 @@ public static class DortaviaCallLuaTool
 
 	public static DortaviaSocketReceiveDataProxy callLuaReObject (string func, ByteArray b, string scene, System.Type t)
 	{
-		object[] r = callLua (func, b, scene);
-		return r == null || r.Length == 0 ? null : r [0] as DortaviaSocketReceiveDataProxy;
+		object[] r = callLua(func, b, scene);
+		return r == null || r.Length == 0 ? null : r[0] as DortaviaSocketReceiveDataProxy;
 	}
 }

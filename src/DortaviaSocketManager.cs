@@ -21,6 +21,7 @@ public class DortaviaSocketManager : DortaviaDyMonoBehaviour
 	private bool connected;
 	private int frameId;
 	private List<object> inbox = new List<object> ();
+	private DortaviaCommand command = new DortaviaCommand ();
 
 	public static void closeAll ()
 	{
@@ -196,6 +197,7 @@ public class DortaviaSocketManager : DortaviaDyMonoBehaviour
 		b.position = 0;
 		string name = ServerCodeCollection.getSocketEvent (code);
 		DortaviaSocketReceiveDataProxy proxy = ServerCodeCollection.invokeMethod (name, b);
+		command.receiveDataFromSocketEvent (new Notification (name, proxy), true);
 		if (proxy != null && DortaviaCore.byteArrayData_flag2) {
 			cacheRecSockets.Add (proxy);
 		}

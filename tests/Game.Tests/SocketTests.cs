@@ -193,6 +193,33 @@ public class SocketTests : IDisposable
 	}
 
 	[Fact]
+	public void LuaTablesRouteAndLuaCommandHearsPackets ()
+	{
+		LuaScriptMgr mgr = new LuaScriptMgr ();
+		mgr.lua.DoString (@"
+codes = { msgLua = 6 }
+Parsers = { msgLua = function(b, scene) seen = { b, scene } return proxy end }
+function setProxy(p) proxy = p end
+function check() return seen[1], seen[2], hits end
+hits = 0
+local c = DortaviaCommand.New()
+c:registerCommandLua({ execute = function(self, evt) hits = hits + 1 end }, 'socket')
+DortaviaCommand.registerEventCommand('msgEcho', c)");
+		ServerCodeCollection.addServerInterfaceLua (mgr.lua.GetTable ("codes"), "codes");
+		ServerCodeCollection.addParserServerCodeLua (mgr.lua.GetTable ("Parsers"), "Parsers");
+		DortaviaSocketReceiveDataProxy p = new DortaviaSocketReceiveDataProxy ();
+		mgr.CallLuaFunction ("setProxy", p);
+		ByteArray b = Reply (1);
+		Assert.Same (p, ServerCodeCollection.invokeMethod (ServerCodeCollection.getSocketEvent (6), b));
+		GameSocket.Instance ().connectGameSocket ("127.0.0.1", server.tcpPort);
+		Until (() => GameSocket.Instance ().isGameSocketConnect ());
+		GameSocket.Instance ().getGameSocket ().send (Echo ("x"));
+		Until (() => parser.got.Count == 1);
+		Assert.Equal (new object[] { b, "scene0", 1.0 }, mgr.CallLuaFunction ("check"));
+		mgr.Destroy ();
+	}
+
+	[Fact]
 	public void UnknownCodeRoutesNowhere ()
 	{
 		Assert.Equal ("", ServerCodeCollection.getSocketEvent (77));
