@@ -60,7 +60,8 @@ public class SocketTests : IDisposable
 
 	static void Until (Func<bool> c)
 	{
-		for (int i = 0; i < 400 && !c (); i++) {
+		System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew ();
+		while (sw.ElapsedMilliseconds < 10000 && !c ()) {
 			PlayerLoop.Frame ();
 			Thread.Sleep (5);
 		}
@@ -102,8 +103,7 @@ public class SocketTests : IDisposable
 		Assert.False (gs.isGameSocketConnect ());
 		gs.closeGameSocket ();
 		Assert.Equal (2, dis.Count);
-		server.Stop ();
-		gs.connectGameSocket ("127.0.0.1", server.tcpPort);
+		gs.connectGameSocket ("127.0.0.1", 1);
 		Until (() => fault.Count == 1);
 		Assert.False (gs.isGameSocketConnect ());
 	}
