@@ -67,7 +67,7 @@ function axis(es)
 	a.moveDir = 3
 	return a, a.moveVector.y, a.moveDir
 end");
-		new GameObject ("es").AddComponent<EventSystem> ();
+		EventSystem.current = new GameObject ("es").AddComponent<EventSystem> ();
 		object[] r = Call (mgr, "axis", EventSystem.current);
 		AxisEventData a = (AxisEventData)r [0];
 		Assert.Equal (new Vector2 (1, -2), a.moveVector);
