@@ -6,11 +6,14 @@ public static class LuaBinder
 	{
 		L.BeginModule(null);
 		DortaviaDyMonoBehaviourWrap.Register(L);
+		L.BeginClass(typeof(DortaviaDyComponent), typeof(DortaviaDyMonoBehaviour));
+		L.EndClass();
 		DortaviaEventWrap.Register(L);
 		VersionListVOWrap.Register(L);
 		DortaviaSceneRenderManagerWrap.Register(L);
 		DortaviaCommandWrap.Register(L);
 		DortaviaManaBaseWrap.Register(L);
+		DortaviaSceneLoaderWrap.Register(L);
 		L.BeginModule("UnityEngine");
 		L.BeginModule("EventSystems");
 		UnityEngine_EventSystems_AxisEventDataWrap.Register(L);

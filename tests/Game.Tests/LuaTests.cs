@@ -39,6 +39,23 @@ end");
 	}
 
 	[Fact]
+	public void SceneLoaderLoadsFromLuaAndReportsToLuaListener ()
+	{
+		LuaScriptMgr mgr = Start (@"
+got = {}
+LuaDataProxy = { callFunc_event = function(id, index, sign) local e = DortaviaEvent.getCurrEvent(index) got[#got + 1] = id .. e.name end }
+function loadScene(res)
+	local l = DortaviaSceneLoader.New()
+	l:addEventListener('onCompleteEvent', 7, 'scene_x')
+	l:load(res)
+end");
+		Call (mgr, "loadScene", new ResTempData { url = "scene1" });
+		PlayerLoop.Run (10);
+		Assert.Equal ("7onCompleteEvent", mgr.lua.DoString ("return table.concat(got, ',')") [0]);
+		mgr.Destroy ();
+	}
+
+	[Fact]
 	public void CommandsRunFromAppEventsAndFromLua ()
 	{
 		LuaScriptMgr mgr = Start (@"
