@@ -311,4 +311,12 @@ public class DortaviaHttp : DortaviaDyMonoBehaviour
 		httpURL = url;
 		SendHttpThreadPool.add (this);
 	}
+
+	public WWWForm getForm (){
+		return form;
+	}
+
+	public string getURL (){
+		return httpURL;
+	}
 }

@@ -1,0 +1,7 @@
+namespace dortavia
+{
+	public interface IJsonSerializer
+	{
+		string Serialize (object obj);
+	}
+}

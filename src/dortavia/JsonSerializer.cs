@@ -1,0 +1,10 @@
+namespace dortavia
+{
+	public class JsonSerializer : IJsonSerializer
+	{
+		public string Serialize (object obj)
+		{
+			return System.Text.Json.JsonSerializer.Serialize (obj, obj.GetType ());
+		}
+	}
+}
