@@ -103,4 +103,6 @@ public class DortaviaDyMonoBehaviour : IRequestMessageQueue
 		eventDis.removeAllEventListener ();
 		EventDispatcherCache.delEvt (eventDis);
 	}
+
+	public ResTempData resData;
 }

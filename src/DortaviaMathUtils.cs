@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -27,5 +28,13 @@ public class DortaviaMathUtils
 			sorted.Add(k, dict[k]);
 		}
 		return sorted;
+	}
+
+	public static string toPKGSize (int kb)
+	{
+		if (kb < 1024) {
+			return kb + "K";
+		}
+		return Math.Round (kb / 1024.0, 2) + "M";
 	}
 }
