@@ -1,4 +1,4 @@
-// Stand-in for Unity's WWW and WWWForm over HttpClient: a worker sends the request, the player loop waits on isDone.
+// Stand-in for Unity's WWW, WWWForm and UnityWebRequest.Post(url, WWWForm) over HttpClient: a worker sends the request, the player loop waits on isDone.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -117,6 +117,22 @@ namespace UnityEngine
 		public void Dispose ()
 		{
 			cancel.Cancel ();
+		}
+	}
+}
+
+namespace UnityEngine.Networking
+{
+	public partial class UnityWebRequest
+	{
+		public static UnityWebRequest Post (string url, WWWForm form)
+		{
+			byte[] data = form.data;
+			UnityWebRequest r = new UnityWebRequest (url, kHttpVerbPOST, new DownloadHandlerBuffer (), data.Length == 0 ? null : new UploadHandlerRaw (data));
+			foreach (KeyValuePair<string, string> h in form.headers) {
+				r.SetRequestHeader (h.Key, h.Value);
+			}
+			return r;
 		}
 	}
 }
