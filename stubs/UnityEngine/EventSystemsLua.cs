@@ -1,13 +1,6 @@
 // Stands in for Unity's EventSystems axis-event types that the Lua wrapper AxisEventData uses.
 namespace UnityEngine.EventSystems
 {
-	public partial class BaseEventData
-	{
-		public BaseEventData (EventSystem eventSystem)
-		{
-		}
-	}
-
 	public partial class AxisEventData : BaseEventData
 	{
 		public Vector2 moveVector { get; set; }
@@ -15,16 +8,6 @@ namespace UnityEngine.EventSystems
 
 		public AxisEventData (EventSystem eventSystem) : base (eventSystem)
 		{
-		}
-	}
-
-	public partial class EventSystem : MonoBehaviour
-	{
-		public static EventSystem current { get; set; }
-
-		void OnEnable ()
-		{
-			current = this;
 		}
 	}
 
