@@ -10,44 +10,46 @@ namespace UnityEngine
 {
 	public partial class WWWForm
 	{
-		readonly List<string[]> fields = new List<string[]> ();
-		readonly List<object[]> files = new List<object[]> ();
+		readonly List<object[]> parts = new List<object[]> ();
 		readonly string boundary = "----UnityForm" + Guid.NewGuid ().ToString ("N");
+		bool containsFiles;
 
 		public void AddField (string fieldName, string value)
 		{
-			fields.Add (new string[] { fieldName, value });
+			parts.Add (new object[] { fieldName, value ?? "", null, null });
 		}
 
 		public void AddBinaryData (string fieldName, byte[] contents, string fileName = null, string mimeType = null)
 		{
-			files.Add (new object[] { fieldName, contents, fileName, mimeType ?? "application/octet-stream" });
+			containsFiles = true;
+			parts.Add (new object[] { fieldName, contents, fileName, mimeType ?? "application/octet-stream" });
 		}
 
 		public Dictionary<string, string> headers {
 			get {
 				Dictionary<string, string> h = new Dictionary<string, string> ();
-				h ["Content-Type"] = files.Count > 0 ? "multipart/form-data; boundary=\"" + boundary + "\"" : "application/x-www-form-urlencoded";
+				h ["Content-Type"] = containsFiles ? "multipart/form-data; boundary=\"" + boundary + "\"" : "application/x-www-form-urlencoded";
 				return h;
 			}
 		}
 
 		public byte[] data {
 			get {
-				if (files.Count == 0) {
+				if (!containsFiles) {
 					List<string> pairs = new List<string> ();
-					foreach (string[] f in fields) {
-						pairs.Add (Uri.EscapeDataString (f [0]) + "=" + Uri.EscapeDataString (f [1] ?? ""));
+					foreach (object[] p in parts) {
+						pairs.Add (Uri.EscapeDataString ((string)p [0]) + "=" + Uri.EscapeDataString ((string)p [1]));
 					}
 					return Encoding.UTF8.GetBytes (string.Join ("&", pairs));
 				}
 				MemoryStream ms = new MemoryStream ();
-				foreach (string[] f in fields) {
-					write (ms, "--" + boundary + "\r\nContent-Type: text/plain; charset=\"utf-8\"\r\nContent-Disposition: form-data; name=\"" + f [0] + "\"\r\n\r\n" + f [1] + "\r\n");
-				}
-				foreach (object[] f in files) {
-					write (ms, "--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + f [0] + "\"; filename=\"" + f [2] + "\"\r\nContent-Type: " + f [3] + "\r\n\r\n");
-					byte[] b = (byte[])f [1];
+				foreach (object[] p in parts) {
+					if (p [3] == null) {
+						write (ms, "--" + boundary + "\r\nContent-Type: text/plain; charset=\"utf-8\"\r\nContent-Disposition: form-data; name=\"" + p [0] + "\"\r\n\r\n" + p [1] + "\r\n");
+						continue;
+					}
+					write (ms, "--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + p [0] + "\"; filename=\"" + p [2] + "\"\r\nContent-Type: " + p [3] + "\r\n\r\n");
+					byte[] b = (byte[])p [1];
 					ms.Write (b, 0, b.Length);
 					write (ms, "\r\n");
 				}

@@ -67,4 +67,92 @@ public class HttpTests
 		d.game.serverId = "s1";
 		Assert.Equal ("{\"url\":[\"http://127.0.0.1/a\"],\"socket\":[],\"game\":{\"projectId\":\"7\",\"projectName\":null,\"projectVersion\":null,\"channelId\":null,\"channelVersion\":null,\"userId\":null,\"serverId\":\"s1\"}}", d.Serialize ());
 	}
+
+	static int ClosedPort ()
+	{
+		System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener (System.Net.IPAddress.Loopback, 0);
+		l.Start ();
+		int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop ();
+		return port;
+	}
+
+	[Fact]
+	public void HttpPostsFieldsBinaryAndFilesWithProgressThenFailsAndStops ()
+	{
+		StandInServer s = Serve ();
+		DortaviaHttp http = new DortaviaHttp ();
+		List<DortaviaEvent> got = Listen (http);
+		List<DortaviaEvent> progress = new List<DortaviaEvent> ();
+		http.addEventListener (DortaviaEventEnum.onProgressEvent, progress.Add);
+		http.AddField ("a", "1");
+		http.AddBinaryData ("pic", new byte[3], "p.png");
+		http.AddFilePath ("doc", Path.Combine (s.folder, "ver.txt"), "v.txt");
+		http.post (s.url + "up");
+		DortaviaEvent e = Wait (got);
+		Assert.Equal (DortaviaEventEnum.onCompleteEvent, e.name);
+		Assert.Equal ("a=1\npic=p.png:3\nlocal=ch\ndoc=v.txt:2\n", e.data);
+		Assert.NotEmpty (progress);
+		got.Clear ();
+		http.AddField ("a", "2");
+		http.post ("http://127.0.0.1:" + ClosedPort () + "/up");
+		e = Wait (got);
+		Assert.Equal (DortaviaEventEnum.onErrorEvent, e.name);
+		Assert.Contains ("refused", (string)e.data);
+		got.Clear ();
+		http.post (s.url + "up");
+		http.stop ();
+		PlayerLoop.Run (20);
+		Assert.Empty (got);
+		s.Stop ();
+	}
+
+	[Fact]
+	public void HttpSendsSameFormFromWorkerThread ()
+	{
+		StandInServer s = Serve ();
+		DortaviaHttp http = new DortaviaHttp ();
+		List<DortaviaEvent> got = Listen (http);
+		http.AddField ("t", "x y");
+		http.sendPostByThread (s.url + "t");
+		Assert.Equal ("t=x y\n", Wait (got).data);
+		s.Stop ();
+	}
+
+	[Fact]
+	public void StartupReportPostsOnPhoneOnlyForNewerIdsAndSavesIt ()
+	{
+		StandInServer s = Serve ();
+		Application.platform = RuntimePlatform.Android;
+		DortaviaVer.report_url = s.url + "report";
+		DortaviaLuaIO.isFirstInstall = true;
+		DortaviaCore.haveRoled = false;
+		DortaviaCore.reportId1 = 4;
+		GameReport.gameReportData ("5");
+		GameReport.gameReportData ("3");
+		for (int i = 0; i < 500 && s.posts.Count == 0; i++) {
+			PlayerLoop.Frame ();
+			Thread.Sleep (2);
+		}
+		PlayerLoop.Run (20);
+		DortaviaLuaIO.isFirstInstall = false;
+		DortaviaVer.report_url = string.Empty;
+		string post;
+		Assert.True (s.posts.TryDequeue (out post));
+		Assert.Empty (s.posts);
+		Dictionary<string, string> f = new Dictionary<string, string> ();
+		foreach (string line in post.Split ('\n')) {
+			string[] kv = line.Split ('=', 2);
+			if (kv.Length == 2)
+				f [kv [0]] = kv [1];
+		}
+		Assert.StartsWith ("/report", post);
+		Assert.Equal ("5", f ["state"]);
+		Assert.Equal ("02:00:00:00:00:00", f ["mac"]);
+		Assert.Equal ("1280,720", f ["resolution"]);
+		Assert.Equal (DortaviaLuaUtil.md5 (f ["time"] + DortaviaVer.productid + f ["mac"] + "REPORT_SIGN_SALT"), f ["verifyKey"]);
+		Assert.Equal ("ch", f ["local"]);
+		Assert.Contains ("\"reportId1\":5", SharedObject.getValue (GameSaveData.gameInfo_key2, GameSaveData.gameInfo_key));
+		s.Stop ();
+	}
 }

@@ -166,4 +166,81 @@ public class UtilTests
 		Assert.Same (a, EventDispatcherCache.getEvt ());
 		DortaviaEvent.flag2 = false;
 	}
+
+	static void FreshLoad ()
+	{
+		GameSaveData.uid = "";
+		GameSaveData.firstSaveDataBool = false;
+		GameSaveData.clear_cache_custom_dict ();
+		SharedObject.gameInfo_c = null;
+		DortaviaCore.haveRoled = DortaviaCore.haveRoled2 = false;
+		DortaviaCore.timerNum1 = DortaviaCore.timerNum2 = null;
+		DortaviaCore.reportId1 = DortaviaCore.reportId2 = 0;
+		PlayerPrefs.Reload ();
+		GameSaveData.parser1 ();
+	}
+
+	[Fact]
+	public void PlayerIdentityReadsBothFormsPersistsAndResetsOnNewVersion ()
+	{
+		Engine.Fresh ();
+		DortaviaVer.reportVersion = "1.0.0";
+		SharedObject.setValue (GameSaveData.gameInfo_key2, GameSaveData.gameInfo_key, "u7@1#0@1.0.0@100@200@3@4");
+		FreshLoad ();
+		Assert.Equal ("u7", GameSaveData.uid);
+		Assert.True (DortaviaCore.haveRoled);
+		Assert.False (DortaviaCore.haveRoled2);
+		Assert.Equal ("200", DortaviaCore.timerNum2);
+		Assert.Equal (4, DortaviaCore.reportId2);
+		Assert.False (GameSaveData.firstSaveDataBool);
+		GameSaveData.sharedObject_put ("nick", "bob");
+		GameSaveData.sharedObject_put ("gone", "x");
+		GameSaveData.save2 ("u8", true, true);
+		GameSaveData.save3 ("1", "300");
+		GameSaveData.sharedObject_rem ("gone");
+		GameSaveData.save ();
+		FreshLoad ();
+		Assert.Equal ("u8", GameSaveData.uid);
+		Assert.True (DortaviaCore.haveRoled2);
+		Assert.Equal ("300", DortaviaCore.timerNum1);
+		Assert.Equal (3, DortaviaCore.reportId1);
+		Assert.Equal ("bob", GameSaveData.sharedObject_get ("nick"));
+		Assert.Equal ("", GameSaveData.sharedObject_get ("gone"));
+		DortaviaVer.reportVersion = "2.0.0";
+		FreshLoad ();
+		DortaviaVer.reportVersion = "1.0.0";
+		Assert.True (GameSaveData.firstSaveDataBool);
+		Assert.Equal ("", GameSaveData.uid);
+		Assert.False (DortaviaCore.haveRoled);
+		Assert.Contains ("\"app\":\"2.0.0\"", SharedObject.getValue (GameSaveData.gameInfo_key2, GameSaveData.gameInfo_key));
+		GameSaveData.clear_cache_custom_dict ();
+	}
+
+	[Fact]
+	public void FilesAreWrittenReadListedCopiedAndDeleted ()
+	{
+		string root = Engine.Fresh ();
+		string a = root + "/d/a.txt";
+		DortaviaIO.CreateFile (a, "123456789");
+		DortaviaIO.CreateFile (a, "more", true);
+		Assert.True (DortaviaIO.exitFile (a));
+		Assert.Equal ("123456789\nmore\n", DortaviaIO.LoadFile (a));
+		Assert.Equal (15, DortaviaIO.getFileSize (a));
+		DortaviaIO.CreateFileByByte (root + "/d/sub/b.bin", new byte[2048]);
+		Assert.Equal (2, DortaviaIO.getFileSizeByK (root + "/d/sub/b.bin"));
+		Assert.Equal (2, DortaviaIO.getAllFile (root + "/d").Count);
+		Assert.Single (DortaviaIO.getAllFile (root + "/d", ".txt"));
+		Assert.Single (DortaviaIO.getAllDirectory (root + "/d"));
+		DortaviaIO.CopyDirectory (root + "/d", root + "/e");
+		Assert.True (DortaviaIO.exitFile (root + "/e/a.txt"));
+		Assert.False (DortaviaIO.exitFile (root + "/e/sub/b.bin"));
+		DortaviaIO.copyFile (root + "/d/sub/b.bin", root + "/f/b.bin");
+		Assert.Equal (new byte[2048], DortaviaIO.readFileByte (root + "/f/b.bin"));
+		System.IO.File.WriteAllText (root + "/c.txt", "123456789");
+		Assert.Equal ("cbf43926", DortaviaIO.getFileCRC (root + "/c.txt"));
+		Assert.True (DortaviaIO.DeleteFile (a));
+		Assert.False (DortaviaIO.DeleteFile (a));
+		DortaviaIO.DeleteDir (root + "/d");
+		Assert.False (DortaviaIO.exitDir (root + "/d"));
+	}
 }
