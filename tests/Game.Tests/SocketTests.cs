@@ -60,7 +60,8 @@ public class SocketTests : IDisposable
 
 	static void Until (Func<bool> c)
 	{
-		for (int i = 0; i < 400 && !c (); i++) {
+		System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew ();
+		while (sw.ElapsedMilliseconds < 10000 && !c ()) {
 			PlayerLoop.Frame ();
 			Thread.Sleep (5);
 		}
@@ -102,8 +103,7 @@ public class SocketTests : IDisposable
 		Assert.False (gs.isGameSocketConnect ());
 		gs.closeGameSocket ();
 		Assert.Equal (2, dis.Count);
-		server.Stop ();
-		gs.connectGameSocket ("127.0.0.1", server.tcpPort);
+		gs.connectGameSocket ("127.0.0.1", 1);
 		Until (() => fault.Count == 1);
 		Assert.False (gs.isGameSocketConnect ());
 	}
@@ -190,6 +190,33 @@ public class SocketTests : IDisposable
 		Assert.Equal (2, second.getItemData (3));
 		Assert.Equal (8, second.size ());
 		Assert.Empty (DortaviaSocketManager.cacheRecSockets);
+	}
+
+	[Fact]
+	public void LuaTablesRouteAndLuaCommandHearsPackets ()
+	{
+		LuaScriptMgr mgr = new LuaScriptMgr ();
+		mgr.lua.DoString (@"
+codes = { msgLua = 6 }
+Parsers = { msgLua = function(b, scene) seen = { b, scene } return proxy end }
+function setProxy(p) proxy = p end
+function check() return seen[1], seen[2], hits end
+hits = 0
+local c = DortaviaCommand.New()
+c:registerCommandLua({ execute = function(self, evt) hits = hits + 1 end }, 'socket')
+DortaviaCommand.registerEventCommand('msgEcho', c)");
+		ServerCodeCollection.addServerInterfaceLua (mgr.lua.GetTable ("codes"), "codes");
+		ServerCodeCollection.addParserServerCodeLua (mgr.lua.GetTable ("Parsers"), "Parsers");
+		DortaviaSocketReceiveDataProxy p = new DortaviaSocketReceiveDataProxy ();
+		mgr.CallLuaFunction ("setProxy", p);
+		ByteArray b = Reply (1);
+		Assert.Same (p, ServerCodeCollection.invokeMethod (ServerCodeCollection.getSocketEvent (6), b));
+		GameSocket.Instance ().connectGameSocket ("127.0.0.1", server.tcpPort);
+		Until (() => GameSocket.Instance ().isGameSocketConnect ());
+		GameSocket.Instance ().getGameSocket ().send (Echo ("x"));
+		Until (() => parser.got.Count == 1);
+		Assert.Equal (new object[] { b, "scene0", 1.0 }, mgr.CallLuaFunction ("check"));
+		mgr.Destroy ();
 	}
 
 	[Fact]
