@@ -94,6 +94,11 @@ public class HttpTests
 		Assert.Equal ("a=1\npic=p.png:3\nlocal=ch\ndoc=v.txt:2\n", e.data);
 		Assert.NotEmpty (progress);
 		got.Clear ();
+		http.AddHeader ("Content-Type", "multipart/form-data");
+		http.AddField ("b", "2");
+		http.post (s.url + "up");
+		Assert.Equal ("b=2\nlocal=ch\nfile=:0\n", Wait (got).data);
+		got.Clear ();
 		http.AddField ("a", "2");
 		http.post ("http://127.0.0.1:" + ClosedPort () + "/up");
 		e = Wait (got);
