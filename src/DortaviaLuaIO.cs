@@ -1,5 +1,6 @@
 public class DortaviaLuaIO
 {
+	public static bool isFirstInstall = false;
 	public static int loadServerListError;
 
 	private static bool on (string flag)

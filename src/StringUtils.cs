@@ -13,6 +13,7 @@ public class StringUtils
 		int i = s.IndexOf ("://");
 		string head = i < 0 ? string.Empty : s.Substring (0, i + 3);
 		string rest = i < 0 ? s : s.Substring (i + 3);
+		rest = rest.Replace ("\r", string.Empty).Replace ("\n", string.Empty);
 		while (rest.Contains ("//")) {
 			rest = rest.Replace ("//", "/");
 		}

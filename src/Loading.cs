@@ -1,0 +1,110 @@
+using System;
+using System.IO;
+using LuaInterface;
+using UnityEngine;
+
+public class Loading : DortaviaDyMonoBehaviour
+{
+	public static Loading instance;
+	public static bool isFirstInstall;
+	public Loading1 ld1;
+	public Loading4 ld4;
+	private DortaviaLoader loader;
+	private int confIndex;
+
+	public Loading ()
+	{
+		instance = this;
+		ld1 = new Loading1 ();
+		ld1.loading = this;
+		ld4 = new Loading4 ();
+		ld4.loading = this;
+	}
+
+	public static bool getProgressBool ()
+	{
+		return GameMain.Instance () != null;
+	}
+
+	public static void removeAllCache ()
+	{
+		DortaviaIO.DeleteDir (DortaviaServices.cacheFold, false);
+	}
+
+	public void start ()
+	{
+		DortaviaLang.Init ();
+		DortaviaServices.cacheFold = DortaviaLuaUtil.getCachePath ();
+		DortaviaCore.packclientVersion = new VersionListVO (true);
+		DortaviaCore.packclientVersion.parser ((Resources.Load ("version", typeof(TextAsset)) as TextAsset).ToString ());
+		DortaviaCore.clientVersion = new VersionListVO (false);
+		isFirstInstall = !File.Exists (VersionListVO.cachePath ());
+		if (!isFirstInstall) {
+			DortaviaCore.clientVersion.parser (File.ReadAllText (VersionListVO.cachePath ()));
+		}
+		if (DortaviaCore.clientVersion.APPVERSION != DortaviaCore.packclientVersion.APPVERSION) {
+			DortaviaCore.clientVersion = new VersionListVO (false);
+			DortaviaCore.clientVersion.APPVERSION = DortaviaCore.packclientVersion.APPVERSION;
+		}
+		loadHttpVersion ();
+	}
+
+	private void loadHttpVersion (params object[] args)
+	{
+		string[] urls = DortaviaCore.packclientVersion.clientConf_a;
+		loader = new DortaviaLoader ();
+		loader.addEventListener (DortaviaEventEnum.onCompleteEvent, onHttpVersion);
+		loader.addEventListener (DortaviaEventEnum.onErrorEvent, onHttpVersionError);
+		ResTempData d = DortaviaUITools.createDeleteData ();
+		d.url = urls [confIndex % urls.Length] + "?" + UnityEngine.Random.Range (1, 10000);
+		d.type = U3dObjectEnum.TextAsset_t;
+		d.checkURLBool = false;
+		loader.load (d);
+	}
+
+	private void onHttpVersionError (DortaviaEvent evt)
+	{
+		loader.disposeAndDelCache ();
+		confIndex++;
+		setTimeout (loadHttpVersion, 1f, "Loading");
+	}
+
+	private void onHttpVersion (DortaviaEvent evt)
+	{
+		VersionListVO v = new VersionListVO (false);
+		if (!v.parserJson (loader.getText ())) {
+			onHttpVersionError (evt);
+			return;
+		}
+		loader.disposeAndDelCache ();
+		DortaviaCore.httpVersion = v;
+		DortaviaServices.serverListURL = v.gam_server_list;
+		DortaviaServices.serverListURL2 = Path.ChangeExtension (v.gam_server_list, ".json");
+		ld1.init ();
+	}
+
+	public void setLabelText (string s, bool b = false, string s2 = "")
+	{
+		if (DortaviaUIRoot.root != null) {
+			DortaviaUIRoot.root.getUILoading ().label = s;
+		}
+	}
+
+	public void setBarValue (float v, bool b = false)
+	{
+		if (DortaviaUIRoot.root != null) {
+			DortaviaUIRoot.root.getUILoading ().barValue = v;
+		}
+	}
+
+	public void enterGame ()
+	{
+		DortaviaLuaInit.Instance.RegisterFunc ();
+		DortaviaEngConfig.luaInit = true;
+		try {
+			LuaScriptMgr.Instance.lua.DoString ("require 'GameMMLua'", "Loading");
+		} catch (LuaException e) {
+			DortaviaDebug.LogError ("enterGame", e.Message);
+		}
+	}
+}
