@@ -45,4 +45,11 @@ public class StringUtils
 		}
 		return url.Substring (url.LastIndexOfAny (new char[] { '/', '\\' }) + 1);
 	}
+
+	public static int cache_str_len = 1000;
+
+	public static bool isChinaChar (string str)
+	{
+		return System.Text.RegularExpressions.Regex.IsMatch (str, "[\u4e00-\u9fa5]");
+	}
 }
