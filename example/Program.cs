@@ -15,7 +15,12 @@ public static class Program
 		Application.platform = RuntimePlatform.WindowsPlayer;
 		int frames = args.Length > 0 ? int.Parse (args [0]) : 3000;
 		new GameObject ("GameMain").AddComponent<GameMain> ();
-		int ran = PlayerLoop.Run (frames);
+		int ran = 0;
+		while (ran < frames && !PlayerLoop.quitting) {
+			PlayerLoop.Frame ();
+			ran++;
+			System.Threading.Thread.Sleep ((int)(Time.step * 1000));
+		}
 		if (!PlayerLoop.quitting) {
 			Application.Quit ();
 			PlayerLoop.Frame ();

@@ -21,4 +21,8 @@ public class DortaviaLuaUtil
 		}
 		return sb.ToString ();
 	}
+
+	public static bool IsWifi {
+		get { return Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork; }
+	}
 }

@@ -1,0 +1,7 @@
+public class SDKEventManager
+{
+	public static void AppflyerTrackSelfDefine (string eventName)
+	{
+		DortaviaDebug.Log ("AppsFlyer", eventName);
+	}
+}
