@@ -5,6 +5,13 @@ public class StringUtils
 		return str.Split (c);
 	}
 
+	public static int cache_str_len = 1000;
+
+	public static bool isChinaChar (string str)
+	{
+		return System.Text.RegularExpressions.Regex.IsMatch (str, "[\u4e00-\u9fa5]");
+	}
+
 	public static string remove2Line (string s)
 	{
 		if (s == null) {
@@ -13,7 +20,6 @@ public class StringUtils
 		int i = s.IndexOf ("://");
 		string head = i < 0 ? string.Empty : s.Substring (0, i + 3);
 		string rest = i < 0 ? s : s.Substring (i + 3);
-		rest = rest.Replace ("\r", string.Empty).Replace ("\n", string.Empty);
 		while (rest.Contains ("//")) {
 			rest = rest.Replace ("//", "/");
 		}
@@ -44,12 +50,5 @@ public class StringUtils
 			url = url.Substring (0, q);
 		}
 		return url.Substring (url.LastIndexOfAny (new char[] { '/', '\\' }) + 1);
-	}
-
-	public static int cache_str_len = 1000;
-
-	public static bool isChinaChar (string str)
-	{
-		return System.Text.RegularExpressions.Regex.IsMatch (str, "[\u4e00-\u9fa5]");
 	}
 }
