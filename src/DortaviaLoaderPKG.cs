@@ -38,6 +38,7 @@ public class DortaviaLoaderPKG : DortaviaDyComponent,ElviLix.IUpdateListener
         UpdateManager.instan.FileName = _sname;
         UpdateManager.instan.UpdateListener = this;
         UpdateManager.instan.Crc = resData.crc;
+        UpdateManager.instan.isEXP = resData.isEXP;
         UpdateManager.instan.StartDownload();
     }
     public void stop()

@@ -14,4 +14,14 @@ public class DortaviaUIRoot : MonoBehaviour
 		root = this;
 		DortaviaCore.uiRoot = this;
 	}
+
+	private UILoading uiLoading;
+
+	public UILoading getUILoading ()
+	{
+		if (uiLoading == null) {
+			uiLoading = gameObject.AddComponent<UILoading> ();
+		}
+		return uiLoading;
+	}
 }

@@ -1899,6 +1899,11 @@ public class Loading1 : DortaviaDyMonoBehaviour
 		DortaviaLuaIO.gameFullBehaviourReport(GameCustomBehaviourEventContants.behEvt_enterGame, "Loading1.loadServerListEnd22", string.Empty, string.Empty);
 		DortaviaDyMonoBehaviour.trace("loadServerList suc22");
 		clearSetTimeout(serverlist_time_n);
+		if (serverlist_loadn <= 3)
+		{
+			unzipServerList();
+			return;
+		}
 		loadServerListEnd3(null);
 	}
 

@@ -18,6 +18,7 @@ namespace ElviLix
 		private string _crc;
 
 		private string downfileCrc;
+		public bool isEXP;
 
 		private static GameObject m_GameObject;
 
@@ -372,15 +373,18 @@ namespace ElviLix
 			m_CurrentStream = new FileStream(patch, FileMode.Open, FileAccess.Read);
 			
 			CRC32 crc32 = new CRC32();
+			System.Security.Cryptography.MD5 md5 = System.Security.Cryptography.MD5.Create();
 			int bytesRead;
 			while ((bytesRead = m_CurrentStream.Read(bytes, 0, size)) > 0)
 			{
 				crc32.Update(bytes, bytesRead);
+				md5.TransformBlock(bytes, 0, bytesRead, null, 0);
 				yield return null;
 			}
 			m_CurrentStream.Close();
 			m_CurrentStream = null;
-			downfileCrc = crc32.Final();
+			md5.TransformFinalBlock(bytes, 0, 0);
+			downfileCrc = isEXP ? BitConverter.ToString(md5.Hash).Replace("-", "") : crc32.Final();
 		}
 
 		private void CreateFile(string path)

@@ -41,7 +41,7 @@ public class XCurlDownloader : MonoBehaviour
 		void OnStartPatchCrc ();
 	}
 
-	const int CURLE_COULDNT_RESOLVE_HOST = 6, CURLE_COULDNT_CONNECT = 7, CURLE_HTTP_RETURNED_ERROR = 22, CURLE_OPERATION_TIMEDOUT = 28, CURLE_RECV_ERROR = 56;
+	const int WRITE_ERROR = 12, CURLE_COULDNT_RESOLVE_HOST = 6, CURLE_COULDNT_CONNECT = 7, CURLE_HTTP_RETURNED_ERROR = 22, CURLE_OPERATION_TIMEDOUT = 28, CURLE_RECV_ERROR = 56;
 	static readonly HttpClient client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
 	public IListener Listener;
 	public string Crc;
@@ -130,16 +130,20 @@ public class XCurlDownloader : MonoBehaviour
 						if (http == 200)
 							have = 0;
 						long total = have + (res.Content.Headers.ContentLength ?? 0);
+						curl = WRITE_ERROR;
 						Directory.CreateDirectory (Path.GetDirectoryName (Path.GetFullPath (tmp)));
 						using (FileStream fs = new FileStream (tmp, have > 0 ? FileMode.Append : FileMode.Create, FileAccess.Write))
 						using (Stream s = await res.Content.ReadAsStreamAsync (t.Token)) {
+							curl = 0;
 							byte[] buf = new byte[65536];
 							Stopwatch sw = Stopwatch.StartNew ();
 							long cur = have, mark = have;
 							int n;
 							while ((n = await s.ReadAsync (buf, 0, buf.Length, t.Token)) > 0) {
 								t.CancelAfter (Math.Max (timeout, 1) * 1000);
+								curl = WRITE_ERROR;
 								fs.Write (buf, 0, n);
+								curl = 0;
 								cur += n;
 								if (sw.ElapsedMilliseconds >= 200 || cur >= total) {
 									long delta = cur - mark, speed = delta * 1000 / Math.Max (sw.ElapsedMilliseconds, 1), c2 = cur;
@@ -167,7 +171,7 @@ public class XCurlDownloader : MonoBehaviour
 				error = e.Message;
 				int c1 = curl, h1 = http;
 				post (l => l.OnError (id, c1, h1));
-				if (curl == CURLE_HTTP_RETURNED_ERROR || attempt >= retries) {
+				if (curl == CURLE_HTTP_RETURNED_ERROR || curl == WRITE_ERROR || attempt >= retries) {
 					end (id);
 					return;
 				}
