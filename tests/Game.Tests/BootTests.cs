@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using Server;
 using UnityEngine;
 using Xunit;
@@ -95,5 +96,52 @@ public class BootTests
 		List<DortaviaEvent> done = Download ("http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port + "/a.bin", Path.Combine (Engine.Fresh (), "a.bin"), null);
 		Assert.Equal ("", done [0].data2);
 		l.Stop ();
+	}
+
+	static void Pkg (string path, params string[] entries)
+	{
+		using (FileStream fs = File.Create (path)) {
+			for (int i = 0; i < entries.Length; i += 2) {
+				byte[] b = Encoding.UTF8.GetBytes (entries [i + 1]);
+				byte[] h = Encoding.UTF8.GetBytes (b.Length + " " + entries [i] + "\n");
+				fs.Write (h, 0, h.Length);
+				fs.Write (b, 0, b.Length);
+			}
+		}
+	}
+
+	static void Merge (bool compile)
+	{
+		List<DortaviaEvent> done = new List<DortaviaEvent> ();
+		RequestMessageQueue q = new RequestMessageQueue (null);
+		q.queueFun = (f, o) => done.Add (null);
+		UnBytesThread t = new UnBytesThread { completeCall = q };
+		if (compile) {
+			t.run2 ();
+		} else {
+			t.run1 ();
+		}
+		Run (done);
+		t.killThread ();
+	}
+
+	[Fact]
+	public void LuaInALaterPkgReplacesTheOneFromLuaZip ()
+	{
+		string root = Directory.CreateDirectory (Engine.Fresh ()).FullName;
+		string p0 = Path.Combine (root, "0_1.pkg"), p1 = Path.Combine (root, "1.pkg");
+		Pkg (p0, "ui/main.lua", "return 1", "ui/a.assetbundle", "UnityFS");
+		Pkg (p1, "ui/main.lua", "return 2");
+		UpdateVerControl.parser (new FileInfo (p0), true, false);
+		UpdateVerControl.parser (new FileInfo (p1));
+		DortaviaLuaInit.luacache ["ui.main"] = Encoding.UTF8.GetBytes ("return 0");
+		Merge (false);
+		Assert.Equal ("return 2", Encoding.UTF8.GetString (DortaviaLuaInit.luacache ["ui.main"]));
+		new LuaScriptMgr ();
+		Merge (true);
+		Assert.Equal (2.0, LuaScriptMgr.Instance.lua.DoString ("return require 'ui.main'") [0]);
+		DortaviaLuaInit.luacache.Clear ();
+		DortaviaLuaInit.luacacheNew.Clear ();
+		LuaScriptMgr.Instance.Destroy ();
 	}
 }
