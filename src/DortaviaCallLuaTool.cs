@@ -52,4 +52,10 @@ public static class DortaviaCallLuaTool
 			callLua("LuaDataProxy.removeByIdFromCS", id);
 		}
 	}
+
+	public static DortaviaSocketReceiveDataProxy callLuaReObject (string func, ByteArray b, string scene, System.Type t)
+	{
+		object[] r = callLua (func, b, scene);
+		return r == null || r.Length == 0 ? null : r [0] as DortaviaSocketReceiveDataProxy;
+	}
 }

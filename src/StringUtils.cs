@@ -5,6 +5,13 @@ public class StringUtils
 		return str.Split (c);
 	}
 
+	public static int cache_str_len = 1000;
+
+	public static bool isChinaChar (string str)
+	{
+		return System.Text.RegularExpressions.Regex.IsMatch (str, "[\u4e00-\u9fa5]");
+	}
+
 	public static string remove2Line (string s)
 	{
 		if (s == null) {

@@ -10,6 +10,8 @@ public class ThreadBase : IRequestMessage
 	{
 		if (logCall != null) {
 			logCall.push (new RequestMessage (this, DortaviaDebug.join (args)));
+		} else {
+			DortaviaDebug.Log (args);
 		}
 	}
 

@@ -16,6 +16,8 @@ public class ThreadManager
 	{
 	}
 
+	public WriteLogThread writeLogThread = new WriteLogThread ("outLog.txt");
+	public WriteLogThread writeLogThread2 = new WriteLogThread ("outWarning.txt");
 	public static bool checkTimeoutEnabled = true;
 	public RequestMessageQueue logQueue;
 	private List<DownloadFile> downThreads = new List<DownloadFile> ();

@@ -58,5 +58,13 @@ namespace ElviLix
 		{
 			report ("patch resume", patch, bytes);
 		}
+
+		public static class PageCollection
+		{
+			public static void Report (string code, string info)
+			{
+				DortaviaDebug.loadLog ("page", code, info);
+			}
+		}
 	}
 }

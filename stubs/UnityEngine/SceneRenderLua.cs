@@ -3,11 +3,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public partial class Renderer : Component
-	{
-		public Material[] sharedMaterials { get; set; } = new Material[0];
-	}
-
 	public partial class MeshRenderer : Renderer
 	{
 	}
