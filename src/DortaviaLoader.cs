@@ -63,6 +63,16 @@ public class DortaviaLoader : DortaviaDyMonoBehaviour
 			}
 			bytes = File.ReadAllBytes (path);
 		}
+		if (resData.unziptoCache) {
+			task = null;
+			UnZipThread.unzipToCache (bytes, resData.Password, onUnzip, onUnzipError);
+			yield break;
+		}
+		if (!isHttp && Directory.Exists (resData.clientURL ?? "") && localPath (resData.url).EndsWith (".zip")) {
+			task = null;
+			UnZipThread.unzip (localPath (resData.url), resData.clientURL, onUnzip, onUnzipError);
+			yield break;
+		}
 		try {
 			store ();
 		} catch (Exception e) {
@@ -75,14 +85,6 @@ public class DortaviaLoader : DortaviaDyMonoBehaviour
 
 	private void store ()
 	{
-		if (resData.unziptoCache) {
-			Dictionary<string, byte[]> files = new Dictionary<string, byte[]> ();
-			unzip (delegate(string name, byte[] b) {
-				files [name] = b;
-			});
-			resData.data = files;
-			return;
-		}
 		string dest = resData.clientURL;
 		if (string.IsNullOrEmpty (dest)) {
 			return;
@@ -98,6 +100,19 @@ public class DortaviaLoader : DortaviaDyMonoBehaviour
 			Directory.CreateDirectory (dir);
 			File.WriteAllBytes (dest, bytes);
 		}
+	}
+
+	private void onUnzip (IRequestMessage f, object o)
+	{
+		if (o != null) {
+			resData.data = o;
+		}
+		dispatch (DortaviaEventEnum.onCompleteEvent, resData, null);
+	}
+
+	private void onUnzipError (IRequestMessage f, object o)
+	{
+		fail (o.ToString ());
 	}
 
 	private void unzip (Action<string, byte[]> entry)

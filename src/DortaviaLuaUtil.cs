@@ -1,3 +1,5 @@
+using System.IO;
+using System.IO.Compression;
 using System.Security.Cryptography;
 using System.Text;
 using UnityEngine;
@@ -20,5 +22,14 @@ public class DortaviaLuaUtil
 			sb.Append (b.ToString ("x2"));
 		}
 		return sb.ToString ();
+	}
+
+	public static byte[] compressBytes (byte[] b)
+	{
+		MemoryStream ms = new MemoryStream ();
+		using (ZLibStream z = new ZLibStream (ms, CompressionLevel.Optimal)) {
+			z.Write (b, 0, b.Length);
+		}
+		return ms.ToArray ();
 	}
 }

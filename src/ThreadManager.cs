@@ -14,6 +14,7 @@ public class ThreadManager
 
 	public void close ()
 	{
+		UnZipThread.closeAll ();
 	}
 
 	public WriteLogThread writeLogThread = new WriteLogThread ("outLog.txt");
