@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using ICSharpCode.SharpZipLib.Zip;
 using Server;
 using UnityEngine;
 using Xunit;
@@ -142,6 +143,97 @@ public class BootTests
 		Assert.Equal (2.0, LuaScriptMgr.Instance.lua.DoString ("return require 'ui.main'") [0]);
 		DortaviaLuaInit.luacache.Clear ();
 		DortaviaLuaInit.luacacheNew.Clear ();
+		LuaScriptMgr.Instance.Destroy ();
+	}
+
+	static List<DortaviaEvent> Listen (DortaviaDyMonoBehaviour l)
+	{
+		List<DortaviaEvent> got = new List<DortaviaEvent> ();
+		l.addEventListener (DortaviaEventEnum.onCompleteEvent, got.Add);
+		l.addEventListener (DortaviaEventEnum.onErrorEvent, got.Add);
+		return got;
+	}
+
+	[Fact]
+	public void BundlesLoadFromFilePkgSliceAndMemoryArePooledAndDisposedLater ()
+	{
+		Engine.Start ();
+		string root = Directory.CreateDirectory (Path.GetDirectoryName (Application.persistentDataPath)).FullName;
+		string pkg = Path.Combine (root, "1.pkg"), file = Path.Combine (root, "a.ab");
+		File.WriteAllText (file, "UnityFS a");
+		Pkg (pkg, "x.txt", "hello", "b.ab", "UnityFS b", "c.ab", "UnityFS c");
+		UpdateVerControl.parser (new FileInfo (pkg), true, false);
+		ResTempData d = new ResTempData { url = file };
+		BundleGroupLoader l = BundleGroupLoaderTask.newLoader (d);
+		Assert.Same (l, BundleGroupLoaderTask.newLoader (new ResTempData { url = file }));
+		List<DortaviaEvent> got = Listen (l);
+		l.LoadFromFileAsync (file);
+		Assert.NotNull (((AssetBundleCreateRequest)Run (got) [0].data).assetBundle);
+		foreach (string n in new[] { "b.ab", "c.ab", "x.txt" }) {
+			ResTempData m = new ResTempData { url = n, type = n == "c.ab" ? U3dObjectEnum.TextAsset_t : U3dObjectEnum.Gameobject_t };
+			BundleGroupLoader b = BundleGroupLoaderTask.newLoader (m);
+			List<DortaviaEvent> e = Listen (b);
+			b.LoadFromMemoryAsync (n, UpdateVerControl.getFile (n));
+			Assert.Equal (n == "x.txt" ? DortaviaEventEnum.onErrorEvent : DortaviaEventEnum.onCompleteEvent, Run (e) [0].name);
+		}
+		AssetBundle bundle = l.assetBundle;
+		BundleGroupLoaderTask.removeLoader (d.resIdNoScene);
+		PlayerLoop.Run (DortaviaEngConfig.targetFrameRate * DortaviaCore.disposeTime1 - 5);
+		Assert.True (bundle != null);
+		PlayerLoop.Run (DortaviaEngConfig.targetFrameRate * (DortaviaCore.disposeTime2 - DortaviaCore.disposeTime1) + 10);
+		Assert.True (bundle == null);
+		Assert.NotSame (l, BundleGroupLoaderTask.newLoader (d));
+	}
+
+	static byte[] Zip (string password, params string[] entries)
+	{
+		MemoryStream ms = new MemoryStream ();
+		using (ZipOutputStream z = new ZipOutputStream (ms)) {
+			z.Password = password;
+			for (int i = 0; i < entries.Length; i += 2) {
+				z.PutNextEntry (new ZipEntry (entries [i]));
+				byte[] b = Encoding.UTF8.GetBytes (entries [i + 1]);
+				z.Write (b, 0, b.Length);
+			}
+		}
+		return ms.ToArray ();
+	}
+
+	static DortaviaEvent Load (ResTempData d)
+	{
+		DortaviaLoader loader = new DortaviaLoader ();
+		List<DortaviaEvent> got = Listen (loader);
+		loader.load (d);
+		return Run (got) [0];
+	}
+
+	[Fact]
+	public void UnzipWritesEntriesIntoFolderAndSkipsThoseOutside ()
+	{
+		string root = Directory.CreateDirectory (Engine.Fresh ()).FullName;
+		string zip = Path.Combine (root, "s.zip"), dest = Directory.CreateDirectory (Path.Combine (root, "out")).FullName;
+		File.WriteAllBytes (zip, Zip (null, "in/a.json", "[1]", "../evil.txt", "x"));
+		Assert.Equal (DortaviaEventEnum.onCompleteEvent, Load (new ResTempData { url = zip, clientURL = dest }).name);
+		Assert.Equal ("[1]", File.ReadAllText (Path.Combine (dest, "in", "a.json")));
+		Assert.False (File.Exists (Path.Combine (root, "evil.txt")));
+	}
+
+	[Fact]
+	public void LuaZipUnzipsIntoCacheWithPasswordAndFailsWithWrongOne ()
+	{
+		string root = Directory.CreateDirectory (Engine.Fresh ()).FullName;
+		string zip = Path.Combine (root, "lua.zip");
+		File.WriteAllBytes (zip, Zip ("pw", "ui/main.lua", "return 5"));
+		DortaviaEvent e = Load (new ResTempData { url = zip, unziptoCache = true, Password = "pw" });
+		Assert.Equal ("return 5", Encoding.UTF8.GetString (((Dictionary<string, byte[]>)((ResTempData)e.data).data) ["ui.main"]));
+		Assert.Equal (DortaviaEventEnum.onErrorEvent, Load (new ResTempData { url = zip, unziptoCache = true, Password = "no" }).name);
+		new LuaScriptMgr ();
+		DortaviaCore.useNewLuaLoader = true;
+		e = Load (new ResTempData { url = zip, unziptoCache = true, Password = "pw" });
+		DortaviaCore.useNewLuaLoader = false;
+		DortaviaLuaInit.luacacheNew = (Dictionary<string, LuaInterface.LuaFunction>)((ResTempData)e.data).data;
+		Assert.Equal (5.0, LuaScriptMgr.Instance.lua.DoString ("return require 'ui.main'") [0]);
+		DortaviaLuaInit.luacacheNew = new Dictionary<string, LuaInterface.LuaFunction> ();
 		LuaScriptMgr.Instance.Destroy ();
 	}
 }
