@@ -32,4 +32,8 @@ public class DortaviaLuaUtil
 		}
 		return ms.ToArray ();
 	}
+
+	public static bool IsWifi {
+		get { return Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork; }
+	}
 }
