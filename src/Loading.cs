@@ -35,6 +35,7 @@ public class Loading : DortaviaDyMonoBehaviour
 	{
 		DortaviaLang.Init ();
 		DortaviaServices.cacheFold = DortaviaLuaUtil.getCachePath ();
+		DortaviaServices.lua = Application.streamingAssetsPath;
 		DortaviaCore.packclientVersion = new VersionListVO (true);
 		DortaviaCore.packclientVersion.parser ((Resources.Load ("version", typeof(TextAsset)) as TextAsset).ToString ());
 		DortaviaCore.clientVersion = new VersionListVO (false);

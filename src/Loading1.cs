@@ -1422,7 +1422,7 @@ public class Loading1 : DortaviaDyMonoBehaviour
 		}
 		else if (!DortaviaIO.exitFile(DortaviaServices.cacheFold + "/lua.zip"))
 		{
-			cacheLuaZipError();
+			copyLuaZip();
 		}
 		else
 		{
