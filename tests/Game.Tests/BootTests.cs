@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using ICSharpCode.SharpZipLib.Zip;
 using Server;
 using UnityEngine;
 using Xunit;
@@ -95,5 +97,143 @@ public class BootTests
 		List<DortaviaEvent> done = Download ("http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port + "/a.bin", Path.Combine (Engine.Fresh (), "a.bin"), null);
 		Assert.Equal ("", done [0].data2);
 		l.Stop ();
+	}
+
+	static void Pkg (string path, params string[] entries)
+	{
+		using (FileStream fs = File.Create (path)) {
+			for (int i = 0; i < entries.Length; i += 2) {
+				byte[] b = Encoding.UTF8.GetBytes (entries [i + 1]);
+				byte[] h = Encoding.UTF8.GetBytes (b.Length + " " + entries [i] + "\n");
+				fs.Write (h, 0, h.Length);
+				fs.Write (b, 0, b.Length);
+			}
+		}
+	}
+
+	static void Merge (bool compile)
+	{
+		List<DortaviaEvent> done = new List<DortaviaEvent> ();
+		RequestMessageQueue q = new RequestMessageQueue (null);
+		q.queueFun = (f, o) => done.Add (null);
+		UnBytesThread t = new UnBytesThread { completeCall = q };
+		if (compile) {
+			t.run2 ();
+		} else {
+			t.run1 ();
+		}
+		Run (done);
+		t.killThread ();
+	}
+
+	[Fact]
+	public void LuaInALaterPkgReplacesTheOneFromLuaZip ()
+	{
+		string root = Directory.CreateDirectory (Engine.Fresh ()).FullName;
+		string p0 = Path.Combine (root, "0_1.pkg"), p1 = Path.Combine (root, "1.pkg");
+		Pkg (p0, "ui/main.lua", "return 1", "ui/a.assetbundle", "UnityFS");
+		Pkg (p1, "ui/main.lua", "return 2");
+		UpdateVerControl.parser (new FileInfo (p0), true, false);
+		UpdateVerControl.parser (new FileInfo (p1));
+		DortaviaLuaInit.luacache ["ui.main"] = Encoding.UTF8.GetBytes ("return 0");
+		Merge (false);
+		Assert.Equal ("return 2", Encoding.UTF8.GetString (DortaviaLuaInit.luacache ["ui.main"]));
+		new LuaScriptMgr ();
+		Merge (true);
+		Assert.Equal (2.0, LuaScriptMgr.Instance.lua.DoString ("return require 'ui.main'") [0]);
+		DortaviaLuaInit.luacache.Clear ();
+		DortaviaLuaInit.luacacheNew.Clear ();
+		LuaScriptMgr.Instance.Destroy ();
+	}
+
+	static List<DortaviaEvent> Listen (DortaviaDyMonoBehaviour l)
+	{
+		List<DortaviaEvent> got = new List<DortaviaEvent> ();
+		l.addEventListener (DortaviaEventEnum.onCompleteEvent, got.Add);
+		l.addEventListener (DortaviaEventEnum.onErrorEvent, got.Add);
+		return got;
+	}
+
+	[Fact]
+	public void BundlesLoadFromFilePkgSliceAndMemoryArePooledAndDisposedLater ()
+	{
+		Engine.Start ();
+		string root = Directory.CreateDirectory (Path.GetDirectoryName (Application.persistentDataPath)).FullName;
+		string pkg = Path.Combine (root, "1.pkg"), file = Path.Combine (root, "a.ab");
+		File.WriteAllText (file, "UnityFS a");
+		Pkg (pkg, "x.txt", "hello", "b.ab", "UnityFS b", "c.ab", "UnityFS c");
+		UpdateVerControl.parser (new FileInfo (pkg), true, false);
+		ResTempData d = new ResTempData { url = file };
+		BundleGroupLoader l = BundleGroupLoaderTask.newLoader (d);
+		Assert.Same (l, BundleGroupLoaderTask.newLoader (new ResTempData { url = file }));
+		List<DortaviaEvent> got = Listen (l);
+		l.LoadFromFileAsync (file);
+		Assert.NotNull (((AssetBundleCreateRequest)Run (got) [0].data).assetBundle);
+		foreach (string n in new[] { "b.ab", "c.ab", "x.txt" }) {
+			ResTempData m = new ResTempData { url = n, type = n == "c.ab" ? U3dObjectEnum.TextAsset_t : U3dObjectEnum.Gameobject_t };
+			BundleGroupLoader b = BundleGroupLoaderTask.newLoader (m);
+			List<DortaviaEvent> e = Listen (b);
+			b.LoadFromMemoryAsync (n, UpdateVerControl.getFile (n));
+			Assert.Equal (n == "x.txt" ? DortaviaEventEnum.onErrorEvent : DortaviaEventEnum.onCompleteEvent, Run (e) [0].name);
+		}
+		AssetBundle bundle = l.assetBundle;
+		BundleGroupLoaderTask.removeLoader (d.resIdNoScene);
+		PlayerLoop.Run (DortaviaEngConfig.targetFrameRate * DortaviaCore.disposeTime1 - 5);
+		Assert.True (bundle != null);
+		PlayerLoop.Run (DortaviaEngConfig.targetFrameRate * (DortaviaCore.disposeTime2 - DortaviaCore.disposeTime1) + 10);
+		Assert.True (bundle == null);
+		Assert.NotSame (l, BundleGroupLoaderTask.newLoader (d));
+	}
+
+	static byte[] Zip (string password, params string[] entries)
+	{
+		MemoryStream ms = new MemoryStream ();
+		using (ZipOutputStream z = new ZipOutputStream (ms)) {
+			z.Password = password;
+			for (int i = 0; i < entries.Length; i += 2) {
+				z.PutNextEntry (new ZipEntry (entries [i]));
+				byte[] b = Encoding.UTF8.GetBytes (entries [i + 1]);
+				z.Write (b, 0, b.Length);
+			}
+		}
+		return ms.ToArray ();
+	}
+
+	static DortaviaEvent Load (ResTempData d)
+	{
+		DortaviaLoader loader = new DortaviaLoader ();
+		List<DortaviaEvent> got = Listen (loader);
+		loader.load (d);
+		return Run (got) [0];
+	}
+
+	[Fact]
+	public void UnzipWritesEntriesIntoFolderAndSkipsThoseOutside ()
+	{
+		string root = Directory.CreateDirectory (Engine.Fresh ()).FullName;
+		string zip = Path.Combine (root, "s.zip"), dest = Directory.CreateDirectory (Path.Combine (root, "out")).FullName;
+		File.WriteAllBytes (zip, Zip (null, "in/a.json", "[1]", "../evil.txt", "x"));
+		Assert.Equal (DortaviaEventEnum.onCompleteEvent, Load (new ResTempData { url = zip, clientURL = dest }).name);
+		Assert.Equal ("[1]", File.ReadAllText (Path.Combine (dest, "in", "a.json")));
+		Assert.False (File.Exists (Path.Combine (root, "evil.txt")));
+	}
+
+	[Fact]
+	public void LuaZipUnzipsIntoCacheWithPasswordAndFailsWithWrongOne ()
+	{
+		string root = Directory.CreateDirectory (Engine.Fresh ()).FullName;
+		string zip = Path.Combine (root, "lua.zip");
+		File.WriteAllBytes (zip, Zip ("pw", "ui/main.lua", "return 5"));
+		DortaviaEvent e = Load (new ResTempData { url = zip, unziptoCache = true, Password = "pw" });
+		Assert.Equal ("return 5", Encoding.UTF8.GetString (((Dictionary<string, byte[]>)((ResTempData)e.data).data) ["ui.main"]));
+		Assert.Equal (DortaviaEventEnum.onErrorEvent, Load (new ResTempData { url = zip, unziptoCache = true, Password = "no" }).name);
+		new LuaScriptMgr ();
+		DortaviaCore.useNewLuaLoader = true;
+		e = Load (new ResTempData { url = zip, unziptoCache = true, Password = "pw" });
+		DortaviaCore.useNewLuaLoader = false;
+		DortaviaLuaInit.luacacheNew = (Dictionary<string, LuaInterface.LuaFunction>)((ResTempData)e.data).data;
+		Assert.Equal (5.0, LuaScriptMgr.Instance.lua.DoString ("return require 'ui.main'") [0]);
+		DortaviaLuaInit.luacacheNew = new Dictionary<string, LuaInterface.LuaFunction> ();
+		LuaScriptMgr.Instance.Destroy ();
 	}
 }
