@@ -9,6 +9,7 @@ public class UnZipThread
 	{
 		RequestMessageQueue c = queue (complete), e = queue (error);
 		if (DortaviaCore.useNewLuaLoader) {
+			DortaviaLuaInit.Instance.RegisterFunc ();
 			UnzipToCacheNew u = new UnzipToCacheNew ();
 			u.streamBytes = bytes;
 			u.Password = password;

@@ -227,7 +227,6 @@ public class BootTests
 		DortaviaEvent e = Load (new ResTempData { url = zip, unziptoCache = true, Password = "pw" });
 		Assert.Equal ("return 5", Encoding.UTF8.GetString (((Dictionary<string, byte[]>)((ResTempData)e.data).data) ["ui.main"]));
 		Assert.Equal (DortaviaEventEnum.onErrorEvent, Load (new ResTempData { url = zip, unziptoCache = true, Password = "no" }).name);
-		new LuaScriptMgr ();
 		DortaviaCore.useNewLuaLoader = true;
 		e = Load (new ResTempData { url = zip, unziptoCache = true, Password = "pw" });
 		DortaviaCore.useNewLuaLoader = false;
