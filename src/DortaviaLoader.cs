@@ -57,11 +57,13 @@ public class DortaviaLoader : DortaviaDyMonoBehaviour
 			request = null;
 		} else {
 			string path = localPath (resData.url);
-			if (!File.Exists (path)) {
+			if (!File.Exists (path) && !loadResource ()) {
 				fail ("not found " + path);
 				yield break;
 			}
-			bytes = File.ReadAllBytes (path);
+			if (File.Exists (path)) {
+				bytes = File.ReadAllBytes (path);
+			}
 		}
 		try {
 			store ();
@@ -186,5 +188,47 @@ public class DortaviaLoader : DortaviaDyMonoBehaviour
 	public void disposeAndDelCache (bool imm = true)
 	{
 		Dispose ();
+	}
+
+	private UnityEngine.Object asset;
+	private byte[] texBytes;
+	private Texture2D texture;
+
+	private bool loadResource ()
+	{
+		if (!resData.userResourcesLoad) {
+			return false;
+		}
+		asset = Resources.Load (resData.url, resData.type == U3dObjectEnum.Texture2D_t ? typeof(Texture2D) : typeof(GameObject));
+		if (asset == null) {
+			return false;
+		}
+		UIAtlas atlas = asset is GameObject ? ((GameObject)asset).GetComponent<UIAtlas> () : null;
+		if (atlas != null) {
+			DortaviaThemeManager.addAtlas (resData, atlas);
+		}
+		bytes = new byte[0];
+		return true;
+	}
+
+	public Texture2D getTexture ()
+	{
+		if (bytes == null || bytes.Length == 0) {
+			return asset as Texture2D;
+		}
+		if (bytes != texBytes) {
+			texBytes = bytes;
+			texture = new Texture2D (2, 2);
+			if (!texture.LoadImage (bytes)) {
+				texture = null;
+			}
+		}
+		return texture;
+	}
+
+	public GameObject getGameObjectFromAssetBundle (string path)
+	{
+		GameObject prefab = Resources.Load<GameObject> (path);
+		return prefab == null ? null : UnityEngine.Object.Instantiate (prefab);
 	}
 }

@@ -11,6 +11,7 @@ public class DortaviaMonoBehaviour : MonoBehaviour
 	public float disposeTime;
 	public RectTransform _rectTransform;
 	private List<int> timeoutIds = new List<int> ();
+	private List<DortaviaTweenBase> tweens = new List<DortaviaTweenBase> ();
 
 	public RectTransform rectTransform {
 		get {
@@ -200,6 +201,10 @@ public class DortaviaMonoBehaviour : MonoBehaviour
 			TimeManager.Instance ().clearSetTimeout (id);
 		}
 		timeoutIds.Clear ();
+		foreach (DortaviaTweenBase t in tweens.ToArray ()) {
+			t.stop ();
+		}
+		tweens.Clear ();
 		eventDis.removeAllEventListener ();
 		EventDispatcherCache.delEvt (eventDis);
 	}
@@ -212,4 +217,35 @@ public class DortaviaMonoBehaviour : MonoBehaviour
 
 	public UnityEngine.UI.Image panel;
 	public IDortaviaBehaviourContext scene;
+	public ResTempData resData;
+
+	public string bindPop {
+		get {
+			DortaviaPopupwin p = scene as DortaviaPopupwin;
+			if (p == null) {
+				p = GetComponentInParent<DortaviaPopupwin> ();
+			}
+			return p == null || p.popData == null ? string.Empty : p.popData.bindScene;
+		}
+	}
+
+	public void closePopupwin (string popSignTot)
+	{
+		DortaviaPopupwinManager.Instance ().closePopupwin (popSignTot, true);
+	}
+
+	public void addResRef ()
+	{
+		ResLoadScene r = ResLoadScene.getResLoad (resData);
+		if (r != null) {
+			r.addResRef (resData);
+		}
+	}
+
+	public void addTween (DortaviaTweenBase t)
+	{
+		if (tweens.IndexOf (t) == -1) {
+			tweens.Add (t);
+		}
+	}
 }

@@ -20,6 +20,10 @@ namespace UnityEngine
 	{
 		internal byte[] pixels;
 
+		public Texture2D () : this (2, 2)
+		{
+		}
+
 		public Texture2D (int width, int height)
 		{
 			this.width = width;
@@ -57,6 +61,16 @@ namespace UnityEngine
 			using (MemoryStream ms = new MemoryStream ()) {
 				new ImageWriter ().WriteJpg (pixels, width, height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, ms, quality);
 				return ms.ToArray ();
+			}
+		}
+
+		public void SetPixels32 (Color32[] c)
+		{
+			for (int i = 0; i < c.Length; i++) {
+				pixels [i * 4] = c [i].r;
+				pixels [i * 4 + 1] = c [i].g;
+				pixels [i * 4 + 2] = c [i].b;
+				pixels [i * 4 + 3] = c [i].a;
 			}
 		}
 

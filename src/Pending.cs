@@ -1,6 +1,0 @@
-public class ImageLoadQueue
-{
-	public static void Update ()
-	{
-	}
-}
