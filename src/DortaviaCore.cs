@@ -24,4 +24,17 @@ public class DortaviaCore
 	public static string timerNum2;
 	public static int reportId1 = 0;
 	public static int reportId2 = 0;
+	public static DortaviaSocketManager mainSocketManager;
+	public static bool byteArrayData_flag2;
+	public static int disposeTime1 = 2;
+	public static int disposeTime2 = 5;
+	public static VersionListVO packclientVersion;
+	public static VersionListVO clientVersion;
+	public static VersionListVO httpVersion;
+	public static PatchesVO patches;
+	public static bool noNeedUpdate = false;
+	public static bool isTest3 = false;
+	public static bool IsTest = false;
+	public static bool testHotUpdate = false;
+	public static bool useNewLuaLoader = false;
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 public class ThreadManager
 {
 	private static ThreadManager instance;
@@ -16,4 +18,35 @@ public class ThreadManager
 
 	public WriteLogThread writeLogThread = new WriteLogThread ("outLog.txt");
 	public WriteLogThread writeLogThread2 = new WriteLogThread ("outWarning.txt");
+	public static bool checkTimeoutEnabled = true;
+	public RequestMessageQueue logQueue;
+	private List<DownloadFile> downThreads = new List<DownloadFile> ();
+	private int timeoutId;
+
+	public void addDownThread (DownloadFile d)
+	{
+		downThreads.Add (d);
+		if (timeoutId == 0) {
+			timeoutId = TimeManager.Instance ().setInterval (checkTimeout, 2, "ThreadManager");
+		}
+	}
+
+	public void removeDownThread (DownloadFile d)
+	{
+		downThreads.Remove (d);
+		if (downThreads.Count == 0) {
+			TimeManager.Instance ().clearSetTimeout (timeoutId);
+			timeoutId = 0;
+		}
+	}
+
+	private void checkTimeout (params object[] args)
+	{
+		if (!checkTimeoutEnabled) {
+			return;
+		}
+		foreach (DownloadFile d in downThreads.ToArray ()) {
+			d.checkTimeout ();
+		}
+	}
 }
