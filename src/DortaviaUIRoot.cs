@@ -2,7 +2,13 @@ using UnityEngine;
 
 public class DortaviaUIRoot : MonoBehaviour
 {
+	public const int c_DesignScreenWidth = 1280;
+	public const int c_DesignScreenHeight = 720;
 	public static DortaviaUIRoot root;
+	public RectTransform m_rootRT;
+	public bool bCanvasScalerWidth;
+	public float screenLeftWidth;
+	public float screenTopHeight;
 
 	public static DortaviaUIRoot Instance ()
 	{
@@ -12,6 +18,7 @@ public class DortaviaUIRoot : MonoBehaviour
 	void Awake ()
 	{
 		root = this;
+		m_rootRT = GetComponent<RectTransform> ();
 		DortaviaCore.uiRoot = this;
 	}
 }

@@ -59,11 +59,6 @@ namespace UnityEngine.EventSystems
 	{
 	}
 
-	public partial class BaseEventData
-	{
-		public BaseEventData (EventSystem eventSystem) { }
-	}
-
 	public partial class PointerEventData : BaseEventData
 	{
 		public List<GameObject> hovered = new List<GameObject> ();
@@ -116,9 +111,8 @@ namespace UnityEngine.EventSystems
 		public virtual void OnEndDrag (PointerEventData d) { Execute (EventTriggerType.EndDrag, d); }
 	}
 
-	public partial class EventSystem : UIBehaviour
+	public partial class EventSystem
 	{
-		public static EventSystem current { get; set; }
 		public static int pixelDragThreshold = 10;
 		static PointerEventData pointer;
 

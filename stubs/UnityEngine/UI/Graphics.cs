@@ -8,10 +8,13 @@ using StbImageWriteSharp;
 
 namespace UnityEngine
 {
+	public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+
 	public partial class Texture : Object
 	{
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
+		public FilterMode filterMode { get; set; }
 	}
 
 	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
@@ -64,6 +67,44 @@ namespace UnityEngine
 			}
 		}
 
+		public bool Resize (int w, int h)
+		{
+			width = w;
+			height = h;
+			pixels = new byte[w * h * 4];
+			return true;
+		}
+
+		public void ReadPixels (Rect source, int destX, int destY, bool recalculateMipMaps = true)
+		{
+		}
+
+		public Color[] GetPixels (int x, int y, int w, int h)
+		{
+			Color[] c = new Color[w * h];
+			for (int j = 0; j < h; j++) {
+				for (int i = 0; i < w; i++) {
+					int k = ((y + j) * width + x + i) * 4;
+					c [j * w + i] = new Color32 (pixels [k], pixels [k + 1], pixels [k + 2], pixels [k + 3]);
+				}
+			}
+			return c;
+		}
+
+		public void SetPixels (int x, int y, int w, int h, Color[] c)
+		{
+			for (int j = 0; j < h; j++) {
+				for (int i = 0; i < w; i++) {
+					Color32 p = c [j * w + i];
+					int k = ((y + j) * width + x + i) * 4;
+					pixels [k] = p.r;
+					pixels [k + 1] = p.g;
+					pixels [k + 2] = p.b;
+					pixels [k + 3] = p.a;
+				}
+			}
+		}
+
 		public void SetPixels32 (Color32[] c)
 		{
 			for (int i = 0; i < c.Length; i++) {
@@ -103,6 +144,10 @@ namespace UnityEngine
 	{
 		List<string> keywords = new List<string> ();
 		public Shader shader { get; set; }
+
+		public Material ()
+		{
+		}
 
 		public Material (Shader shader)
 		{
