@@ -105,4 +105,9 @@ public class DortaviaDyMonoBehaviour : IRequestMessageQueue
 	}
 
 	public ResTempData resData;
+
+	public void openConfirm (DortaviaConfirmWinData data)
+	{
+		DortaviaPopupwinManager.Instance ().openPopupwin (data);
+	}
 }
