@@ -4,9 +4,9 @@ public class uploadingPhoto
 {
 	public static List<byte[]> photoBytesList = new List<byte[]> ();
 
-	public static void addPhotoBytes (byte[] b)
+	public static void addPhotoBytes (byte[] bytes)
 	{
-		photoBytesList.Add (b);
+		photoBytesList.Add (bytes);
 	}
 
 	public static int getCount ()
