@@ -595,6 +595,7 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
             return;
         }
         UnityEngine.EventSystems.EventTrigger.Entry entry = this.findEventEntry(UnityEngine.EventSystems.EventTriggerType.PointerDown);
+        if (entry != null) return;
         entry = new UnityEngine.EventSystems.EventTrigger.Entry();
         UnityEngine.Events.UnityAction<UnityEngine.EventSystems.BaseEventData> call = new UnityEngine.Events.UnityAction<UnityEngine.EventSystems.BaseEventData>(onMouseDownHandle);
         this._addCallback(entry, UnityEngine.EventSystems.EventTriggerType.PointerDown, call);
@@ -606,6 +607,7 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
             return;
         }
         UnityEngine.EventSystems.EventTrigger.Entry entry = this.findEventEntry(UnityEngine.EventSystems.EventTriggerType.PointerUp);
+        if (entry != null) return;
         entry = new UnityEngine.EventSystems.EventTrigger.Entry();
         UnityEngine.Events.UnityAction<UnityEngine.EventSystems.BaseEventData> call = new UnityEngine.Events.UnityAction<UnityEngine.EventSystems.BaseEventData>(onMouseUpHandle);
         this._addCallback(entry, UnityEngine.EventSystems.EventTriggerType.PointerUp, call);
@@ -635,6 +637,7 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
             return;
         }
         UnityEngine.EventSystems.EventTrigger.Entry entry = this.findEventEntry(UnityEngine.EventSystems.EventTriggerType.PointerEnter);
+        if (entry != null) return;
         entry = new UnityEngine.EventSystems.EventTrigger.Entry();
         UnityEngine.Events.UnityAction<UnityEngine.EventSystems.BaseEventData> call = new UnityEngine.Events.UnityAction<UnityEngine.EventSystems.BaseEventData>(onMouseInHandle);
         this._addCallback(entry, UnityEngine.EventSystems.EventTriggerType.PointerEnter, call);
@@ -646,6 +649,7 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
             return;
         }
         UnityEngine.EventSystems.EventTrigger.Entry entry = this.findEventEntry(UnityEngine.EventSystems.EventTriggerType.PointerExit);
+        if (entry != null) return;
         entry = new UnityEngine.EventSystems.EventTrigger.Entry();
         UnityEngine.Events.UnityAction<UnityEngine.EventSystems.BaseEventData> call = new UnityEngine.Events.UnityAction<UnityEngine.EventSystems.BaseEventData>(onMouseOutHandle);
         this._addCallback(entry, UnityEngine.EventSystems.EventTriggerType.PointerExit, call);

@@ -31,7 +31,7 @@ public class DortaviaImage : DortaviaComponent , IResRef
 	//20140724 扩展网络加载图片 图片已经加载了个bind
 	public string loadimgFromBind ;
 
-	private float _fillAmount;
+	private float _fillAmount = -1;
 
 
 	public static void addResLang(string s)
@@ -553,6 +553,10 @@ public class DortaviaImage : DortaviaComponent , IResRef
 		if (bNative) {
 			setNativeSize ();
 		}
+
+		DortaviaEvent completeEvt = new DortaviaEvent (DortaviaEventEnum.onCompleteEvent);
+		completeEvt.target = this;
+		dispatchEvent(completeEvt);
 	}
 	
 	private void loadImgAtlas()
@@ -689,6 +693,10 @@ public class DortaviaImage : DortaviaComponent , IResRef
 		if (bNative) {
 			setNativeSize ();
 		}
+
+		DortaviaEvent completeEvt = new DortaviaEvent (DortaviaEventEnum.onCompleteEvent);
+		completeEvt.target = this;
+		dispatchEvent(completeEvt);
 	}
 	
 	
@@ -1354,6 +1362,12 @@ public class DortaviaImage : DortaviaComponent , IResRef
 			{
 				
 			}
+		}
+		else
+		{
+			DortaviaEvent errEvt = new DortaviaEvent (DortaviaEventEnum.onErrorEvent);
+			errEvt.target = this;
+			dispatchEvent(errEvt);
 		}
 	}
 	

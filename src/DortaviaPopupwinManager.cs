@@ -20,6 +20,7 @@ public class DortaviaPopupwinManager
 
 	public DortaviaPopupwin openPopupwin (DortaviaPopupwinData data)
 	{
+		wins.RemoveAll (w => w == null);
 		data.popId = ++popIdSeed;
 		GameObject prefab = Resources.Load<GameObject> (data.popSign);
 		if (prefab == null) {
@@ -28,7 +29,7 @@ public class DortaviaPopupwinManager
 		}
 		Transform parent = data.parent != null ? data.parent.transform : DortaviaCore.uiRoot != null ? DortaviaCore.uiRoot.transform : null;
 		GameObject go = UnityEngine.Object.Instantiate (prefab, parent);
-		go.name = data.popSignTot;
+		go.name = data.bindScene;
 		Type cls = findCls (data.popCls);
 		if (cls != null && go.GetComponent (cls) == null) {
 			go.AddComponent (cls);

@@ -18,10 +18,10 @@ public class DortaviaRenderLoader
     }
 
     public void Dispose(){
+        loaders.Clear();
         if(current != null){
             current.removeLoadInQueue();
         }
-        loaders.Clear();
         current = null;
     }
 
@@ -39,6 +39,7 @@ public class DortaviaRenderLoader
         }
     }
     private void onLoadEnd(DortaviaEvent evt){
+        (evt.target as DortaviaComponent).removeEventListener(DortaviaEventEnum.onCompleteEvent,onLoadEnd,string.Empty);
         _startNext();
     }
 
@@ -59,6 +60,9 @@ public class DortaviaRenderLoader
         _startNext();
     }
     public void remove(IDortaviaRenderLoader rs){
+        if(loaders.IndexOf(rs) != -1 && loaders.IndexOf(rs) <= currentIndex){
+            currentIndex--;
+        }
         loaders.Remove(rs);
         if(current != null && current == rs){
             current.removeLoadInQueue();

@@ -359,6 +359,15 @@ namespace UnityEngine
 			return go;
 		}
 
+		static bool Serialized (FieldInfo f)
+		{
+			if (!f.IsPublic && !f.IsDefined (typeof(SerializeField)) || f.IsNotSerialized || f.IsInitOnly) {
+				return false;
+			}
+			Type t = f.FieldType.IsArray ? f.FieldType.GetElementType () : f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition () == typeof(List<>) ? f.FieldType.GetGenericArguments () [0] : f.FieldType;
+			return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom (t) || t.IsValueType && t.Namespace == "UnityEngine" || t.IsSerializable;
+		}
+
 		static void CopyFields (object src, object dst, Dictionary<object, object> map)
 		{
 			for (Type type = src.GetType (); type != typeof(Component); type = type.BaseType) {
@@ -366,6 +375,9 @@ namespace UnityEngine
 					continue;
 				}
 				foreach (FieldInfo f in type.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+					if (type.Assembly != typeof(Object).Assembly && !Serialized (f)) {
+						continue;
+					}
 					object v = f.GetValue (src);
 					object mapped;
 					if (v != null && map.TryGetValue (v, out mapped)) {

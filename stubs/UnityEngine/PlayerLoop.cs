@@ -15,9 +15,11 @@ namespace UnityEngine
 
 		public static void Reset ()
 		{
-			foreach (GameObject go in GameObject.all.ToArray ()) {
-				if (go.transform.parent == null) {
-					go.DestroyNow ();
+			for (int pass = 0; pass < 2; pass++) {
+				foreach (GameObject go in GameObject.all.ToArray ()) {
+					if (go.transform.parent == null) {
+						go.DestroyNow ();
+					}
 				}
 			}
 			GameObject.all.Clear ();

@@ -1,0 +1,364 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Server;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+[Collection ("Engine")]
+public class UiCoreTests
+{
+	static T Widget<T> (string name, Transform parent = null, params Type[] extra) where T : Component
+	{
+		GameObject go = new GameObject (name, typeof(RectTransform));
+		if (parent != null) {
+			go.transform.SetParent (parent, false);
+		}
+		foreach (Type t in extra) {
+			go.AddComponent (t);
+		}
+		return go.AddComponent<T> ();
+	}
+
+	static List<string> Record (DortaviaMonoBehaviour c, params string[] names)
+	{
+		List<string> got = new List<string> ();
+		foreach (string n in names) {
+			c.addEventListener (n, e => got.Add (e.name));
+		}
+		return got;
+	}
+
+	static void Until (Func<bool> done, int frames = 900)
+	{
+		for (int i = 0; i < frames && !done (); i++) {
+			PlayerLoop.Frame ();
+			System.Threading.Thread.Sleep (1);
+		}
+	}
+
+	static string Resource (string path, string json)
+	{
+		string root = Path.Combine (Path.GetTempPath (), "game-tests", Path.GetRandomFileName ());
+		Directory.CreateDirectory (Path.GetDirectoryName (Path.Combine (root, path)));
+		File.WriteAllText (Path.Combine (root, path + ".json"), json);
+		return Resources.root = root;
+	}
+
+	[Fact]
+	public void PointerEventsReachListenersAndDragSwallowsClick ()
+	{
+		Engine.Start ();
+		DortaviaComponent c = Widget<DortaviaComponent> ("btn", null, typeof(Image));
+		List<string> got = Record (c, DortaviaEventEnum.onClickEvent, DortaviaEventEnum.onMouseDownEvent, DortaviaEventEnum.onMouseUpEvent,
+			DortaviaEventEnum.OnMouseInEvent, DortaviaEventEnum.OnMouseOutEvent, DortaviaEventEnum.onDragStart, DortaviaEventEnum.onDragDropMove,
+			DortaviaEventEnum.onDragDropRelease, DortaviaEventEnum.onKeepMouseDownEvent);
+		PlayerLoop.Frame ();
+		EventSystem.Click (c.gameObject, new Vector2 (5, 5));
+		PlayerLoop.Frame ();
+		EventSystem.PointerMove (null, new Vector2 (500, 5));
+		Assert.Equal (new[] { "OnMouseInEvent", "onMouseDownEvent", "onMouseUpEvent", "onClickEvent", "OnMouseOutEvent" }, got);
+		PlayerLoop.Frame ();
+		got.Clear ();
+		EventSystem.PointerDown (c.gameObject, new Vector2 (0, 0));
+		EventSystem.PointerMove (c.gameObject, new Vector2 (30, 0));
+		EventSystem.PointerUp (c.gameObject, new Vector2 (30, 0));
+		Assert.Equal (new[] { "OnMouseInEvent", "onMouseDownEvent", "onDragStart", "onDragDropMove", "onMouseUpEvent", "onDragDropRelease" }, got);
+		got.Clear ();
+		c.setEnabled (false);
+		EventSystem.Click (c.gameObject, new Vector2 (0, 0));
+		c.setEnabled (true);
+		DortaviaInputManager.Instance ().enabled = false;
+		EventSystem.Click (c.gameObject, new Vector2 (0, 0));
+		DortaviaInputManager.Instance ().enabled = true;
+		Assert.Empty (got);
+		c.keepMouseDownTime = 2;
+		PlayerLoop.Frame ();
+		EventSystem.PointerDown (c.gameObject, new Vector2 (0, 0));
+		PlayerLoop.Run (70);
+		EventSystem.PointerUp (c.gameObject, new Vector2 (0, 0));
+		Assert.Equal (new[] { "onMouseDownEvent", "onKeepMouseDownEvent", "onMouseUpEvent", "onClickEvent" }, got);
+	}
+
+	[Fact]
+	public void GeometryHelpersFollowTheRectTransform ()
+	{
+		Engine.Fresh ();
+		RectTransform root = (RectTransform)new GameObject ("root", typeof(RectTransform)).transform;
+		root.sizeDelta = new Vector2 (200, 100);
+		DortaviaComponent c = Widget<DortaviaComponent> ("c", root);
+		c.setSize (new Vector2 (40, 20));
+		c.width = 60;
+		Assert.Equal (new Vector2 (60, 20), c.getSize ());
+		Assert.Equal (new Rect (-30, 10, 60, 20), c.getRectInParent ());
+		c.transform.localPosition = new Vector3 (10, 0, 0);
+		Assert.Equal (new Vector2 (5, 5), c.getScreenPointToLocalPointInRectangle (new Vector2 (15, 5), null));
+		c.SetInsetAndSizeFromParentEdge ((int)RectTransform.Edge.Left, 10, 50);
+		Assert.Equal (50, c.width);
+		Assert.Equal (-65, c.transform.localPosition.x);
+		DortaviaComponent label = Widget<DortaviaComponent> ("label", root, typeof(Text));
+		label.GetComponent<Text> ().text = "<b>hello</b>";
+		label.GetComponent<Text> ().fontSize = 20;
+		label.addContentSizeFitter (2, 0);
+		PlayerLoop.Frame ();
+		Assert.Equal (new Vector2 (50, 100), label.getSize ());
+	}
+
+	[Fact]
+	public void AnimationsShakeAndFillComplete ()
+	{
+		Engine.Fresh ();
+		DortaviaComponent c = Widget<DortaviaComponent> ("anim", null, typeof(Animation));
+		c.GetComponent<Animation> ().AddClip (new AnimationClip { length = 0.5f }, "open");
+		List<string> got = Record (c, DortaviaEventEnum.onCompleteEvent);
+		c.playAnim ("open", true);
+		PlayerLoop.Run (40);
+		Assert.Equal (2, got.Count);
+		c.stopAnim ("open");
+		PlayerLoop.Run (30);
+		Assert.Equal (2, got.Count);
+		c.addShakeUI (5, 0.2f);
+		PlayerLoop.Run (2);
+		Assert.NotEqual (Vector3.zero, c.transform.localPosition);
+		PlayerLoop.Run (10);
+		Assert.Equal (Vector3.zero, c.transform.localPosition);
+		DortaviaImage img = Widget<DortaviaImage> ("fill", null, typeof(Image));
+		List<string> ends = Record (img, DortaviaEventEnum.onFillAmountEndEvent);
+		img.playFillAmount (0, 0.5f, 0.2f);
+		PlayerLoop.Run (10);
+		Assert.Equal (0.5f, img.fillAmount);
+		img.playFillAmount (0.5f, 1, 0.2f);
+		PlayerLoop.Run (3);
+		Assert.True (img.fillAmount > 0.5f && img.fillAmount < 1);
+		PlayerLoop.Run (10);
+		Assert.Equal (1, img.fillAmount);
+		Assert.Single (ends);
+	}
+
+	[Fact]
+	public void GreyAndEtc1MaterialsFollowTheSprite ()
+	{
+		Engine.Fresh ();
+		DortaviaPanel p = Widget<DortaviaPanel> ("panel");
+		DortaviaImage img = Widget<DortaviaImage> ("img", p.transform, typeof(Image));
+		Image ui = img.GetComponent<Image> ();
+		ui.sprite = Sprite.Create (new Texture2D (4, 4), new Rect (0, 0, 4, 4), Vector2.zero);
+		ui.sprite.associatedAlphaSplitTexture = new Texture2D (4, 4);
+		RawImage raw = Widget<RawImage> ("raw", p.transform);
+		raw.material = new Material { name = "uiNoDepthTest" };
+		p.checkChildrenImageTextETCMat ();
+		Assert.Same (Image.defaultETC1GraphicMaterial, ui.material);
+		Assert.Equal ("uiNoDepthTestRawImage", raw.material.name);
+		img.toGray (true);
+		Assert.Equal ("uiGrayETC1", ui.material.name);
+		img.toGray (false);
+		Assert.Same (Image.defaultETC1GraphicMaterial, ui.material);
+		ui.sprite.associatedAlphaSplitTexture = null;
+		img.resetShader ();
+		Assert.Same (ui.defaultMaterial, ui.material);
+		img.toGray (true);
+		Assert.Equal ("uiGray", ui.material.name);
+	}
+
+	[Fact]
+	public void AtlasSpriteLoadsTheAtlasFirstWhenUnknown ()
+	{
+		Engine.Fresh ();
+		Resource ("ui/common", "{\"name\":\"common\",\"components\":[{\"type\":\"UIAtlas\",\"sprites\":[{\"name\":\"btn_ok\"},{\"name\":\"btn_no\"}]}]}");
+		DortaviaImage a = Widget<DortaviaImage> ("a", null, typeof(Image));
+		List<string> got = Record (a, DortaviaEventEnum.onCompleteEvent);
+		a.source = "ui/common.btn_no";
+		Until (() => got.Count > 0);
+		Assert.Equal ("btn_no", a.getSprite ().name);
+		DortaviaImage b = Widget<DortaviaImage> ("b", null, typeof(Image));
+		b.source = "ui/common.btn_ok";
+		Assert.Equal ("btn_ok", b.getSprite ().name);
+		Assert.Same (DortaviaThemeManager.getAtlas ("common"), DortaviaThemeManager.getAtlas ("ui/common"));
+	}
+
+	[Fact]
+	public void RawImageDownloadsCachesAndReportsMissingFiles ()
+	{
+		string root = Engine.Fresh ();
+		StandInServer s = new StandInServer (Path.Combine (root, "www"));
+		Directory.CreateDirectory (s.folder);
+		s.Start ();
+		File.WriteAllBytes (Path.Combine (s.folder, "a.png"), new Texture2D (3, 2).EncodeToPNG ());
+		string cache = Path.Combine (root, "cache", "a.png");
+		DortaviaImage img = Widget<DortaviaImage> ("a", null, typeof(RawImage));
+		List<string> got = Record (img, DortaviaEventEnum.onCompleteEvent, DortaviaEventEnum.onErrorEvent, DortaviaEventEnum.onProgressEvent);
+		img.downloadImg (s.url + "a.png", cache);
+		Until (() => got.Contains ("onCompleteEvent"));
+		Assert.Equal (new[] { 3, 2 }, new[] { img.getTexture ().width, img.getTexture ().height });
+		Assert.Equal ("a", img.getTexture ().name);
+		Assert.Contains ("onProgressEvent", got);
+		Assert.True (File.Exists (cache));
+		DortaviaImage missing = Widget<DortaviaImage> ("m", null, typeof(RawImage));
+		List<string> errors = Record (missing, DortaviaEventEnum.onCompleteEvent, DortaviaEventEnum.onErrorEvent);
+		missing.downloadImg (s.url + "none.png", Path.Combine (root, "cache", "none.png"));
+		Until (() => errors.Count > 0);
+		Assert.Equal (new[] { "onErrorEvent" }, errors);
+		Assert.True (Time.time > 3);
+		s.Stop ();
+		DortaviaImage again = Widget<DortaviaImage> ("b", null, typeof(RawImage));
+		List<string> got2 = Record (again, DortaviaEventEnum.onCompleteEvent);
+		again.downloadImg (s.url + "a.png", cache);
+		Until (() => got2.Count > 0, 30);
+		Assert.Equal (3, again.getTexture ().width);
+	}
+
+	[Fact]
+	public void ImageBytesGiveTexturesOfTheRightSize ()
+	{
+		string root = Engine.Fresh ();
+		DortaviaImage img = Widget<DortaviaImage> ("img", null, typeof(RawImage));
+		img.setTextureByByte (new Texture2D (5, 4).EncodeToPNG (), 1, 1);
+		Assert.Equal (new[] { 5, 4 }, new[] { img.getTexture ().width, img.getTexture ().height });
+		string path = Path.Combine (root, "out", "p.png");
+		img.writePng (path);
+		Texture2D back = new Texture2D (1, 1);
+		Assert.True (back.LoadImage (File.ReadAllBytes (path)));
+		Assert.Equal (new[] { 5, 4 }, new[] { back.width, back.height });
+		img.addPhotoBytes (0, 80);
+		img.setTextureFromUploadByte (uploadingPhoto.getCount () - 1, 1, 1);
+		Assert.Equal (5, img.getTexture ().width);
+		img.createQRcode ("http://127.0.0.1/invite?id=1", 64, 48);
+		Assert.Equal (new[] { 64, 48 }, new[] { img.getTexture ().width, img.getTexture ().height });
+	}
+
+	[Fact]
+	public void RenderLoaderLoadsOneAfterAnotherAndEnds ()
+	{
+		string root = Engine.Fresh ();
+		string file = Path.Combine (root, "x.png");
+		Directory.CreateDirectory (root);
+		File.WriteAllBytes (file, new Texture2D (2, 2).EncodeToPNG ());
+		List<string> order = new List<string> ();
+		DortaviaRenderLoader q = new DortaviaRenderLoader ();
+		foreach (string n in new[] { "a", "skip", "b" }) {
+			DortaviaImage img = Widget<DortaviaImage> (n, null, typeof(RawImage));
+			img.source = file;
+			Until (() => img.getTexture () != null, 5);
+			img.loadGroup = n == "skip" ? "" : "g";
+			img.addEventListener (DortaviaEventEnum.onCompleteEvent, e => order.Add (n));
+			q.add (img);
+		}
+		q.start ();
+		Until (() => order.Count >= 2, 10);
+		Assert.Equal (new[] { "a", "b" }, order);
+		GameObject.Find ("a").GetComponent<DortaviaImage> ().source = file;
+		PlayerLoop.Run (3);
+		Assert.Equal (new[] { "a", "b", "a" }, order);
+	}
+
+	[Fact]
+	public void PopupsStackHideAndPoolCells ()
+	{
+		Engine.Fresh ();
+		Resource ("pop/a", "{\"name\":\"a\",\"components\":[{\"type\":\"RectTransform\"},{\"type\":\"DortaviaPopupwin\"}],\"children\":[{\"name\":\"cell\",\"components\":[{\"type\":\"DortaviaPopupCell\"}]}]}");
+		DortaviaPopupwinManager mgr = DortaviaPopupwinManager.Instance ();
+		DortaviaPopwinSort.reset ();
+		DortaviaPopupwin a = mgr.openPopupwin (new DortaviaPopupwinData { popSign = "pop/a" });
+		DortaviaPopupwin b = mgr.openPopupwin (new DortaviaPopupwinData { popSign = "pop/a" });
+		DortaviaPopupwin top = mgr.openPopupwin (new DortaviaPopupwinData { popSign = "pop/a", isTop = true });
+		Assert.Equal (new[] { 100, 200, 5000 }, new[] { a.sortingOrder, b.sortingOrder, top.sortingOrder });
+		Assert.Equal (200, b.GetComponent<Canvas> ().sortingOrder);
+		Assert.NotEqual (a.popData.popId, b.popData.popId);
+		b.hide ();
+		Assert.False (b.isShow ());
+		Assert.Equal (new Vector3 (1002, 1002, 1002), b.transform.localPosition);
+		b.show ();
+		Assert.True (b.isShow ());
+		Assert.Equal (Vector3.zero, b.transform.localPosition);
+		DortaviaPopupCell cell = a.GetComponentInChildren<DortaviaPopupCell> ();
+		mgr.closePopwinByPopId (a.popData.popId);
+		PlayerLoop.Frame ();
+		Assert.True (a == null);
+		Assert.Contains (cell, DortaviaPopupwinManager.cachePopcells);
+		Assert.False (cell.isShow ());
+		Assert.Same (DortaviaPopupwinCache.delUIobj.transform, cell.transform.parent);
+		Assert.Equal (300, mgr.openPopupwin (new DortaviaPopupwinData { popSign = "pop/a" }).sortingOrder);
+	}
+
+	[Fact]
+	public void ConfirmWindowRunsCallbacksAndCloses ()
+	{
+		Engine.Start ();
+		DortaviaPopupwinManager.Instance ().Update ();
+		object okArg = null;
+		DortaviaConfirmWinData d = new DortaviaConfirmWinData { info = "update?", title_label = "Notice", okBtnArgs = 7 };
+		d.okBtnClickCall = o => {
+			okArg = o;
+			return true;
+		};
+		new DortaviaDyMonoBehaviour ().openConfirm (d);
+		PlayerLoop.Run (2);
+		Transform w = GameObject.Find ("confirmWin").transform;
+		Assert.Equal ("update?", w.Find ("txt").GetComponent<Text> ().text);
+		Assert.Equal ("Notice", w.Find ("txtTitle").GetComponent<Text> ().text);
+		Assert.False (w.Find ("okBtn2").gameObject.activeSelf);
+		Assert.Equal (20100, w.GetComponent<DortaviaPopupwin> ().sortingOrder);
+		EventSystem.Click (w.Find ("okBtn").gameObject, Vector2.zero);
+		PlayerLoop.Frame ();
+		Assert.Equal (7, okArg);
+		Assert.Null (GameObject.Find ("confirmWin"));
+		int no = 0;
+		DortaviaConfirmWinData d2 = new DortaviaConfirmWinData { info = "retry?" };
+		d2.noBtnClickCall = o => ++no > 1;
+		new DortaviaDyMonoBehaviour ().openConfirm (d2);
+		PlayerLoop.Run (2);
+		EventSystem.Click (GameObject.Find ("confirmWin/noBtn"), Vector2.zero);
+		PlayerLoop.Frame ();
+		Assert.Equal (1, no);
+		Assert.NotNull (GameObject.Find ("confirmWin"));
+		DortaviaPopupwinManager.Instance ().closePopwinByPopId (d2.popId);
+		PlayerLoop.Frame ();
+		Assert.Null (GameObject.Find ("confirmWin"));
+	}
+
+	[Fact]
+	public void ErrorWindowShowsLogAndStackAndOkCloses ()
+	{
+		Engine.Start ();
+		DortaviaPopupwinData data = new DortaviaPopupwinData ();
+		data.isTop = true;
+		data.popSign = DortaviaVer.res_v + "popwin/sh/gameErrorPopwin";
+		data.popCls = "GameErrorPopwin";
+		data.data2 = "at Game.Run ()";
+		data.data = "NullReferenceException";
+		DortaviaPopupwin win = DortaviaPopupwinManager.Instance ().openPopupwin (data);
+		PlayerLoop.Run (2);
+		Assert.IsType<GameErrorPopwin> (win);
+		Assert.True (win.sortingOrder >= 5000);
+		string text = win.GetComponentInChildren<Text> ().text;
+		Assert.True (text.IndexOf ("NullReferenceException") < text.IndexOf ("at Game.Run ()"));
+		EventSystem.Click (win.transform.Find ("okBtn").gameObject, Vector2.zero);
+		PlayerLoop.Frame ();
+		Assert.True (win == null);
+	}
+
+	[Fact]
+	public void RenderSortAndProxySetSortingOrders ()
+	{
+		Engine.Fresh ();
+		GameObject go = new GameObject ("fx");
+		go.SetActive (false);
+		Renderer r = go.AddComponent<MeshRenderer> ();
+		DortaviaRenderSort sort = go.AddComponent<DortaviaRenderSort> ();
+		sort.layerName = "effect";
+		sort.order = 7;
+		go.SetActive (true);
+		Assert.Equal ("effect", r.sortingLayerName);
+		Assert.Equal (7, r.sortingOrder);
+		GameObjectProxy proxy = new GameObject ("proxy").AddComponent<GameObjectProxy> ();
+		go.transform.SetParent (proxy.transform);
+		proxy.order = 30;
+		proxy.reflashOrder ();
+		Assert.Equal (7, r.sortingOrder);
+		proxy.isUIEffect = true;
+		proxy.reflashOrder ();
+		Assert.Equal (30, r.sortingOrder);
+	}
+}
