@@ -14,4 +14,17 @@ public class DortaviaCore
 	public static DortaviaSocketManager mainSocketManager;
 	public static bool byteArrayData_flag2;
 	public static UnityEngine.Light light;
+	public static UnityEngine.Camera battleMiddleCam;
+	public static DortaviaUIRoot uiRoot;
+	public static UnityEngine.Animation popAnim;
+
+	public static void copyPopAnim (UnityEngine.Animation anim)
+	{
+		if (popAnim == null) {
+			return;
+		}
+		foreach (UnityEngine.AnimationState s in popAnim) {
+			anim.AddClip (s.clip, s.name);
+		}
+	}
 }

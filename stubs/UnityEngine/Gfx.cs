@@ -274,7 +274,6 @@ namespace UnityEngine
 	public partial class Renderer : Component
 	{
 		public bool enabled { get; set; } = true;
-		public Material[] sharedMaterials { get; set; } = new Material[0];
 		public string sortingLayerName { get; set; }
 		public int sortingOrder { get; set; }
 
@@ -295,10 +294,6 @@ namespace UnityEngine
 		public Transform rootBone { get; set; }
 		public SkinQuality quality { get; set; }
 		public bool updateWhenOffscreen { get; set; }
-	}
-
-	public partial class Material : Object
-	{
 	}
 
 	public partial class Light : Behaviour

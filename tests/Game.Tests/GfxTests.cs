@@ -56,7 +56,7 @@ public class GfxTests
 	public void SingleRendererMergesVerticesBonesAndMaterialSlots ()
 	{
 		Engine.Fresh ();
-		Material m1 = new Material (), m2 = new Material ();
+		Material m1 = new Material ((Shader)null), m2 = new Material ((Shader)null);
 		GameObject target = Rig ();
 		SkinnedMeshData[] parts = Parts (m1, m2);
 		parts [1].additionalBoneGroups = new[] { new SkinnedMeshData.BoneGroupInfo { prefab = new GameObject ("fx").transform, path = "Hips", name = "Spine_BoneGroup", localScale = Vector3.one } };
@@ -87,7 +87,7 @@ public class GfxTests
 	public void MultipleRenderersKeepOnePartPerRendererAndReuseThem ()
 	{
 		Engine.Fresh ();
-		Material m1 = new Material (), m2 = new Material ();
+		Material m1 = new Material ((Shader)null), m2 = new Material ((Shader)null);
 		GameObject target = Rig ();
 		SkinnedMeshData[] parts = Parts (m1, m2);
 		SkinnedMeshManifest manifest;
@@ -111,7 +111,7 @@ public class GfxTests
 	public void UnityCombineGivesOneSubmeshAndBoneListPerSourceSubmesh ()
 	{
 		Engine.Fresh ();
-		Material m1 = new Material (), m2 = new Material ();
+		Material m1 = new Material ((Shader)null), m2 = new Material ((Shader)null);
 		SkinnedMeshManifest manifest;
 		Assert.True (SkinnedMeshCombiner.Combine (Rig (), Parts (m1, m2), SkinnedMeshCombineMode.SingleRendererU3DImpl, out manifest));
 		SkinnedMeshRenderer smr = manifest.MeshRenderer;
