@@ -14,6 +14,7 @@ public class DortaviaCore
 	public static DortaviaSocketManager mainSocketManager;
 	public static bool byteArrayData_flag2;
 	public static UnityEngine.Light light;
+	public static int renderLevel = DortaviaRoleEffectEnum.RenderLevel_H;
 	public static UnityEngine.Camera battleMiddleCam;
 	public static DortaviaUIRoot uiRoot;
 	public static UnityEngine.Animation popAnim;

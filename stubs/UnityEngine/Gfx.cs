@@ -283,6 +283,16 @@ namespace UnityEngine
 		}
 	}
 
+	public partial class Material
+	{
+		Dictionary<string, object> props = new Dictionary<string, object> ();
+
+		public void SetVector (string name, Vector4 value) { props [name] = value; }
+		public Vector4 GetVector (string name) { object v; return props.TryGetValue (name, out v) ? (Vector4)v : Vector4.zero; }
+		public void SetTexture (string name, Texture value) { props [name] = value; }
+		public Texture GetTexture (string name) { object v; return props.TryGetValue (name, out v) ? (Texture)v : null; }
+	}
+
 	public partial class MeshRenderer : Renderer
 	{
 	}

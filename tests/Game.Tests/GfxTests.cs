@@ -187,4 +187,36 @@ public class GfxTests
 		PlayerLoop.Run (10);
 		Assert.Equal (new[] { "0%", "25%", "50%", "75%", "100%", "done" }, got);
 	}
+
+	[Fact]
+	public void RoleMaterialPicksShaderByLevelAndRampsDissolve ()
+	{
+		Engine.Fresh ();
+		Material shared = new Material (Shader.Find ("base"));
+		GameObject go = new GameObject ("role");
+		go.AddComponent<SkinnedMeshRenderer> ().sharedMaterial = shared;
+		DortaviaRoleMaterial rm = go.AddComponent<DortaviaRoleMaterial> ();
+		rm.mainTex = new Texture2D (2, 2);
+		rm.specTex = new Texture2D (2, 2);
+		rm.effectID = DortaviaRoleEffectEnum.Effect_BlinnPhong;
+		rm.bEdge = true;
+		rm.isAlphaBlend = true;
+		DortaviaCore.renderLevel = DortaviaRoleEffectEnum.RenderLevel_M;
+		PlayerLoop.Frame ();
+		DortaviaCore.renderLevel = DortaviaRoleEffectEnum.RenderLevel_H;
+		Material m = go.GetComponent<SkinnedMeshRenderer> ().sharedMaterial;
+		Assert.NotSame (shared, m);
+		Assert.Equal ("dortavia/DortaviaRoleShaderAlphaBlend_m", m.shader.name);
+		Assert.Equal (new Vector4 (1, 1, 0, 0), m.GetVector ("_FunctionVector"));
+		Assert.Same (rm.mainTex, m.GetTexture ("_MainTex"));
+		Assert.Same (rm.specTex, m.GetTexture ("_FuncTex"));
+		rm.playDissolved ();
+		Assert.Equal (0f, m.GetFloat ("_DissolvedTime"));
+		PlayerLoop.Run (3);
+		Assert.Equal (3 * Time.step, m.GetFloat ("_DissolvedTime"), 4);
+		PlayerLoop.Run (40);
+		float end = m.GetFloat ("_DissolvedTime");
+		PlayerLoop.Frame ();
+		Assert.True (end >= 1.2f && end == m.GetFloat ("_DissolvedTime"));
+	}
 }
