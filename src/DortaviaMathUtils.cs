@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 
 public class DortaviaMathUtils
@@ -10,5 +11,13 @@ public class DortaviaMathUtils
 			a.Add(e.Current);
 		}
 		return a;
+	}
+
+	public static string toPKGSize (int kb)
+	{
+		if (kb < 1024) {
+			return kb + "K";
+		}
+		return Math.Round (kb / 1024.0, 2) + "M";
 	}
 }

@@ -274,6 +274,7 @@ namespace UnityEngine
 	public partial class Renderer : Component
 	{
 		public bool enabled { get; set; } = true;
+		public Material[] sharedMaterials { get; set; } = new Material[0];
 		public string sortingLayerName { get; set; }
 		public int sortingOrder { get; set; }
 
