@@ -39,4 +39,5 @@ public class DortaviaCore
 	public static bool useNewLuaLoader = false;
 	public static UnityEngine.Light light;
 	public static int renderLevel = DortaviaRoleEffectEnum.RenderLevel_H;
+	public static UnityEngine.Camera popSceneCam;
 }

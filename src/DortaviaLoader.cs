@@ -72,6 +72,7 @@ public class DortaviaLoader : DortaviaDyMonoBehaviour
 			yield break;
 		}
 		task = null;
+		ResManager.addLoadComplete (resData);
 		dispatch (DortaviaEventEnum.onCompleteEvent, resData, null);
 	}
 

@@ -35,4 +35,14 @@ public class DortaviaMathUtils
 	{
 		return new UnityEngine.Vector3 (v.x, v.y, v.z);
 	}
+
+	public static bool EqualsVector3 (UnityEngine.Vector3 a, UnityEngine.Vector3 b, float tolerance)
+	{
+		return UnityEngine.Vector3.Distance (a, b) <= tolerance;
+	}
+
+	public static bool EqualsVector3 (UnityEngine.Vector3 a)
+	{
+		return a == UnityEngine.Vector3.zero;
+	}
 }

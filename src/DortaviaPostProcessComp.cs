@@ -69,6 +69,8 @@ public class DortaviaPostProcessComp : MonoBehaviour
 
 			// Released only after the final blit has read it as _Bloom.
 			RenderTexture.ReleaseTemporary (buffer);
+		} else {
+			Graphics.Blit (source, destination);
 		}
 	}
 }

@@ -32,4 +32,16 @@ public class ResManager
 		res.Add ("count:" + resAssets.Count);
 		return res;
 	}
+
+	private static HashSet<string> loaded = new HashSet<string> ();
+
+	public static void addLoadComplete (ResTempData d)
+	{
+		loaded.Add (d.resId);
+	}
+
+	public static bool checkLoadComplete (ResTempData d)
+	{
+		return d != null && loaded.Contains (d.resId);
+	}
 }

@@ -294,6 +294,40 @@ namespace UnityEngine
 		public Texture GetTexture (string name) { object v; return props.TryGetValue (name, out v) ? (Texture)v : null; }
 	}
 
+	public enum RenderTextureFormat { ARGB32 = 0, Default = 7 }
+
+	public partial class RenderTexture
+	{
+		public RenderTextureFormat format { get; set; }
+
+		public static RenderTexture GetTemporary (int width, int height, int depthBuffer, RenderTextureFormat format)
+		{
+			RenderTexture rt = GetTemporary (width, height, depthBuffer);
+			rt.format = format;
+			return rt;
+		}
+	}
+
+	public static partial class Graphics
+	{
+		public static List<int> blitPasses = new List<int> ();
+
+		public static void Blit (Texture source, RenderTexture dest, Material mat = null, int pass = -1)
+		{
+			blitPasses.Add (pass);
+		}
+	}
+
+	public partial class Camera
+	{
+		public int cullingMask { get; set; } = -1;
+
+		public Ray ScreenPointToRay (Vector3 p)
+		{
+			return new Ray (ScreenToWorldPoint (new Vector3 (p.x, p.y, 0)), transform.forward);
+		}
+	}
+
 	public partial class MeshRenderer : Renderer
 	{
 	}
