@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using ElviLix;
 using UnityEngine;
@@ -218,5 +219,165 @@ public class GfxTests
 		float end = m.GetFloat ("_DissolvedTime");
 		PlayerLoop.Frame ();
 		Assert.True (end >= 1.2f && end == m.GetFloat ("_DissolvedTime"));
+	}
+
+	static string Wav (string dir, string name, float seconds)
+	{
+		Directory.CreateDirectory (dir);
+		int data = (int)(8000 * seconds) * 2;
+		MemoryStream ms = new MemoryStream ();
+		BinaryWriter w = new BinaryWriter (ms);
+		w.Write ("RIFF".ToCharArray ());
+		w.Write (36 + data);
+		w.Write ("WAVEfmt ".ToCharArray ());
+		w.Write (16);
+		w.Write ((short)1);
+		w.Write ((short)1);
+		w.Write (8000);
+		w.Write (16000);
+		w.Write ((short)2);
+		w.Write ((short)16);
+		w.Write ("data".ToCharArray ());
+		w.Write (data);
+		w.Write (new byte[data]);
+		string path = Path.Combine (dir, name);
+		File.WriteAllBytes (path, ms.ToArray ());
+		return path;
+	}
+
+	static DortaviaSound Sound ()
+	{
+		GameObject go = new GameObject ("snd", typeof(RectTransform));
+		DortaviaSound s = go.AddComponent<DortaviaSound> ();
+		s.audioSc = go.AddComponent<AudioSource> ();
+		return s;
+	}
+
+	[Fact]
+	public void SoundPlaysLoadedClipAndReportsItsEndAfterPause ()
+	{
+		Engine.Start ();
+		string wav = Wav (Application.persistentDataPath, "a.wav", 1f);
+		List<DortaviaEvent> ends = Engine.Listen (DortaviaEventEnum.s_playEndEvent), starts = Engine.Listen (DortaviaEventEnum.startPlayEvent);
+		DortaviaSound s = Sound ();
+		List<object> local = new List<object> ();
+		s.addEventListener (DortaviaEventEnum.onCompleteEvent, e => local.Add ("complete"));
+		s.addEventListener (DortaviaEventEnum.s_playEndEvent, e => local.Add (e.data));
+		ResTempData d = new ResTempData { url = wav, scene = "s1", soundLevel = 1, assetId = 7, volume = 0.5f };
+		s.load (d);
+		Assert.Equal (new object[] { "complete" }, local);
+		Assert.True (s.audioSc.isPlaying && s.isPlaying);
+		Assert.Equal (0.5f, s.volume);
+		Assert.Single (starts);
+		PlayerLoop.Run (15);
+		s.pause ();
+		PlayerLoop.Run (30);
+		Assert.False (s.isPlaying);
+		s.unpause ();
+		PlayerLoop.Run (14);
+		Assert.Empty (ends);
+		PlayerLoop.Run (2);
+		Assert.Equal (2, local.Count);
+		Assert.Equal (wav, ((ResTempData)local [1]).url);
+		Assert.Equal (wav, ends [0].data);
+		Assert.Equal (7, ends [0].data2);
+		Assert.False (s.audioSc.enabled);
+	}
+
+	[Fact]
+	public void SoundDelayLoopStopAndUnload ()
+	{
+		Engine.Start ();
+		string wav = Wav (Application.persistentDataPath, "a.wav", 1f);
+		List<DortaviaEvent> ends = Engine.Listen (DortaviaEventEnum.s_playEndEvent), stops = Engine.Listen (DortaviaEventEnum.stopPlayEvent);
+		DortaviaSound s = Sound ();
+		s.autoPlayAfterLoad = false;
+		s.load (new ResTempData { url = wav, scene = "s1", soundLevel = 1, soundLoop = true });
+		Assert.False (s.audioSc.isPlaying);
+		s.play (0.5f);
+		PlayerLoop.Run (40);
+		Assert.Empty (ends);
+		PlayerLoop.Run (6);
+		Assert.Single (ends);
+		Assert.True (s.audioSc.isPlaying);
+		s.stop ();
+		Assert.False (s.audioSc.isPlaying);
+		Assert.Single (stops);
+		s.play ();
+		s.stop ();
+		PlayerLoop.Run (40);
+		Assert.Single (ends);
+		s.unLoad ();
+		Assert.Null (s.audioSc.clip);
+		Assert.False (s.isPlaying);
+	}
+
+	[Fact]
+	public void VolumeRampsStepPerFrameAndStopAtTarget ()
+	{
+		Engine.Start ();
+		DortaviaSound s = Sound ();
+		s.load (new ResTempData { url = Wav (Application.persistentDataPath, "a.wav", 10f), volume = 0.6f });
+		s.loopToPlay (1f);
+		Assert.Equal (0f, s.volume);
+		PlayerLoop.Run (15);
+		Assert.Equal (0.3f, s.volume, 3);
+		PlayerLoop.Run (20);
+		Assert.Equal (0.6f, s.volume);
+		s.fadeInOut (0.3f, 0.5f);
+		PlayerLoop.Run (5);
+		Assert.Equal (0.5f, s.volume, 3);
+		PlayerLoop.Run (15);
+		Assert.Equal (0.3f, s.volume, 3);
+		s.loopToStop (0.5f);
+		PlayerLoop.Run (5);
+		Assert.Equal (0.1f, s.volume, 3);
+		Assert.True (s.audioSc.isPlaying);
+		PlayerLoop.Run (10);
+		Assert.False (s.audioSc.isPlaying);
+	}
+
+	[Fact]
+	public void VoiceRecordIsFetchedOnceThenPlayedFromCache ()
+	{
+		Engine.Start ();
+		Server.StandInServer server = new Server.StandInServer (Path.Combine (Application.persistentDataPath, "www"));
+		Wav (server.folder, "r1.amr", 2f);
+		server.Start ();
+		DortaviaSound s = Sound ();
+		s.playRecord (server.url + "r1.amr", "chat");
+		for (int i = 0; i < 300 && s.audioSc.clip == null; i++) {
+			PlayerLoop.Frame ();
+			System.Threading.Thread.Sleep (2);
+		}
+		server.Stop ();
+		string cached = DortaviaLuaUtil.getCachePath () + "/img/audio/r1.amr";
+		Assert.True (File.Exists (cached));
+		Assert.Equal (2f, s.audioSc.clip.length);
+		s.unLoad ();
+		DortaviaSound again = Sound ();
+		again.playRecord (server.url + "r1.amr", "chat");
+		Assert.Equal (cached, again.resData.url);
+		Assert.True (again.audioSc.isPlaying);
+	}
+
+	[Fact]
+	public void LipDataDrivesTheModelBodyWhileTheSoundPlays ()
+	{
+		Engine.Start ();
+		string dir = Directory.CreateDirectory (Application.persistentDataPath).FullName;
+		File.WriteAllText (Path.Combine (dir, "a.lip"), "A:0.1;O:0.3");
+		GameObject model = new GameObject ("model");
+		GameObject body = new GameObject ("body");
+		body.transform.SetParent (model.transform);
+		RogoDigital.Lipsync.LipSync lip = body.AddComponent<RogoDigital.Lipsync.LipSync> ();
+		DortaviaSound s = Sound ();
+		s.load (new ResTempData { url = Wav (dir, "a.wav", 0.5f), url2 = Path.Combine (dir, "a.lip"), targets = new object[] { model.AddComponent<ModelInfoEditor> () } });
+		Assert.True (lip.IsPlaying && lip.enabled);
+		Assert.Equal ("A:0.1;O:0.3", lip.lipData);
+		Assert.Same (s.audioSc, lip.audioSource);
+		Assert.Equal (0.008f, RogoDigital.Lipsync.TransformAnimationCurve.minThresold);
+		PlayerLoop.Run (20);
+		Assert.False (lip.IsPlaying || lip.enabled);
 	}
 }
