@@ -380,4 +380,83 @@ public class GfxTests
 		PlayerLoop.Run (20);
 		Assert.False (lip.IsPlaying || lip.enabled);
 	}
+
+	[Fact]
+	public void MotionPlaysTheSignedFramesOfAnAtlasThenEnds ()
+	{
+		Engine.Start ();
+		string file = Path.Combine (Directory.CreateDirectory (Application.persistentDataPath).FullName, "face.prefab");
+		File.WriteAllText (file, "{}");
+		UIAtlas atlas = new GameObject ("face").AddComponent<UIAtlas> ();
+		atlas.sprites = System.Array.ConvertAll (new[] { "run_01", "idle_01", "run_02", "xrun_03" }, n => { Sprite sp = Sprite.Create (new Texture2D (4, 4), new Rect (0, 0, 4, 4), Vector2.zero); sp.name = n; return sp; });
+		DortaviaThemeManager.addAtlas (new ResTempData { url = "face", atlas = "face" }, atlas);
+		GameObject go = new GameObject ("motion", typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(UISpriteAnimation));
+		DortaviaMotion m = go.AddComponent<DortaviaMotion> ();
+		int ends = 0;
+		m.addEventListener (DortaviaEventEnum.m_playEndEvent, e => ends++);
+		m.animSign = "run";
+		m.loadFromChat (new ResTempData { url = file, atlas = "face" });
+		m.setFps (15);
+		m.setOnce ();
+		m.play ();
+		UnityEngine.UI.Image img = go.GetComponent<UnityEngine.UI.Image> ();
+		Assert.Equal (3, m.getTotalFrames ());
+		Assert.Equal ("run_01", img.sprite.name);
+		PlayerLoop.Run (3);
+		Assert.Equal ("run_02", img.sprite.name);
+		PlayerLoop.Run (2);
+		Assert.Equal ("xrun_03", img.sprite.name);
+		Assert.Equal (0, ends);
+		PlayerLoop.Run (2);
+		Assert.Equal (1, ends);
+		Assert.False (go.activeSelf);
+		m.setLoop ();
+		m.play ();
+		PlayerLoop.Run (20);
+		Assert.Equal (1, ends);
+	}
+
+	[Fact]
+	public void ModelDragRotatesAndShortPressClicks ()
+	{
+		GameMain game = Engine.Start ();
+		List<DortaviaEvent> clicks = Engine.Listen (DortaviaEventEnum.ModelClientEvent);
+		DortaviaCore.popSceneCam = new GameObject ("cam", typeof(Camera)).GetComponent<Camera> ();
+		GameObject model = new GameObject ("model");
+		GameObject body = new GameObject ("body", typeof(BoxCollider));
+		body.transform.SetParent (model.transform);
+		body.transform.localPosition = new Vector3 (0, 0, 10);
+		body.GetComponent<BoxCollider> ().size = new Vector3 (100, 100, 1);
+		DortaviaModelRotation rot = new GameObject ("rot", typeof(RectTransform)).AddComponent<DortaviaModelRotation> ();
+		rot.dispatchClickModel = true;
+		rot.setRotObj (model);
+		PlayerLoop.Frame ();
+		Input.mousePosition = new Vector3 (Screen.width / 2, Screen.height / 2);
+		game.sendAppEvent (DortaviaEventEnum.stageLeftMouseDownEvent);
+		Input.mousePosition += new Vector3 (12, 0);
+		rot.GetComponent<UnityEngine.EventSystems.EventTrigger> ().OnDrag (new UnityEngine.EventSystems.PointerEventData (null));
+		game.sendAppEvent (DortaviaEventEnum.stageLeftMouseUpEvent);
+		Assert.Equal (348f, model.transform.localEulerAngles.y, 3);
+		Assert.Single (clicks);
+		Assert.Equal ("body", clicks [0].data);
+		game.sendAppEvent (DortaviaEventEnum.stageLeftMouseDownEvent);
+		Input.mousePosition += new Vector3 (5, 0);
+		game.sendAppEvent (DortaviaEventEnum.stageLeftMouseUpEvent);
+		Assert.Equal (3, clicks.Count);
+		Assert.Null (clicks [2].data);
+	}
+
+	[Fact]
+	public void BloomRunsDownsampleBlurAndCombinePasses ()
+	{
+		Engine.Fresh ();
+		DortaviaPostProcessComp pp = new GameObject ("cam", typeof(Camera)).AddComponent<DortaviaPostProcessComp> ();
+		pp.blurIterations = 2;
+		PlayerLoop.Frame ();
+		Graphics.blitPasses.Clear ();
+		PlayerLoop.Invoke (pp, "OnRenderImage", new object[] { RenderTexture.GetTemporary (1920, 1080), RenderTexture.GetTemporary (1920, 1080) });
+		pp.bEnableBloom = false;
+		PlayerLoop.Invoke (pp, "OnRenderImage", new object[] { RenderTexture.GetTemporary (1920, 1080), RenderTexture.GetTemporary (1920, 1080) });
+		Assert.Equal (new[] { 1, 2, 3, 2, 3, 0, -1 }, Graphics.blitPasses);
+	}
 }
