@@ -1,13 +1,6 @@
 // Stands in for Unity's EventSystems axis-event types that the Lua wrapper AxisEventData uses.
 namespace UnityEngine.EventSystems
 {
-	public partial class BaseEventData
-	{
-		public BaseEventData (EventSystem eventSystem)
-		{
-		}
-	}
-
 	public partial class AxisEventData : BaseEventData
 	{
 		public Vector2 moveVector { get; set; }
@@ -18,10 +11,8 @@ namespace UnityEngine.EventSystems
 		}
 	}
 
-	public partial class EventSystem : MonoBehaviour
+	public partial class EventSystem
 	{
-		public static EventSystem current { get; set; }
-
 		void OnEnable ()
 		{
 			current = this;

@@ -75,7 +75,7 @@ function render(sa, pl)
 	return counts, set, m.m_funIDs[0], m.m_funIDAlphaBlends[0]
 end");
 		GameObject root = new GameObject ("scene");
-		Material opaque = new Material (), alpha = new Material { renderQueue = 3000 }, role = new Material ();
+		Material opaque = new Material ((Shader)null), alpha = new Material ((Shader)null) { renderQueue = 3000 }, role = new Material ((Shader)null);
 		GameObject child = new GameObject ("mesh");
 		child.transform.SetParent (root.transform);
 		child.AddComponent<MeshRenderer> ().sharedMaterials = new[] { opaque, alpha };
