@@ -41,6 +41,7 @@ public class UIRadar : Graphic
         VerticesDistances[4] = f5;
         VerticesDistances[5] = f6;
         drawFrame = Time.frameCount;
+        SetVerticesDirty();
     }
 
     //用数组参数告诉绘制系统需要的值
@@ -54,6 +55,7 @@ public class UIRadar : Graphic
             VerticesDistances[i] = values[i];
         }
         drawFrame = Time.frameCount;
+        SetVerticesDirty();
     }
 
     private void Update()//刷新控制

@@ -140,8 +140,13 @@ namespace UnityEngine.EventSystems
 			if (h == null || h is Behaviour && !((Behaviour)(object)h).isActiveAndEnabled) {
 				return null;
 			}
-			call (h);
-			return ((Component)(object)h).gameObject;
+			GameObject target = ((Component)(object)h).gameObject;
+			foreach (T each in target.GetComponents<T> ()) {
+				if (!(each is Behaviour) || ((Behaviour)(object)each).isActiveAndEnabled) {
+					call (each);
+				}
+			}
+			return target;
 		}
 
 		static void Hover (GameObject over)
