@@ -26,6 +26,8 @@ public class DortaviaCore
 	public static int reportId2 = 0;
 	public static DortaviaSocketManager mainSocketManager;
 	public static bool byteArrayData_flag2;
+	public static int disposeTime1 = 2;
+	public static int disposeTime2 = 5;
 	public static VersionListVO packclientVersion;
 	public static VersionListVO clientVersion;
 	public static VersionListVO httpVersion;
@@ -35,4 +37,5 @@ public class DortaviaCore
 	public static bool IsTest = false;
 	public static bool testHotUpdate = false;
 	public static bool useNewLuaLoader = false;
+	public static UnityEngine.Light light;
 }

@@ -11,13 +11,5 @@ namespace UnityEngine.EventSystems
 		}
 	}
 
-	public partial class EventSystem
-	{
-		void OnEnable ()
-		{
-			current = this;
-		}
-	}
-
 	public enum MoveDirection { Left, Up, Right, Down, None }
 }
