@@ -4,9 +4,9 @@ public class uploadingPhoto
 {
 	public static List<byte[]> photoBytesList = new List<byte[]> ();
 
-	public static void addPhotoBytes (byte[] bytes)
+	public static void addPhotoBytes (byte[] b)
 	{
-		photoBytesList.Add (bytes);
+		photoBytesList.Add (b);
 	}
 
 	public static int getCount ()
