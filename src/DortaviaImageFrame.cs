@@ -42,6 +42,7 @@ public class DortaviaImageFrame:DortaviaComponent
             return;
         }
 
+        unload();
         imgIndex = 0;
         isPlaying = true;
         // Calling Update here shows frame 0 at once instead of on the next frame.

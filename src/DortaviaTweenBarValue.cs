@@ -27,11 +27,12 @@ public class DortaviaTweenBarValue : DortaviaTweenBase
     private void _play3dModelframe(params object[] args)
     {
         total_frame++;
-        // Duration is counted in frames. For 0.5 s at 30 fps, it finishes on frame 15 after 14
-        // steps of (to.x - from.x) / 15. Each step adds to the bar's current value, not to
-        // fromPos.
+        // Duration is counted in frames. For 0.5 s at 30 fps, it takes 14 steps of
+        // (to.x - from.x) / 15 and lands on to.x on frame 15. Each step adds to the bar's current
+        // value, not to fromPos.
         if (total_frame >= duration * DortaviaEngConfig.targetFrameRate)
         {
+            spr.setValue(toPos.x);
             onFinishHandle();
             return;
         }

@@ -15,7 +15,7 @@ public class TestLoadImg : MonoBehaviour {
 		img.texture = texture;
 	}
 	public void loadStart() {
-		string path = "file:///D:\\Work\\APCG_CODE_Client\\truck\\project\\u3d\\Assets\\StreamingAssets\\Resources\\res\\img\\flowericon\\6001.im";
+		string path = "file://" + Application.streamingAssetsPath + "/Resources/res/img/flowericon/6001.im";
 		Debug.Log(Time.time);
 		Singleton<ImageDESManager>.Instance.loadImg(path,loadBackHandler);
 	}

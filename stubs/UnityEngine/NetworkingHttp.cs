@@ -81,6 +81,15 @@ namespace UnityEngine
 		public WWW (string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			this.url = url;
+			if (url.StartsWith ("file://")) {
+				try {
+					result = File.ReadAllBytes (new Uri (url).LocalPath);
+				} catch (Exception e) {
+					failure = e.Message;
+				}
+				done = true;
+				return;
+			}
 			HttpRequestMessage msg = new HttpRequestMessage (postData == null ? HttpMethod.Get : HttpMethod.Post, url);
 			if (postData != null) {
 				msg.Content = new ByteArrayContent (postData);

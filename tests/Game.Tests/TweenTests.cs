@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
@@ -217,5 +218,35 @@ public class TweenTests
 		scene.QueueplayForward ();
 		PlayerLoop.Run (190);
 		Assert.Equal (new Vector3 (300, 0, 0), img.transform.localPosition);
+	}
+
+	[Fact]
+	public void SmallTestScenesLoadTheirImagePlayTheirAnimationAndAnswer ()
+	{
+		Engine.Fresh ();
+		UiControlsTests.WriteIm (Path.Combine (Application.streamingAssetsPath, "Resources/res/img/flowericon/6001.im"), UiControlsTests.ImBody (3, 5));
+		GameObject root = new GameObject ("scene");
+		root.AddComponent<ImageDESManager> ();
+		root.AddComponent<testAltas> ();
+		TestLoadImg load = root.AddComponent<TestLoadImg> ();
+		load.img = new GameObject ("img").AddComponent<RawImage> ();
+		testPlay play = root.AddComponent<testPlay> ();
+		play.time = 0.5f;
+		play.animator = new GameObject ("anim").AddComponent<Animator> ();
+		play.effectObj = new GameObject ("fx");
+		play.effectObj.SetActive (false);
+		List<string> logs = new List<string> ();
+		Application.LogCallback cb = (c, st, t) => logs.Add (c);
+		Application.logMessageReceived += cb;
+		root.transform.test222 ();
+		Application.logMessageReceived -= cb;
+		Assert.Equal (new[] { "2222" }, logs);
+		load.loadStart ();
+		PlayerLoop.Run (14);
+		Assert.Equal (5, load.img.texture.height);
+		Assert.False (play.effectObj.activeSelf);
+		PlayerLoop.Run (3);
+		Assert.True (play.effectObj.activeSelf);
+		Assert.Equal (new[] { 0 }, play.animator.playedStates);
 	}
 }

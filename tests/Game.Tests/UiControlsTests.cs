@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -86,9 +89,9 @@ public class UiControlsTests
 	}
 
 	[Fact]
-	public void InputFiltersItsTextAndReportsChangesAndEndOfEditing ()
+	public void InputFiltersItsTextAndReportsChangesAndEndOfEditingAndSearchSendsIt ()
 	{
-		Engine.Fresh ();
+		Engine.Start ();
 		GameObject go = Node ("input");
 		InputField field = go.AddComponent<InputField> ();
 		DortaviaInput input = Labelled<DortaviaInput> (go, "Text", "Placeholder");
@@ -113,6 +116,29 @@ public class UiControlsTests
 		input.ActivateInputField ();
 		input.DeactivateInputField ();
 		Assert.Equal (1, ends);
+		GameObject s = Node ("search");
+		go.transform.SetParent (s.transform);
+		go.name = "input";
+		DortaviaButton btn = Node ("button", s.transform).AddComponent<DortaviaButton> ();
+		DortaviaSearch search = s.AddComponent<DortaviaSearch> ();
+		search.forceInit ();
+		search.text = "42";
+		object sent = null;
+		search.addEventListener (DortaviaEventEnum.onClickEvent, e => sent = e.data);
+		PlayerLoop.Frame ();
+		Click (btn.gameObject);
+		Assert.Equal ("42", sent);
+	}
+
+	static DortaviaToggleAssImage Tab (string name)
+	{
+		GameObject go = Node (name);
+		foreach (string c in new[] { "img1", "img2" }) {
+			GameObject img = Node (c, go.transform);
+			img.AddComponent<Image> ();
+			img.AddComponent<DortaviaImage> ();
+		}
+		return go.AddComponent<DortaviaToggleAssImage> ();
 	}
 
 	[Fact]
@@ -120,18 +146,120 @@ public class UiControlsTests
 	{
 		Engine.Start ();
 		CompGroup tabs = new CompGroup ();
-		DortaviaComponent[] comps = { Node ("t0").AddComponent<DortaviaComponent> (), Node ("t1").AddComponent<DortaviaComponent> (), Node ("t2").AddComponent<DortaviaComponent> () };
-		foreach (DortaviaComponent c in comps) {
-			tabs.add (c);
+		DortaviaToggleAssImage[] tab = { Tab ("t0"), Tab ("t1"), Tab ("t2") };
+		foreach (DortaviaToggleAssImage t in tab) {
+			tabs.add (t);
 		}
 		List<object> got = new List<object> ();
 		tabs.addEventListener (DortaviaEventEnum.onChangeEvent, e => got.Add (e.data));
 		tabs.selectedIndex = 0;
 		PlayerLoop.Frame ();
-		Click (comps [2].gameObject);
-		Click (comps [2].gameObject);
+		Click (tab [2].gameObject);
+		Click (tab [2].gameObject);
 		Assert.Equal (new object[] { 0, 2 }, got);
-		Assert.Equal (2, tabs.selectedIndex);
+		Assert.Equal (new[] { false, false, true }, System.Array.ConvertAll (tab, t => t.btn1.gameObject.activeSelf));
+		Assert.Equal (new[] { true, true, false }, System.Array.ConvertAll (tab, t => t.btn2.gameObject.activeSelf));
+	}
+
+	[Fact]
+	public void ToggleButtonClicksSwapItsTwoButtons ()
+	{
+		Engine.Start ();
+		GameObject go = Node ("toggle");
+		DortaviaButton b1 = Node ("btn1", go.transform).AddComponent<DortaviaButton> ();
+		DortaviaButton b2 = Node ("btn2", go.transform).AddComponent<DortaviaButton> ();
+		DortaviaToggleButton toggle = go.AddComponent<DortaviaToggleButton> ();
+		toggle.forceInit ();
+		PlayerLoop.Frame ();
+		Click (b1.gameObject);
+		Assert.True (!toggle.toggle && !b1.gameObject.activeSelf && b2.gameObject.activeSelf);
+		Click (b2.gameObject);
+		Assert.True (toggle.toggle && b1.gameObject.activeSelf && !b2.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void ProgressBarTweensToItsValueFrameByFrame ()
+	{
+		Engine.Start ();
+		GameObject go = Node ("bar");
+		go.AddComponent<Slider> ();
+		Node ("Fill", Node ("Fill Area", go.transform).transform).AddComponent<Image> ();
+		DortaviaProgressBar bar = go.AddComponent<DortaviaProgressBar> ();
+		List<object> changes = new List<object> ();
+		int progress = 0, done = 0;
+		bar.addEventListener (DortaviaEventEnum.onChangeEvent, e => changes.Add (e.data));
+		bar.addEventListener (DortaviaEventEnum.onProgressEvent, e => progress++);
+		bar.addEventListener (DortaviaEventEnum.onCompleteEvent, e => done++);
+		bar.maxValue = 2;
+		bar.value = 0.2f;
+		bar.fillAmount = 0.5f;
+		bar.tweenToVal (0.8f, 0.5f);
+		PlayerLoop.Run (8);
+		Assert.InRange (bar.value, 0.4f, 0.6f);
+		PlayerLoop.Run (10);
+		Assert.Equal (0.8f, bar.value, 4);
+		Assert.Equal (new[] { 14, 1 }, new[] { progress, done });
+		Assert.Equal (0.2f, changes [0]);
+		Assert.Equal (0.5f, bar.fillAmount);
+	}
+
+	[Fact]
+	public void FrameAnimationLoopsItsFramesFromResources ()
+	{
+		string root = Engine.Fresh ();
+		Resources.root = root;
+		Directory.CreateDirectory (Path.Combine (root, "fx"));
+		foreach (string f in new[] { "run0", "run1", "run2", "walk0" }) {
+			File.WriteAllBytes (Path.Combine (root, "fx", f + ".png"), new byte[0]);
+		}
+		GameObject go = Node ("frames");
+		RawImage raw = go.AddComponent<RawImage> ();
+		DortaviaImageFrame frames = go.AddComponent<DortaviaImageFrame> ();
+		frames.totalImage = 3;
+		frames.source = "fx/run";
+		List<string> shown = new List<string> { raw.texture.name };
+		for (int i = 0; i < 4; i++) {
+			PlayerLoop.Frame ();
+			shown.Add (raw.texture.name);
+		}
+		Assert.Equal (new[] { "run0", "run1", "run2", "run0", "run1" }, shown);
+		frames.totalImage = 1;
+		frames.source = "fx/walk";
+		Assert.Equal ("walk0", raw.texture.name);
+	}
+
+	public static byte[] ImBody (int w, int h)
+	{
+		MemoryStream ms = new MemoryStream ();
+		BinaryWriter bw = new BinaryWriter (ms);
+		bw.Write (w);
+		bw.Write (h);
+		bw.Write (new Texture2D (w, h).EncodeToPNG ());
+		return ms.ToArray ();
+	}
+
+	public static void WriteIm (string file, byte[] plain)
+	{
+		Directory.CreateDirectory (Path.GetDirectoryName (file));
+		using (ICryptoTransform enc = DES.Create ().CreateEncryptor (Encoding.UTF8.GetBytes (ImageDESManager.DES_KEY), Encoding.UTF8.GetBytes (ImageDESManager.DES_IV))) {
+			File.WriteAllBytes (file, enc.TransformFinalBlock (plain, 0, plain.Length));
+		}
+	}
+
+	[Fact]
+	public void EncryptedImageDecodesToATextureAndABadFileGivesNull ()
+	{
+		string root = Engine.Fresh ();
+		new GameObject ("des").AddComponent<ImageDESManager> ();
+		WriteIm (Path.Combine (root, "a.im"), ImBody (4, 2));
+		File.WriteAllBytes (Path.Combine (root, "b.im"), new byte[] { 1, 2, 3 });
+		List<Texture2D> got = new List<Texture2D> ();
+		Singleton<ImageDESManager>.Instance.loadImg ("file://" + Path.Combine (root, "a.im"), got.Add);
+		Singleton<ImageDESManager>.Instance.loadImg ("file://" + Path.Combine (root, "b.im"), got.Add);
+		PlayerLoop.Run (3);
+		Assert.Equal (2, got.Count);
+		Assert.Null (got [0]);
+		Assert.Equal (new[] { 4, 2 }, new[] { got [1].width, got [1].height });
 	}
 
 	static ScrollRect List (out RectTransform content)
