@@ -38,4 +38,6 @@ public class DortaviaCore
 	public static bool testHotUpdate = false;
 	public static bool useNewLuaLoader = false;
 	public static UnityEngine.Light light;
+	public static int renderLevel = DortaviaRoleEffectEnum.RenderLevel_H;
+	public static UnityEngine.Camera popSceneCam;
 }
