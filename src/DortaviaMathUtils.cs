@@ -54,16 +54,6 @@ public class DortaviaMathUtils
 		return Math.Round (kb / 1024.0, 2) + "M";
 	}
 
-	public static UnityEngine.Vector3 strtoVector3 (string s)
-	{
-		string[] a = s.Trim ('(', ')', ' ').Split (',');
-		UnityEngine.Vector3 v = UnityEngine.Vector3.zero;
-		for (int i = 0; i < a.Length && i < 3; i++) {
-			v [i] = float.Parse (a [i].Trim (), System.Globalization.CultureInfo.InvariantCulture);
-		}
-		return v;
-	}
-
 	public static UnityEngine.Vector3 cloneVector3 (UnityEngine.Vector3 v)
 	{
 		return new UnityEngine.Vector3 (v.x, v.y, v.z);
