@@ -16,6 +16,43 @@ namespace UnityEngine
 	}
 }
 
+namespace UnityEngine
+{
+	public partial class Transform
+	{
+		public Matrix4x4 localToWorldMatrix {
+			get {
+				Matrix4x4 local = Matrix4x4.TRS (localPosition, localRotation, localScale);
+				return parent == null ? local : parent.localToWorldMatrix * local;
+			}
+		}
+	}
+
+	public partial class SpriteRenderer : Renderer
+	{
+	}
+
+	public partial class Canvas
+	{
+		public Camera worldCamera { get; set; }
+	}
+
+	// An orthographic camera of one unit a pixel, as ViewportToWorldPoint has it.
+	public partial class Camera
+	{
+		public Matrix4x4 projectionMatrix {
+			get { return Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 (2f / Screen.width, 2f / Screen.height, -0.001f)); }
+		}
+
+		public Matrix4x4 worldToCameraMatrix {
+			get {
+				Matrix4x4 flip = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 (1, 1, -1));
+				return flip * Matrix4x4.TRS (Vector3.zero, Quaternion.Inverse (transform.rotation), Vector3.one) * Matrix4x4.TRS (-transform.position, Quaternion.identity, Vector3.one);
+			}
+		}
+	}
+}
+
 namespace UnityEngine.EventSystems
 {
 	public partial class UIBehaviour
