@@ -12,4 +12,12 @@ public class GameMain : DortaviaGame
 		base.Awake ();
 		instance = this;
 	}
+
+	public UnityEngine.Texture2D _OriginalTexture;
+	public int scaleTextureType;
+
+	public void uploadIcon (string path)
+	{
+		sendAppEvent (new DortaviaEvent (DortaviaEventEnum.OnUploadIconEvent, path));
+	}
 }

@@ -328,6 +328,14 @@ namespace UnityEngine
 		}
 	}
 
+	public partial class Texture2D
+	{
+		public int anisoLevel { get; set; }
+		public Color[] GetPixels () { return GetPixels (0, 0, width, height); }
+		public void SetPixels (Color[] colors) { SetPixels (0, 0, width, height, colors); }
+		public void Apply (bool updateMipmaps) { Apply (); }
+	}
+
 	public partial class MeshRenderer : Renderer
 	{
 	}
