@@ -10,6 +10,8 @@ public static class LuaBinder
 		L.EndClass();
 		DortaviaEventWrap.Register(L);
 		VersionListVOWrap.Register(L);
+		DortaviaLoadPKGManagerWrap.Register(L);
+		DortaviaLoaderPKGWrap.Register(L);
 		DortaviaSceneRenderManagerWrap.Register(L);
 		DortaviaCommandWrap.Register(L);
 		DortaviaManaBaseWrap.Register(L);

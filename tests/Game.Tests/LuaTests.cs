@@ -56,6 +56,42 @@ end");
 	}
 
 	[Fact]
+	public void PackageManagerDownloadsFromLuaAndReportsToLuaListener ()
+	{
+		LuaScriptMgr mgr = Start (@"
+got = {}
+LuaDataProxy = { callFunc_event = function(id, index, sign) got[#got + 1] = id .. DortaviaEvent.getCurrEvent(index).name end }
+function pkg(res)
+	m = DortaviaLoadPKGManager.New()
+	m.userCURL = false
+	m:addEventListener('onCompleteEvent', 9, 'pkg_x')
+	m:pause()
+	m:resume()
+	m:load(res)
+	return m.url, DortaviaLoadPKGManager.userCURL, m:isDownloading(), m.pkgLoader.manager == m, DortaviaLoaderPKG.New():getError(), (pcall(function() m.url = 'x' end))
+end
+function done() m:stop() return table.concat(got, ',') end");
+		string root = Engine.Fresh ();
+		Server.StandInServer s = new Server.StandInServer (System.IO.Path.Combine (root, "www"));
+		System.IO.Directory.CreateDirectory (s.folder);
+		s.Start ();
+		byte[] body = Encoding.UTF8.GetBytes ("package body");
+		System.IO.File.WriteAllBytes (System.IO.Path.Combine (s.folder, "1.pkg"), body);
+		CRC32 crc = new CRC32 ();
+		crc.Update (body, body.Length);
+		ResTempData res = new ResTempData { url = s.url + "1.pkg", clientURL = System.IO.Path.Combine (root, "1.pkg"), crc = crc.Final () };
+		Assert.Equal (new object[] { res.url, false, true, true, "", false }, Call (mgr, "pkg", res));
+		for (int i = 0; i < 500 && mgr.lua.DoString ("return #got") [0].Equals (0.0); i++) {
+			PlayerLoop.Frame ();
+			System.Threading.Thread.Sleep (2);
+		}
+		s.Stop ();
+		Assert.Equal ("9onCompleteEvent", Call (mgr, "done") [0]);
+		Assert.Equal (body, System.IO.File.ReadAllBytes (res.clientURL));
+		mgr.Destroy ();
+	}
+
+	[Fact]
 	public void CommandsRunFromAppEventsAndFromLua ()
 	{
 		LuaScriptMgr mgr = Start (@"
