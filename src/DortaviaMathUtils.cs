@@ -53,4 +53,19 @@ public class DortaviaMathUtils
 		}
 		return Math.Round (kb / 1024.0, 2) + "M";
 	}
+
+	public static UnityEngine.Vector3 cloneVector3 (UnityEngine.Vector3 v)
+	{
+		return new UnityEngine.Vector3 (v.x, v.y, v.z);
+	}
+
+	public static bool EqualsVector3 (UnityEngine.Vector3 a, UnityEngine.Vector3 b, float tolerance)
+	{
+		return UnityEngine.Vector3.Distance (a, b) <= tolerance;
+	}
+
+	public static bool EqualsVector3 (UnityEngine.Vector3 a)
+	{
+		return a == UnityEngine.Vector3.zero;
+	}
 }

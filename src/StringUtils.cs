@@ -51,4 +51,9 @@ public class StringUtils
 		}
 		return url.Substring (url.LastIndexOfAny (new char[] { '/', '\\' }) + 1);
 	}
+
+	public static bool isHTTP (string str)
+	{
+		return str != null && (str.StartsWith ("http://") || str.StartsWith ("https://"));
+	}
 }
