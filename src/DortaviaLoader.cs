@@ -57,11 +57,23 @@ public class DortaviaLoader : DortaviaDyMonoBehaviour
 			request = null;
 		} else {
 			string path = localPath (resData.url);
-			if (!File.Exists (path)) {
+			if (!File.Exists (path) && !loadResource ()) {
 				fail ("not found " + path);
 				yield break;
 			}
-			bytes = File.ReadAllBytes (path);
+			if (File.Exists (path)) {
+				bytes = File.ReadAllBytes (path);
+			}
+		}
+		if (resData.unziptoCache) {
+			task = null;
+			UnZipThread.unzipToCache (bytes, resData.Password, onUnzip, onUnzipError);
+			yield break;
+		}
+		if (!isHttp && Directory.Exists (resData.clientURL ?? "") && localPath (resData.url).EndsWith (".zip")) {
+			task = null;
+			UnZipThread.unzip (localPath (resData.url), resData.clientURL, onUnzip, onUnzipError);
+			yield break;
 		}
 		try {
 			store ();
@@ -70,19 +82,12 @@ public class DortaviaLoader : DortaviaDyMonoBehaviour
 			yield break;
 		}
 		task = null;
+		ResManager.addLoadComplete (resData);
 		dispatch (DortaviaEventEnum.onCompleteEvent, resData, null);
 	}
 
 	private void store ()
 	{
-		if (resData.unziptoCache) {
-			Dictionary<string, byte[]> files = new Dictionary<string, byte[]> ();
-			unzip (delegate(string name, byte[] b) {
-				files [name] = b;
-			});
-			resData.data = files;
-			return;
-		}
 		string dest = resData.clientURL;
 		if (string.IsNullOrEmpty (dest)) {
 			return;
@@ -98,6 +103,19 @@ public class DortaviaLoader : DortaviaDyMonoBehaviour
 			Directory.CreateDirectory (dir);
 			File.WriteAllBytes (dest, bytes);
 		}
+	}
+
+	private void onUnzip (IRequestMessage f, object o)
+	{
+		if (o != null) {
+			resData.data = o;
+		}
+		dispatch (DortaviaEventEnum.onCompleteEvent, resData, null);
+	}
+
+	private void onUnzipError (IRequestMessage f, object o)
+	{
+		fail (o.ToString ());
 	}
 
 	private void unzip (Action<string, byte[]> entry)
@@ -205,5 +223,47 @@ public class DortaviaLoader : DortaviaDyMonoBehaviour
 			frames++;
 		}
 		return AudioClip.Create (name, frames * 160, 1, 8000, false);
+	}
+
+	private UnityEngine.Object asset;
+	private byte[] texBytes;
+	private Texture2D texture;
+
+	private bool loadResource ()
+	{
+		if (!resData.userResourcesLoad) {
+			return false;
+		}
+		asset = Resources.Load (resData.url, resData.type == U3dObjectEnum.Texture2D_t ? typeof(Texture2D) : typeof(GameObject));
+		if (asset == null) {
+			return false;
+		}
+		UIAtlas atlas = asset is GameObject ? ((GameObject)asset).GetComponent<UIAtlas> () : null;
+		if (atlas != null) {
+			DortaviaThemeManager.addAtlas (resData, atlas);
+		}
+		bytes = new byte[0];
+		return true;
+	}
+
+	public Texture2D getTexture ()
+	{
+		if (bytes == null || bytes.Length == 0) {
+			return asset as Texture2D;
+		}
+		if (bytes != texBytes) {
+			texBytes = bytes;
+			texture = new Texture2D (2, 2);
+			if (!texture.LoadImage (bytes)) {
+				texture = null;
+			}
+		}
+		return texture;
+	}
+
+	public GameObject getGameObjectFromAssetBundle (string path)
+	{
+		GameObject prefab = Resources.Load<GameObject> (path);
+		return prefab == null ? null : UnityEngine.Object.Instantiate (prefab);
 	}
 }
