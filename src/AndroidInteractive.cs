@@ -1,4 +1,3 @@
-using System.Net.NetworkInformation;
 using UnityEngine;
 
 public class AndroidInteractive : MonoBehaviour
@@ -20,6 +19,12 @@ public class AndroidInteractive : MonoBehaviour
 
 	public int getNetWorkType ()
 	{
-		return NetworkInterface.GetIsNetworkAvailable () ? SystemEnv.NETWORKTYPE_WIFI : SystemEnv.NETWORKTYPE_INVALID;
+		if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork) {
+			return SystemEnv.NETWORKTYPE_WIFI;
+		}
+		if (Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork) {
+			return SystemEnv.NETWORKTYPE_3G;
+		}
+		return SystemEnv.NETWORKTYPE_INVALID;
 	}
 }

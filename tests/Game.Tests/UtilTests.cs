@@ -62,7 +62,7 @@ public class UtilTests
 		PlayerLoop.Frame ();
 		Assert.Equal (SystemInfo.deviceModel, SystemEnv.model ());
 		Assert.Equal ("02:00:00:00:00:00", SystemEnv.getMacAddress ());
-		Assert.NotEqual (-1, SystemEnv.getNetWorkType ());
+		Assert.Equal (SystemEnv.NETWORKTYPE_WIFI, SystemEnv.getNetWorkType ());
 	}
 
 	[Fact]
