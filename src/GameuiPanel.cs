@@ -1,6 +1,7 @@
 using System.Collections.Generic;
+using UnityEngine;
 
-public class GameuiPanel
+public class GameuiPanel : MonoBehaviour
 {
 	public static List<string> reportURLs = new List<string> ();
 
