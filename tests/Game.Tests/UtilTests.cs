@@ -243,4 +243,50 @@ public class UtilTests
 		DortaviaIO.DeleteDir (root + "/d");
 		Assert.False (DortaviaIO.exitDir (root + "/d"));
 	}
+	static string WaitFor (string path, string text)
+	{
+		for (int i = 0; i < 500; i++) {
+			if (System.IO.File.Exists (path) && System.IO.File.ReadAllText (path).Contains (text)) {
+				break;
+			}
+			Thread.Sleep (5);
+		}
+		return System.IO.File.ReadAllText (path);
+	}
+
+	[Fact]
+	public void LogCaptureWritesEngineLinesAndWarningsToCacheFiles ()
+	{
+		Engine.Fresh ();
+		bool debug = DortaviaDebug.enabled;
+		DortaviaDebug.enabled = false;
+		WriteLog.run ();
+		WriteLog.registerLogCallback ();
+		Debug.Log ("captured line");
+		WriteLog.Log3 ("warn line");
+		WriteLog.unRegisterLogCallback ();
+		Debug.Log ("after line");
+		DortaviaDebug.enabled = debug;
+		string cache = DortaviaLuaUtil.getCachePath ();
+		Assert.Contains ("warn line", WaitFor (cache + "/outWarning.txt", "warn line"));
+		string log = WaitFor (cache + "/outLog.txt", "captured line");
+		Assert.Contains ("captured line", log);
+		Assert.DoesNotContain ("after line", log);
+	}
+
+	[Fact]
+	public void DebugDumpWritesManagersAndSoundChildren ()
+	{
+		Engine.Start ();
+		Application.platform = RuntimePlatform.Android;
+		GameObject sound = new GameObject ("sound");
+		new GameObject ("bgm").transform.SetParent (sound.transform, false);
+		ProfilerPanel.profile = new GameObject ("profiler").AddComponent<ProfilerPanel> ();
+		PrintProfile.gameInfo ();
+		ProfilerPanel.profile = null;
+		string dump = System.IO.File.ReadAllText (Application.persistentDataPath + "/u3dLog.txt");
+		Assert.Contains ("----------------- Time -------------- ", dump);
+		Assert.Contains ("fps:", dump);
+		Assert.EndsWith ("bgm\n", dump);
+	}
 }
