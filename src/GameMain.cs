@@ -14,4 +14,11 @@ public class GameMain : DortaviaGame
 	}
 
 	public GameuiPanel gameuiPanel;
+	public UnityEngine.Texture2D _OriginalTexture;
+	public int scaleTextureType;
+
+	public void uploadIcon (string path)
+	{
+		sendAppEvent (new DortaviaEvent (DortaviaEventEnum.OnUploadIconEvent, path));
+	}
 }
