@@ -13,6 +13,7 @@ public class GameMain : DortaviaGame
 		instance = this;
 	}
 
+	public GameuiPanel gameuiPanel;
 	public UnityEngine.Texture2D _OriginalTexture;
 	public int scaleTextureType;
 
