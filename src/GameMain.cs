@@ -20,4 +20,14 @@ public class GameMain : DortaviaGame
 	{
 		sendAppEvent (new DortaviaEvent (DortaviaEventEnum.OnUploadIconEvent, path));
 	}
+
+	public override void changeServer ()
+	{
+		new Loading ().start ();
+	}
+
+	public void setUILoadingProgress (float target, bool animate, float seconds)
+	{
+		DortaviaUIRoot.root.getUILoading ().setProgress (target, animate, seconds);
+	}
 }

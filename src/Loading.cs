@@ -81,6 +81,9 @@ public class Loading : DortaviaDyMonoBehaviour
 		DortaviaCore.httpVersion = v;
 		DortaviaServices.serverListURL = v.gam_server_list;
 		DortaviaServices.serverListURL2 = Path.ChangeExtension (v.gam_server_list, ".json");
+		if (DortaviaUIRoot.root == null) {
+			new GameObject ("UIRoot").AddComponent<DortaviaUIRoot> ();
+		}
 		ld1.init ();
 	}
 

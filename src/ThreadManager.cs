@@ -50,4 +50,28 @@ public class ThreadManager
 			d.checkTimeout ();
 		}
 	}
+
+	public void pkgCRC_check (string appVer)
+	{
+		string dir = DortaviaServices.cacheFold + "/update/" + appVer;
+		int n = -1;
+		new System.Threading.Thread (() => {
+			int b = 0;
+			if (System.IO.Directory.Exists (dir)) {
+				foreach (string f in System.IO.Directory.GetFiles (dir, "*.pkg")) {
+					if (PkgCrcQueue.broken (f)) {
+						b++;
+					}
+				}
+			}
+			n = b;
+		}) { IsBackground = true }.Start ();
+		int id = 0;
+		id = TimeManager.Instance ().addFrameListener (delegate(object[] args) {
+			if (System.Threading.Volatile.Read (ref n) >= 0) {
+				TimeManager.Instance ().removeFrameListener (id);
+				Loading.instance.ld1.afterPKg_CRC (n);
+			}
+		}, "ThreadManager");
+	}
 }
