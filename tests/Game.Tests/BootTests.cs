@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -90,6 +91,7 @@ public class BootTests
 	public void StalledDownloadTimesOutThroughThreadManager ()
 	{
 		Engine.Fresh ();
+		ThreadManager.checkTimeoutEnabled = true;
 		TcpListener l = new TcpListener (IPAddress.Loopback, 0);
 		l.Start ();
 		List<Socket> held = new List<Socket> ();
@@ -234,5 +236,54 @@ public class BootTests
 		Assert.Equal (5.0, LuaScriptMgr.Instance.lua.DoString ("return require 'ui.main'") [0]);
 		DortaviaLuaInit.luacacheNew = new Dictionary<string, LuaInterface.LuaFunction> ();
 		LuaScriptMgr.Instance.Destroy ();
+	}
+
+	[Theory]
+	[InlineData ("pw")]
+	[InlineData ("no")]
+	[InlineData (null)]
+	public void BootReadsLuaZipIndexesPkgsAndRunsEntryModuleElseDialog (string password)
+	{
+		string root = Directory.CreateDirectory (Engine.Fresh ()).FullName;
+		StandInServer s = new StandInServer (Directory.CreateDirectory (Path.Combine (root, "www")).FullName);
+		s.Start ();
+		File.WriteAllText (Path.Combine (s.folder, "version.json"), "{\"app_version\":\"1.0.0\",\"update_type\":\"0\",\"res_version\":\"1\",\"server_list_version\":\"1\",\"cache_res_url\":\"cdn\",\"open_https\":\"0\",\"func_open\":\"\",\"res_url\":\"" + s.url + "res\",\"gam_server_list\":\"" + s.url + "server_list.zip\",\"cdns\":[\"127.0.0.1:" + s.httpPort + "\"]}");
+		string pkg = Path.Combine (Directory.CreateDirectory (Path.Combine (s.folder, "cdn", "1.0.0")).FullName, "0_1.pkg");
+		Pkg (pkg, "GameMMLua.lua", "booted = require ('ui.a') .. '+pkg'");
+		CRC32 c = new CRC32 ();
+		byte[] b = File.ReadAllBytes (pkg);
+		c.Update (b, b.Length);
+		Directory.CreateDirectory (Path.Combine (s.folder, "res", "1.0.0"));
+		File.WriteAllText (Path.Combine (s.folder, "res", "1.0.0", "Patches.xml"), "<Patches MaxVersion=\"1\"><patch name=\"0_1\" size=\"1\" crc=\"" + c.Final () + "\"/></Patches>");
+		string res = Path.Combine (AppContext.BaseDirectory, "Resources");
+		Resources.root = Path.Combine (root, "Resources");
+		foreach (string f in Directory.GetFiles (res, "*", SearchOption.AllDirectories)) {
+			string to = Path.Combine (Resources.root, Path.GetRelativePath (res, f));
+			Directory.CreateDirectory (Path.GetDirectoryName (to));
+			File.Copy (f, to);
+		}
+		File.WriteAllText (Path.Combine (Resources.root, "version.xml"), "<VersionList><APPVERSION>1.0.0</APPVERSION><CLIENTCONF>" + s.url + "version.json</CLIENTCONF></VersionList>");
+		if (password != null) {
+			Directory.CreateDirectory (Application.persistentDataPath);
+			File.WriteAllBytes (Path.Combine (Application.persistentDataPath, "lua.zip"), Zip (password, "GameMMLua.lua", "booted = 'zip'", "ui/a.lua", "return 'zip'"));
+		}
+		dortaviaComm.secretKey = "pw";
+		new GameObject ("GameMain").AddComponent<GameMain> ();
+		GameObject win = null;
+		for (int i = 0; i < 4000 && !DortaviaEngConfig.luaInit && win == null; i++) {
+			PlayerLoop.Frame ();
+			System.Threading.Thread.Sleep (1);
+			win = GameObject.Find ("confirmWin");
+		}
+		s.Stop ();
+		if (password == "pw") {
+			Assert.Equal ("zip+pkg", LuaScriptMgr.Instance.lua.DoString ("return booted") [0]);
+			LuaScriptMgr.Instance.Destroy ();
+		} else {
+			Assert.Equal (DortaviaLang.s10, ((DortaviaConfirmWinData)win.GetComponent<DortaviaPopupwin> ().popData).info);
+		}
+		DortaviaEngConfig.luaInit = false;
+		DortaviaLuaInit.luacache = new Dictionary<string, byte[]> ();
+		UpdateVerControl.closeAll ();
 	}
 }
