@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
+using Anima2D;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -346,5 +347,46 @@ public class UiControlsTests
 		ChatFaceData face = ChatFaceManager.getFacePath ("smile");
 		Assert.Equal (new[] { "atlas2/face/happy", "happy", "f2-3" }, new[] { face.faceAtlasPath, face.faceAtlasName, face.faceName });
 		Assert.Equal ("f1-1", ChatFaceManager.getFacePath ("unknown").faceName);
+	}
+
+	[Fact]
+	public void PinchZoomsTheContentWithinItsLimits ()
+	{
+		Engine.Fresh ();
+		GameObject go = Node ("crop");
+		go.GetComponent<RectTransform> ().sizeDelta = new Vector2 (640, 640);
+		override_ScrollRect sr = go.AddComponent<override_ScrollRect> ();
+		sr.content = Node ("photo", go.transform).GetComponent<RectTransform> ();
+		sr.content.sizeDelta = new Vector2 (700, 700);
+		sr.setScaleParameter (0.5f);
+		Input.touches.Add (new Touch { phase = TouchPhase.Moved, position = new Vector2 (100, 300), deltaPosition = new Vector2 (-5, 0) });
+		Input.touches.Add (new Touch { phase = TouchPhase.Moved, position = new Vector2 (500, 300), deltaPosition = new Vector2 (5, 0) });
+		PlayerLoop.Run (30);
+		Assert.InRange (sr.content.localScale.x, 1.5f, 1.5f * 1.035f);
+		Input.touches [0] = new Touch { phase = TouchPhase.Moved, position = new Vector2 (100, 300), deltaPosition = new Vector2 (5, 0) };
+		Input.touches [1] = new Touch { phase = TouchPhase.Moved, position = new Vector2 (500, 300), deltaPosition = new Vector2 (-5, 0) };
+		PlayerLoop.Run (60);
+		Assert.InRange (sr.content.localScale.x * 700, 640f, 670f);
+		Assert.Equal (sr.content.localScale.x, sr.content.localScale.y);
+	}
+
+	[Fact]
+	public void SpriteMaskWritesItsMaskRectInClipSpace ()
+	{
+		Engine.Fresh ();
+		Node ("UI Root").AddComponent<Canvas> ().worldCamera = new GameObject ("cam").AddComponent<Camera> ();
+		RectTransform mask = Node ("mask").GetComponent<RectTransform> ();
+		mask.sizeDelta = new Vector2 (640, 360);
+		GameObject sprite = new GameObject ("sprite");
+		Material mat = new Material ((Shader)null);
+		sprite.AddComponent<SpriteMeshInstance> ().sharedMaterial = mat;
+		sprite.AddComponent<SpriteMeshMask> ().maskTransform = mask;
+		Vector4 v = mat.GetVector ("_ClipRectMask");
+		Assert.Equal (new[] { -0.5f, -0.5f, 0.5f, 0.5f }, new[] { v.x, v.y, v.z, v.w });
+		mask.localPosition = new Vector3 (320, 0, 0);
+		mask.hasChanged = true;
+		PlayerLoop.Frame ();
+		v = mat.GetVector ("_ClipRectMask");
+		Assert.Equal (new[] { 0f, -0.5f, 1f, 0.5f }, new[] { v.x, v.y, v.z, v.w });
 	}
 }
