@@ -29,6 +29,9 @@ public class DortaviaClickUI : DortaviaMonoBehaviour
 		}
 		inited = true;
 		int n = this.transform.childCount;
+		for (int i = 0; i < n; i++) {
+			swfs.Add (this.transform.GetChild (i).GetComponent<DortaviaMotion> ());
+		}
 		UGUIstatistics.addCommonAtlas ("clickAtlas");
 		this.GetComponent<DortaviaPanel> ().depth = depth_n;
 		this.GetComponent<DortaviaPanel> ().sortingOrder = depth_n;

@@ -389,4 +389,28 @@ public class UiControlsTests
 		v = mat.GetVector ("_ClipRectMask");
 		Assert.Equal (new[] { 0f, -0.5f, 1f, 0.5f }, new[] { v.x, v.y, v.z, v.w });
 	}
+
+	[Fact]
+	public void TapEffectPlaysAnIdleMotionAtThePointer ()
+	{
+		Engine.Start ();
+		GameObject go = Node ("clickUI");
+		go.AddComponent<DortaviaPanel> ();
+		DortaviaMotion[] fx = new DortaviaMotion[2];
+		for (int i = 0; i < 2; i++) {
+			fx [i] = Node ("fx" + i, go.transform).AddComponent<DortaviaMotion> ();
+			fx [i].gameObject.SetActive (false);
+		}
+		go.AddComponent<DortaviaClickUI> ();
+		DortaviaClickUI.instance.startLoad ();
+		Input.mousePosition = new Vector3 (200, 100, 0);
+		DortaviaClickUI.instance.showClick ();
+		Assert.True (fx [0].gameObject.activeSelf && !fx [1].gameObject.activeSelf);
+		Assert.Equal (30000, fx [0].depth);
+		Assert.Equal (DortaviaCameraUtils.getMousePosInUI (), fx [0].transform.position);
+		DortaviaClickUI.instance.showClick ();
+		Assert.True (fx [1].gameObject.activeSelf);
+		DortaviaClickUI.instance.hideAll ();
+		Assert.False (fx [0].gameObject.activeSelf || fx [1].gameObject.activeSelf);
+	}
 }
