@@ -413,4 +413,30 @@ public class UiControlsTests
 		DortaviaClickUI.instance.hideAll ();
 		Assert.False (fx [0].gameObject.activeSelf || fx [1].gameObject.activeSelf);
 	}
+
+	[Fact]
+	public void ScreenshotGivesADesignSizeTextureThenItsCropAndSavesAJpg ()
+	{
+		Engine.Start ();
+		GameObject ui = Node ("UI Root");
+		ui.GetComponent<RectTransform> ().sizeDelta = new Vector2 (1280, 720);
+		ui.AddComponent<DortaviaUIRoot> ().screenLeftWidth = 40;
+		List<DortaviaEvent> back = Engine.Listen (DortaviaEventEnum.getScreenShotBackEvent);
+		ScreenShotTools shots = ScreenShotTools.Instance ();
+		shots.shotRect = new Rect ();
+		shots.genScreenTex ();
+		PlayerLoop.Run (2);
+		Texture2D tex = shots.getSpecialScreenTex ();
+		Assert.Equal (new[] { 1, 1280, 720 }, new[] { back.Count, tex.width, tex.height });
+		shots.shotRect = new Rect (10, 10, 100, 50);
+		shots.genScreenTex ();
+		PlayerLoop.Run (2);
+		tex = shots.getSpecialScreenTex ();
+		Assert.Equal (new[] { 2, 100, 50 }, new[] { back.Count, tex.width, tex.height });
+		string file = Path.Combine (Application.persistentDataPath, "shot.jpg");
+		Directory.CreateDirectory (Application.persistentDataPath);
+		shots.saveScreenTexFile (file, 80);
+		byte[] jpg = File.ReadAllBytes (file);
+		Assert.True (jpg [0] == 0xFF && jpg [1] == 0xD8);
+	}
 }
