@@ -439,4 +439,27 @@ public class UiControlsTests
 		byte[] jpg = File.ReadAllBytes (file);
 		Assert.True (jpg [0] == 0xFF && jpg [1] == 0xD8);
 	}
+
+	[Fact]
+	public void ImageQueueLoadsAtMostTenImagesAFrame ()
+	{
+		Engine.Start ();
+		List<DortaviaImage> imgs = new List<DortaviaImage> ();
+		for (int i = 0; i < 12; i++) {
+			DortaviaImage img = Node ("img" + i).AddComponent<DortaviaImage> ();
+			img.loader = new DortaviaLoader ();
+			img.resData = new ResTempData { url = "queued/" + i };
+			imgs.Add (img);
+			ImageLoadQueue.addImage (img);
+		}
+		ImageLoadQueue.addImage (imgs [0]);
+		ImageLoadQueue.removeImage (imgs [5]);
+		PlayerLoop.Frame ();
+		List<string> urls = imgs.ConvertAll (img => img.loader.url);
+		Assert.Equal (10, urls.FindAll (u => u != "").Count);
+		Assert.Equal (new[] { "", "", "queued/11" }, new[] { urls [0], urls [5], urls [11] });
+		PlayerLoop.Frame ();
+		Assert.Equal ("queued/0", imgs [0].loader.url);
+		Assert.Equal ("", imgs [5].loader.url);
+	}
 }
