@@ -65,6 +65,16 @@ public class DortaviaLoader : DortaviaDyMonoBehaviour
 				bytes = File.ReadAllBytes (path);
 			}
 		}
+		if (resData.unziptoCache) {
+			task = null;
+			UnZipThread.unzipToCache (bytes, resData.Password, onUnzip, onUnzipError);
+			yield break;
+		}
+		if (!isHttp && Directory.Exists (resData.clientURL ?? "") && localPath (resData.url).EndsWith (".zip")) {
+			task = null;
+			UnZipThread.unzip (localPath (resData.url), resData.clientURL, onUnzip, onUnzipError);
+			yield break;
+		}
 		try {
 			store ();
 		} catch (Exception e) {
@@ -78,14 +88,6 @@ public class DortaviaLoader : DortaviaDyMonoBehaviour
 
 	private void store ()
 	{
-		if (resData.unziptoCache) {
-			Dictionary<string, byte[]> files = new Dictionary<string, byte[]> ();
-			unzip (delegate(string name, byte[] b) {
-				files [name] = b;
-			});
-			resData.data = files;
-			return;
-		}
 		string dest = resData.clientURL;
 		if (string.IsNullOrEmpty (dest)) {
 			return;
@@ -101,6 +103,19 @@ public class DortaviaLoader : DortaviaDyMonoBehaviour
 			Directory.CreateDirectory (dir);
 			File.WriteAllBytes (dest, bytes);
 		}
+	}
+
+	private void onUnzip (IRequestMessage f, object o)
+	{
+		if (o != null) {
+			resData.data = o;
+		}
+		dispatch (DortaviaEventEnum.onCompleteEvent, resData, null);
+	}
+
+	private void onUnzipError (IRequestMessage f, object o)
+	{
+		fail (o.ToString ());
 	}
 
 	private void unzip (Action<string, byte[]> entry)
@@ -191,6 +206,25 @@ public class DortaviaLoader : DortaviaDyMonoBehaviour
 		Dispose ();
 	}
 
+	private static int[] amrFrameBytes = { 12, 13, 15, 17, 19, 20, 26, 31, 5, 0, 0, 0, 0, 0, 0, 0 };
+
+	public AudioClip getAudio ()
+	{
+		if (bytes == null) {
+			return null;
+		}
+		string name = Path.GetFileNameWithoutExtension (localPath (resData.url));
+		if (bytes.Length > 44 && Encoding.ASCII.GetString (bytes, 0, 4) == "RIFF") {
+			int channels = BitConverter.ToInt16 (bytes, 22), bits = BitConverter.ToInt16 (bytes, 34);
+			return AudioClip.Create (name, (bytes.Length - 44) / (channels * bits / 8), channels, BitConverter.ToInt32 (bytes, 24), false);
+		}
+		int frames = 0;
+		for (int i = 6; i < bytes.Length; i += amrFrameBytes [(bytes [i] >> 3) & 15] + 1) {
+			frames++;
+		}
+		return AudioClip.Create (name, frames * 160, 1, 8000, false);
+	}
+
 	private UnityEngine.Object asset;
 	private byte[] texBytes;
 	private Texture2D texture;
@@ -231,24 +265,5 @@ public class DortaviaLoader : DortaviaDyMonoBehaviour
 	{
 		GameObject prefab = Resources.Load<GameObject> (path);
 		return prefab == null ? null : UnityEngine.Object.Instantiate (prefab);
-	}
-
-	private static int[] amrFrameBytes = { 12, 13, 15, 17, 19, 20, 26, 31, 5, 0, 0, 0, 0, 0, 0, 0 };
-
-	public AudioClip getAudio ()
-	{
-		if (bytes == null) {
-			return null;
-		}
-		string name = Path.GetFileNameWithoutExtension (localPath (resData.url));
-		if (bytes.Length > 44 && Encoding.ASCII.GetString (bytes, 0, 4) == "RIFF") {
-			int channels = BitConverter.ToInt16 (bytes, 22), bits = BitConverter.ToInt16 (bytes, 34);
-			return AudioClip.Create (name, (bytes.Length - 44) / (channels * bits / 8), channels, BitConverter.ToInt32 (bytes, 24), false);
-		}
-		int frames = 0;
-		for (int i = 6; i < bytes.Length; i += amrFrameBytes [(bytes [i] >> 3) & 15] + 1) {
-			frames++;
-		}
-		return AudioClip.Create (name, frames * 160, 1, 8000, false);
 	}
 }

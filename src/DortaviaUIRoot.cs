@@ -21,4 +21,14 @@ public class DortaviaUIRoot : MonoBehaviour
 		m_rootRT = GetComponent<RectTransform> ();
 		DortaviaCore.uiRoot = this;
 	}
+
+	private UILoading uiLoading;
+
+	public UILoading getUILoading ()
+	{
+		if (uiLoading == null) {
+			uiLoading = gameObject.AddComponent<UILoading> ();
+		}
+		return uiLoading;
+	}
 }
