@@ -303,6 +303,29 @@ public class UiControlsTests
 	}
 
 	[Fact]
+	public void DragOnAListItemScrollsTheList ()
+	{
+		Engine.Start ();
+		GameObject list = Node ("list");
+		RectTransform content = Node ("content", list.transform).GetComponent<RectTransform> ();
+		list.AddComponent<DortaviaScrollRect> ().content = content;
+		GameObject item = Node ("item", content);
+		item.AddComponent<DortaviaItemRender> ().addDragView ();
+		DortaviaComponent label = Node ("label", item.transform).AddComponent<DortaviaComponent> ();
+		label.addDragView ();
+		int started = 0;
+		label.addEventListener (DortaviaEventEnum.onDragStart, e => started++);
+		foreach (GameObject go in new[] { label.gameObject, item }) {
+			EventSystem.PointerDown (go, Vector2.zero);
+			EventSystem.PointerMove (go, new Vector2 (0, 30));
+			EventSystem.PointerUp (go, new Vector2 (0, 30));
+		}
+		Assert.Equal (1, started);
+		Assert.True (content.anchoredPosition.y > 0);
+		Assert.False (list.GetComponent<ScrollRect> ().dragging);
+	}
+
+	[Fact]
 	public void JoystickDragsBecomeAppEvents ()
 	{
 		Engine.Start ();
