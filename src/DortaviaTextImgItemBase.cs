@@ -729,6 +729,7 @@ public class DortaviaTextImgItemBase : DortaviaComponent
         }
 
         int mv_start = value.Length;
+        int next = unColorEnd + 8;
         // Walks the matches from last to first so Insert(0) leaves runs in text order. Each tag
         // pair is removed only at or after the match position, so earlier indexes stay valid.
         for (int i = mc.Count; i > 0; --i)
@@ -757,6 +758,12 @@ public class DortaviaTextImgItemBase : DortaviaComponent
                 struct_s.firstColor = m.Value; //提取颜色
                 struct_s.endColor = "</color>";
 
+                if (next > endColorFirst + 8)
+                {
+                    string gap = temp.Substring(endColorFirst + 8, next - endColorFirst - 8);
+                    textColorArray.Insert(0, new ColorTextStruct { realText = gap, delColorText = gap, firstColor = string.Empty, endColor = string.Empty });
+                }
+                next = colorString_first;
                 textColorArray.Insert(0, struct_s);
 
                 value = value.Remove(endColorFirst, 8);

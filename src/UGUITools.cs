@@ -24,4 +24,16 @@ public class UGUITools
 		}
 		return path;
 	}
+
+	public static int calcTextWidth (UnityEngine.UI.Text text, string str)
+	{
+		text.font.RequestCharactersInTexture (str, text.fontSize, text.fontStyle);
+		int w = 0;
+		CharacterInfo ch;
+		foreach (char c in str) {
+			text.font.GetCharacterInfo (c, out ch, text.fontSize);
+			w += ch.advance;
+		}
+		return w;
+	}
 }

@@ -10,6 +10,17 @@ using Xunit;
 [Collection ("Engine")]
 public class UiCoreTests
 {
+	class ChatItem : DortaviaTextImgItemBase
+	{
+		public ChatItem ()
+		{
+			maxWidth = 300;
+		}
+
+		public List<Text> labels { get { return labelCur; } }
+		public List<GameObject> faces { get { return prefabCur; } }
+	}
+
 	static T Widget<T> (string name, Transform parent = null, params Type[] extra) where T : Component
 	{
 		GameObject go = new GameObject (name, typeof(RectTransform));
@@ -360,5 +371,22 @@ public class UiCoreTests
 		proxy.isUIEffect = true;
 		proxy.reflashOrder ();
 		Assert.Equal (30, r.sortingOrder);
+	}
+
+	[Fact]
+	public void ChatLineLaysOutColourRunsAndFaces ()
+	{
+		Engine.Fresh ();
+		ChatItem item = Widget<ChatItem> ("chat");
+		item.setMsg ("hi<color=#ff0000>there</color> and <color=#00ff00>you</color>[1_2]ok");
+		Assert.Equal (new[] { "hi<color=#ff0000>there</color> and <color=#00ff00>you</color>", "ok" }, item.labels.ConvertAll (l => l.text));
+		Assert.Equal (new[] { 10f, 200f }, item.labels.ConvertAll (l => l.rectTransform.anchoredPosition.x));
+		Assert.Equal (160, item.faces [0].GetComponent<RectTransform> ().anchoredPosition.x);
+		Assert.Equal (new Vector2 (220, 30), item.getSize ());
+		item.setMsg ("<color=#ff0000>abcdefghijklmnopqrstuvwxyz0123456789</color>");
+		Assert.Equal (new[] { "<color=#ff0000>abcdefghijklmnopqrstuvwxyz012</color>", "<color=#ff0000>3456789</color>" }, item.labels.ConvertAll (l => l.text));
+		Assert.Equal (new Vector2 (10, -45), item.labels [1].rectTransform.anchoredPosition);
+		Assert.Equal (new Vector2 (300, 52), item.getSize ());
+		Assert.Empty (item.faces);
 	}
 }

@@ -5,17 +5,35 @@ namespace UnityEngine
 	{
 		public enum Edge { Left = 0, Right = 1, Top = 2, Bottom = 3 }
 
-		public Vector2 anchorMin = new Vector2 (0.5f, 0.5f);
-		public Vector2 anchorMax = new Vector2 (0.5f, 0.5f);
-		public Vector2 pivot = new Vector2 (0.5f, 0.5f);
-		public Vector2 sizeDelta = new Vector2 (100, 100);
+		Vector2 _anchorMin = new Vector2 (0.5f, 0.5f);
+		Vector2 _anchorMax = new Vector2 (0.5f, 0.5f);
+		Vector2 _pivot = new Vector2 (0.5f, 0.5f);
+		Vector2 _sizeDelta = new Vector2 (100, 100);
+
+		public Vector2 anchorMin { get { return _anchorMin; } set { Keep (() => _anchorMin = value); } }
+		public Vector2 anchorMax { get { return _anchorMax; } set { Keep (() => _anchorMax = value); } }
+		public Vector2 pivot { get { return _pivot; } set { Keep (() => _pivot = value); } }
+		public Vector2 sizeDelta { get { return _sizeDelta; } set { Keep (() => _sizeDelta = value); } }
+
+		void Keep (System.Action change)
+		{
+			RectTransform[] list = GetComponentsInChildren<RectTransform> (true);
+			Vector2[] kept = new Vector2[list.Length];
+			for (int i = 0; i < list.Length; i++) {
+				kept [i] = list [i].anchoredPosition;
+			}
+			change ();
+			for (int i = 0; i < list.Length; i++) {
+				list [i].anchoredPosition = kept [i];
+			}
+		}
 
 		internal void CopyRect (RectTransform t)
 		{
-			anchorMin = t.anchorMin;
-			anchorMax = t.anchorMax;
-			pivot = t.pivot;
-			sizeDelta = t.sizeDelta;
+			_anchorMin = t._anchorMin;
+			_anchorMax = t._anchorMax;
+			_pivot = t._pivot;
+			_sizeDelta = t._sizeDelta;
 		}
 
 		Rect parentRect {
@@ -55,13 +73,14 @@ namespace UnityEngine
 		{
 			int axis = edge == Edge.Top || edge == Edge.Bottom ? 1 : 0;
 			bool end = edge == Edge.Top || edge == Edge.Right;
-			Vector2 pos = anchoredPosition;
-			anchorMin [axis] = end ? 1 : 0;
-			anchorMax [axis] = end ? 1 : 0;
-			Vector2 s = sizeDelta;
+			Vector2 min = anchorMin, max = anchorMax, s = sizeDelta, pos = anchoredPosition;
+			min [axis] = end ? 1 : 0;
+			max [axis] = end ? 1 : 0;
 			s [axis] = size;
-			sizeDelta = s;
 			pos [axis] = end ? -inset - size * (1 - pivot [axis]) : inset + size * pivot [axis];
+			anchorMin = min;
+			anchorMax = max;
+			sizeDelta = s;
 			anchoredPosition = pos;
 		}
 
