@@ -12,4 +12,6 @@ public class GameMain : DortaviaGame
 		base.Awake ();
 		instance = this;
 	}
+
+	public DortaviaPanel gameuiPanel;
 }

@@ -333,18 +333,18 @@ public class UiCoreTests
 	public void ErrorWindowShowsLogAndStackAndOkCloses ()
 	{
 		Engine.Start ();
-		DortaviaPopupwinData data = new DortaviaPopupwinData ();
-		data.isTop = true;
-		data.popSign = DortaviaVer.res_v + "popwin/sh/gameErrorPopwin";
-		data.popCls = "GameErrorPopwin";
-		data.data2 = "at Game.Run ()";
-		data.data = "NullReferenceException";
-		DortaviaPopupwin win = DortaviaPopupwinManager.Instance ().openPopupwin (data);
+		bool was = DortaviaDebug.enabled;
+		DortaviaDebug.enabled = true;
+		WriteLog.registerLogCallback ();
+		Debug.LogError ("NullReferenceException");
+		WriteLog.unRegisterLogCallback ();
+		DortaviaDebug.enabled = was;
 		PlayerLoop.Run (2);
+		DortaviaPopupwin win = UnityEngine.Object.FindObjectOfType<DortaviaPopupwin> ();
 		Assert.IsType<GameErrorPopwin> (win);
 		Assert.True (win.sortingOrder >= 5000);
 		string text = win.GetComponentInChildren<Text> ().text;
-		Assert.True (text.IndexOf ("NullReferenceException") < text.IndexOf ("at Game.Run ()"));
+		Assert.True (text.IndexOf ("NullReferenceException") < text.IndexOf ("ErrorWindowShowsLogAndStackAndOkCloses"));
 		EventSystem.Click (win.transform.Find ("okBtn").gameObject, Vector2.zero);
 		PlayerLoop.Frame ();
 		Assert.True (win == null);
