@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using UnityEngine;
 using System.Collections.Generic;
 
 public class DortaviaMathUtils
@@ -12,6 +13,21 @@ public class DortaviaMathUtils
 			a.Add(e.Current);
 		}
 		return a;
+	}
+
+	public static Vector3 strtoVector3(string s)
+	{
+		string[] a = s.Trim('(', ')', ' ').Split(',');
+		Vector3 v = Vector3.zero;
+		float f;
+		for(int i = 0; i < a.Length && i < 3; i++)
+		{
+			if(float.TryParse(a[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out f))
+			{
+				v[i] = f;
+			}
+		}
+		return v;
 	}
 
 	public static Dictionary<string, string> DictionarySortByKey(Dictionary<string, string> dict)
@@ -36,16 +52,6 @@ public class DortaviaMathUtils
 			return kb + "K";
 		}
 		return Math.Round (kb / 1024.0, 2) + "M";
-	}
-
-	public static UnityEngine.Vector3 strtoVector3 (string s)
-	{
-		string[] a = s.Trim ('(', ')', ' ').Split (',');
-		UnityEngine.Vector3 v = UnityEngine.Vector3.zero;
-		for (int i = 0; i < a.Length && i < 3; i++) {
-			v [i] = float.Parse (a [i].Trim (), System.Globalization.CultureInfo.InvariantCulture);
-		}
-		return v;
 	}
 
 	public static UnityEngine.Vector3 cloneVector3 (UnityEngine.Vector3 v)

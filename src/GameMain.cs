@@ -13,5 +13,13 @@ public class GameMain : DortaviaGame
 		instance = this;
 	}
 
+	public UnityEngine.Texture2D _OriginalTexture;
+	public int scaleTextureType;
+
+	public void uploadIcon (string path)
+	{
+		sendAppEvent (new DortaviaEvent (DortaviaEventEnum.OnUploadIconEvent, path));
+	}
+
 	public DortaviaPanel gameuiPanel;
 }

@@ -24,6 +24,74 @@ public class LuaTests
 	}
 
 	[Fact]
+	public void VersionListVOParsesAndAnswersFromLua ()
+	{
+		LuaScriptMgr mgr = Start (@"
+function vo()
+	local client, http = VersionListVO.New(true), VersionListVO(false)
+	client.APPVERSION = '1.0.0'
+	local ok = http:parserJson('{""app_version"":""1.2.0"",""cdns"":[""a.cdn"",""b.cdn""],""func_open"":""67,101"",""res_v"":5}')
+	http.res_v = http.res_v + 1
+	return ok, client.isInPack, http.isInPack, http:getCDN(1), http:getCDN(5), http.cdns.Length, http:isOpen(101), http:isOpen(68), client:check_app_version(http), http.res_v, (pcall(VersionListVO.New, 1))
+end");
+		Assert.Equal (new object[] { true, true, false, "b.cdn", "", 2.0, true, false, true, 6.0, false }, Call (mgr, "vo"));
+		mgr.Destroy ();
+	}
+
+	[Fact]
+	public void SceneLoaderLoadsFromLuaAndReportsToLuaListener ()
+	{
+		LuaScriptMgr mgr = Start (@"
+got = {}
+LuaDataProxy = { callFunc_event = function(id, index, sign) local e = DortaviaEvent.getCurrEvent(index) got[#got + 1] = id .. e.name end }
+function loadScene(res)
+	local l = DortaviaSceneLoader.New()
+	l:addEventListener('onCompleteEvent', 7, 'scene_x')
+	l:load(res)
+end");
+		Call (mgr, "loadScene", new ResTempData { url = "scene1" });
+		PlayerLoop.Run (10);
+		Assert.Equal ("7onCompleteEvent", mgr.lua.DoString ("return table.concat(got, ',')") [0]);
+		mgr.Destroy ();
+	}
+
+	[Fact]
+	public void PackageManagerDownloadsFromLuaAndReportsToLuaListener ()
+	{
+		LuaScriptMgr mgr = Start (@"
+got = {}
+LuaDataProxy = { callFunc_event = function(id, index, sign) got[#got + 1] = id .. DortaviaEvent.getCurrEvent(index).name end }
+function pkg(res)
+	m = DortaviaLoadPKGManager.New()
+	m.userCURL = false
+	m:addEventListener('onCompleteEvent', 9, 'pkg_x')
+	m:pause()
+	m:resume()
+	m:load(res)
+	return m.url, DortaviaLoadPKGManager.userCURL, m:isDownloading(), m.pkgLoader.manager == m, DortaviaLoaderPKG.New():getError(), (pcall(function() m.url = 'x' end))
+end
+function done() m:stop() return table.concat(got, ',') end");
+		string root = Engine.Fresh ();
+		Server.StandInServer s = new Server.StandInServer (System.IO.Path.Combine (root, "www"));
+		System.IO.Directory.CreateDirectory (s.folder);
+		s.Start ();
+		byte[] body = Encoding.UTF8.GetBytes ("package body");
+		System.IO.File.WriteAllBytes (System.IO.Path.Combine (s.folder, "1.pkg"), body);
+		CRC32 crc = new CRC32 ();
+		crc.Update (body, body.Length);
+		ResTempData res = new ResTempData { url = s.url + "1.pkg", clientURL = System.IO.Path.Combine (root, "1.pkg"), crc = crc.Final () };
+		Assert.Equal (new object[] { res.url, false, true, true, "", false }, Call (mgr, "pkg", res));
+		for (int i = 0; i < 500 && mgr.lua.DoString ("return #got") [0].Equals (0.0); i++) {
+			PlayerLoop.Frame ();
+			System.Threading.Thread.Sleep (2);
+		}
+		s.Stop ();
+		Assert.Equal ("9onCompleteEvent", Call (mgr, "done") [0]);
+		Assert.Equal (body, System.IO.File.ReadAllBytes (res.clientURL));
+		mgr.Destroy ();
+	}
+
+	[Fact]
 	public void CommandsRunFromAppEventsAndFromLua ()
 	{
 		LuaScriptMgr mgr = Start (@"
@@ -52,7 +120,7 @@ function axis(es)
 	a.moveDir = 3
 	return a, a.moveVector.y, a.moveDir
 end");
-		new GameObject ("es").AddComponent<EventSystem> ();
+		EventSystem.current = new GameObject ("es").AddComponent<EventSystem> ();
 		object[] r = Call (mgr, "axis", EventSystem.current);
 		AxisEventData a = (AxisEventData)r [0];
 		Assert.Equal (new Vector2 (1, -2), a.moveVector);
@@ -175,4 +243,52 @@ end");
 		DortaviaLuaInit.luacache.Clear ();
 		LuaScriptMgr.Instance.Destroy ();
 	}
+
+	[Fact]
+	public void CSUserProxyReadsAndWritesLuaObject ()
+	{
+		LuaScriptMgr mgr = Start (@"
+local objs = { [5] = { name = 'hero', level = 3, pos = '1,2.5,-3', count = function(self, s) return #s end } }
+released = {}
+local function args(...) local a = table.pack(...) return table.unpack(a, 1, a.n - 1) end
+LuaDataProxy = {
+	getTableAttri = function(id, n, scene) return objs[id][n] end,
+	setTableAttri = function(id, n, v, scene) objs[id][n] = v end,
+	callTableFunRet = function(id, n, ...) return objs[id][n](objs[id], args(...)) end,
+	callTableFun = function(id, n, ...) if n == 'releasePID' then released[#released + 1] = id end end,
+}");
+		LuaUserProxy p = new LuaUserProxy ();
+		p.setUser (5);
+		Assert.Equal (-100, new LuaUserProxy ().Level);
+		Assert.Equal (new object[] { "hero", 3, new Vector3 (1, 2.5f, -3), 4 }, new object[] { p.Name, p.Level, p.Pos, p.Count ("abcd") });
+		p.Name = "名字";
+		Assert.Equal ("名字", p.Name);
+		p.setUser (0);
+		Assert.Equal (5.0, mgr.lua.DoString ("return released[1]") [0]);
+		mgr.Destroy ();
+	}
+
+	[Fact]
+	public void ServerCodesAndParsersComeFromLuaTables ()
+	{
+		LuaScriptMgr mgr = Start (@"
+Codes = { luaLogin = 3101, luaChat = 3102 }
+Parser = { luaLoginMsg = function(b, scene) return proxy end }");
+		DortaviaSocketReceiveDataProxy proxy = new DortaviaSocketReceiveDataProxy ();
+		mgr.lua.GetTable ("_G") ["proxy"] = proxy;
+		ServerCodeCollection.addServerInterfaceLua (mgr.lua.GetTable ("Codes"), "Codes");
+		ServerCodeCollection.addParserServerCodeLua (mgr.lua.GetTable ("Parser"), "Parser");
+		Assert.Equal ("luaChat", ServerCodeCollection.getSocketEvent (3102));
+		Assert.Same (proxy, ServerCodeCollection.invokeMethod ("luaLoginMsg", new ByteArray (4)));
+		ServerCodeCollection.clear ();
+		mgr.Destroy ();
+	}
+}
+
+public class LuaUserProxy : CSUserProxy
+{
+	public string Name { get { return getstr ("name"); } set { setstr ("name", value); } }
+	public int Level { get { return getInt ("level"); } }
+	public Vector3 Pos { get { return getVector3 ("pos"); } }
+	public int Count (string s) { return callFunReInt ("count", s); }
 }
