@@ -13,8 +13,6 @@ namespace UnityEngine.Events
 		List<UnityAction> calls = new List<UnityAction> ();
 
 		public void AddListener (UnityAction call) { calls.Add (call); }
-		public void RemoveListener (UnityAction call) { calls.Remove (call); }
-		public void RemoveAllListeners () { calls.Clear (); }
 
 		public void Invoke ()
 		{
@@ -29,8 +27,6 @@ namespace UnityEngine.Events
 		List<UnityAction<T0>> calls = new List<UnityAction<T0>> ();
 
 		public void AddListener (UnityAction<T0> call) { calls.Add (call); }
-		public void RemoveListener (UnityAction<T0> call) { calls.Remove (call); }
-		public void RemoveAllListeners () { calls.Clear (); }
 
 		public void Invoke (T0 arg0)
 		{
@@ -70,7 +66,6 @@ namespace UnityEngine.EventSystems
 		public Vector2 position { get; set; }
 		public Vector2 delta { get; set; }
 		public Vector2 pressPosition { get; set; }
-		public GameObject pointerEnter { get; set; }
 		public GameObject pointerPress { get; set; }
 		public GameObject pointerDrag { get; set; }
 		public bool eligibleForClick { get; set; }
@@ -169,7 +164,6 @@ namespace UnityEngine.EventSystems
 					Send<IPointerEnterHandler> (go, h => h.OnPointerEnter (pointer), false);
 				}
 			}
-			pointer.pointerEnter = over;
 		}
 
 		static void MoveTo (GameObject over, Vector2 position)

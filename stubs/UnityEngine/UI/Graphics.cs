@@ -173,11 +173,6 @@ namespace UnityEngine
 		{
 			keywords.Remove (k);
 		}
-
-		public bool IsKeywordEnabled (string k)
-		{
-			return keywords.Contains (k);
-		}
 	}
 
 	public partial class Camera : Behaviour
