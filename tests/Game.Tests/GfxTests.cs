@@ -431,10 +431,11 @@ public class GfxTests
 		rot.dispatchClickModel = true;
 		rot.setRotObj (model);
 		PlayerLoop.Frame ();
-		Input.mousePosition = new Vector3 (Screen.width / 2, Screen.height / 2);
+		Vector2 p = new Vector2 (Screen.width / 2, Screen.height / 2);
+		UnityEngine.EventSystems.EventSystem.PointerDown (rot.gameObject, p);
 		game.sendAppEvent (DortaviaEventEnum.stageLeftMouseDownEvent);
-		Input.mousePosition += new Vector3 (12, 0);
-		rot.GetComponent<UnityEngine.EventSystems.EventTrigger> ().OnDrag (new UnityEngine.EventSystems.PointerEventData (null));
+		UnityEngine.EventSystems.EventSystem.PointerMove (rot.gameObject, p + new Vector2 (12, 0));
+		UnityEngine.EventSystems.EventSystem.PointerUp (rot.gameObject, p + new Vector2 (12, 0));
 		game.sendAppEvent (DortaviaEventEnum.stageLeftMouseUpEvent);
 		Assert.Equal (348f, model.transform.localEulerAngles.y, 3);
 		Assert.Single (clicks);
