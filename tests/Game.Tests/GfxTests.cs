@@ -194,6 +194,8 @@ public class GfxTests
 	{
 		Engine.Fresh ();
 		Material shared = new Material (Shader.Find ("base"));
+		Texture2D own = new Texture2D (2, 2);
+		shared.SetTexture ("_MainTex", own);
 		GameObject go = new GameObject ("role");
 		go.AddComponent<SkinnedMeshRenderer> ().sharedMaterial = shared;
 		DortaviaRoleMaterial rm = go.AddComponent<DortaviaRoleMaterial> ();
@@ -209,7 +211,7 @@ public class GfxTests
 		Assert.NotSame (shared, m);
 		Assert.Equal ("dortavia/DortaviaRoleShaderAlphaBlend_m", m.shader.name);
 		Assert.Equal (new Vector4 (1, 1, 0, 0), m.GetVector ("_FunctionVector"));
-		Assert.Same (rm.mainTex, m.GetTexture ("_MainTex"));
+		Assert.Same (own, m.GetTexture ("_MainTex"));
 		Assert.Same (rm.specTex, m.GetTexture ("_FuncTex"));
 		rm.playDissolved ();
 		Assert.Equal (0f, m.GetFloat ("_DissolvedTime"));

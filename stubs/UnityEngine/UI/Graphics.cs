@@ -160,6 +160,8 @@ namespace UnityEngine
 			shader = source.shader;
 			name = source.name;
 			keywords.AddRange (source.keywords);
+			floats = new Dictionary<string, float> (source.floats);
+			props = new Dictionary<string, object> (source.props);
 		}
 
 		public void EnableKeyword (string k)
