@@ -188,16 +188,19 @@ public class StartupTests : IDisposable
 	[Theory]
 	[InlineData (false)]
 	[InlineData (true)]
-	public void IncrementalPackagesResumeAfterCutAndPersistEach (bool curl)
+	public void IncrementalPackagesResumeFromCutFileAndPersistEach (bool curl)
 	{
-		Directory.CreateDirectory (Cache ("."));
 		Put ("res/1.0.0/Patches.xml", Encoding.UTF8.GetBytes (Patches (3)));
+		Directory.CreateDirectory (Cache ("update/1.0.0"));
 		File.WriteAllText (Cache ("version.xml"), "<VersionList><APPVERSION>1.0.0</APPVERSION><res_v>1</res_v></VersionList>");
+		byte[] two = Pkg ("2");
+		File.WriteAllBytes (Cache ("update/1.0.0/2.pkg.tmp"), two.Take (1000).ToArray ());
+		Put ("cdn/1.0.0/2.pkg", new byte[1000].Concat (two.Skip (1000)).ToArray ());
 		DortaviaLoadPKGManager.userCURL = curl;
-		srv.cutAfter = 1000;
 		ver ["res_version"] = "3";
-		Boot (() => Installed (3));
-		Assert.Equal (Pkg ("2"), File.ReadAllBytes (Cache ("update/1.0.0/2.pkg")));
+		Boot (() => Installed (2));
+		Run (() => Installed (3));
+		Assert.Equal (two, File.ReadAllBytes (Cache ("update/1.0.0/2.pkg")));
 		Assert.Equal (Pkg ("3"), File.ReadAllBytes (Cache ("update/1.0.0/3.pkg")));
 		Assert.False (File.Exists (Cache ("update/1.0.0/2.pkg.tmp")));
 	}
@@ -217,7 +220,7 @@ public class StartupTests : IDisposable
 	[Fact]
 	public void ServerListZipRetriedThenJsonThenErrorEvent ()
 	{
-		Boot (() => DortaviaServices.serverListStr != null && DortaviaCore.patches != null);
+		Boot (() => DortaviaServices.serverListStr != null && Installed (2));
 		List<DortaviaEvent> failed = Engine.Listen (DortaviaEventEnum.loadServerListErrorEvent);
 		File.Delete (Path.Combine (srv.folder, "server_list.json"));
 		DortaviaServices.serverListStr = null;
