@@ -194,6 +194,8 @@ public class GfxTests
 	{
 		Engine.Fresh ();
 		Material shared = new Material (Shader.Find ("base"));
+		Texture2D own = new Texture2D (2, 2);
+		shared.SetTexture ("_MainTex", own);
 		GameObject go = new GameObject ("role");
 		go.AddComponent<SkinnedMeshRenderer> ().sharedMaterial = shared;
 		DortaviaRoleMaterial rm = go.AddComponent<DortaviaRoleMaterial> ();
@@ -209,7 +211,7 @@ public class GfxTests
 		Assert.NotSame (shared, m);
 		Assert.Equal ("dortavia/DortaviaRoleShaderAlphaBlend_m", m.shader.name);
 		Assert.Equal (new Vector4 (1, 1, 0, 0), m.GetVector ("_FunctionVector"));
-		Assert.Same (rm.mainTex, m.GetTexture ("_MainTex"));
+		Assert.Same (own, m.GetTexture ("_MainTex"));
 		Assert.Same (rm.specTex, m.GetTexture ("_FuncTex"));
 		rm.playDissolved ();
 		Assert.Equal (0f, m.GetFloat ("_DissolvedTime"));
@@ -431,10 +433,11 @@ public class GfxTests
 		rot.dispatchClickModel = true;
 		rot.setRotObj (model);
 		PlayerLoop.Frame ();
-		Input.mousePosition = new Vector3 (Screen.width / 2, Screen.height / 2);
+		Vector2 p = new Vector2 (Screen.width / 2, Screen.height / 2);
+		UnityEngine.EventSystems.EventSystem.PointerDown (rot.gameObject, p);
 		game.sendAppEvent (DortaviaEventEnum.stageLeftMouseDownEvent);
-		Input.mousePosition += new Vector3 (12, 0);
-		rot.GetComponent<UnityEngine.EventSystems.EventTrigger> ().OnDrag (new UnityEngine.EventSystems.PointerEventData (null));
+		UnityEngine.EventSystems.EventSystem.PointerMove (rot.gameObject, p + new Vector2 (12, 0));
+		UnityEngine.EventSystems.EventSystem.PointerUp (rot.gameObject, p + new Vector2 (12, 0));
 		game.sendAppEvent (DortaviaEventEnum.stageLeftMouseUpEvent);
 		Assert.Equal (348f, model.transform.localEulerAngles.y, 3);
 		Assert.Single (clicks);
@@ -458,5 +461,29 @@ public class GfxTests
 		pp.bEnableBloom = false;
 		PlayerLoop.Invoke (pp, "OnRenderImage", new object[] { RenderTexture.GetTemporary (1920, 1080), RenderTexture.GetTemporary (1920, 1080) });
 		Assert.Equal (new[] { 1, 2, 3, 2, 3, 0, -1 }, Graphics.blitPasses);
+	}
+
+	[Fact]
+	public void AvatarCropIsScaledSavedAndHandedToUpload ()
+	{
+		GameMain game = Engine.Start ();
+		game.scaleTextureType = 3;
+		List<DortaviaEvent> uploads = Engine.Listen (DortaviaEventEnum.OnUploadIconEvent);
+		string photo = Path.Combine (Directory.CreateDirectory (Application.persistentDataPath).FullName, "photo.png");
+		File.WriteAllBytes (photo, new Texture2D (640, 800).EncodeToPNG ());
+		GameObject go = new GameObject ("tailor", typeof(RectTransform));
+		tailor t = go.AddComponent<tailor> ();
+		t.res = new GameObject ("res", typeof(RectTransform), typeof(UnityEngine.UI.RawImage)).GetComponent<UnityEngine.UI.RawImage> ();
+		t.btn1 = new GameObject ("btn", typeof(RectTransform)).AddComponent<DortaviaButton> ();
+		t.objLoading = new GameObject ("loading");
+		int before = uploadingPhoto.getCount ();
+		t.Init (photo);
+		t.btn1.dispatchEvent (DortaviaEventEnum.onClickEvent);
+		string icon = Application.persistentDataPath + "/icon_head.jpg";
+		Texture2D saved = new Texture2D (2, 2);
+		Assert.True (saved.LoadImage (File.ReadAllBytes (icon)));
+		Assert.Equal (256, saved.width);
+		Assert.Equal (before + 1, uploadingPhoto.getCount ());
+		Assert.Equal (icon, uploads [0].data);
 	}
 }
