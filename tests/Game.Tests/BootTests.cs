@@ -280,7 +280,9 @@ public class BootTests
 			Assert.Equal ("zip+pkg", LuaScriptMgr.Instance.lua.DoString ("return booted") [0]);
 			LuaScriptMgr.Instance.Destroy ();
 		} else {
-			Assert.Equal (DortaviaLang.s10, ((DortaviaConfirmWinData)win.GetComponent<DortaviaPopupwin> ().popData).info);
+			DortaviaConfirmWinData d = (DortaviaConfirmWinData)win.GetComponent<DortaviaPopupwin> ().popData;
+			Assert.Equal (DortaviaLang.s10, d.info);
+			DortaviaPopupwinManager.Instance ().closePopwinByPopId (d.popId);
 		}
 		DortaviaEngConfig.luaInit = false;
 		DortaviaLuaInit.luacache = new Dictionary<string, byte[]> ();
