@@ -13,6 +13,7 @@ public class GameMain : DortaviaGame
 		instance = this;
 	}
 
+	public GameuiPanel gameuiPanel;
 	public UnityEngine.Texture2D _OriginalTexture;
 	public int scaleTextureType;
 
@@ -20,6 +21,4 @@ public class GameMain : DortaviaGame
 	{
 		sendAppEvent (new DortaviaEvent (DortaviaEventEnum.OnUploadIconEvent, path));
 	}
-
-	public DortaviaPanel gameuiPanel;
 }
