@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
+using Anima2D;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -302,6 +303,29 @@ public class UiControlsTests
 	}
 
 	[Fact]
+	public void DragOnAListItemScrollsTheList ()
+	{
+		Engine.Start ();
+		GameObject list = Node ("list");
+		RectTransform content = Node ("content", list.transform).GetComponent<RectTransform> ();
+		list.AddComponent<DortaviaScrollRect> ().content = content;
+		GameObject item = Node ("item", content);
+		item.AddComponent<DortaviaItemRender> ().addDragView ();
+		DortaviaComponent label = Node ("label", item.transform).AddComponent<DortaviaComponent> ();
+		label.addDragView ();
+		int started = 0;
+		label.addEventListener (DortaviaEventEnum.onDragStart, e => started++);
+		foreach (GameObject go in new[] { label.gameObject, item }) {
+			EventSystem.PointerDown (go, Vector2.zero);
+			EventSystem.PointerMove (go, new Vector2 (0, 30));
+			EventSystem.PointerUp (go, new Vector2 (0, 30));
+		}
+		Assert.Equal (1, started);
+		Assert.True (content.anchoredPosition.y > 0);
+		Assert.False (list.GetComponent<ScrollRect> ().dragging);
+	}
+
+	[Fact]
 	public void JoystickDragsBecomeAppEvents ()
 	{
 		Engine.Start ();
@@ -346,5 +370,119 @@ public class UiControlsTests
 		ChatFaceData face = ChatFaceManager.getFacePath ("smile");
 		Assert.Equal (new[] { "atlas2/face/happy", "happy", "f2-3" }, new[] { face.faceAtlasPath, face.faceAtlasName, face.faceName });
 		Assert.Equal ("f1-1", ChatFaceManager.getFacePath ("unknown").faceName);
+	}
+
+	[Fact]
+	public void PinchZoomsTheContentWithinItsLimits ()
+	{
+		Engine.Fresh ();
+		GameObject go = Node ("crop");
+		go.GetComponent<RectTransform> ().sizeDelta = new Vector2 (640, 640);
+		override_ScrollRect sr = go.AddComponent<override_ScrollRect> ();
+		sr.content = Node ("photo", go.transform).GetComponent<RectTransform> ();
+		sr.content.sizeDelta = new Vector2 (700, 700);
+		sr.setScaleParameter (0.5f);
+		Input.touches.Add (new Touch { phase = TouchPhase.Moved, position = new Vector2 (100, 300), deltaPosition = new Vector2 (-5, 0) });
+		Input.touches.Add (new Touch { phase = TouchPhase.Moved, position = new Vector2 (500, 300), deltaPosition = new Vector2 (5, 0) });
+		PlayerLoop.Run (30);
+		Assert.InRange (sr.content.localScale.x, 1.5f, 1.5f * 1.035f);
+		Input.touches [0] = new Touch { phase = TouchPhase.Moved, position = new Vector2 (100, 300), deltaPosition = new Vector2 (5, 0) };
+		Input.touches [1] = new Touch { phase = TouchPhase.Moved, position = new Vector2 (500, 300), deltaPosition = new Vector2 (-5, 0) };
+		PlayerLoop.Run (60);
+		Assert.InRange (sr.content.localScale.x * 700, 640f, 670f);
+		Assert.Equal (sr.content.localScale.x, sr.content.localScale.y);
+	}
+
+	[Fact]
+	public void SpriteMaskWritesItsMaskRectInClipSpace ()
+	{
+		Engine.Fresh ();
+		Node ("UI Root").AddComponent<Canvas> ().worldCamera = new GameObject ("cam").AddComponent<Camera> ();
+		RectTransform mask = Node ("mask").GetComponent<RectTransform> ();
+		mask.sizeDelta = new Vector2 (640, 360);
+		GameObject sprite = new GameObject ("sprite");
+		Material mat = new Material ((Shader)null);
+		sprite.AddComponent<SpriteMeshInstance> ().sharedMaterial = mat;
+		sprite.AddComponent<SpriteMeshMask> ().maskTransform = mask;
+		Vector4 v = mat.GetVector ("_ClipRectMask");
+		Assert.Equal (new[] { -0.5f, -0.5f, 0.5f, 0.5f }, new[] { v.x, v.y, v.z, v.w });
+		mask.localPosition = new Vector3 (320, 0, 0);
+		mask.hasChanged = true;
+		PlayerLoop.Frame ();
+		v = mat.GetVector ("_ClipRectMask");
+		Assert.Equal (new[] { 0f, -0.5f, 1f, 0.5f }, new[] { v.x, v.y, v.z, v.w });
+	}
+
+	[Fact]
+	public void TapEffectPlaysAnIdleMotionAtThePointer ()
+	{
+		Engine.Start ();
+		GameObject go = Node ("clickUI");
+		go.AddComponent<DortaviaPanel> ();
+		DortaviaMotion[] fx = new DortaviaMotion[2];
+		for (int i = 0; i < 2; i++) {
+			fx [i] = Node ("fx" + i, go.transform).AddComponent<DortaviaMotion> ();
+			fx [i].gameObject.SetActive (false);
+		}
+		go.AddComponent<DortaviaClickUI> ();
+		DortaviaClickUI.instance.startLoad ();
+		Input.mousePosition = new Vector3 (200, 100, 0);
+		DortaviaClickUI.instance.showClick ();
+		Assert.True (fx [0].gameObject.activeSelf && !fx [1].gameObject.activeSelf);
+		Assert.Equal (30000, fx [0].depth);
+		Assert.Equal (DortaviaCameraUtils.getMousePosInUI (), fx [0].transform.position);
+		DortaviaClickUI.instance.showClick ();
+		Assert.True (fx [1].gameObject.activeSelf);
+		DortaviaClickUI.instance.hideAll ();
+		Assert.False (fx [0].gameObject.activeSelf || fx [1].gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void ScreenshotGivesADesignSizeTextureThenItsCropAndSavesAJpg ()
+	{
+		Engine.Start ();
+		GameObject ui = Node ("UI Root");
+		ui.GetComponent<RectTransform> ().sizeDelta = new Vector2 (1280, 720);
+		ui.AddComponent<DortaviaUIRoot> ().screenLeftWidth = 40;
+		List<DortaviaEvent> back = Engine.Listen (DortaviaEventEnum.getScreenShotBackEvent);
+		ScreenShotTools shots = ScreenShotTools.Instance ();
+		shots.shotRect = new Rect ();
+		shots.genScreenTex ();
+		PlayerLoop.Run (2);
+		Texture2D tex = shots.getSpecialScreenTex ();
+		Assert.Equal (new[] { 1, 1280, 720 }, new[] { back.Count, tex.width, tex.height });
+		shots.shotRect = new Rect (10, 10, 100, 50);
+		shots.genScreenTex ();
+		PlayerLoop.Run (2);
+		tex = shots.getSpecialScreenTex ();
+		Assert.Equal (new[] { 2, 100, 50 }, new[] { back.Count, tex.width, tex.height });
+		string file = Path.Combine (Application.persistentDataPath, "shot.jpg");
+		Directory.CreateDirectory (Application.persistentDataPath);
+		shots.saveScreenTexFile (file, 80);
+		byte[] jpg = File.ReadAllBytes (file);
+		Assert.True (jpg [0] == 0xFF && jpg [1] == 0xD8);
+	}
+
+	[Fact]
+	public void ImageQueueLoadsAtMostTenImagesAFrame ()
+	{
+		Engine.Start ();
+		List<DortaviaImage> imgs = new List<DortaviaImage> ();
+		for (int i = 0; i < 12; i++) {
+			DortaviaImage img = Node ("img" + i).AddComponent<DortaviaImage> ();
+			img.loader = new DortaviaLoader ();
+			img.resData = new ResTempData { url = "queued/" + i };
+			imgs.Add (img);
+			ImageLoadQueue.addImage (img);
+		}
+		ImageLoadQueue.addImage (imgs [0]);
+		ImageLoadQueue.removeImage (imgs [5]);
+		PlayerLoop.Frame ();
+		List<string> urls = imgs.ConvertAll (img => img.loader.url);
+		Assert.Equal (10, urls.FindAll (u => u != "").Count);
+		Assert.Equal (new[] { "", "", "queued/11" }, new[] { urls [0], urls [5], urls [11] });
+		PlayerLoop.Frame ();
+		Assert.Equal ("queued/0", imgs [0].loader.url);
+		Assert.Equal ("", imgs [5].loader.url);
 	}
 }
