@@ -361,11 +361,11 @@ namespace UnityEngine
 
 		static bool Serialized (FieldInfo f)
 		{
-			if (!f.IsPublic && !f.IsDefined (typeof(SerializeField)) || f.IsNotSerialized || f.IsInitOnly) {
+			if (!f.IsPublic && !f.IsDefined (typeof(SerializeField)) || f.IsDefined (typeof(NonSerializedAttribute)) || f.IsInitOnly) {
 				return false;
 			}
 			Type t = f.FieldType.IsArray ? f.FieldType.GetElementType () : f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition () == typeof(List<>) ? f.FieldType.GetGenericArguments () [0] : f.FieldType;
-			return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom (t) || t.IsValueType && t.Namespace == "UnityEngine" || t.IsSerializable;
+			return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom (t) || t.IsValueType && t.Namespace == "UnityEngine" || t.IsDefined (typeof(SerializableAttribute), false);
 		}
 
 		static void CopyFields (object src, object dst, Dictionary<object, object> map)

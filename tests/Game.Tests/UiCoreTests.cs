@@ -277,6 +277,7 @@ public class UiCoreTests
 		Assert.Equal (new[] { 100, 200, 5000 }, new[] { a.sortingOrder, b.sortingOrder, top.sortingOrder });
 		Assert.Equal (200, b.GetComponent<Canvas> ().sortingOrder);
 		Assert.NotEqual (a.popData.popId, b.popData.popId);
+		Assert.NotSame (a.eventDis, b.eventDis);
 		b.hide ();
 		Assert.False (b.isShow ());
 		Assert.Equal (new Vector3 (1002, 1002, 1002), b.transform.localPosition);
