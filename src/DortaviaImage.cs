@@ -1129,6 +1129,12 @@ public class DortaviaImage : DortaviaComponent , IResRef
 			if (texture == null) {
 				
 				DortaviaDebug.LogError ("not find rawImage", source);
+
+				if (force) {
+					DortaviaEvent evt = new DortaviaEvent (DortaviaEventEnum.onCompleteEvent);
+					evt.target = this;
+					dispatchEvent (evt);
+				}
 				
 				return;
 			}

@@ -248,20 +248,21 @@ public class UiCoreTests
 		File.WriteAllBytes (file, new Texture2D (2, 2).EncodeToPNG ());
 		List<string> order = new List<string> ();
 		DortaviaRenderLoader q = new DortaviaRenderLoader ();
-		foreach (string n in new[] { "a", "skip", "b" }) {
-			DortaviaImage img = Widget<DortaviaImage> (n, null, typeof(RawImage));
-			img.source = file;
-			Until (() => img.getTexture () != null, 5);
+		foreach (string n in new[] { "a", "skip", "sprite", "b" }) {
+			DortaviaImage img = Widget<DortaviaImage> (n, null, n == "sprite" ? typeof(Image) : typeof(RawImage));
+			if (n != "sprite") {
+				img.source = file;
+			}
 			img.loadGroup = n == "skip" ? "" : "g";
 			img.addEventListener (DortaviaEventEnum.onCompleteEvent, e => order.Add (n));
 			q.add (img);
 		}
 		q.start ();
-		Until (() => order.Count >= 2, 10);
-		Assert.Equal (new[] { "a", "b" }, order);
+		Until (() => order.Count >= 3, 10);
+		Assert.Equal (new[] { "a", "sprite", "b" }, order);
 		GameObject.Find ("a").GetComponent<DortaviaImage> ().source = file;
 		PlayerLoop.Run (3);
-		Assert.Equal (new[] { "a", "b", "a" }, order);
+		Assert.Equal (new[] { "a", "sprite", "b", "a" }, order);
 	}
 
 	[Fact]
