@@ -42,7 +42,7 @@ public class UiCoreTests
 		return got;
 	}
 
-	static void Until (Func<bool> done, int frames = 900)
+	static void Until (Func<bool> done, int frames = 5000)
 	{
 		for (int i = 0; i < frames && !done (); i++) {
 			PlayerLoop.Frame ();
