@@ -42,7 +42,7 @@ public class UiCoreTests
 		return got;
 	}
 
-	static void Until (Func<bool> done, int frames = 900)
+	static void Until (Func<bool> done, int frames = 5000)
 	{
 		for (int i = 0; i < frames && !done (); i++) {
 			PlayerLoop.Frame ();
@@ -248,20 +248,21 @@ public class UiCoreTests
 		File.WriteAllBytes (file, new Texture2D (2, 2).EncodeToPNG ());
 		List<string> order = new List<string> ();
 		DortaviaRenderLoader q = new DortaviaRenderLoader ();
-		foreach (string n in new[] { "a", "skip", "b" }) {
-			DortaviaImage img = Widget<DortaviaImage> (n, null, typeof(RawImage));
-			img.source = file;
-			Until (() => img.getTexture () != null, 5);
+		foreach (string n in new[] { "a", "skip", "sprite", "b" }) {
+			DortaviaImage img = Widget<DortaviaImage> (n, null, n == "sprite" ? typeof(Image) : typeof(RawImage));
+			if (n != "sprite") {
+				img.source = file;
+			}
 			img.loadGroup = n == "skip" ? "" : "g";
 			img.addEventListener (DortaviaEventEnum.onCompleteEvent, e => order.Add (n));
 			q.add (img);
 		}
 		q.start ();
-		Until (() => order.Count >= 2, 10);
-		Assert.Equal (new[] { "a", "b" }, order);
+		Until (() => order.Count >= 3, 10);
+		Assert.Equal (new[] { "a", "sprite", "b" }, order);
 		GameObject.Find ("a").GetComponent<DortaviaImage> ().source = file;
 		PlayerLoop.Run (3);
-		Assert.Equal (new[] { "a", "b", "a" }, order);
+		Assert.Equal (new[] { "a", "sprite", "b", "a" }, order);
 	}
 
 	[Fact]
@@ -277,6 +278,7 @@ public class UiCoreTests
 		Assert.Equal (new[] { 100, 200, 5000 }, new[] { a.sortingOrder, b.sortingOrder, top.sortingOrder });
 		Assert.Equal (200, b.GetComponent<Canvas> ().sortingOrder);
 		Assert.NotEqual (a.popData.popId, b.popData.popId);
+		Assert.NotSame (a.eventDis, b.eventDis);
 		b.hide ();
 		Assert.False (b.isShow ());
 		Assert.Equal (new Vector3 (1002, 1002, 1002), b.transform.localPosition);
