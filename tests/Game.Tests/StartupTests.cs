@@ -274,6 +274,7 @@ public class StartupTests : IDisposable
 		Assert.Equal (exp, File.ReadAllBytes (Cache ("exp/1.0.0/exp.pkg")));
 		Assert.Equal (1, DortaviaCore.clientVersion.exp_crc_checked);
 		File.Delete (Path.Combine (srv.folder, "cdn/1.0.0/exp.pkg"));
+		ver ["func_open"] = "102";
 		Reboot (() => DortaviaCore.patches != null && !Loading4.bIsLoadingExp);
 	}
 
