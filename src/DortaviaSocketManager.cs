@@ -61,8 +61,9 @@ public class DortaviaSocketManager : DortaviaDyMonoBehaviour
 		if (socket == null) {
 			return;
 		}
-		socket.Close ();
+		Socket s = socket;
 		socket = null;
+		s.Close ();
 		connected = false;
 		if (!isSelf) {
 			dispatchEvent (new DortaviaEvent (DortaviaEventEnum.onDisconnectEvent));
