@@ -62,7 +62,10 @@ public class DortaviaSocketManager : DortaviaDyMonoBehaviour
 			return;
 		}
 		Socket s = socket;
-		socket = null;
+		lock (inbox) {
+			socket = null;
+			inbox.Clear ();
+		}
 		s.Close ();
 		connected = false;
 		if (!isSelf) {
