@@ -1,3 +1,5 @@
+using UnityEngine;
+
 public class DortaviaInputManager
 {
 	public enum Dir
@@ -28,5 +30,11 @@ public class DortaviaInputManager
 	public static void onFrame ()
 	{
 		_buttonClick = true;
+		if (Input.GetMouseButtonDown (0)) {
+			DortaviaCore.game.sendAppEvent (DortaviaEventEnum.stageLeftMouseDownEvent);
+		}
+		if (Input.GetMouseButtonUp (0)) {
+			DortaviaCore.game.sendAppEvent (DortaviaEventEnum.stageLeftMouseUpEvent);
+		}
 	}
 }

@@ -28,6 +28,7 @@ namespace UnityEngine
 			quitting = false;
 			Application.quitRequested = false;
 			Time.Reset ();
+			Input.downFrame = Input.upFrame = -1;
 		}
 
 		public static int Run (int maxFrames)

@@ -421,7 +421,7 @@ public class GfxTests
 	[Fact]
 	public void ModelDragRotatesAndShortPressClicks ()
 	{
-		GameMain game = Engine.Start ();
+		Engine.Start ();
 		List<DortaviaEvent> clicks = Engine.Listen (DortaviaEventEnum.ModelClientEvent);
 		DortaviaCore.popSceneCam = new GameObject ("cam", typeof(Camera)).GetComponent<Camera> ();
 		GameObject model = new GameObject ("model");
@@ -435,16 +435,17 @@ public class GfxTests
 		PlayerLoop.Frame ();
 		Vector2 p = new Vector2 (Screen.width / 2, Screen.height / 2);
 		UnityEngine.EventSystems.EventSystem.PointerDown (rot.gameObject, p);
-		game.sendAppEvent (DortaviaEventEnum.stageLeftMouseDownEvent);
+		PlayerLoop.Frame ();
 		UnityEngine.EventSystems.EventSystem.PointerMove (rot.gameObject, p + new Vector2 (12, 0));
 		UnityEngine.EventSystems.EventSystem.PointerUp (rot.gameObject, p + new Vector2 (12, 0));
-		game.sendAppEvent (DortaviaEventEnum.stageLeftMouseUpEvent);
+		PlayerLoop.Frame ();
 		Assert.Equal (348f, model.transform.localEulerAngles.y, 3);
 		Assert.Single (clicks);
 		Assert.Equal ("body", clicks [0].data);
-		game.sendAppEvent (DortaviaEventEnum.stageLeftMouseDownEvent);
-		Input.mousePosition += new Vector3 (5, 0);
-		game.sendAppEvent (DortaviaEventEnum.stageLeftMouseUpEvent);
+		UnityEngine.EventSystems.EventSystem.PointerDown (rot.gameObject, p);
+		PlayerLoop.Run (2);
+		UnityEngine.EventSystems.EventSystem.PointerUp (rot.gameObject, p + new Vector2 (5, 0));
+		PlayerLoop.Run (2);
 		Assert.Equal (3, clicks.Count);
 		Assert.Null (clicks [2].data);
 	}

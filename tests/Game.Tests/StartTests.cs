@@ -38,16 +38,14 @@ public class StartTests
 		List<DortaviaEvent> got = Engine.Listen (DortaviaEventEnum.touchMoveEvent);
 		DortaviaGame.touchEnabled = true;
 		Input.touches.Add (T (100, 100, TouchPhase.Began));
-		Input.mousePosition = new Vector3 (100, 100);
 		PlayerLoop.Frame ();
 		Input.touches [0] = T (110, 103, TouchPhase.Moved);
-		Input.mousePosition = new Vector3 (110, 103);
 		PlayerLoop.Frame ();
-		Input.mousePosition = new Vector3 (110.05f, 103);
+		Input.touches [0] = T (110.05f, 103, TouchPhase.Moved);
 		PlayerLoop.Frame ();
-		Input.mousePosition = new Vector3 (107, 113);
+		Input.touches [0] = T (107, 113, TouchPhase.Moved);
 		PlayerLoop.Frame ();
-		Input.mousePosition = new Vector3 (102, 108);
+		Input.touches [0] = T (102, 108, TouchPhase.Moved);
 		PlayerLoop.Frame ();
 		Assert.Equal (3, got.Count);
 		Assert.Equal ((int)DortaviaInputManager.Dir.Right, got [0].data);
@@ -55,7 +53,7 @@ public class StartTests
 		Assert.Equal ((int)DortaviaInputManager.Dir.Top, got [1].data);
 		Assert.Equal ((int)DortaviaInputManager.Dir.Bottom, got [2].data);
 		DortaviaGame.touchEnabled = false;
-		Input.mousePosition = new Vector3 (0, 0);
+		Input.touches [0] = T (0, 0, TouchPhase.Moved);
 		PlayerLoop.Frame ();
 		Assert.Equal (3, got.Count);
 	}

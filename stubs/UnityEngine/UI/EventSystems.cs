@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UnityEngine.Events and UnityEngine.EventSystems: listeners, EventTrigger, pointer data and a pointer that a run moves and presses, delivering enter/exit, down/up, click and drag as Unity's EventSystem and input module do.
+// Stand-in for the Unity engine's UnityEngine.Events and UnityEngine.EventSystems: listeners, EventTrigger, pointer data and a pointer that a run moves and presses, delivering enter/exit, down/up, click and drag as Unity's EventSystem and input module do, and setting Input's mouse position and left button for the next frame.
 using System;
 using System.Collections.Generic;
 
@@ -180,6 +180,7 @@ namespace UnityEngine.EventSystems
 		public static void PointerDown (GameObject over, Vector2 position)
 		{
 			MoveTo (over, position);
+			Input.downFrame = Time.frameCount + 1;
 			pointer.pressPosition = position;
 			pointer.eligibleForClick = true;
 			pointer.dragging = false;
@@ -213,6 +214,7 @@ namespace UnityEngine.EventSystems
 		public static void PointerUp (GameObject over, Vector2 position)
 		{
 			MoveTo (over, position);
+			Input.upFrame = Time.frameCount + 1;
 			GameObject press = pointer.pointerPress;
 			if (press != null) {
 				Send<IPointerUpHandler> (press, h => h.OnPointerUp (pointer), false);
