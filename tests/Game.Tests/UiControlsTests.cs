@@ -303,26 +303,31 @@ public class UiControlsTests
 	}
 
 	[Fact]
-	public void DragOnAListItemScrollsTheList ()
+	public void DragOnAListItemMovesTheListAsFarAsThePointer ()
 	{
 		Engine.Start ();
-		GameObject list = Node ("list");
-		RectTransform content = Node ("content", list.transform).GetComponent<RectTransform> ();
-		list.AddComponent<DortaviaScrollRect> ().content = content;
-		GameObject item = Node ("item", content);
-		item.AddComponent<DortaviaItemRender> ().addDragView ();
-		DortaviaComponent label = Node ("label", item.transform).AddComponent<DortaviaComponent> ();
-		label.addDragView ();
-		int started = 0;
-		label.addEventListener (DortaviaEventEnum.onDragStart, e => started++);
-		foreach (GameObject go in new[] { label.gameObject, item }) {
-			EventSystem.PointerDown (go, Vector2.zero);
-			EventSystem.PointerMove (go, new Vector2 (0, 30));
-			EventSystem.PointerUp (go, new Vector2 (0, 30));
+		foreach (bool own in new[] { false, true }) {
+			GameObject list = Node ("list");
+			RectTransform content = Node ("content", list.transform).GetComponent<RectTransform> ();
+			ScrollRect sr = own ? list.AddComponent<DortaviaScrollRect> () : list.AddComponent<ScrollRect> ();
+			sr.content = content;
+			GameObject item = Node ("item", content);
+			item.AddComponent<DortaviaItemRender> ().addDragView ();
+			DortaviaComponent label = Node ("label", item.transform).AddComponent<DortaviaComponent> ();
+			label.addDragView ();
+			int started = 0;
+			label.addEventListener (DortaviaEventEnum.onDragStart, e => started++);
+			foreach (GameObject go in new[] { label.gameObject, item }) {
+				Vector2 from = content.anchoredPosition;
+				EventSystem.PointerDown (go, Vector2.zero);
+				EventSystem.PointerMove (go, new Vector2 (0, 10));
+				EventSystem.PointerMove (go, new Vector2 (0, 50));
+				EventSystem.PointerUp (go, new Vector2 (0, 50));
+				Assert.Equal (from + new Vector2 (0, 40), content.anchoredPosition);
+			}
+			Assert.Equal (1, started);
+			Assert.False (sr.dragging);
 		}
-		Assert.Equal (1, started);
-		Assert.True (content.anchoredPosition.y > 0);
-		Assert.False (list.GetComponent<ScrollRect> ().dragging);
 	}
 
 	[Fact]

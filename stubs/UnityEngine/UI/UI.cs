@@ -119,16 +119,21 @@ namespace UnityEngine.UI
 	{
 		public RectTransform content;
 		public bool dragging { get; private set; }
+		Vector2 pointerStart, contentStart;
 
 		public virtual void OnBeginDrag (PointerEventData eventData)
 		{
 			dragging = true;
+			pointerStart = eventData.position;
+			if (content != null) {
+				contentStart = content.anchoredPosition;
+			}
 		}
 
 		public virtual void OnDrag (PointerEventData eventData)
 		{
 			if (dragging && content != null) {
-				content.anchoredPosition = content.anchoredPosition + eventData.delta;
+				content.anchoredPosition = contentStart + eventData.position - pointerStart;
 			}
 		}
 
