@@ -391,4 +391,17 @@ public class UiCoreTests
 		Assert.Equal (new Vector2 (300, 52), item.getSize ());
 		Assert.Empty (item.faces);
 	}
+
+	[Fact]
+	public void ChatFaceThatShowedAFrameLoadsAnotherFace ()
+	{
+		Engine.Start ();
+		ChatFaceManager.setFace ("[9_1]", "atlas2/face/faceatlas.f1-2");
+		ChatItem item = Widget<ChatItem> ("chat");
+		item.setMsg ("[9_0]");
+		PlayerLoop.Run (3);
+		item.setMsg ("[9_1]");
+		PlayerLoop.Run (3);
+		Assert.StartsWith ("f1-2", item.faces [0].GetComponent<Image> ().sprite.name);
+	}
 }

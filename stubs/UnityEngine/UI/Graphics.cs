@@ -122,7 +122,7 @@ namespace UnityEngine
 
 	public partial class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
+		public Texture2D texture { get; private set; } = new Texture2D ();
 		public Texture2D associatedAlphaSplitTexture { get; set; }
 		public Rect rect { get; private set; }
 
