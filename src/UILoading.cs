@@ -1,8 +1,9 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 public class UILoading : MonoBehaviour
 {
-	public Transform m_btnXianLu;
+	public DortaviaButton m_btnXianLu;
 	public string label = string.Empty;
 	public float barValue;
 	public float progress;
@@ -17,9 +18,21 @@ public class UILoading : MonoBehaviour
 
 	void Awake ()
 	{
-		m_btnXianLu = new GameObject ("btnXianLu").transform;
-		m_btnXianLu.SetParent (transform);
+		m_btnXianLu = new GameObject ("btnXianLu", typeof(RectTransform), typeof(Image)).AddComponent<DortaviaButton> ();
+		m_btnXianLu.transform.SetParent (transform);
+		m_btnXianLu.addEventListener (DortaviaEventEnum.onClickEvent, onXianLuClick);
 		m_btnXianLu.gameObject.SetActive (false);
+	}
+
+	private void onXianLuClick (DortaviaEvent evt)
+	{
+		Loading1.forceChangeDomain ();
+		RefreshXianLuPanel ();
+		if (Loading4.bIsLoadingExp) {
+			Loading.instance.ld4.changeDomain ();
+		} else {
+			Loading.instance.ld1.changeDomain ();
+		}
 	}
 
 	void Update ()

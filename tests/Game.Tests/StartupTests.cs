@@ -286,15 +286,29 @@ public class StartupTests : IDisposable
 		Assert.Equal (1, Loading1.cdn_index);
 	}
 
-	[Fact]
-	public void ChangeDomainByHandMovesToNextCdn ()
+	[Theory]
+	[InlineData (false)]
+	[InlineData (true)]
+	public void LineSwitchTapMovesDownloadToNextCdnAndStartReachesLua (bool curl)
 	{
 		ver ["cdns"] = JsonMapper.ToObject ("[\"127.0.0.1:1\",\"127.0.0.1:" + srv.httpPort + "\"]");
-		DortaviaLoadPKGManager.userCURL = true;
+		Directory.CreateDirectory (Cache ("update/1.0.0"));
+		File.WriteAllBytes (Cache ("update/1.0.0/0_1.pkg"), Pkg ("0_1"));
+		File.WriteAllText (Cache ("version.xml"), "<VersionList><APPVERSION>1.0.0</APPVERSION><res_v>1</res_v></VersionList>");
+		File.WriteAllBytes (Cache ("lua.zip"), BootTests.Zip ("pw", "GameMMLua.lua", "booted = 'line'"));
+		dortaviaComm.secretKey = "pw";
+		DortaviaLoadPKGManager.userCURL = curl;
 		Boot (() => DortaviaUIRoot.root != null && DortaviaUIRoot.root.getUILoading ().m_btnXianLu.gameObject.activeSelf);
-		Loading1.cdn_index = 1;
-		Loading.instance.ld1.changeDomain ();
-		Run (() => Installed (2));
+		PlayerLoop.Run (30);
+		Assert.Equal (1, DortaviaCore.clientVersion.res_v);
+		EventSystem.Click (DortaviaUIRoot.root.getUILoading ().m_btnXianLu.gameObject, Vector2.zero);
+		Run (() => DortaviaEngConfig.luaInit);
+		Assert.Equal ("127.0.0.1:" + srv.httpPort, DortaviaCore.httpVersion.setCDN_url);
+		Assert.Equal ("line", LuaScriptMgr.Instance.lua.DoString ("return booted") [0]);
+		Assert.True (Installed (2));
+		LuaScriptMgr.Instance.Destroy ();
+		DortaviaEngConfig.luaInit = false;
+		UpdateVerControl.closeAll ();
 	}
 
 	[Fact]
