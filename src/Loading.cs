@@ -79,6 +79,7 @@ public class Loading : DortaviaDyMonoBehaviour
 		}
 		loader.disposeAndDelCache ();
 		DortaviaCore.httpVersion = v;
+		DortaviaCore.useNewLuaLoader = v.new_lua_loader;
 		DortaviaServices.serverListURL = v.gam_server_list;
 		DortaviaServices.serverListURL2 = Path.ChangeExtension (v.gam_server_list, ".json");
 		if (DortaviaUIRoot.root == null) {
