@@ -18,6 +18,7 @@ public class DortaviaLoader : DortaviaDyMonoBehaviour
 	private string error;
 	private Task task;
 	private UnityWebRequest request;
+	private BundleGroupLoader bundle;
 
 	public string url {
 		get { return resData != null ? resData.url : string.Empty; }
@@ -40,7 +41,18 @@ public class DortaviaLoader : DortaviaDyMonoBehaviour
 
 	private IEnumerator loading ()
 	{
-		if (isHttp) {
+		UpdateVerFile file = UpdateVerControl.getFile (localPath (resData.url));
+		if (file != null && resData.type == U3dObjectEnum.Gameobject_t) {
+			task = null;
+			bundle = BundleGroupLoaderTask.newLoader (resData);
+			bundle.addEventListener (DortaviaEventEnum.onCompleteEvent, onBundle);
+			bundle.addEventListener (DortaviaEventEnum.onErrorEvent, onBundle);
+			bundle.LoadFromMemoryAsync (resData.url, file);
+			yield break;
+		}
+		if (file != null) {
+			bytes = file.fileBy;
+		} else if (isHttp) {
 			request = UnityWebRequest.Get (resData.url);
 			request.timeout = loadTimeout;
 			AsyncOperation op = request.Send ();
@@ -103,6 +115,18 @@ public class DortaviaLoader : DortaviaDyMonoBehaviour
 			Directory.CreateDirectory (dir);
 			File.WriteAllBytes (dest, bytes);
 		}
+	}
+
+	private void onBundle (DortaviaEvent evt)
+	{
+		bundle.removeEventListener (DortaviaEventEnum.onCompleteEvent, onBundle);
+		bundle.removeEventListener (DortaviaEventEnum.onErrorEvent, onBundle);
+		if (evt.name == DortaviaEventEnum.onErrorEvent) {
+			fail ("bundle " + resData.url);
+			return;
+		}
+		ResManager.addLoadComplete (resData);
+		dispatch (DortaviaEventEnum.onCompleteEvent, resData, null);
 	}
 
 	private void onUnzip (IRequestMessage f, object o)
@@ -184,6 +208,12 @@ public class DortaviaLoader : DortaviaDyMonoBehaviour
 			request.Dispose ();
 			request = null;
 		}
+		if (bundle != null) {
+			bundle.removeEventListener (DortaviaEventEnum.onCompleteEvent, onBundle);
+			bundle.removeEventListener (DortaviaEventEnum.onErrorEvent, onBundle);
+			BundleGroupLoaderTask.removeLoader (resData.resIdNoScene);
+			bundle = null;
+		}
 		bytes = null;
 		text = null;
 		error = null;
@@ -263,7 +293,15 @@ public class DortaviaLoader : DortaviaDyMonoBehaviour
 
 	public GameObject getGameObjectFromAssetBundle (string path)
 	{
-		GameObject prefab = Resources.Load<GameObject> (path);
+		UpdateVerFile file = UpdateVerControl.getFile (path);
+		GameObject prefab;
+		if (file != null) {
+			BundleGroupLoader b = BundleGroupLoaderTask.newLoader (new ResTempData { url = path });
+			b.LoadFromMemoryAsync (path, file);
+			prefab = b.assetBundle == null ? null : b.assetBundle.LoadAsset<GameObject> (Path.GetFileName (path));
+		} else {
+			prefab = Resources.Load<GameObject> (path);
+		}
 		return prefab == null ? null : UnityEngine.Object.Instantiate (prefab);
 	}
 }

@@ -187,7 +187,7 @@ public class BootTests
 		Assert.NotSame (l, BundleGroupLoaderTask.newLoader (d));
 	}
 
-	static byte[] Zip (string password, params string[] entries)
+	internal static byte[] Zip (string password, params string[] entries)
 	{
 		MemoryStream ms = new MemoryStream ();
 		using (ZipOutputStream z = new ZipOutputStream (ms)) {
@@ -238,18 +238,14 @@ public class BootTests
 		LuaScriptMgr.Instance.Destroy ();
 	}
 
-	[Theory]
-	[InlineData ("pw")]
-	[InlineData ("no")]
-	[InlineData (null)]
-	public void BootReadsLuaZipIndexesPkgsAndRunsEntryModuleElseDialog (string password)
+	static GameObject Boot (string password, bool newLoader, params string[] entries)
 	{
 		string root = Directory.CreateDirectory (Engine.Fresh ()).FullName;
 		StandInServer s = new StandInServer (Directory.CreateDirectory (Path.Combine (root, "www")).FullName);
 		s.Start ();
-		File.WriteAllText (Path.Combine (s.folder, "version.json"), "{\"app_version\":\"1.0.0\",\"update_type\":\"0\",\"res_version\":\"1\",\"server_list_version\":\"1\",\"cache_res_url\":\"cdn\",\"open_https\":\"0\",\"func_open\":\"\",\"res_url\":\"" + s.url + "res\",\"gam_server_list\":\"" + s.url + "server_list.zip\",\"cdns\":[\"127.0.0.1:" + s.httpPort + "\"]}");
+		File.WriteAllText (Path.Combine (s.folder, "version.json"), "{\"app_version\":\"1.0.0\",\"update_type\":\"0\",\"res_version\":\"1\",\"server_list_version\":\"1\",\"cache_res_url\":\"cdn\",\"open_https\":\"0\",\"func_open\":\"\",\"new_lua_loader\":" + (newLoader ? "true" : "false") + ",\"res_url\":\"" + s.url + "res\",\"gam_server_list\":\"" + s.url + "server_list.zip\",\"cdns\":[\"127.0.0.1:" + s.httpPort + "\"]}");
 		string pkg = Path.Combine (Directory.CreateDirectory (Path.Combine (s.folder, "cdn", "1.0.0")).FullName, "0_1.pkg");
-		Pkg (pkg, "GameMMLua.lua", "booted = require ('ui.a') .. '+pkg'");
+		Pkg (pkg, entries);
 		CRC32 c = new CRC32 ();
 		byte[] b = File.ReadAllBytes (pkg);
 		c.Update (b, b.Length);
@@ -276,16 +272,55 @@ public class BootTests
 			win = GameObject.Find ("confirmWin");
 		}
 		s.Stop ();
+		return win;
+	}
+
+	static void EndBoot ()
+	{
+		if (LuaScriptMgr.Instance != null) {
+			LuaScriptMgr.Instance.Destroy ();
+		}
+		DortaviaEngConfig.luaInit = false;
+		DortaviaCore.useNewLuaLoader = false;
+		DortaviaLuaInit.luacache = new Dictionary<string, byte[]> ();
+		DortaviaLuaInit.luacacheNew = new Dictionary<string, LuaInterface.LuaFunction> ();
+		UpdateVerControl.closeAll ();
+	}
+
+	[Theory]
+	[InlineData ("pw", false)]
+	[InlineData ("pw", true)]
+	[InlineData ("no", false)]
+	[InlineData (null, false)]
+	public void BootReadsLuaZipIndexesPkgsAndRunsEntryModuleElseDialog (string password, bool newLoader)
+	{
+		GameObject win = Boot (password, newLoader, "GameMMLua.lua", "booted = require ('ui.a') .. '+pkg'");
 		if (password == "pw") {
 			Assert.Equal ("zip+pkg", LuaScriptMgr.Instance.lua.DoString ("return booted") [0]);
-			LuaScriptMgr.Instance.Destroy ();
+			Assert.Equal (newLoader, DortaviaLuaInit.luacacheNew.ContainsKey ("ui.a"));
+			Assert.Equal (!newLoader, DortaviaLuaInit.luacache.ContainsKey ("ui.a"));
 		} else {
 			DortaviaConfirmWinData d = (DortaviaConfirmWinData)win.GetComponent<DortaviaPopupwin> ().popData;
 			Assert.Equal (DortaviaLang.s10, d.info);
 			DortaviaPopupwinManager.Instance ().closePopwinByPopId (d.popId);
 		}
-		DortaviaEngConfig.luaInit = false;
-		DortaviaLuaInit.luacache = new Dictionary<string, byte[]> ();
-		UpdateVerControl.closeAll ();
+		EndBoot ();
+	}
+
+	[Fact]
+	public void TextAndBundleOnlyInDownloadedPkgLoadThroughDortaviaLoader ()
+	{
+		Boot ("pw", false, "GameMMLua.lua", "booted = 1", "config/a.txt", "from pkg", "ui/btn", "UnityFS{\"name\":\"btn\",\"components\":[{\"type\":\"Text\"}]}");
+		Assert.Equal ("from pkg", ((DortaviaLoader)Load (new ResTempData { url = "config/a.txt", type = U3dObjectEnum.TextAsset_t }).target).getText ());
+		DortaviaEvent e = Load (new ResTempData { url = "ui/btn" });
+		Assert.Equal (DortaviaEventEnum.onCompleteEvent, e.name);
+		Assert.Contains ("ui/btn/True/False", BundleGroupLoaderTask.logs ());
+		Assert.NotNull (new DortaviaLoader ().getGameObjectFromAssetBundle ("ui/btn").GetComponent<UnityEngine.UI.Text> ());
+		((DortaviaLoader)e.target).disposeAndDelCache ();
+		PlayerLoop.Run (DortaviaEngConfig.targetFrameRate * DortaviaCore.disposeTime1 - 5);
+		Assert.Contains ("ui/btn/True/False", BundleGroupLoaderTask.logs ());
+		PlayerLoop.Run (DortaviaEngConfig.targetFrameRate * (DortaviaCore.disposeTime2 - DortaviaCore.disposeTime1) + 10);
+		Assert.DoesNotContain (BundleGroupLoaderTask.logs (), l => l.StartsWith ("ui/btn/"));
+		EndBoot ();
 	}
 }
