@@ -11,6 +11,12 @@ public class GameMain : DortaviaGame
 	{
 		base.Awake ();
 		instance = this;
+		WriteLog.run ();
+		WriteLog.registerLogCallback ();
+		gameObject.AddComponent<SystemEnv> ();
+		gameObject.AddComponent<ProfilerPanel> ();
+		new UnityEngine.GameObject ("sound");
+		eventDis.startTimer ();
 	}
 
 	public GameuiPanel gameuiPanel;

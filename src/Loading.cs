@@ -7,6 +7,7 @@ public class Loading : DortaviaDyMonoBehaviour
 {
 	public static Loading instance;
 	public static bool isFirstInstall;
+	private static bool saveDataRead;
 	public Loading1 ld1;
 	public Loading4 ld4;
 	private DortaviaLoader loader;
@@ -40,6 +41,11 @@ public class Loading : DortaviaDyMonoBehaviour
 		DortaviaCore.packclientVersion.parser ((Resources.Load ("version", typeof(TextAsset)) as TextAsset).ToString ());
 		DortaviaCore.clientVersion = new VersionListVO (false);
 		isFirstInstall = !File.Exists (VersionListVO.cachePath ());
+		DortaviaLuaIO.isFirstInstall = isFirstInstall;
+		if (!saveDataRead) {
+			saveDataRead = true;
+			GameSaveData.parser1 ();
+		}
 		if (!isFirstInstall) {
 			DortaviaCore.clientVersion.parser (File.ReadAllText (VersionListVO.cachePath ()));
 		}
@@ -82,7 +88,9 @@ public class Loading : DortaviaDyMonoBehaviour
 		DortaviaServices.serverListURL = v.gam_server_list;
 		DortaviaServices.serverListURL2 = Path.ChangeExtension (v.gam_server_list, ".json");
 		if (DortaviaUIRoot.root == null) {
-			new GameObject ("UIRoot").AddComponent<DortaviaUIRoot> ();
+			GameObject ui = new GameObject ("UI Root", typeof(RectTransform), typeof(Canvas));
+			((RectTransform)ui.transform).sizeDelta = new Vector2 (DortaviaUIRoot.c_DesignScreenWidth, DortaviaUIRoot.c_DesignScreenHeight);
+			ui.AddComponent<DortaviaUIRoot> ();
 		}
 		ld1.init ();
 	}

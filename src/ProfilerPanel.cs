@@ -8,6 +8,11 @@ public class ProfilerPanel : MonoBehaviour
 	private static int frames;
 	private static float lastTime;
 
+	void Awake ()
+	{
+		profile = this;
+	}
+
 	public static void UpdateFps ()
 	{
 		frames++;

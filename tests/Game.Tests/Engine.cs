@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
+using Server;
 using UnityEngine;
 using Xunit;
 
@@ -35,6 +37,29 @@ public static class Engine
 		GameMain game = new GameObject ("GameMain").AddComponent<GameMain> ();
 		PlayerLoop.Frame ();
 		return game;
+	}
+
+	// Starts the game against a stand-in server whose version.json is json ("$" for the server's URL), up to the UI root.
+	public static StandInServer Boot (string root, string json)
+	{
+		StandInServer s = new StandInServer (Path.Combine (root, "www"));
+		Directory.CreateDirectory (s.folder);
+		s.Start ();
+		File.WriteAllText (Path.Combine (s.folder, "version.json"), json.Replace ("$", s.url));
+		string res = Resources.root;
+		Resources.root = Path.Combine (root, "Resources");
+		foreach (string f in Directory.GetFiles (res, "*", SearchOption.AllDirectories)) {
+			string to = Path.Combine (Resources.root, Path.GetRelativePath (res, f));
+			Directory.CreateDirectory (Path.GetDirectoryName (to));
+			File.Copy (f, to);
+		}
+		File.WriteAllText (Path.Combine (Resources.root, "version.xml"), "<VersionList><APPVERSION>1.0.0</APPVERSION><CLIENTCONF>" + s.url + "version.json</CLIENTCONF></VersionList>");
+		new GameObject ("GameMain").AddComponent<GameMain> ();
+		for (DateTime end = DateTime.Now.AddSeconds (30); DateTime.Now < end && DortaviaUIRoot.root == null;) {
+			PlayerLoop.Frame ();
+			System.Threading.Thread.Sleep (1);
+		}
+		return s;
 	}
 
 	public static List<DortaviaEvent> Listen (string evtName)

@@ -1,5 +1,9 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using Server;
 using UnityEngine;
 using Xunit;
 
@@ -150,5 +154,39 @@ public class StartTests
 		calls.Add ("step1");
 		yield return new WaitForSeconds (0.2f);
 		calls.Add ("step2");
+	}
+
+	[Fact]
+	public void StartOnAndroidKeepsIdentityAndJoinsLogCaptureDeviceInfoAndUiRoot ()
+	{
+		string root = Engine.Fresh ();
+		Application.platform = RuntimePlatform.Android;
+		typeof(Loading).GetField ("saveDataRead", BindingFlags.NonPublic | BindingFlags.Static).SetValue (null, false);
+		GameSaveData.clear_cache_custom_dict ();
+		DortaviaCore.reportId1 = 0;
+		SharedObject.setGameInfo ("{\"uid\":\"u42\",\"haveRoled\":\"1\",\"app\":\"1.0.0\",\"report_time1\":\"100\",\"reportId1\":5}");
+		StandInServer s = Engine.Boot (root, "{\"app_version\":\"1.0.0\",\"res_url\":\"$res\",\"gam_server_list\":\"$list.zip\"}");
+		GameMain.Instance ().changeServer ();
+		Assert.Contains ("\"uid\":\"u42\"", SharedObject.getGameInfo ());
+		Assert.Contains ("\"reportId1\":5", SharedObject.getGameInfo ());
+		Assert.True (DortaviaLuaIO.isFirstInstall);
+		Assert.Equal (SystemEnv.NETWORKTYPE_WIFI, SystemEnv.getNetWorkType ());
+		Assert.Equal (SystemInfo.deviceModel, SystemEnv.model ());
+		RectTransform rt = new GameObject ("c", typeof(RectTransform)).GetComponent<RectTransform> ();
+		rt.SetParent (DortaviaUIRoot.root.transform, false);
+		rt.sizeDelta = new Vector2 (80, 40);
+		Assert.Equal (new Rect (-40, 20, 80, 40), rt.gameObject.AddComponent<DortaviaComponent> ().getRectInWorld ());
+		ScreenShotTools.Instance ().shotRect = new Rect ();
+		ScreenShotTools.Instance ().genScreenTex ();
+		GameMain.Instance ().setTimeout (a => throw new InvalidOperationException ("boom"), 0f, "t");
+		string log = Application.persistentDataPath + "/outLog.txt";
+		for (int i = 0; i < 500 && !(File.Exists (log) && File.ReadAllText (log).Contains ("boom")); i++) {
+			PlayerLoop.Frame ();
+			System.Threading.Thread.Sleep (2);
+		}
+		Assert.Contains ("boom", File.ReadAllText (log));
+		Assert.NotNull (UnityEngine.Object.FindObjectOfType<GameErrorPopwin> ());
+		Assert.Equal (new[] { 1280, 720 }, new[] { ScreenShotTools.Instance ().getSpecialScreenTex ().width, ScreenShotTools.Instance ().getSpecialScreenTex ().height });
+		s.Stop ();
 	}
 }

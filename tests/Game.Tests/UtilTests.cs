@@ -260,6 +260,7 @@ public class UtilTests
 		Engine.Fresh ();
 		bool debug = DortaviaDebug.enabled;
 		DortaviaDebug.enabled = false;
+		typeof(WriteLog).GetField ("running", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue (null, false);
 		WriteLog.run ();
 		WriteLog.registerLogCallback ();
 		Debug.Log ("captured line");
@@ -279,11 +280,8 @@ public class UtilTests
 	{
 		Engine.Start ();
 		Application.platform = RuntimePlatform.Android;
-		GameObject sound = new GameObject ("sound");
-		new GameObject ("bgm").transform.SetParent (sound.transform, false);
-		ProfilerPanel.profile = new GameObject ("profiler").AddComponent<ProfilerPanel> ();
+		new GameObject ("bgm").transform.SetParent (GameObject.Find ("sound").transform, false);
 		PrintProfile.gameInfo ();
-		ProfilerPanel.profile = null;
 		string dump = System.IO.File.ReadAllText (Application.persistentDataPath + "/u3dLog.txt");
 		Assert.Contains ("----------------- Time -------------- ", dump);
 		Assert.Contains ("fps:", dump);
