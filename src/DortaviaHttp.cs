@@ -116,6 +116,35 @@ public class DortaviaHttp : DortaviaDyMonoBehaviour
 		bodyMap.Add("verifyKey",s);
 	}
 	
+	private void addLocal ()
+	{
+		if(bodyMap != null){
+			if(!bodyMap.ContainsKey("local")){
+				AddField("local",DortaviaVer.getSDKLanguage());
+			}
+		}else{
+			AddField("local",DortaviaVer.getSDKLanguage());
+		}
+	}
+
+	private void addFilePart ()
+	{
+		// Keeps the body multipart when the caller asked for multipart/form-data but gave
+		// no file. header is non-null here because createForm creates it with the form.
+		if (!_isFile && header.ContainsKey ("Content-Type") && header ["Content-Type"] == "multipart/form-data") {
+			AddBinaryData ("file", new byte[0], string.Empty);
+		}
+		
+		if (_isFile) {
+			if (!string.IsNullOrEmpty (filePath)) {
+				
+				byte[] bs = DortaviaIO.readFileByte (filePath);
+				AddBinaryData (fileKey, bs, fileName);
+				DortaviaDebug.loadLog ("http url", filePath);
+			}
+		}
+	}
+
 	public void post (string host)
 	{
 		httpURL = host;
@@ -125,13 +154,7 @@ public class DortaviaHttp : DortaviaDyMonoBehaviour
 			task.Stop ();
 		
 		// "local" is added before verifyKey is built, so it is included in it.
-		if(bodyMap != null){
-			if(!bodyMap.ContainsKey("local")){
-				AddField("local",DortaviaVer.getSDKLanguage());
-			}
-		}else{
-			AddField("local",DortaviaVer.getSDKLanguage());
-		}
+		addLocal ();
 		
 		md5();
 
@@ -224,20 +247,7 @@ public class DortaviaHttp : DortaviaDyMonoBehaviour
 
 			} else {
 							
-				// Keeps the body multipart when the caller asked for multipart/form-data but gave
-				// no file. header is non-null here because createForm creates it with the form.
-				if (!_isFile && header.ContainsKey ("Content-Type") && header ["Content-Type"] == "multipart/form-data") {
-					AddBinaryData ("file", new byte[0], string.Empty);
-				}
-				
-				if (_isFile) {
-					if (!string.IsNullOrEmpty (filePath)) {
-						
-						byte[] bs = DortaviaIO.readFileByte (filePath);
-						AddBinaryData (fileKey, bs, fileName);
-						DortaviaDebug.loadLog ("http url", filePath);
-					}
-				}
+				addFilePart ();
 				
 				try{
 					http = UnityWebRequest.Post (httpURL, form);
@@ -309,6 +319,8 @@ public class DortaviaHttp : DortaviaDyMonoBehaviour
 
 	public	void sendPostByThread(string url){
 		httpURL = url;
+		addLocal ();
+		addFilePart ();
 		SendHttpThreadPool.add (this);
 	}
 

@@ -25,7 +25,21 @@ public class GameMain : DortaviaGame
 
 	public void uploadIcon (string path)
 	{
-		sendAppEvent (new DortaviaEvent (DortaviaEventEnum.OnUploadIconEvent, path));
+		DortaviaHttp http = new DortaviaHttp ();
+		http.AddFilePath ("file", path, System.IO.Path.GetFileName (path));
+		http.addEventListener (DortaviaEventEnum.onCompleteEvent, onUploadIconComplete);
+		http.addEventListener (DortaviaEventEnum.onErrorEvent, onUploadIconError);
+		http.sendPostByThread (DortaviaCore.httpVersion.img_upload_url);
+	}
+
+	private void onUploadIconComplete (DortaviaEvent evt)
+	{
+		sendAppEvent (new DortaviaEvent (DortaviaEventEnum.uploadIconServerSucceedEvent, evt.data));
+	}
+
+	private void onUploadIconError (DortaviaEvent evt)
+	{
+		sendAppEvent (new DortaviaEvent (DortaviaEventEnum.uploadIconServerErrorEvent, evt.data));
 	}
 
 	public override void changeServer ()

@@ -99,9 +99,15 @@ namespace Server
 		{
 			HttpListenerRequest req = ctx.Request;
 			HttpListenerResponse res = ctx.Response;
+			string path = Path.GetFullPath (Path.Combine (folder, Uri.UnescapeDataString (req.Url.AbsolutePath).TrimStart ('/')));
 			if (req.HttpMethod == "POST") {
 				MemoryStream ms = new MemoryStream ();
 				req.InputStream.CopyTo (ms);
+				if (!Directory.Exists (Path.GetDirectoryName (path))) {
+					res.StatusCode = 404;
+					res.Close ();
+					return;
+				}
 				string text = formText (req.ContentType ?? "", ms.ToArray ());
 				Console.WriteLine ("POST " + req.Url.PathAndQuery + " " + text.Replace ("\n", " "));
 				posts.Enqueue (req.Url.PathAndQuery + "\n" + text);
@@ -112,7 +118,6 @@ namespace Server
 				res.Close ();
 				return;
 			}
-			string path = Path.GetFullPath (Path.Combine (folder, Uri.UnescapeDataString (req.Url.AbsolutePath).TrimStart ('/')));
 			if (!path.StartsWith (folder) || !File.Exists (path)) {
 				res.StatusCode = 404;
 				res.Close ();

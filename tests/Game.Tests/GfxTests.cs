@@ -462,28 +462,4 @@ public class GfxTests
 		PlayerLoop.Invoke (pp, "OnRenderImage", new object[] { RenderTexture.GetTemporary (1920, 1080), RenderTexture.GetTemporary (1920, 1080) });
 		Assert.Equal (new[] { 1, 2, 3, 2, 3, 0, -1 }, Graphics.blitPasses);
 	}
-
-	[Fact]
-	public void AvatarCropIsScaledSavedAndHandedToUpload ()
-	{
-		GameMain game = Engine.Start ();
-		game.scaleTextureType = 3;
-		List<DortaviaEvent> uploads = Engine.Listen (DortaviaEventEnum.OnUploadIconEvent);
-		string photo = Path.Combine (Directory.CreateDirectory (Application.persistentDataPath).FullName, "photo.png");
-		File.WriteAllBytes (photo, new Texture2D (640, 800).EncodeToPNG ());
-		GameObject go = new GameObject ("tailor", typeof(RectTransform));
-		tailor t = go.AddComponent<tailor> ();
-		t.res = new GameObject ("res", typeof(RectTransform), typeof(UnityEngine.UI.RawImage)).GetComponent<UnityEngine.UI.RawImage> ();
-		t.btn1 = new GameObject ("btn", typeof(RectTransform)).AddComponent<DortaviaButton> ();
-		t.objLoading = new GameObject ("loading");
-		int before = uploadingPhoto.getCount ();
-		t.Init (photo);
-		t.btn1.dispatchEvent (DortaviaEventEnum.onClickEvent);
-		string icon = Application.persistentDataPath + "/icon_head.jpg";
-		Texture2D saved = new Texture2D (2, 2);
-		Assert.True (saved.LoadImage (File.ReadAllBytes (icon)));
-		Assert.Equal (256, saved.width);
-		Assert.Equal (before + 1, uploadingPhoto.getCount ());
-		Assert.Equal (icon, uploads [0].data);
-	}
 }

@@ -119,9 +119,47 @@ public class HttpTests
 		DortaviaHttp http = new DortaviaHttp ();
 		List<DortaviaEvent> got = Listen (http);
 		http.AddField ("t", "x y");
+		http.AddFilePath ("doc", Path.Combine (s.folder, "ver.txt"), "v.txt");
 		http.sendPostByThread (s.url + "t");
-		Assert.Equal ("t=x y\n", Wait (got).data);
+		Assert.Equal ("t=x y\nlocal=ch\ndoc=v.txt:2\n", Wait (got).data);
 		s.Stop ();
+	}
+
+	[Fact]
+	public void AvatarCropIsScaledSavedAndUploadedThenAnswerRaisesSucceedOr404Error ()
+	{
+		foreach (string up in new[] { "upload", "none/upload" }) {
+			StandInServer s = Engine.Boot (Engine.Fresh (), "{\"app_version\":\"1.0.0\",\"img_upload_url\":\"$" + up + "\"}");
+			GameMain.Instance ().scaleTextureType = 3;
+			List<DortaviaEvent> ok = Engine.Listen (DortaviaEventEnum.uploadIconServerSucceedEvent);
+			List<DortaviaEvent> failed = Engine.Listen (DortaviaEventEnum.uploadIconServerErrorEvent);
+			string photo = Path.Combine (Directory.CreateDirectory (Application.persistentDataPath).FullName, "photo.png");
+			File.WriteAllBytes (photo, new Texture2D (640, 800).EncodeToPNG ());
+			tailor t = new GameObject ("tailor", typeof(RectTransform)).AddComponent<tailor> ();
+			t.res = new GameObject ("res", typeof(RectTransform), typeof(UnityEngine.UI.RawImage)).GetComponent<UnityEngine.UI.RawImage> ();
+			t.btn1 = new GameObject ("btn", typeof(RectTransform)).AddComponent<DortaviaButton> ();
+			t.objLoading = new GameObject ("loading");
+			int before = uploadingPhoto.getCount ();
+			t.Init (photo);
+			t.btn1.dispatchEvent (DortaviaEventEnum.onClickEvent);
+			string icon = Application.persistentDataPath + "/icon_head.jpg";
+			Texture2D saved = new Texture2D (2, 2);
+			Assert.True (saved.LoadImage (File.ReadAllBytes (icon)));
+			Assert.Equal (new[] { 256, before + 1 }, new[] { saved.width, uploadingPhoto.getCount () });
+			for (int i = 0; i < 1000 && ok.Count + failed.Count == 0; i++) {
+				PlayerLoop.Frame ();
+				Thread.Sleep (2);
+			}
+			if (up == "upload") {
+				string text = "local=ch\nfile=icon_head.jpg:" + new FileInfo (icon).Length + "\n";
+				Assert.Equal (text, Assert.Single (ok).data);
+				Assert.Contains ("/upload\n" + text, s.posts);
+			} else {
+				Assert.Equal ("404 Not Found", Assert.Single (failed).data);
+				Assert.Empty (ok);
+			}
+			s.Stop ();
+		}
 	}
 
 	[Fact]
