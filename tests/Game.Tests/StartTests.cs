@@ -187,4 +187,19 @@ public class StartTests
 		Assert.Equal (new[] { 1280, 720 }, new[] { ScreenShotTools.Instance ().getSpecialScreenTex ().width, ScreenShotTools.Instance ().getSpecialScreenTex ().height });
 		s.Stop ();
 	}
+
+	[Fact]
+	public void GamePrunesEmptyEventNamesEveryMinute ()
+	{
+		typeof(EventDispatcher).GetField ("time_n", BindingFlags.NonPublic | BindingFlags.Static).SetValue (null, 0);
+		GameMain game = Engine.Start ();
+		DortaviaEvent.EventCallback cb = e => { };
+		game.eventDis.addEventListener ("gone", cb);
+		game.eventDis.removeEventListener ("gone", cb);
+		Assert.True (game.eventDis.haveEventListener ("gone"));
+		for (int i = 0; i < 61 * 30; i++) {
+			PlayerLoop.Frame ();
+		}
+		Assert.False (game.eventDis.haveEventListener ("gone"));
+	}
 }
