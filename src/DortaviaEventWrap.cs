@@ -13,6 +13,13 @@ public class DortaviaEventWrap
 		L.RegVar("data", get_data, null);
 		L.RegVar("data2", get_data2, null);
 		L.RegVar("sign", get_sign, null);
+		L.RegVar("data3", get_data3, null);
+		L.RegVar("data4", get_data4, null);
+		L.RegVar("data5", get_data5, null);
+		L.RegVar("data6", get_data6, null);
+		L.RegVar("data7", get_data7, null);
+		L.RegVar("data8", get_data8, null);
+		L.RegVar("target", get_target, null);
 		L.EndClass();
 	}
 
@@ -92,5 +99,47 @@ public class DortaviaEventWrap
 	static int get_sign(IntPtr L)
 	{
 		return get(L, e => e.sign, "sign");
+	}
+
+	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
+	static int get_data3(IntPtr L)
+	{
+		return get(L, e => e.data3, "data3");
+	}
+
+	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
+	static int get_data4(IntPtr L)
+	{
+		return get(L, e => e.data4, "data4");
+	}
+
+	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
+	static int get_data5(IntPtr L)
+	{
+		return get(L, e => e.data5, "data5");
+	}
+
+	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
+	static int get_data6(IntPtr L)
+	{
+		return get(L, e => e.data6, "data6");
+	}
+
+	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
+	static int get_data7(IntPtr L)
+	{
+		return get(L, e => e.data7, "data7");
+	}
+
+	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
+	static int get_data8(IntPtr L)
+	{
+		return get(L, e => e.data8, "data8");
+	}
+
+	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
+	static int get_target(IntPtr L)
+	{
+		return get(L, e => e.target, "target");
 	}
 }

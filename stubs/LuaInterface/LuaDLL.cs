@@ -31,6 +31,16 @@ namespace LuaInterface
 			Lua.FromIntPtr(L).PushInteger(n);
 		}
 
+		public static void lua_pushnumber (IntPtr L, double n)
+		{
+			Lua l = Lua.FromIntPtr(L);
+			if (n == Math.Floor(n) && n >= long.MinValue && n < long.MaxValue) {
+				l.PushInteger((long)n);
+			} else {
+				l.PushNumber(n);
+			}
+		}
+
 		public static string lua_tostring (IntPtr L, int idx)
 		{
 			return Lua.FromIntPtr(L).ToString(idx, false);

@@ -184,7 +184,7 @@ namespace LuaInterface
 			} else if (o is Enum) {
 				l.PushInteger(Convert.ToInt64(o));
 			} else if (o is float || o is double || o is decimal) {
-				l.PushNumber(Convert.ToDouble(o));
+				LuaDLL.lua_pushnumber(L, Convert.ToDouble(o));
 			} else if (o.GetType().IsPrimitive) {
 				l.PushInteger(Convert.ToInt64(o));
 			} else if (o is LuaBaseRef) {

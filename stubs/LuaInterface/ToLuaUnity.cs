@@ -12,10 +12,10 @@ namespace LuaInterface
 			Lua l = Lua.FromIntPtr(L);
 			l.CreateTable(0, 2);
 			l.PushString("x");
-			l.PushNumber(v.x);
+			LuaDLL.lua_pushnumber(L, v.x);
 			l.RawSet(-3);
 			l.PushString("y");
-			l.PushNumber(v.y);
+			LuaDLL.lua_pushnumber(L, v.y);
 			l.RawSet(-3);
 		}
 
@@ -23,6 +23,9 @@ namespace LuaInterface
 		{
 			Lua l = Lua.FromIntPtr(L);
 			idx = l.AbsIndex(idx);
+			if (l.Type(idx) != LuaType.Table) {
+				throw ArgError(l, idx, "Vector2");
+			}
 			l.PushString("x");
 			l.RawGet(idx);
 			l.PushString("y");
