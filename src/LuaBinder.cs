@@ -16,6 +16,9 @@ public static class LuaBinder
 		DortaviaCommandWrap.Register(L);
 		DortaviaManaBaseWrap.Register(L);
 		DortaviaSceneLoaderWrap.Register(L);
+		ServerCodeCollectionWrap.Register(L);
+		DortaviaSocketReceiveDataProxyWrap.Register(L);
+		ResTempDataWrap.Register(L);
 		L.BeginModule("UnityEngine");
 		L.BeginModule("EventSystems");
 		UnityEngine_EventSystems_AxisEventDataWrap.Register(L);
