@@ -92,6 +92,53 @@ function done() m:stop() return table.concat(got, ',') end");
 	}
 
 	[Fact]
+	public void LuaBuiltResTempDataDownloadsPackagesAndLoadsScene ()
+	{
+		LuaScriptMgr mgr = Start (@"
+got = {}
+LuaDataProxy = { callFunc_event = function(id, index, sign) local e = DortaviaEvent.getCurrEvent(index) got[#got + 1] = e.name .. ':' .. tostring(e.data2) .. ':' .. tostring(e.data3) end }
+DortaviaLoadPKGManager.userCURL = true
+local function listen(l) l:addEventListener('onCompleteEvent', 1, 'x') l:addEventListener('onErrorEvent', 1, 'x') return l end
+function pkg(url, path, crc)
+	local r = ResTempData.New()
+	r.url, r.clientURL, r.crc, r.checkURLBool = url, path, crc, false
+	listen(DortaviaLoadPKGManager.New()):load(r)
+	return r.clientURL, r.isEXP, r.checkURLBool
+end
+function scene(name) local r = ResTempData.New() r.url = name listen(DortaviaSceneLoader.New()):load(r) end");
+		string root = Engine.Fresh ();
+		Server.StandInServer s = new Server.StandInServer (System.IO.Path.Combine (root, "www"));
+		System.IO.Directory.CreateDirectory (s.folder);
+		s.Start ();
+		byte[] body = Encoding.UTF8.GetBytes ("package body");
+		System.IO.File.WriteAllBytes (System.IO.Path.Combine (s.folder, "1.pkg"), body);
+		CRC32 crc = new CRC32 ();
+		crc.Update (body, body.Length);
+		string path = System.IO.Path.Combine (root, "1.pkg");
+		Assert.Equal (new object[] { path, false, false }, Call (mgr, "pkg", s.url + "1.pkg", path, crc.Final ()));
+		Until (mgr, 1);
+		Call (mgr, "pkg", s.url + "1.pkg", System.IO.Path.Combine (root, "2.pkg"), "00000000");
+		Until (mgr, 2);
+		Call (mgr, "pkg", s.url + "none.pkg", System.IO.Path.Combine (root, "3.pkg"), "00000000");
+		Until (mgr, 3);
+		Call (mgr, "scene", "scene1");
+		Until (mgr, 4);
+		s.Stop ();
+		DortaviaLoadPKGManager.userCURL = false;
+		Assert.Equal ("onCompleteEvent:nil:0,onErrorEvent:nil:14,onErrorEvent:404:22,onCompleteEvent:nil:nil", mgr.lua.DoString ("return table.concat(got, ',')") [0]);
+		Assert.Equal (body, System.IO.File.ReadAllBytes (path));
+		mgr.Destroy ();
+	}
+
+	static void Until (LuaScriptMgr mgr, int n)
+	{
+		for (int i = 0; i < 1000 && (long)(double)mgr.lua.DoString ("return #got") [0] < n; i++) {
+			PlayerLoop.Frame ();
+			System.Threading.Thread.Sleep (2);
+		}
+	}
+
+	[Fact]
 	public void CommandsRunFromAppEventsAndFromLua ()
 	{
 		LuaScriptMgr mgr = Start (@"
@@ -173,6 +220,24 @@ end");
 		Assert.Contains ("no overload for method takes '2' arguments", (string)r [3]);
 		Assert.Contains ("field or property nope does not exist", (string)r [4]);
 		Assert.Equal ("ok", Call (mgr, "tostring", "ok") [0]);
+		mgr.Destroy ();
+	}
+
+	[Fact]
+	public void Vector2MistakeIsCaughtAndWholeNumbersAreIntegers ()
+	{
+		LuaScriptMgr mgr = Start (@"
+function rules(es)
+	local a = UnityEngine.EventSystems.AxisEventData(es)
+	local ok, err = pcall(function() a.moveVector = 5 end)
+	a.moveVector = { x = 3, y = 0.5 }
+	local e = DortaviaEvent.New('tick', 1)
+	return ok, err, 'id' .. e.data, math.type(a.moveVector.x), math.type(a.moveVector.y), math.type(DortaviaEvent.New('t', 2.5).data)
+end");
+		object[] r = Call (mgr, "rules", new GameObject ("es").AddComponent<EventSystem> ());
+		Assert.Equal (false, r [0]);
+		Assert.Contains ("Vector2 expected, got number", (string)r [1]);
+		Assert.Equal (new object[] { "id1", "integer", "float", "float" }, r [2..]);
 		mgr.Destroy ();
 	}
 

@@ -68,10 +68,10 @@ public class SocketTests : IDisposable
 		Assert.True (c ());
 	}
 
-	static DortaviaSocketSendDataProxy Echo (string s)
+	static DortaviaSocketSendDataProxy Echo (string s, short head = 5)
 	{
 		DortaviaSocketSendDataProxy p = new DortaviaSocketSendDataProxy ();
-		p.addMsgHead (5);
+		p.addMsgHead (head);
 		p.addShortData (9);
 		p.addIntData (-7);
 		p.addStringData (s);
@@ -216,6 +216,31 @@ DortaviaCommand.registerEventCommand('msgEcho', c)");
 		GameSocket.Instance ().getGameSocket ().send (Echo ("x"));
 		Until (() => parser.got.Count == 1);
 		Assert.Equal (new object[] { b, "scene0", 1.0 }, mgr.CallLuaFunction ("check"));
+		mgr.Destroy ();
+	}
+
+	[Fact]
+	public void LuaParserFillsItsOwnProxyAndAppEventCarriesIt ()
+	{
+		LuaScriptMgr mgr = new LuaScriptMgr ();
+		mgr.lua.DoString (@"
+Parsers = { msgLuaEcho = function(b, scene)
+	local p = DortaviaSocketReceiveDataProxy.New()
+	p:setByteArray(b)
+	p:addShortData() p:addShortData() p:addShortData() p:addByteData2()
+	read = { p, p:getMsgHead(), p:getMsgBack(), p:getErrorCode(), p:isErrorCode(), p:addIntData(), p:addMutableString(), p:addLongData(), p:addFloatData(), p:addByteData(), p:bytesAvailable(), p:getItemData(4) }
+	return p
+end }
+ServerCodeCollection.addServerInterfaceLua({ msgLuaEcho = 6 }, 'codes')
+ServerCodeCollection.addParserServerCodeLua(Parsers, 'Parsers')");
+		List<DortaviaEvent> got = Engine.Listen ("msgLuaEcho");
+		GameSocket.Instance ().connectGameSocket ("127.0.0.1", server.tcpPort);
+		Until (() => GameSocket.Instance ().isGameSocketConnect ());
+		GameSocket.Instance ().getGameSocket ().send (Echo ("héllo", 6));
+		Until (() => got.Count == 1);
+		object[] r = mgr.lua.DoString ("return table.unpack(read)");
+		Assert.Same (r [0], got [0].data);
+		Assert.Equal (new object[] { 6.0, 9.0, 0.0, false, -7.0, "héllo", 1099511627776.0, 1.5, 200.0, 0.0, "héllo" }, r [1..]);
 		mgr.Destroy ();
 	}
 
