@@ -251,14 +251,7 @@ public class BootTests
 		c.Update (b, b.Length);
 		Directory.CreateDirectory (Path.Combine (s.folder, "res", "1.0.0"));
 		File.WriteAllText (Path.Combine (s.folder, "res", "1.0.0", "Patches.xml"), "<Patches MaxVersion=\"1\"><patch name=\"0_1\" size=\"1\" crc=\"" + c.Final () + "\"/></Patches>");
-		string res = Path.Combine (AppContext.BaseDirectory, "Resources");
-		Resources.root = Path.Combine (root, "Resources");
-		foreach (string f in Directory.GetFiles (res, "*", SearchOption.AllDirectories)) {
-			string to = Path.Combine (Resources.root, Path.GetRelativePath (res, f));
-			Directory.CreateDirectory (Path.GetDirectoryName (to));
-			File.Copy (f, to);
-		}
-		File.WriteAllText (Path.Combine (Resources.root, "version.xml"), "<VersionList><APPVERSION>1.0.0</APPVERSION><CLIENTCONF>" + s.url + "version.json</CLIENTCONF></VersionList>");
+		Engine.CopyResources (root, s.url + "version.json");
 		if (password != null) {
 			Directory.CreateDirectory (Application.persistentDataPath);
 			File.WriteAllBytes (Path.Combine (Application.persistentDataPath, "lua.zip"), Zip (password, "GameMMLua.lua", "booted = 'zip'", "ui/a.lua", "return 'zip'"));

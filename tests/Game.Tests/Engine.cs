@@ -39,6 +39,19 @@ public static class Engine
 		return game;
 	}
 
+	// Points Resources at a copy of the built ones under root, with a packaged version record whose CLIENTCONF is versionUrl.
+	public static void CopyResources (string root, string versionUrl)
+	{
+		string res = Path.Combine (System.AppContext.BaseDirectory, "Resources");
+		Resources.root = Path.Combine (root, "Resources");
+		foreach (string f in Directory.GetFiles (res, "*", SearchOption.AllDirectories)) {
+			string to = Path.Combine (Resources.root, Path.GetRelativePath (res, f));
+			Directory.CreateDirectory (Path.GetDirectoryName (to));
+			File.Copy (f, to);
+		}
+		File.WriteAllText (Path.Combine (Resources.root, "version.xml"), "<VersionList><APPVERSION>1.0.0</APPVERSION><CLIENTCONF>" + versionUrl + "</CLIENTCONF></VersionList>");
+	}
+
 	// Starts the game against a stand-in server whose version.json is json ("$" for the server's URL), up to the UI root.
 	public static StandInServer Boot (string root, string json)
 	{
@@ -46,14 +59,7 @@ public static class Engine
 		Directory.CreateDirectory (s.folder);
 		s.Start ();
 		File.WriteAllText (Path.Combine (s.folder, "version.json"), json.Replace ("$", s.url));
-		string res = Resources.root;
-		Resources.root = Path.Combine (root, "Resources");
-		foreach (string f in Directory.GetFiles (res, "*", SearchOption.AllDirectories)) {
-			string to = Path.Combine (Resources.root, Path.GetRelativePath (res, f));
-			Directory.CreateDirectory (Path.GetDirectoryName (to));
-			File.Copy (f, to);
-		}
-		File.WriteAllText (Path.Combine (Resources.root, "version.xml"), "<VersionList><APPVERSION>1.0.0</APPVERSION><CLIENTCONF>" + s.url + "version.json</CLIENTCONF></VersionList>");
+		CopyResources (root, s.url + "version.json");
 		new GameObject ("GameMain").AddComponent<GameMain> ();
 		for (DateTime end = DateTime.Now.AddSeconds (30); DateTime.Now < end && DortaviaUIRoot.root == null;) {
 			PlayerLoop.Frame ();

@@ -72,19 +72,12 @@ function pkg(res)
 end
 function done() m:stop() return table.concat(got, ',') end");
 		string root = Engine.Fresh ();
-		Server.StandInServer s = new Server.StandInServer (System.IO.Path.Combine (root, "www"));
-		System.IO.Directory.CreateDirectory (s.folder);
-		s.Start ();
-		byte[] body = Encoding.UTF8.GetBytes ("package body");
-		System.IO.File.WriteAllBytes (System.IO.Path.Combine (s.folder, "1.pkg"), body);
-		CRC32 crc = new CRC32 ();
-		crc.Update (body, body.Length);
-		ResTempData res = new ResTempData { url = s.url + "1.pkg", clientURL = System.IO.Path.Combine (root, "1.pkg"), crc = crc.Final () };
+		byte[] body;
+		string crc;
+		Server.StandInServer s = PkgServer (root, out body, out crc);
+		ResTempData res = new ResTempData { url = s.url + "1.pkg", clientURL = System.IO.Path.Combine (root, "1.pkg"), crc = crc };
 		Assert.Equal (new object[] { res.url, false, true, true, "", false }, Call (mgr, "pkg", res));
-		for (int i = 0; i < 500 && mgr.lua.DoString ("return #got") [0].Equals (0.0); i++) {
-			PlayerLoop.Frame ();
-			System.Threading.Thread.Sleep (2);
-		}
+		Until (mgr, 1);
 		s.Stop ();
 		Assert.Equal ("9onCompleteEvent", Call (mgr, "done") [0]);
 		Assert.Equal (body, System.IO.File.ReadAllBytes (res.clientURL));
@@ -107,15 +100,11 @@ function pkg(url, path, crc)
 end
 function scene(name) local r = ResTempData.New() r.url = name listen(DortaviaSceneLoader.New()):load(r) end");
 		string root = Engine.Fresh ();
-		Server.StandInServer s = new Server.StandInServer (System.IO.Path.Combine (root, "www"));
-		System.IO.Directory.CreateDirectory (s.folder);
-		s.Start ();
-		byte[] body = Encoding.UTF8.GetBytes ("package body");
-		System.IO.File.WriteAllBytes (System.IO.Path.Combine (s.folder, "1.pkg"), body);
-		CRC32 crc = new CRC32 ();
-		crc.Update (body, body.Length);
+		byte[] body;
+		string crc;
+		Server.StandInServer s = PkgServer (root, out body, out crc);
 		string path = System.IO.Path.Combine (root, "1.pkg");
-		Assert.Equal (new object[] { path, false, false }, Call (mgr, "pkg", s.url + "1.pkg", path, crc.Final ()));
+		Assert.Equal (new object[] { path, false, false }, Call (mgr, "pkg", s.url + "1.pkg", path, crc));
 		Until (mgr, 1);
 		Call (mgr, "pkg", s.url + "1.pkg", System.IO.Path.Combine (root, "2.pkg"), "00000000");
 		Until (mgr, 2);
@@ -128,6 +117,19 @@ function scene(name) local r = ResTempData.New() r.url = name listen(DortaviaSce
 		Assert.Equal ("onCompleteEvent:nil:0,onErrorEvent:nil:14,onErrorEvent:404:22,onCompleteEvent:nil:nil", mgr.lua.DoString ("return table.concat(got, ',')") [0]);
 		Assert.Equal (body, System.IO.File.ReadAllBytes (path));
 		mgr.Destroy ();
+	}
+
+	static Server.StandInServer PkgServer (string root, out byte[] body, out string crc)
+	{
+		Server.StandInServer s = new Server.StandInServer (System.IO.Path.Combine (root, "www"));
+		System.IO.Directory.CreateDirectory (s.folder);
+		s.Start ();
+		body = Encoding.UTF8.GetBytes ("package body");
+		System.IO.File.WriteAllBytes (System.IO.Path.Combine (s.folder, "1.pkg"), body);
+		CRC32 c = new CRC32 ();
+		c.Update (body, body.Length);
+		crc = c.Final ();
+		return s;
 	}
 
 	static void Until (LuaScriptMgr mgr, int n)

@@ -45,12 +45,7 @@ public class StartupTests : IDisposable
 		using (ZipArchive z = ZipFile.Open (Path.Combine (srv.folder, "server_list.zip"), ZipArchiveMode.Create))
 			using (StreamWriter w = new StreamWriter (z.CreateEntry ("server_list.json").Open ()))
 				w.Write (list);
-		Resources.root = Path.Combine (root, "Resources");
-		foreach (string f in Directory.GetFiles (Path.Combine (AppContext.BaseDirectory, "Resources"), "*", SearchOption.AllDirectories)) {
-			string to = Path.Combine (Resources.root, Path.GetRelativePath (Path.Combine (AppContext.BaseDirectory, "Resources"), f));
-			Directory.CreateDirectory (Path.GetDirectoryName (to));
-			File.Copy (f, to);
-		}
+		Engine.CopyResources (root, srv.url + "version.json");
 		Pack ("");
 	}
 
