@@ -91,6 +91,7 @@ public class Loading : DortaviaDyMonoBehaviour
 		if (DortaviaUIRoot.root == null) {
 			GameObject ui = new GameObject ("UI Root", typeof(RectTransform), typeof(Canvas));
 			((RectTransform)ui.transform).sizeDelta = new Vector2 (DortaviaUIRoot.c_DesignScreenWidth, DortaviaUIRoot.c_DesignScreenHeight);
+			ui.GetComponent<Canvas> ().worldCamera = new GameObject ("UI Camera", typeof(Camera)).GetComponent<Camera> ();
 			ui.AddComponent<DortaviaUIRoot> ();
 		}
 		ld1.init ();

@@ -500,10 +500,14 @@ namespace UnityEngine
 	{
 		internal List<Transform> children = new List<Transform> ();
 		Transform _parent;
-		public Vector3 localPosition { get; set; }
-		public Quaternion localRotation { get; set; } = Quaternion.identity;
-		public Vector3 localScale { get; set; } = Vector3.one;
-		public bool hasChanged { get; set; }
+		Vector3 _localPosition;
+		Quaternion _localRotation = Quaternion.identity;
+		Vector3 _localScale = Vector3.one;
+		// As in the engine, any change of these raises hasChanged until someone clears it.
+		public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; hasChanged = true; } }
+		public Quaternion localRotation { get { return _localRotation; } set { _localRotation = value; hasChanged = true; } }
+		public Vector3 localScale { get { return _localScale; } set { _localScale = value; hasChanged = true; } }
+		public bool hasChanged { get; set; } = true;
 
 		internal void CopyFrom (Transform t)
 		{

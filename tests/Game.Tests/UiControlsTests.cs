@@ -401,9 +401,8 @@ public class UiControlsTests
 	[Fact]
 	public void SpriteMaskWritesItsMaskRectInClipSpace ()
 	{
-		Engine.Fresh ();
-		Node ("UI Root").AddComponent<Canvas> ().worldCamera = new GameObject ("cam").AddComponent<Camera> ();
-		RectTransform mask = Node ("mask").GetComponent<RectTransform> ();
+		Engine.Boot (Engine.Fresh (), "{\"app_version\":\"1.0.0\"}").Stop ();
+		RectTransform mask = Node ("mask", GameObject.Find ("UI Root").transform).GetComponent<RectTransform> ();
 		mask.sizeDelta = new Vector2 (640, 360);
 		GameObject sprite = new GameObject ("sprite");
 		Material mat = new Material ((Shader)null);
@@ -412,7 +411,6 @@ public class UiControlsTests
 		Vector4 v = mat.GetVector ("_ClipRectMask");
 		Assert.Equal (new[] { -0.5f, -0.5f, 0.5f, 0.5f }, new[] { v.x, v.y, v.z, v.w });
 		mask.localPosition = new Vector3 (320, 0, 0);
-		mask.hasChanged = true;
 		PlayerLoop.Frame ();
 		v = mat.GetVector ("_ClipRectMask");
 		Assert.Equal (new[] { 0f, -0.5f, 1f, 0.5f }, new[] { v.x, v.y, v.z, v.w });
