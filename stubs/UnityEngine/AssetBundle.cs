@@ -12,7 +12,11 @@ namespace UnityEngine
 		{
 			byte[] data;
 			try {
-				data = File.ReadAllBytes (path).AsSpan ((int)offset).ToArray ();
+				using (FileStream fs = File.OpenRead (path)) {
+					fs.Seek ((long)offset, SeekOrigin.Begin);
+					data = new byte[Math.Max (0, fs.Length - (long)offset)];
+					fs.ReadExactly (data);
+				}
 			} catch (IOException) {
 				data = null;
 			}

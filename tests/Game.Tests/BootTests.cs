@@ -268,7 +268,7 @@ public class BootTests
 		return win;
 	}
 
-	static void EndBoot ()
+	internal static void EndBoot ()
 	{
 		if (LuaScriptMgr.Instance != null) {
 			LuaScriptMgr.Instance.Destroy ();

@@ -301,9 +301,7 @@ public class StartupTests : IDisposable
 		Assert.Equal ("127.0.0.1:" + srv.httpPort, DortaviaCore.httpVersion.setCDN_url);
 		Assert.Equal ("line", LuaScriptMgr.Instance.lua.DoString ("return booted") [0]);
 		Assert.True (Installed (2));
-		LuaScriptMgr.Instance.Destroy ();
-		DortaviaEngConfig.luaInit = false;
-		UpdateVerControl.closeAll ();
+		BootTests.EndBoot ();
 	}
 
 	[Fact]
