@@ -16,6 +16,7 @@ public class DortaviaTweenBarValue : DortaviaTweenBase
             return;
         base.play();
         spr = target.GetComponent<DortaviaProgressBar>();
+        spr.setValue(fromPos.x);
 
         addTween(this);
         target.SetActive(true);
@@ -27,9 +28,9 @@ public class DortaviaTweenBarValue : DortaviaTweenBase
     private void _play3dModelframe(params object[] args)
     {
         total_frame++;
-        // Duration is counted in frames. For 0.5 s at 30 fps, it takes 14 steps of
-        // (to.x - from.x) / 15 and lands on to.x on frame 15. Each step adds to the bar's current
-        // value, not to fromPos.
+        // Duration is counted in frames. For 0.5 s at 30 fps, play sets from.x, then it takes 14
+        // steps of (to.x - from.x) / 15 and lands on to.x on frame 15. Each step adds to the bar's
+        // current value.
         if (total_frame >= duration * DortaviaEngConfig.targetFrameRate)
         {
             spr.setValue(toPos.x);

@@ -76,11 +76,8 @@ public class ScreenShotTools {
 		Graphics.SetRenderTarget (null);
 		rtt.DiscardContents (); 
 		RenderTexture.ReleaseTemporary (rtt); 
-		UnityEngine.Object.Destroy (rtt); 
 		DortaviaDebug.Log ("_getScreenTex");
 		rtt = null;
-		// Sent before the crop below exists, so an immediate read gets the full texture.
-		DortaviaCore.game.sendAppEvent (DortaviaEventEnum.getScreenShotBackEvent);
 		m_Task.Stop (); 
 		///屏幕缩放 stage不变    
 
@@ -93,6 +90,8 @@ public class ScreenShotTools {
 			m_curTex2.SetPixels(0,0,ww,hh,cs);
 			m_curTex2.Apply();
 		}
+		// Sent once the crop exists, so a listener gets the texture getSpecialScreenTex promises.
+		DortaviaCore.game.sendAppEvent (DortaviaEventEnum.getScreenShotBackEvent);
 
 		// In the editor the crop is also written to a fixed local file.
 		if (ToolUtils.isEditor() && m_curTex2 != null) {

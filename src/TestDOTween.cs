@@ -161,17 +161,17 @@ public class TestDOTween : MonoBehaviour {
 
 	public void QueueResume()
 	{
-		doTweenQueue.resume ();
+		doTweenQueue?.resume ();
 	}
 
 	public void QueueplayForward()
 	{
-		doTweenQueue.playForward ();
+		doTweenQueue?.playForward ();
 	}
 
 	public void Queuepause()
 	{
-		doTweenQueue.pause ();
+		doTweenQueue?.pause ();
 	}
 
 	public void startShake() {

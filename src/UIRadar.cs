@@ -33,14 +33,16 @@ public class UIRadar : Graphic
     {
         this.sides = _sizes;
         // The extra last slot is left for FillVertexDis to fill with a copy of entry 0.
-        VerticesDistances = new float[sides + 1];
+        VerticesDistances = new float[Mathf.Max(sides + 1, 6)];
         VerticesDistances[0] = f1;
         VerticesDistances[1] = f2;
         VerticesDistances[2] = f3;
         VerticesDistances[3] = f4;
         VerticesDistances[4] = f5;
         VerticesDistances[5] = f6;
+        System.Array.Resize(ref VerticesDistances, sides + 1);
         drawFrame = Time.frameCount;
+        oldSides = 0;
         SetVerticesDirty();
     }
 
@@ -55,6 +57,7 @@ public class UIRadar : Graphic
             VerticesDistances[i] = values[i];
         }
         drawFrame = Time.frameCount;
+        oldSides = 0;
         SetVerticesDirty();
     }
 
@@ -175,8 +178,8 @@ public class UIRadar : Graphic
     //创建每个角的节点（改变Image距离UIRadar锚点的距离）
     protected void CreateDot()
     {
-        // Dots are rebuilt only when sides differs from the last value seen. Changes to distances,
-        // colour, sprite or dotRadius alone do not reach the dots.
+        // Dots are rebuilt only when sides differs from the last value seen, which DrawPolygon
+        // clears. Changes to colour, sprite or dotRadius alone do not reach the dots.
         if (oldSides == sides)
             return;
 
@@ -211,6 +214,7 @@ public class UIRadar : Graphic
                 // mesh coordinates.
                 go.transform.parent = this.transform;
                 Image image = go.AddComponent<Image>();
+                image.sprite = dotSprite;
 
 
                 // When bTop is set, new dots share the radar's own material.

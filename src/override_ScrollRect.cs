@@ -122,14 +122,14 @@ public class override_ScrollRect  : ScrollRect
         imageRt.position = new Vector3(m.m03, m.m13, m.m23);
     }
     /// <summary>
-    /// The factor multiplies the current x scale. _s is updated before setPiovt, so the pivot maths
-    /// uses the new size.
+    /// The factor multiplies the current x scale. _s holds the current scale for setPiovt, so the
+    /// pivot maths uses the size on screen before this step.
     /// </summary>
     private void ZoomAtPositon1(RectTransform imageRt, Vector2 center, float scale)
     {
         scale = rt.localScale.x * scale;
 
-        _s = scale;
+        _s = rt.localScale.x;
         setPiovt(center);
         rt.localScale = new Vector3(scale, scale, 1);
         horizontalNormalizedPosition -= 0.00001f;

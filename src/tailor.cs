@@ -19,10 +19,9 @@ public class tailor:MonoBehaviour
 	private float originalHeight=600;
 
     public GameObject objLoading;
-    void Start()
+    void OnEnable()
 	{
-        // Start runs once per component, and OnDisable clears Instance. After a disable and
-        // re-enable, Instance stays null.
+        // OnDisable clears Instance, so each enable sets it again.
         tailor.Instance = this;
 	}
 
@@ -60,7 +59,6 @@ public class tailor:MonoBehaviour
             Destroy(res.texture);
             res.texture = null;
         }
-        res = null;
         if (originalTexture != null)
         {
             Destroy(originalTexture);
@@ -69,11 +67,12 @@ public class tailor:MonoBehaviour
     }
     /// <summary>
     /// Unity also calls OnDisable before OnDestroy, so this runs twice. The nulled fields make the
-    /// second run do nothing.
+    /// second run do nothing. The serialized res is let go only here, as a re-enabled tailor needs it.
     /// </summary>
     void OnDestroy()
     {
         OnDisable();
+        res = null;
     }
     #region 设置底图
     IEnumerator setResRender(string path=null)
@@ -258,6 +257,7 @@ public class tailor:MonoBehaviour
         catch (Exception)
         {
             colorArray = originalTexture.GetPixels();
+            scaleTexture.Resize(originalTexture.width, originalTexture.height);
             scaleTexture.SetPixels(colorArray);
         }
         scaleTexture.anisoLevel = 10;
@@ -323,7 +323,6 @@ public class tailor:MonoBehaviour
         texture2.ReadPixels(new Rect(0f, 0f, (float)width, (float)height), 0, 0, true);
         Graphics.SetRenderTarget(null);
         RenderTexture.ReleaseTemporary(rtt);
-        Destroy(rtt);
         return texture2;
     }
     #endregion

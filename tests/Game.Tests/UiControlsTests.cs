@@ -202,6 +202,12 @@ public class UiControlsTests
 		Assert.Equal (new[] { 14, 1 }, new[] { progress, done });
 		Assert.Equal (0.2f, changes [0]);
 		Assert.Equal (0.5f, bar.fillAmount);
+		DortaviaTweenBarValue tw = new DortaviaTweenBarValue (go, 0.5f);
+		tw.fromPos = new Vector3 (0.2f, 0, 0);
+		tw.toPos = new Vector3 (0.5f, 0, 0);
+		tw.play ();
+		PlayerLoop.Frame ();
+		Assert.Equal (0.22f, bar.value, 4);
 	}
 
 	[Fact]
@@ -354,6 +360,8 @@ public class UiControlsTests
 		Engine.Start ();
 		UIRadar radar = Node ("radar").AddComponent<UIRadar> ();
 		radar.rectTransform.sizeDelta = new Vector2 (200, 200);
+		radar.dotSprite = Sprite.Create (new Texture2D (2, 2), new Rect (0, 0, 2, 2), Vector2.zero);
+		radar.dotSprite.associatedAlphaSplitTexture = new Texture2D (2, 2);
 		radar.DrawPolygon (4, new float[] { 1, 0.5f, 1, 0.5f });
 		PlayerLoop.Frame ();
 		Assert.Equal (40, radar.mesh.currentVertCount);
@@ -363,9 +371,17 @@ public class UiControlsTests
 		radar.mesh.PopulateUIVertex (ref v, 29);
 		Assert.Equal ((Color32)Color.black, v.color);
 		Assert.Equal (4, radar.GetComponentsInChildren<Image> ().Length);
+		Image dot = radar.GetComponentsInChildren<Image> () [0];
+		Assert.Same (Image.defaultETC1GraphicMaterial, dot.material);
+		radar.DrawPolygon (4, new float[] { 0.5f, 1, 1, 1 });
+		PlayerLoop.Frame ();
+		Assert.True ((dot.rectTransform.anchoredPosition - new Vector2 (0, 50)).magnitude < 0.01f);
 		radar.DrawPolygon (6, 1, 1, 1, 1, 1, 0.2f);
 		PlayerLoop.Frame ();
 		Assert.Equal (56, radar.mesh.currentVertCount);
+		radar.DrawPolygon (3, 1, 1, 1, 0, 0, 0);
+		PlayerLoop.Frame ();
+		Assert.Equal (32, radar.mesh.currentVertCount);
 	}
 
 	[Fact]
@@ -396,6 +412,49 @@ public class UiControlsTests
 		PlayerLoop.Run (60);
 		Assert.InRange (sr.content.localScale.x * 700, 640f, 670f);
 		Assert.Equal (sr.content.localScale.x, sr.content.localScale.y);
+	}
+
+	[Fact]
+	public void PinchZoomKeepsThePointBetweenTheFingersInPlace ()
+	{
+		Engine.Fresh ();
+		GameObject go = Node ("crop");
+		RectTransform view = go.GetComponent<RectTransform> ();
+		view.pivot = Vector2.zero;
+		view.sizeDelta = new Vector2 (Screen.width, Screen.height);
+		override_ScrollRect sr = go.AddComponent<override_ScrollRect> ();
+		RectTransform c = sr.content = Node ("photo", go.transform).GetComponent<RectTransform> ();
+		c.anchorMin = c.anchorMax = c.pivot = new Vector2 (0, 1);
+		c.sizeDelta = new Vector2 (2000, 1500);
+		c.anchoredPosition = Vector2.zero;
+		Input.touches.Add (new Touch { phase = TouchPhase.Moved, position = new Vector2 (300, 400), deltaPosition = new Vector2 (-5, 0) });
+		Input.touches.Add (new Touch { phase = TouchPhase.Moved, position = new Vector2 (500, 400), deltaPosition = new Vector2 (5, 0) });
+		System.Func<Vector2> under = () => {
+			Vector3 p = c.InverseTransformPoint (new Vector3 (400, 400, 0));
+			return new Vector2 (p.x - c.rect.x, p.y - c.rect.y);
+		};
+		Vector2 before = under ();
+		PlayerLoop.Frame ();
+		Assert.Equal (1.035f, c.localScale.x, 4);
+		Assert.True ((under () - before).magnitude < 0.1f);
+	}
+
+	[Fact]
+	public void AvatarCropWorksAgainAfterADisableAndEnable ()
+	{
+		Engine.Start ();
+		string photo = Path.Combine (Directory.CreateDirectory (Application.persistentDataPath).FullName, "photo.png");
+		File.WriteAllBytes (photo, new Texture2D (640, 800).EncodeToPNG ());
+		tailor t = Node ("tailor").AddComponent<tailor> ();
+		t.res = Node ("res").AddComponent<RawImage> ();
+		t.btn1 = Node ("btn").AddComponent<DortaviaButton> ();
+		t.objLoading = new GameObject ("loading");
+		PlayerLoop.Frame ();
+		t.enabled = false;
+		t.enabled = true;
+		Assert.Same (t, tailor.Instance);
+		t.Init (photo);
+		Assert.Equal (800, t.res.texture.height);
 	}
 
 	[Fact]
@@ -449,16 +508,20 @@ public class UiControlsTests
 		ui.AddComponent<DortaviaUIRoot> ().screenLeftWidth = 40;
 		List<DortaviaEvent> back = Engine.Listen (DortaviaEventEnum.getScreenShotBackEvent);
 		ScreenShotTools shots = ScreenShotTools.Instance ();
+		List<int> widths = new List<int> ();
+		DortaviaCore.game.listenerAppEvent (DortaviaEventEnum.getScreenShotBackEvent, e => widths.Add (shots.getSpecialScreenTex ().width), "test_width");
 		shots.shotRect = new Rect ();
 		shots.genScreenTex ();
 		PlayerLoop.Run (2);
 		Texture2D tex = shots.getSpecialScreenTex ();
 		Assert.Equal (new[] { 1, 1280, 720 }, new[] { back.Count, tex.width, tex.height });
+		Assert.True (RenderTexture.GetTemporary (1280, 720) != null);
 		shots.shotRect = new Rect (10, 10, 100, 50);
 		shots.genScreenTex ();
 		PlayerLoop.Run (2);
 		tex = shots.getSpecialScreenTex ();
 		Assert.Equal (new[] { 2, 100, 50 }, new[] { back.Count, tex.width, tex.height });
+		Assert.Equal (new[] { 1280, 100 }, widths);
 		string file = Path.Combine (Application.persistentDataPath, "shot.jpg");
 		Directory.CreateDirectory (Application.persistentDataPath);
 		shots.saveScreenTexFile (file, 80);

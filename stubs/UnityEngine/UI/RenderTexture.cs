@@ -1,15 +1,25 @@
-// Stand-in for the Unity engine's RenderTexture, Graphics and GL calls of the screenshot path: sizes only, nothing is drawn.
+// Stand-in for the Unity engine's RenderTexture, Graphics and GL calls of the screenshot path: sizes only, nothing is drawn; released temporaries are pooled by size.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public partial class RenderTexture : Texture
 	{
+		static List<RenderTexture> pool = new List<RenderTexture> ();
+
 		public static RenderTexture GetTemporary (int width, int height, int depthBuffer = 0)
 		{
-			return new RenderTexture { width = width, height = height };
+			RenderTexture rt = pool.Find (t => t.width == width && t.height == height);
+			if ((object)rt == null) {
+				return new RenderTexture { width = width, height = height };
+			}
+			pool.Remove (rt);
+			return rt;
 		}
 
 		public static void ReleaseTemporary (RenderTexture temp)
 		{
+			pool.Add (temp);
 		}
 
 		public void DiscardContents ()
