@@ -148,6 +148,7 @@ public class DortaviaGame : DortaviaBaseLua
 				trace ("lrc twoFingerTouchUpdate touch 0 ended", touch1StartPos, touch1EndPos, send1EvtBool);
 			}
 			if (Input.GetTouch (1).phase == TouchPhase.Began) {
+				touch1StartPos = Input.GetTouch (0).position;
 				touch2EndPos = Vector3.zero;
 				touch2StartPos = Input.GetTouch (1).position;
 				send2EvtBool = true;

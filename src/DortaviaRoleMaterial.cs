@@ -194,14 +194,14 @@ public class DortaviaRoleMaterial : MonoBehaviour
 		
 		_material.SetVector (_FunctionVectorName, _FunctionVector);
 		
-		// A _MainTex already on the material wins. mainTex or a diffuse texture is used only when
-		// the material has none.
-		Texture _MainTex = _material.GetTexture (_MainTexName);
+		// The chosen slot's texture is used: mainTex for 0, a diffuse texture above. The _MainTex
+		// already on the material stays only when that slot has none.
+		Texture _MainTex = mainTex;
+		if (useDiffuseTexIndex > 0 && useDiffuseTexIndex <= diffuseTexs.Length) {
+			_MainTex = diffuseTexs [useDiffuseTexIndex - 1];
+		}			
 		if (_MainTex == null) {
-			_MainTex = mainTex;
-			if (useDiffuseTexIndex > 0 && useDiffuseTexIndex <= diffuseTexs.Length) {
-				_MainTex = diffuseTexs [useDiffuseTexIndex - 1];
-			}			
+			_MainTex = _material.GetTexture (_MainTexName);
 		}
 		
 		if (effectID == DortaviaRoleEffectEnum.Effect_Default) {
@@ -216,6 +216,13 @@ public class DortaviaRoleMaterial : MonoBehaviour
 			_material.SetFloat (_DissolvedTimeName, _DissolvedTime);
 		}
 	}	
+
+	void OnDestroy ()
+	{
+		if (_material != null) {
+			GameObject.Destroy (_material);
+		}
+	}
 
 	public void playDissolved ()
 	{

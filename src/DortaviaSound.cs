@@ -141,7 +141,9 @@ public class DortaviaSound : DortaviaComponent {
 
         // This pushes the end time back by the paused span. Paused at 5.0 and resumed at 8.0, the
         // end moves 3 s later.
-        soundEntIME += (Time.unscaledTime - pauseTime);
+        if (pauseTime > 0)
+            soundEntIME += (Time.unscaledTime - pauseTime);
+        pauseTime = 0;
     }
 
     public void stop() {
@@ -292,11 +294,11 @@ public class DortaviaSound : DortaviaComponent {
                     audioSc.loop = this.resData.soundLoop;
                     audioSc.volume = this.resData.volume;
 
-                    this.disPlayEndEvt = true;
                     this.audioSc.enabled = true;
                     setSoundName();
 
                     if (autoPlayAfterLoad) {
+                        this.disPlayEndEvt = true;
                         if (audioSc.clip.length > playStartTime) {
                             audioSc.time = playStartTime;
                         }
@@ -304,10 +306,10 @@ public class DortaviaSound : DortaviaComponent {
 
                         this.PlayLip();
                         this.dispachStartPlay();
-                    }
 
-                    soundEntIME = Time.unscaledTime + audioSc.clip.length - playStartTime;
-                    startTime = DortaviaTimeUtils.getTime();
+                        soundEntIME = Time.unscaledTime + audioSc.clip.length - playStartTime;
+                        startTime = DortaviaTimeUtils.getTime();
+                    }
                 }
             } else {
                 audioSc.clip = this.getAudioClip();
@@ -542,7 +544,7 @@ public class DortaviaSound : DortaviaComponent {
         // Starting a fade-in cancels any fade-out. A fade-in already under way is not restarted.
         if (this.loopToShowTime > 0)                 //进行中直接retrun
             return;
-        if (this.audioSc.clip == null)
+        if (this.audioSc == null || this.audioSc.clip == null)
             return;
 
         if (this.audioSc != null) {
@@ -564,7 +566,7 @@ public class DortaviaSound : DortaviaComponent {
         this.isStop = false;
         this.dispachStartPlay();
         setSoundName();
-        soundEntIME = Time.unscaledTime + audioSc.clip.length;
+        soundEntIME = Time.unscaledTime + audioSc.clip.length - playStartTime;
 
         trace("sound loopToPlay", resData.resId, tim);
     }
@@ -610,7 +612,7 @@ public class DortaviaSound : DortaviaComponent {
         this.loopToHideStep = 0;
         this.fadeTime = 0;
         this.loopToHideTime = tim * DortaviaEngConfig.targetFrameRate;
-        soundEntIME = Time.unscaledTime + loopToHideTime;
+        soundEntIME = Time.unscaledTime + tim;
 
         if (resData != null)
             trace("sound loopToStop",resData.resId, tim);
@@ -759,8 +761,11 @@ public class DortaviaSound : DortaviaComponent {
     ResTempData lip_resData;
     DortaviaLoader lip_loader;
     void loadLipRes() {
-        if (string.IsNullOrEmpty(resData.url2))
+        if (string.IsNullOrEmpty(resData.url2)) {
+            if (lip_loader != null)
+                lip_loader.unload2();
             return;
+        }
         lip_resData = new ResTempData();
         lip_resData.url = StringUtils.remove2Line(resData.url2);
         lip_resData.type = U3dObjectEnum.TextAsset_t;

@@ -180,7 +180,7 @@ public class DortaviaTimeUtils
 	{
 		if(time ==0)
 		{
-			time = serverTime / 1000;
+			time = serverTime > 0 ? serverTime / 1000 : DateTimeOffset.Now.ToUnixTimeSeconds();
 		}
 
 		DateTime dt = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddSeconds(time);
@@ -192,7 +192,7 @@ public class DortaviaTimeUtils
 	{
 		if(time ==0)
 		{
-			time = serverTime / 1000;
+			time = serverTime > 0 ? serverTime / 1000 : DateTimeOffset.Now.ToUnixTimeSeconds();
 		}
 		DateTime dt = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddSeconds(time);
 

@@ -389,14 +389,20 @@ public class EventDispatcher
                     DortaviaDebug.LogWarning("event pass time", list[i].time, t1, evt.name);
                 }
             }
-            for (int i = caches_s; i < caches_s + count; i++)
+            try
             {
-                dispatchEvent_cache_ls[i].Execute(evt);
-                state = true;
+                for (int i = caches_s; i < caches_s + count; i++)
+                {
+                    dispatchEvent_cache_ls[i].Execute(evt);
+                    state = true;
+                }
             }
-            // Drops exactly this call's range. Nested dispatches have already removed theirs above
-            // it.
-            dispatchEvent_cache_ls.RemoveRange(caches_s, count);
+            finally
+            {
+                // Drops exactly this call's range, also when a listener throws. Nested dispatches
+                // have already removed theirs above it.
+                dispatchEvent_cache_ls.RemoveRange(caches_s, count);
+            }
 
             return state;
         }

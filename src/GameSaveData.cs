@@ -131,6 +131,8 @@ public class GameSaveData
 					cache_json = new JsonObject (s);
 				} catch(Exception) {
 					DortaviaDebug.Log ("GameSaveData.parser3");
+					firstSaveDataBool = true;
+					clear();
 					return;
 				}				
 

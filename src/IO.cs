@@ -693,7 +693,7 @@ public class DortaviaIO
     public static void runShell(string strShellPath)
     {
         // Only runs in the Mac editor. Stdout is read to the end before WaitForExit, because
-        // waiting first could block once the child fills the pipe.
+        // waiting first could block once the child fills the pipe; stderr is drained meanwhile.
         if (ToolUtils.isMacEditor())
         {
             Process p = new Process();
@@ -705,6 +705,7 @@ public class DortaviaIO
             p.StartInfo.CreateNoWindow = true;
             p.StartInfo.UseShellExecute = false;
             p.Start();
+            p.BeginErrorReadLine();
             DortaviaDebug.Log(p.StandardOutput.ReadToEnd());
             p.WaitForExit();
             p.Close();

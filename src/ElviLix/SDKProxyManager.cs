@@ -14,8 +14,8 @@ namespace ElviLix {
         public static GameObject go { get { return m_GameObject; } }
 
 		public static void Initialize() {
-			// Repeat calls return here, so the proxy chosen first is kept. Destroy is deferred to
-			// the end of the frame, so a call in the same frame as Deinitialize also returns here.
+			// Repeat calls return here, so the proxy chosen first is kept. Deinitialize clears the
+			// object at once, so a call in the same frame as Deinitialize builds a new one.
 			if (m_GameObject != null) {
 				return;
 			}
@@ -39,6 +39,7 @@ namespace ElviLix {
 		/// </summary>
 		public static void Deinitialize() {
 			GameObject.Destroy (m_GameObject);
+			m_GameObject = null;
 			m_SDKProxy.FinalizeHandler ();
 		    m_SDKProxy = null;
 		}

@@ -454,7 +454,7 @@ namespace ElviLix
 
       int subMeshRefCount = subMeshRefs.Count;
 
-      targetMesh.subMeshCount = subMeshRefCount;
+      targetMesh.subMeshCount = context.materials.Count;
 
       int startIndex = 0;
       // Requires at least one submesh reference.

@@ -71,10 +71,9 @@ public class GfxTests
 		Assert.Equal (new[] { "Hips", "Spine", "Head" }, System.Array.ConvertAll (smr.bones, b => b.name));
 		Assert.Equal (new[] { 4f, 10f, 15f }, System.Array.ConvertAll (m.bindposes, p => p.m03));
 		Assert.Equal (new[] { 0, 1, 1, 1, 2, 2 }, System.Array.ConvertAll (m.boneWeights, w => w.boneIndex0));
-		Assert.Equal (3, m.subMeshCount);
+		Assert.Equal (2, m.subMeshCount);
 		Assert.Equal (new[] { 0, 1, 2, 5, 4, 3 }, m.GetIndices (0));
 		Assert.Equal (new[] { 3, 4, 5 }, m.GetIndices (1));
-		Assert.Empty (m.GetIndices (2));
 		Transform group = target.transform.Find ("Hips/Spine_BoneGroup");
 		Assert.Same (target.transform.Find ("Hips/Spine"), group.GetComponent<ElviLix.SkinnedMeshCombinerMisc.FollowTransform> ().target);
 		Assert.True (SkinnedMeshCombiner.Combine (target, parts, SkinnedMeshCombineMode.SingleRenderer, out manifest));
@@ -211,8 +210,13 @@ public class GfxTests
 		Assert.NotSame (shared, m);
 		Assert.Equal ("dortavia/DortaviaRoleShaderAlphaBlend_m", m.shader.name);
 		Assert.Equal (new Vector4 (1, 1, 0, 0), m.GetVector ("_FunctionVector"));
-		Assert.Same (own, m.GetTexture ("_MainTex"));
+		Assert.Same (rm.mainTex, m.GetTexture ("_MainTex"));
 		Assert.Same (rm.specTex, m.GetTexture ("_FuncTex"));
+		rm.diffuseTexs = new[] { new Texture2D (2, 2), new Texture2D (2, 2) };
+		rm.setUseDiffuseIndex (2);
+		Assert.Same (rm.diffuseTexs [1], m.GetTexture ("_MainTex"));
+		rm.setUseDiffuseIndex (0);
+		Assert.Same (rm.mainTex, m.GetTexture ("_MainTex"));
 		rm.playDissolved ();
 		Assert.Equal (0f, m.GetFloat ("_DissolvedTime"));
 		PlayerLoop.Run (3);
@@ -296,6 +300,9 @@ public class GfxTests
 		s.autoPlayAfterLoad = false;
 		s.load (new ResTempData { url = wav, scene = "s1", soundLevel = 1, soundLoop = true });
 		Assert.False (s.audioSc.isPlaying);
+		Assert.False (s.isPlaying);
+		PlayerLoop.Run (35);
+		Assert.Empty (ends);
 		s.play (0.5f);
 		PlayerLoop.Run (40);
 		Assert.Empty (ends);
@@ -340,6 +347,19 @@ public class GfxTests
 	}
 
 	[Fact]
+	public void FadeOutEndsThePlayWhenItReachesSilence ()
+	{
+		Engine.Start ();
+		List<DortaviaEvent> ends = Engine.Listen (DortaviaEventEnum.s_playEndEvent);
+		DortaviaSound s = Sound ();
+		s.load (new ResTempData { url = Wav (Application.persistentDataPath, "a.wav", 10f), volume = 0.6f });
+		s.loopToStop (1f);
+		PlayerLoop.Run (33);
+		Assert.False (s.audioSc.isPlaying);
+		Assert.Single (ends);
+	}
+
+	[Fact]
 	public void VoiceRecordIsFetchedOnceThenPlayedFromCache ()
 	{
 		Engine.Start ();
@@ -381,6 +401,31 @@ public class GfxTests
 		Assert.Equal (0.008f, RogoDigital.Lipsync.TransformAnimationCurve.minThresold);
 		PlayerLoop.Run (20);
 		Assert.False (lip.IsPlaying || lip.enabled);
+	}
+
+	[Fact]
+	public void LipDataStillLoadingForAnEarlierSoundIsDropped ()
+	{
+		Engine.Start ();
+		string dir = Directory.CreateDirectory (Application.persistentDataPath).FullName;
+		Server.StandInServer server = new Server.StandInServer (Path.Combine (dir, "www"));
+		File.WriteAllText (Path.Combine (Directory.CreateDirectory (server.folder).FullName, "a.lip"), "A:0.1");
+		server.Start ();
+		GameObject model = new GameObject ("model");
+		GameObject body = new GameObject ("body");
+		body.transform.SetParent (model.transform);
+		RogoDigital.Lipsync.LipSync lip = body.AddComponent<RogoDigital.Lipsync.LipSync> ();
+		object[] targets = { model.AddComponent<ModelInfoEditor> () };
+		DortaviaSound s = Sound ();
+		s.load (new ResTempData { url = Wav (dir, "a.wav", 2f), url2 = server.url + "a.lip", targets = targets });
+		s.load (new ResTempData { url = Wav (dir, "b.wav", 2f), targets = targets });
+		for (int i = 0; i < 100 && s.resData.lip_s == null; i++) {
+			PlayerLoop.Frame ();
+			System.Threading.Thread.Sleep (5);
+		}
+		server.Stop ();
+		Assert.Null (s.resData.lip_s);
+		Assert.False (lip.IsPlaying);
 	}
 
 	[Fact]

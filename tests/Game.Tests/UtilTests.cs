@@ -80,7 +80,31 @@ public class UtilTests
 		Assert.Equal ("{\"eventName\":\"doPay\",\"eventData\":{\"code\":\"100\",\"msg\":\"ok\",\"obj\":{\"n\":5}}}", msg.Serialize ());
 		Assert.False (ProxyEvent.IsSuccess (ProxyEvent.ResultFailed (msg, "no")));
 		SDKProxyManager.Deinitialize ();
+		SDKProxyManager.Initialize ();
+		Assert.Equal ("", SDKProxyManager.Get ("uid"));
 		PlayerLoop.Frame ();
+		Assert.True (SDKProxyManager.go != null);
+		SDKProxyManager.Deinitialize ();
+		PlayerLoop.Frame ();
+	}
+
+	[Fact]
+	public void SecondFingerLandingRestartsTheFirstFingersMove ()
+	{
+		Engine.Start ();
+		List<DortaviaEvent> got = Engine.Listen (DortaviaEventEnum.twoTouchMoveEvent);
+		DortaviaGame.touchEnabled = true;
+		Input.touches.Add (new Touch { position = new Vector2 (0, 0), phase = TouchPhase.Began });
+		PlayerLoop.Frame ();
+		Input.touches [0] = new Touch { position = new Vector2 (30, 0), phase = TouchPhase.Moved };
+		Input.touches.Add (new Touch { position = new Vector2 (50, 50), phase = TouchPhase.Began });
+		PlayerLoop.Frame ();
+		Input.touches [0] = new Touch { position = new Vector2 (35, 0), phase = TouchPhase.Moved };
+		Input.touches [1] = new Touch { position = new Vector2 (50, 50), phase = TouchPhase.Stationary };
+		PlayerLoop.Frame ();
+		Assert.Equal (Vector2.zero, (Vector2)got [0].data3);
+		Assert.Equal (new Vector2 (5, 0), (Vector2)got [1].data3);
+		DortaviaGame.touchEnabled = false;
 	}
 
 	class Target : IRequestMessage
@@ -137,6 +161,46 @@ public class UtilTests
 		cache.parser ();
 		Assert.Equal ("<b/>", cache.getTextAsset ("b").text);
 		Assert.Null (cache.getTextAsset ("c"));
+	}
+
+	class Queued : DortaviaComponent
+	{
+		public static List<string> started = new List<string> ();
+
+		public override void startLoadInQueue ()
+		{
+			started.Add (name);
+		}
+
+		public override void removeLoadInQueue ()
+		{
+			done ();
+		}
+
+		public void done ()
+		{
+			dispatchEvent (new DortaviaEvent (DortaviaEventEnum.onCompleteEvent) { target = this });
+		}
+	}
+
+	[Fact]
+	public void RenderLoaderGoesOnAfterRemovingTheRunningOrAnEarlierLoader ()
+	{
+		Engine.Fresh ();
+		Queued.started.Clear ();
+		DortaviaRenderLoader q = new DortaviaRenderLoader ();
+		Queued[] c = new Queued[4];
+		for (int i = 0; i < c.Length; i++) {
+			c [i] = new GameObject ("q" + i).AddComponent<Queued> ();
+			c [i].loadGroup = "g";
+			q.add (c [i]);
+		}
+		q.start ();
+		q.remove (c [0]);
+		c [1].done ();
+		q.remove (c [1]);
+		c [2].done ();
+		Assert.Equal (new[] { "q0", "q1", "q2", "q3" }, Queued.started);
 	}
 
 	class Panel : Singleton<Panel>
@@ -243,6 +307,21 @@ public class UtilTests
 		DortaviaIO.DeleteDir (root + "/d");
 		Assert.False (DortaviaIO.exitDir (root + "/d"));
 	}
+
+	[Fact]
+	public void ShellScriptWritingMuchToItsErrorStreamEnds ()
+	{
+		string root = Engine.Fresh ();
+		string sh = System.IO.Path.Combine (System.IO.Directory.CreateDirectory (root).FullName, "err.sh");
+		System.IO.File.WriteAllText (sh, "i=0\nwhile [ $i -lt 2000 ]; do echo 0123456789012345678901234567890123456789012345678901234567890123 >&2; i=$((i+1)); done\necho done\n");
+		Application.platform = RuntimePlatform.OSXEditor;
+		Thread run = new Thread (() => DortaviaIO.runShell (sh)) { IsBackground = true };
+		run.Start ();
+		bool ended = run.Join (10000);
+		Application.platform = RuntimePlatform.WindowsPlayer;
+		Assert.True (ended);
+	}
+
 	static string WaitFor (string path, string text)
 	{
 		for (int i = 0; i < 500; i++) {
