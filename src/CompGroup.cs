@@ -28,6 +28,10 @@ public class CompGroup:DortaviaDyMonoBehaviour {
 	}
     public void remove(DortaviaComponent comp){
         if(ls.IndexOf(comp) != -1){
+            // Removing an earlier member moves the selection down one; removing the selected one clears it.
+            if(ls.IndexOf(comp) <= _selectedIndex){
+                _selectedIndex = ls.IndexOf(comp) < _selectedIndex ? _selectedIndex - 1 : -1;
+            }
             ls.Remove(comp);
         }
     }

@@ -58,7 +58,7 @@ public class DortaviaImageFrame:DortaviaComponent
     
     void Update()
     {
-        if (imgIndex == -1 || isPlaying == false) return;
+        if (imgIndex == -1 || isPlaying == false || img == null) return;
         // Wraps the index, e.g. with totalImage 4 the frames run 0,1,2,3,0,1.
         if (imgIndex >= totalImage) imgIndex = 0;
         Texture2D tt;

@@ -139,9 +139,12 @@ public class DortaviaMotion:DortaviaComponent
 			return;
 		}
 
-		// The version prefix is written into the caller's object, not into the copy.
+		// The version prefix goes into a copy, so the caller's object keeps its url for the next call.
 		if(!string.IsNullOrEmpty(d.url))
+		{
+			d = d.createCopyData ();
 			d.url = DortaviaVer.res_v + d.url;
+		}
 		
 		this.myAwake ();
 		// Same resource already loaded: nothing is reloaded, but completion is still dispatched so
@@ -254,7 +257,7 @@ public class DortaviaMotion:DortaviaComponent
 			return;
 		bool loadSuccess = true;
 		//图片加载失败
-		if(loader == null)
+		if(loader == null && evt != null)
 		{
 			loadSuccess = false;
 			DortaviaMonoBehaviour.LogWarning("DortaviaMotion error loader is null");

@@ -25,6 +25,12 @@ public class DortaviaSearch : DortaviaComponent
         input = this.findDortaviaChild<DortaviaInput> ("input");
         btn = this.findDortaviaChild<DortaviaButton> ("button");
         btn.addEventListener (DortaviaEventEnum.onClickEvent, onBtnClickHandle);
+        if (_text != null)
+            text = _text;
+        if (_defaultText != null)
+            defaultText = _defaultText;
+        if (_label != null)
+            label = _label;
     }
 
     /// <summary>

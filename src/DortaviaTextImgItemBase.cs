@@ -849,7 +849,7 @@ public class DortaviaTextImgItemBase : DortaviaComponent
             }
             else
             {
-                font.GetCharacterInfo(c, out ch, fontSize);
+                font.GetCharacterInfo(c, out ch, fontSize, fontStyle);
 
                 // Cuts before the glyph that would overflow, so no glyph crosses the limit.
                 if (width + ch.advance > length)
@@ -877,7 +877,6 @@ public class DortaviaTextImgItemBase : DortaviaComponent
     {
         string newStr = str;
         e_add_s = string.Empty;
-        s_add_s = string.Empty;
         if (!string.IsNullOrEmpty(color_s))
         {
             e_add_s += ("</color>");

@@ -31,7 +31,7 @@ public class UGUITools
 		int w = 0;
 		CharacterInfo ch;
 		foreach (char c in str) {
-			text.font.GetCharacterInfo (c, out ch, text.fontSize);
+			text.font.GetCharacterInfo (c, out ch, text.fontSize, text.fontStyle);
 			w += ch.advance;
 		}
 		return w;

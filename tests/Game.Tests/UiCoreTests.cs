@@ -94,6 +94,40 @@ public class UiCoreTests
 	}
 
 	[Fact]
+	public void GroupSelectionStaysOnItsMemberWhenAnEarlierOneIsRemoved ()
+	{
+		Engine.Start ();
+		CompGroup group = new CompGroup ();
+		DortaviaComponent[] m = { Widget<DortaviaComponent> ("m0", null, typeof(Image)), Widget<DortaviaComponent> ("m1", null, typeof(Image)), Widget<DortaviaComponent> ("m2", null, typeof(Image)) };
+		foreach (DortaviaComponent c in m) {
+			group.add (c);
+		}
+		List<object> got = new List<object> ();
+		group.addEventListener (DortaviaEventEnum.onChangeEvent, e => got.Add (e.data));
+		group.selectedIndex = 1;
+		group.remove (m [0]);
+		PlayerLoop.Frame ();
+		EventSystem.Click (m [2].gameObject, Vector2.zero);
+		Assert.Equal (new object[] { 1, 1 }, got);
+	}
+
+	[Fact]
+	public void SearchShowsTextPlaceholderAndLabelSetBeforeItWoke ()
+	{
+		Engine.Fresh ();
+		DortaviaSearch search = Widget<DortaviaSearch> ("search");
+		DortaviaInput input = Widget<DortaviaInput> ("input", search.transform, typeof(InputField));
+		Widget<Text> ("Text", input.transform);
+		Widget<Text> ("Placeholder", input.transform);
+		Widget<Text> ("label", Widget<DortaviaButton> ("button", search.transform).transform);
+		search.text = "42";
+		search.defaultText = "find";
+		search.label = "Go";
+		search.forceInit ();
+		Assert.Equal (new[] { "42", "find", "Go" }, new[] { search.text, search.defaultText, search.label });
+	}
+
+	[Fact]
 	public void GeometryHelpersFollowTheRectTransform ()
 	{
 		Engine.Fresh ();
@@ -136,6 +170,8 @@ public class UiCoreTests
 		PlayerLoop.Run (10);
 		Assert.Equal (Vector3.zero, c.transform.localPosition);
 		DortaviaImage img = Widget<DortaviaImage> ("fill", null, typeof(Image));
+		img.forceInit ();
+		Assert.Equal (1, img.fillAmount);
 		List<string> ends = Record (img, DortaviaEventEnum.onFillAmountEndEvent);
 		img.playFillAmount (0, 0.5f, 0.2f);
 		PlayerLoop.Run (10);
@@ -187,6 +223,44 @@ public class UiCoreTests
 		b.source = "ui/common.btn_ok";
 		Assert.Equal ("btn_ok", b.getSprite ().name);
 		Assert.Same (DortaviaThemeManager.getAtlas ("common"), DortaviaThemeManager.getAtlas ("ui/common"));
+	}
+
+	[Fact]
+	public void MotionLoadsTheSameDataAgainAndTakesAnAtlasAlreadyShown ()
+	{
+		Engine.Fresh ();
+		Resource ("v2/fx/motionrun", "{\"name\":\"motionrun\",\"components\":[{\"type\":\"UIAtlas\",\"sprites\":[{\"name\":\"run_0\"},{\"name\":\"run_1\"}]}]}");
+		string was = DortaviaVer.res_v;
+		DortaviaVer.res_v = "v2/";
+		DortaviaMotion m = Widget<DortaviaMotion> ("m", null, typeof(Image), typeof(UISpriteAnimation));
+		List<string> got = Record (m, DortaviaEventEnum.onCompleteEvent);
+		ResTempData d = new ResTempData { url = "fx/motionrun", atlas = "motionrun" };
+		m.load (d);
+		Until (() => got.Count > 0);
+		m.unload ();
+		m.load (d);
+		Until (() => got.Count > 1, 50);
+		DortaviaVer.res_v = was;
+		Assert.Equal (2, m.getTotalFrames ());
+		DortaviaMotion shown = Widget<DortaviaMotion> ("shown", null, typeof(Image), typeof(UISpriteAnimation));
+		shown.GetComponent<Image> ().sprite = Sprite.Create (new Texture2D (1, 1) { name = "motionrun" }, new Rect (0, 0, 1, 1), Vector2.zero);
+		shown.loadFromChat (new ResTempData { url = "fx/motionrun", atlas = "motionrun" });
+		Assert.Equal (2, shown.getTotalFrames ());
+	}
+
+	[Fact]
+	public void FramesPlayedBeforeASourceWaitForIt ()
+	{
+		Engine.Fresh ();
+		DortaviaImageFrame frames = Widget<DortaviaImageFrame> ("frames", null, typeof(RawImage));
+		frames.totalImage = 2;
+		List<LogType> logs = new List<LogType> ();
+		Application.LogCallback cb = (c, st, t) => logs.Add (t);
+		Application.logMessageReceived += cb;
+		frames.play ();
+		PlayerLoop.Run (2);
+		Application.logMessageReceived -= cb;
+		Assert.DoesNotContain (LogType.Exception, logs);
 	}
 
 	[Fact]
@@ -403,5 +477,21 @@ public class UiCoreTests
 		item.setMsg ("[9_1]");
 		PlayerLoop.Run (3);
 		Assert.StartsWith ("f1-2", item.faces [0].GetComponent<Image> ().sprite.name);
+	}
+
+	[Fact]
+	public void ChatLineReopensTagsOnEveryLineAndMeasuresInItsFontStyle ()
+	{
+		Engine.Fresh ();
+		ChatItem item = Widget<ChatItem> ("chat");
+		item.maxLine = 3;
+		string a = new string ('a', 29), b = new string ('b', 29);
+		item.setMsg ("<b>" + a + b + "cc</b>");
+		Assert.Equal (new[] { "<b>" + a + "</b>", "<b>" + b + "</b>", "<b>cc</b>" }, item.labels.ConvertAll (l => l.text));
+		Resource ("chat/bold", "{\"name\":\"bold\",\"components\":[{\"type\":\"RectTransform\"},{\"type\":\"Text\",\"fontSize\":20,\"fontStyle\":1,\"font\":{\"name\":\"Arial\"}}]}");
+		ChatItem bold = Widget<ChatItem> ("bold");
+		bold.chatLabel = "chat/bold";
+		bold.setMsg (a + b);
+		Assert.Equal (new[] { a, b }, bold.labels.ConvertAll (l => l.text));
 	}
 }

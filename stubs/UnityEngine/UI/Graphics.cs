@@ -283,14 +283,21 @@ namespace UnityEngine
 			return Math.Max (1, (size <= 0 ? 14 : size) / 2);
 		}
 
+		HashSet<string> requested = new HashSet<string> ();
+
 		public void RequestCharactersInTexture (string characters, int size = 0, FontStyle style = FontStyle.Normal)
 		{
+			foreach (char c in characters) {
+				requested.Add (c + "/" + size + "/" + style);
+			}
 		}
 
+		// As in Unity, a glyph is there only once requested at that size and style.
 		public bool GetCharacterInfo (char ch, out CharacterInfo info, int size = 0, FontStyle style = FontStyle.Normal)
 		{
-			info = new CharacterInfo { advance = Advance (size) };
-			return true;
+			bool known = requested.Contains (ch + "/" + size + "/" + style);
+			info = new CharacterInfo { advance = known ? Advance (size) : 0 };
+			return known;
 		}
 	}
 }
