@@ -743,6 +743,8 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
             return;
         }
         this.onMouseUpImpl();
+        // The long press ends with this release even when the event goes to another component.
+        clearSetTimeout(keepMouseDownStartTime_n);
         UnityEngine.EventSystems.PointerEventData arg = arg0 as UnityEngine.EventSystems.PointerEventData;
         DortaviaEvent evt = new DortaviaEvent(DortaviaEventEnum.onMouseUpEvent);
         GameObject tar = this.getGameObject();

@@ -1898,7 +1898,8 @@ public class DortaviaImage : DortaviaComponent , IResRef
 			
 			if( qrController != null )
 			{
-				// The handler is added on every call.
+				// Removing before adding keeps the handler registered once however often this runs.
+				qrController.onQREncodeFinished -= qrEncodeFinished;
 				qrController.onQREncodeFinished += qrEncodeFinished;
 			}
 			
@@ -1921,6 +1922,8 @@ public class DortaviaImage : DortaviaComponent , IResRef
 	{
 		if( tex != null )
 		{
+			if( encodedTxt != null )
+				UnityEngine.Object.Destroy( encodedTxt );
 			encodedTxt = tex;
 			
 			// The QR texture is kept in encodedTxt so Dispose can destroy it.

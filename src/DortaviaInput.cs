@@ -221,8 +221,13 @@ public class DortaviaInput:DortaviaComponent
 	{
 	}
 
+	bool keyboardListened;
 	public void openKeyboard()
 	{
+		// The end-edit listener stays on the field, so it is added once.
+		if (keyboardListened)
+			return;
+		keyboardListened = true;
 		_inputField.onEndEdit.AddListener(delegate (string a)
 		{
 			LockInput (_inputField);

@@ -61,7 +61,8 @@ public class DortaviaMotion:DortaviaComponent
 		cache_fps = n;
 		if (movieCp == null) {
 			movieCp = this.GetComponent<UISpriteAnimation> ();
-			movieCp.motion = this;
+			if (movieCp != null)
+				movieCp.motion = this;
 		}
 		if (movieCp != null)
 			movieCp.framesPerSecond = n;
@@ -98,7 +99,7 @@ public class DortaviaMotion:DortaviaComponent
 			return;
 		}
 		//开启ETC支持AlphaSplit
-		if(image.sprite!=null)
+		if(image != null && image.sprite!=null)
 		{
 			// Keeps the ETC1 keyword in step with whether the sprite carries a separate alpha
 			// texture.

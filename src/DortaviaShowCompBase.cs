@@ -10,6 +10,7 @@ public class DortaviaShowCompBase : DortaviaComponent {
 	private EventTrigger.Entry entryPD;
 	private EventTrigger.Entry entryPU;
 	private EventTrigger.Entry entryPE;
+	private EventTrigger.Entry entryPM;
 	private bool _bCreateButtonDownUpOut = false;
 
 	public DortaviaShowCompBase () : base () {
@@ -46,7 +47,7 @@ public class DortaviaShowCompBase : DortaviaComponent {
 		EventTrigger.Entry entryDrag = new EventTrigger.Entry ();
 		UnityAction<BaseEventData> callDrag = new UnityAction<BaseEventData> (_OnButtonMove);
 		_addCallback (entryDrag, EventTriggerType.Drag, callDrag);
-		entryPE = entryDrag;
+		entryPM = entryDrag;
 
 		_bCreateButtonDownUpOut = true;
 	}
@@ -61,9 +62,11 @@ public class DortaviaShowCompBase : DortaviaComponent {
 		_removeCallback (entryPD);
 		_removeCallback (entryPU);
 		_removeCallback (entryPE);
+		_removeCallback (entryPM);
 		entryPD = null;
 		entryPU = null;
 		entryPE = null;
+		entryPM = null;
 		_bCreateButtonDownUpOut = false;
 	}
 
