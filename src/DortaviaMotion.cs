@@ -61,7 +61,8 @@ public class DortaviaMotion:DortaviaComponent
 		cache_fps = n;
 		if (movieCp == null) {
 			movieCp = this.GetComponent<UISpriteAnimation> ();
-			movieCp.motion = this;
+			if (movieCp != null)
+				movieCp.motion = this;
 		}
 		if (movieCp != null)
 			movieCp.framesPerSecond = n;
@@ -98,7 +99,7 @@ public class DortaviaMotion:DortaviaComponent
 			return;
 		}
 		//开启ETC支持AlphaSplit
-		if(image.sprite!=null)
+		if(image != null && image.sprite!=null)
 		{
 			// Keeps the ETC1 keyword in step with whether the sprite carries a separate alpha
 			// texture.
@@ -139,9 +140,12 @@ public class DortaviaMotion:DortaviaComponent
 			return;
 		}
 
-		// The version prefix is written into the caller's object, not into the copy.
+		// The version prefix goes into a copy, so the caller's object keeps its url for the next call.
 		if(!string.IsNullOrEmpty(d.url))
+		{
+			d = d.createCopyData ();
 			d.url = DortaviaVer.res_v + d.url;
+		}
 		
 		this.myAwake ();
 		// Same resource already loaded: nothing is reloaded, but completion is still dispatched so
@@ -254,7 +258,7 @@ public class DortaviaMotion:DortaviaComponent
 			return;
 		bool loadSuccess = true;
 		//图片加载失败
-		if(loader == null)
+		if(loader == null && evt != null)
 		{
 			loadSuccess = false;
 			DortaviaMonoBehaviour.LogWarning("DortaviaMotion error loader is null");
