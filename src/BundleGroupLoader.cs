@@ -134,6 +134,7 @@ public class BundleGroupLoader : DortaviaDyMonoBehaviour,IlaterDispose
         {
             unload();
             dispatchError();
+            isCompleteBool = false;
             yield break;
         }
         yield return request.Send();
@@ -141,7 +142,16 @@ public class BundleGroupLoader : DortaviaDyMonoBehaviour,IlaterDispose
         {
             DortaviaDebug.LogWarning(request.error);
             unload();
-            dispatchError();
+            if (isDead)
+            {
+                _dispose();
+            }
+            else
+            {
+                dispatchError();
+            }
+            // Nothing was written, so a later load downloads again instead of reporting complete.
+            isCompleteBool = false;
             yield break;
         }
         {

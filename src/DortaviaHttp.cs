@@ -227,7 +227,7 @@ public class DortaviaHttp : DortaviaDyMonoBehaviour
 
 		
 		// No fields sends a GET; an empty form body sends a plain POST; otherwise the form goes
-		// out with its own headers.
+		// out with the caller's headers and its own.
 		if (form != null) {
 			
 			if (form.data.Length == 0) {
@@ -265,8 +265,12 @@ public class DortaviaHttp : DortaviaDyMonoBehaviour
 					}
 				}
 				
+				foreach (KeyValuePair<string,string> kv in header) {
+					http.SetRequestHeader (kv.Key, kv.Value);
+				}
+
 				// The form's own headers, including the Content-Type WWWForm generates, are copied
-				// onto the request.
+				// onto the request over the caller's.
 				foreach (KeyValuePair<string,string> kv in form.headers) {
 					
 					string s = Convert.ToString (kv.Key);

@@ -33,7 +33,8 @@ public class DortaviaHttp2 : DortaviaDyMonoBehaviour
     private void createForm()
     {
         form = new WWWForm();
-        header = new Dictionary<string, string>();
+        if (header == null)
+            header = new Dictionary<string, string>();
     }
 
     public void AddHeader(string key, string val)
@@ -53,8 +54,6 @@ public class DortaviaHttp2 : DortaviaDyMonoBehaviour
     /// </summary>
     public void AddField(string key, string val)
     {
-        // Calling this while form is null also replaces header, so a header set after the last
-        // request is dropped.
         if (form == null)
         {
             createForm();
@@ -100,7 +99,7 @@ public class DortaviaHttp2 : DortaviaDyMonoBehaviour
     }
     
     /// <summary>
-    /// Sorts bodyMap by key and adds a verifyKey entry built from key + "= " + value per pair, e.g.
+    /// Sorts bodyMap by key and sets its verifyKey entry, built from key + "= " + value per pair, e.g.
     /// {b:2, a:1} gives "a= 1b= 2". Skipped when key is empty; the entry goes into bodyMap only.
     /// </summary>
     private void md5()
@@ -115,7 +114,7 @@ public class DortaviaHttp2 : DortaviaDyMonoBehaviour
         {
             _body = _body + kvp.Key + "= " + kvp.Value;
         }
-        bodyMap.Add("verifyKey",_body);
+        bodyMap["verifyKey"] = _body;
     }
 
     public void post(string host)
@@ -202,8 +201,10 @@ public class DortaviaHttp2 : DortaviaDyMonoBehaviour
             se.data = http.text;
             dispatchEvent(se);
         }
-        // Only form is reset here; header, bodyMap and _isFile stay until ClearForm.
+        // form and bodyMap are reset here, so the next post builds its fields and verifyKey anew;
+        // header and _isFile stay until ClearForm.
         form = null;
+        bodyMap = null;
         http.Dispose();
         http = null;
 	

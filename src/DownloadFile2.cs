@@ -79,7 +79,8 @@ public class DownloadFile2 : ThreadBase
 	}
 
 	public void push (ArrayList dd)	{
-		downs.Add (dd);
+		lock (downs)
+			downs.Add (dd);
 	} 
 
 	/// <summary>
@@ -116,9 +117,11 @@ public class DownloadFile2 : ThreadBase
 
 		ArrayList dd = null;
 				
-		if (downs.Count > 0) {
-			dd = downs [0];
-			downs.RemoveAt (0);
+		lock (downs) {
+			if (downs.Count > 0) {
+				dd = downs [0];
+				downs.RemoveAt (0);
+			}
 		}
 		
 		if (dd == null)
@@ -199,6 +202,11 @@ public class DownloadFile2 : ThreadBase
 			}
 						
 			webResponse = (HttpWebResponse)myRequest.GetResponse ();
+			// A server that ignores the range sends the whole file, which then replaces the part on disk.
+			if (webResponse.StatusCode == HttpStatusCode.OK) {
+				FStream.SetLength (0);
+				sPosstion = 0;
+			}
 
 			// ContentLength is -1 when no length is sent; a fixed divisor keeps the progress math
 			// off -1.
@@ -228,6 +236,9 @@ public class DownloadFile2 : ThreadBase
 				count += CompletedLength;
 				client_DownloadProgressChanged ();
 			}
+			// Without a length the file is whole once the stream ends.
+			if (!_stop && webResponse.ContentLength == -1)
+				FileLength = count;
 
 		} catch (Exception wn) {
 
@@ -350,6 +361,9 @@ public class DownloadFile2 : ThreadBase
 	/// del removes the partial file; without it the next attempt resumes from its current length.
 	/// </summary>
 	private	void reportError (bool del=false){
+		// A job already stopped (by checkTimeout or stopload) reports nothing more.
+		if (_stop)
+			return;
 		if (del)
 			DeleteFile (clientURL);
 		tmp_url = string.Empty;

@@ -115,7 +115,7 @@ public class DownloadFileProxy : DortaviaDyComponent
 			d = Math.Round (Convert.ToDouble (((DownloadFile)f).progress) / Convert.ToDouble (100), 2);
 		}
 		
-		string schedule = ((int)(d * 100)).ToString () + "%";
+		string schedule = ((int)Math.Round (d * 100)).ToString () + "%";
 		DortaviaEvent e = new DortaviaEvent (DortaviaEventEnum.onProgressEvent);
 		e.data = Convert.ToSingle (d);
 		e.data2 = schedule;
@@ -140,6 +140,10 @@ public class DownloadFileProxy : DortaviaDyComponent
 	
 	private void onLoadErrorByThread (IRequestMessage f, object obj)
 	{
+		// Dropped after stopFrame or unload, as in onLoadCompleteByThread.
+		if (!canUpdate || resData == null)
+			return;
+
 		error = string.Empty;
 		if (obj != null)
 			error = obj.ToString ();

@@ -21,7 +21,10 @@ public class ImageDESManager : Singleton<ImageDESManager> {
 		yield return www;
 		if (www.isDone && string.IsNullOrEmpty (www.error)) {
 			Singleton<ImageDESManager>.Instance.DecryptStringFromBytes (www.bytes, backHandler);
+		} else if (backHandler != null) {
+			backHandler (null);
 		}
+		www.Dispose ();
 	}
 
 	#region DES通用解密

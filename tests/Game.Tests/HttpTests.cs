@@ -1,5 +1,8 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using System.Threading;
 using Server;
 using UnityEngine;
@@ -59,6 +62,27 @@ public class HttpTests
 	}
 
 	[Fact]
+	public void Http2WithKeyPostsAgainAfterAPostOrGetWithoutClearForm ()
+	{
+		StandInServer s = Serve ();
+		DortaviaHttp2 http = new DortaviaHttp2 ();
+		List<DortaviaEvent> got = Listen (http);
+		http.key = "k";
+		foreach (string v in new[] { "1", "2", "3" }) {
+			if (v == "3") {
+				http.gett (s.url + "ver.txt");
+				Assert.Equal ("v1", Wait (got).data);
+				got.Clear ();
+			}
+			http.AddField ("a", v);
+			http.post (s.url + "form");
+			Assert.Equal ("a=" + v + "\nlocal=ch\n", Wait (got).data);
+			got.Clear ();
+		}
+		s.Stop ();
+	}
+
+	[Fact]
 	public void NetCheckPayloadSerializesPublicPropertiesWithGame ()
 	{
 		NetCheckJsonData d = new NetCheckJsonData ();
@@ -110,6 +134,42 @@ public class HttpTests
 		PlayerLoop.Run (20);
 		Assert.Empty (got);
 		s.Stop ();
+	}
+
+	// A listener on a free port that answers each request with answer.
+	static HttpListener Answer (Action<HttpListenerContext> answer, out string url)
+	{
+		HttpListener l = new HttpListener ();
+		url = "http://127.0.0.1:" + ClosedPort () + "/";
+		l.Prefixes.Add (url);
+		l.Start ();
+		new Thread (() => {
+			try {
+				while (true)
+					answer (l.GetContext ());
+			} catch (Exception) {
+			}
+		}) { IsBackground = true }.Start ();
+		return l;
+	}
+
+	[Fact]
+	public void HttpPostSendsTheCallersHeaders ()
+	{
+		Engine.Fresh ();
+		string auth = null, url;
+		HttpListener l = Answer (c => {
+			auth = c.Request.Headers ["Authorization"];
+			c.Response.Close ();
+		}, out url);
+		DortaviaHttp http = new DortaviaHttp ();
+		List<DortaviaEvent> got = Listen (http);
+		http.AddHeader ("Authorization", "Bearer t");
+		http.AddField ("a", "1");
+		http.post (url + "up");
+		Assert.Equal (DortaviaEventEnum.onCompleteEvent, Wait (got).name);
+		l.Close ();
+		Assert.Equal ("Bearer t", auth);
 	}
 
 	[Fact]
@@ -197,5 +257,118 @@ public class HttpTests
 		Assert.Equal ("ch", f ["local"]);
 		Assert.Contains ("\"reportId1\":5", SharedObject.getValue (GameSaveData.gameInfo_key2, GameSaveData.gameInfo_key));
 		s.Stop ();
+	}
+
+	[Fact]
+	public void BundleLoaderDownloadsAgainAfterAFailedDownload ()
+	{
+		StandInServer s = Serve ();
+		BundleGroupLoader b = new BundleGroupLoader ();
+		List<DortaviaEvent> got = Listen (b);
+		string to = Path.Combine (s.folder, "copy.txt");
+		b.LoadFromWWW ("http://127.0.0.1:" + ClosedPort () + "/ver.txt", to, false);
+		Assert.Equal (DortaviaEventEnum.onErrorEvent, Wait (got).name);
+		got.Clear ();
+		b.LoadFromWWW (s.url + "ver.txt", to, false);
+		Assert.Equal (DortaviaEventEnum.onCompleteEvent, Wait (got).name);
+		Assert.Equal ("v1", File.ReadAllText (to));
+		s.Stop ();
+	}
+
+	[Fact]
+	public void EncryptedImageThatFailsToDownloadGivesNull ()
+	{
+		StandInServer s = Serve ();
+		new GameObject ("des").AddComponent<ImageDESManager> ();
+		List<Texture2D> got = new List<Texture2D> ();
+		Singleton<ImageDESManager>.Instance.loadImg (s.url + "none.im", got.Add);
+		for (int i = 0; i < 1000 && got.Count == 0; i++) {
+			PlayerLoop.Frame ();
+			Thread.Sleep (2);
+		}
+		Assert.Null (Assert.Single (got));
+		s.Stop ();
+	}
+
+	[Fact]
+	public void DownfileTakesTheWholeFileFromAServerIgnoringRangeWithoutLength ()
+	{
+		Engine.Fresh ();
+		byte[] body = new byte[3000];
+		Array.Fill (body, (byte)'b');
+		string url;
+		HttpListener l = Answer (c => {
+			c.Response.OutputStream.Write (body);
+			c.Response.Close ();
+		}, out url);
+		string file = Path.Combine (Directory.CreateDirectory (Application.persistentDataPath).FullName, "a.bin");
+		File.WriteAllText (file, new string ('a', 100));
+		DownloadFileProxy p = new DownloadFileProxy ();
+		List<DortaviaEvent> got = Listen (p);
+		p.downfile (new ResTempData { url = url + "a.bin", clientURL = file });
+		p.startFrame ();
+		DortaviaEvent e = Wait (got);
+		p.killThread ();
+		l.Close ();
+		Assert.Null (e.data2);
+		Assert.Equal (body, File.ReadAllBytes (file));
+	}
+
+	[Fact]
+	public void StalledDownloadTimesOutWithOneError ()
+	{
+		Engine.Fresh ();
+		ManualResetEventSlim release = new ManualResetEventSlim ();
+		string url;
+		HttpListener l = Answer (c => {
+			c.Response.ContentLength64 = 1000;
+			c.Response.OutputStream.Write (new byte[10]);
+			c.Response.OutputStream.Flush ();
+			release.Wait ();
+			c.Response.Abort ();
+		}, out url);
+		RequestMessageQueue errors = new RequestMessageQueue (null);
+		DownloadFile d = new DownloadFile ();
+		d.thread = new Thread (d.HandleLog) { IsBackground = true };
+		d.thread.Start ();
+		d.push (new ArrayList { url + "a.bin", Path.Combine (Application.persistentDataPath, "a.bin"), null, null, errors, null });
+		for (int i = 0; i < 500 && d.count < 10; i++)
+			Thread.Sleep (10);
+		for (int i = 0; i < 6; i++)
+			d.checkTimeout ();
+		release.Set ();
+		Thread.Sleep (500);
+		d.killThread ();
+		l.Close ();
+		Assert.Equal (1, errors.Count);
+	}
+
+	[Fact]
+	public void DownfileUnloadedByAProgressListenerDropsTheErrorAfterIt ()
+	{
+		StandInServer s = Serve ();
+		File.WriteAllBytes (Path.Combine (s.folder, "a.bin"), new byte[5000]);
+		s.cutAfter = 1000;
+		string file = Path.Combine (s.folder, "..", "a.bin");
+		DownloadFileProxy p = new DownloadFileProxy ();
+		List<DortaviaEvent> got = Listen (p);
+		p.addEventListener (DortaviaEventEnum.onProgressEvent, e => p.unload ());
+		p.downfile (new ResTempData { url = s.url + "a.bin", clientURL = file });
+		for (int i = 0; i < 500 && !(File.Exists (file) && new FileInfo (file).Length == 1000); i++)
+			Thread.Sleep (10);
+		Thread.Sleep (100);
+		List<string> thrown = new List<string> ();
+		Application.LogCallback cb = (c, st, t) => {
+			if (t == LogType.Exception)
+				thrown.Add (c);
+		};
+		Application.logMessageReceived += cb;
+		p.startFrame ();
+		PlayerLoop.Run (5);
+		Application.logMessageReceived -= cb;
+		p.killThread ();
+		s.Stop ();
+		Assert.Empty (thrown);
+		Assert.Empty (got);
 	}
 }
