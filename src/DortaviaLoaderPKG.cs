@@ -66,7 +66,7 @@ public class DortaviaLoaderPKG : DortaviaDyComponent,ElviLix.IUpdateListener
         }
     }
     public bool isDownloading(){
-        return UpdateManager.instan.isDownloading();
+        return UpdateManager.instan != null && UpdateManager.instan.isDownloading();
     }
     public void OnUpdatePatchBreakPointDownload(string patch){
         
@@ -92,7 +92,7 @@ public class DortaviaLoaderPKG : DortaviaDyComponent,ElviLix.IUpdateListener
             if(perc > 1){
                 perc = 1;
             }
-            evt.data2 = ((int)(perc*100))+"%";
+            evt.data2 = ((int)Math.Round(perc*100))+"%";
             evt.data3 = Convert.ToSingle(perc);
         }else{
             evt.data2 = "0%";

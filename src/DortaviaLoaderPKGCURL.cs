@@ -142,7 +142,7 @@ public class DortaviaLoaderPKGCURL : DortaviaDyComponent,XCurlDownloader.IListen
         return downloader.getError();
     }
     public bool isDownloading(){
-        return downloader.isDownloading();
+        return downloader != null && downloader.isDownloading();
     }
 
     public void OnStart(uint taskId)
@@ -184,8 +184,9 @@ public class DortaviaLoaderPKGCURL : DortaviaDyComponent,XCurlDownloader.IListen
     {
         DortaviaDebug.Log("Download task cancelled, taskId: " + taskId + ", isReStartDownload : " + isReStartDownload);
         // The reload reuses the same resData. load calls stop, which clears the flag, so one Reset
-        // gives exactly one restart.
-        m_TaskId = 0;
+        // gives exactly one restart. A late cancel of an older task leaves the running task's id.
+        if(taskId == m_TaskId)
+            m_TaskId = 0;
         if(isReStartDownload){
             load(resData);
         }
@@ -298,7 +299,7 @@ public class DortaviaLoaderPKGCURL : DortaviaDyComponent,XCurlDownloader.IListen
         DortaviaEvent evt = new DortaviaEvent(DortaviaEventEnum.onCheckCrcProgressEvent);
         // The ratio is rounded to two places: 512 of 1024 gives 0.5 and "50%".
         double perc = Math.Round(Convert.ToDouble(readLen)/Convert.ToDouble(totalLen),2);
-        evt.data2 = ((int)(perc*100))+"%";
+        evt.data2 = ((int)Math.Round(perc*100))+"%";
         evt.data3 = Convert.ToSingle(perc);
         if(manager != null){
             manager.dispatchEvent(evt);

@@ -210,6 +210,7 @@ namespace ElviLix
 			if (head.isError)
 			{
 				DortaviaDebug.Log("ReceiveDataAction error2", head.error);
+				head.Dispose();
 				ForceStop();
 				if (m_UpdateListener != null)
 				{
@@ -238,6 +239,7 @@ namespace ElviLix
 				}
 				yield break;
 			}
+			head.Dispose();
 
 			//检查本地断点
 			string tmp = m_LocalPath + ".tmp";
@@ -254,7 +256,8 @@ namespace ElviLix
 				DortaviaDebug.Log("not Exists file",tmp);
 			}
 
-			m_CurrentStream = new FileStream(tmp, FileMode.Append, FileAccess.Write);
+			// Unbuffered, so a failed write (a full disk) shows in ReceiveDataAction and not at Close.
+			m_CurrentStream = new FileStream(tmp, FileMode.Append, FileAccess.Write, FileShare.Read, 1);
 			BinaryWriter bw = new BinaryWriter(m_CurrentStream);
 			const int preallocatedSize = 1024 * 1024;
 			var preallocatedBuffer = new byte[preallocatedSize];
@@ -263,10 +266,12 @@ namespace ElviLix
 			long[] speeds = new long[5];
 			long speedIndex = 0;
 			long downloadedSize = 0;
+			Exception writeError = null;
 			while (startBytes < contentLength)
 			{
 				if(download_cor==null)
 				{
+					bw.Close();
 					yield break;
 				}
 				var downloader = new PatchDownloadHandler(preallocatedBuffer);
@@ -279,8 +284,14 @@ namespace ElviLix
 				try{
 					downloader.ReceiveDataAction = (data, dataLength) => 
 					{
-
-						bw.Write(data, 0, dataLength);
+						if (writeError != null)
+							return;
+						try{
+							bw.Write(data, 0, dataLength);
+						}catch(Exception e){
+							writeError = e;
+							return;
+						}
 
 						startBytes += dataLength;
 						downloadedSize += dataLength;
@@ -317,12 +328,23 @@ namespace ElviLix
 					}
 				}
 				yield return req.Send();
+				if (writeError != null)
+				{
+					DortaviaDebug.Log("ReceiveDataAction error3", writeError.ToString());
+					ForceStop();
+					if (m_UpdateListener != null)
+					{
+						m_UpdateListener.OnDownloadError(ErrorEnum.error_fullDisk_code);
+					}
+					yield break;
+				}
 				if (req.isError)
 				{
 					Log(req.error + " " + req.responseCode);
 					m_UpdateListener.OnDownloadProgress(m_FileName,startBytes, contentLength, 0);
 					yield return new WaitForSeconds(1);
 				}
+				req.Dispose();
 			}
 
 			bw.Close();
@@ -335,7 +357,7 @@ namespace ElviLix
 			{
 				try
 				{			
-					File.Move(tmp, m_LocalPath);
+					File.Move(tmp, m_LocalPath, true);
 				}
 				catch (Exception e)
 				{

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
@@ -311,5 +313,94 @@ public class StartupTests : IDisposable
 		Directory.CreateDirectory (Cache ("update/1.0.0/0_2.pkg.tmp"));
 		Boot (() => Confirm (DortaviaLang.s9));
 		Assert.Equal (0, DortaviaCore.clientVersion.res_v);
+	}
+
+	[Fact]
+	public void FullDiskDuringPackageWriteShowsFatalDialog ()
+	{
+		Directory.CreateDirectory (Cache ("update/1.0.0"));
+		File.CreateSymbolicLink (Cache ("update/1.0.0/0_2.pkg.tmp"), "/dev/full");
+		Boot (() => Confirm (DortaviaLang.s9));
+		Assert.Equal (0, DortaviaCore.clientVersion.res_v);
+	}
+
+	List<DortaviaEvent> LoadPkg (DortaviaLoaderPKG l, string name)
+	{
+		List<DortaviaEvent> got = new List<DortaviaEvent> ();
+		l.addEventListener (DortaviaEventEnum.onCompleteEvent, got.Add);
+		l.addEventListener (DortaviaEventEnum.onErrorEvent, got.Add);
+		byte[] b = Pkg (name);
+		CRC32 c = new CRC32 ();
+		c.Update (b, b.Length);
+		Directory.CreateDirectory (Application.persistentDataPath);
+		l.load (new ResTempData { url = srv.url + "cdn/1.0.0/" + name + ".pkg", clientURL = Cache (name + ".pkg"), crc = c.Final () });
+		return got;
+	}
+
+	[Fact]
+	public void PackageDownloadReplacesAnOlderFile ()
+	{
+		Directory.CreateDirectory (Application.persistentDataPath);
+		File.WriteAllText (Cache ("1.pkg"), "old");
+		List<DortaviaEvent> got = LoadPkg (new DortaviaLoaderPKG (), "1");
+		Run (() => got.Count > 0);
+		Assert.Equal (DortaviaEventEnum.onCompleteEvent, got [0].name);
+		Assert.Equal (Pkg ("1"), File.ReadAllBytes (Cache ("1.pkg")));
+	}
+
+	static bool Unlocked (string file)
+	{
+		try {
+			File.Open (file, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose ();
+			return true;
+		} catch (IOException) {
+			return false;
+		}
+	}
+
+	[Fact]
+	public void PausedPackageDownloadReleasesItsFileThenResumes ()
+	{
+		srv.cutAfter = 1000;
+		DortaviaLoaderPKG l = new DortaviaLoaderPKG ();
+		List<DortaviaEvent> progress = new List<DortaviaEvent> ();
+		l.addEventListener (DortaviaEventEnum.onProgressEvent, progress.Add);
+		List<DortaviaEvent> got = LoadPkg (l, "1");
+		Run (() => progress.Count > 0);
+		l.pause ();
+		Run (() => Unlocked (Cache ("1.pkg.tmp")));
+		l.resume ();
+		Run (() => got.Count > 0);
+		Assert.Equal (DortaviaEventEnum.onCompleteEvent, got [0].name);
+		Assert.Equal (Pkg ("1"), File.ReadAllBytes (Cache ("1.pkg")));
+	}
+
+	[Theory]
+	[InlineData (false)]
+	[InlineData (true)]
+	public void PackageLoaderIsNotDownloadingBeforeAnyLoad (bool curl)
+	{
+		typeof(DortaviaLoaderPKG).Assembly.GetType ("ElviLix.UpdateManager").GetField ("instan").SetValue (null, null);
+		DortaviaLoaderPKGCURL.downloader = null;
+		DortaviaLoadPKGManager.userCURL = curl;
+		Assert.False (new DortaviaLoadPKGManager ().isDownloading ());
+	}
+
+	[Fact]
+	public void CurlStopCancelsTheNewTaskAfterTheOldOnesCancelArrives ()
+	{
+		TcpListener mute = new TcpListener (IPAddress.Loopback, 0);
+		mute.Start ();
+		string url = "http://127.0.0.1:" + ((IPEndPoint)mute.LocalEndpoint).Port + "/";
+		DortaviaLoaderPKGCURL c = new DortaviaLoaderPKGCURL ();
+		c.load (new ResTempData { url = url + "1.pkg", clientURL = Cache ("1.pkg") });
+		c.load (new ResTempData { url = url + "2.pkg", clientURL = Cache ("2.pkg") });
+		for (int i = 0; i < 30; i++) {
+			PlayerLoop.Frame ();
+			System.Threading.Thread.Sleep (10);
+		}
+		c.stop ();
+		Run (() => !c.isDownloading ());
+		mute.Stop ();
 	}
 }
