@@ -10,30 +10,30 @@ public class ByteDataBase
 	public static void log()
 	{
 		DortaviaDebug.Log("--------------------------------------------------");
-		DortaviaDebug.Log(caches1.Count);
-		DortaviaDebug.Log(caches2.Count);
-		DortaviaDebug.Log(caches3.Count);
-		DortaviaDebug.Log(caches4.Count);
-		DortaviaDebug.Log(caches5.Count);
-		DortaviaDebug.Log(caches6.Count);
-		DortaviaDebug.Log(caches7.Count);
-		DortaviaDebug.Log(caches8.Count);
+		DortaviaDebug.Log(byteCaches.Count);
+		DortaviaDebug.Log(byteArrayCaches.Count);
+		DortaviaDebug.Log(doubleCaches.Count);
+		DortaviaDebug.Log(floatCaches.Count);
+		DortaviaDebug.Log(intCaches.Count);
+		DortaviaDebug.Log(longCaches.Count);
+		DortaviaDebug.Log(shortCaches.Count);
+		DortaviaDebug.Log(stringCaches.Count);
 		DortaviaDebug.Log("--------------------------------------------------");
 	}
 	
 	public static int getTotal()
 	{
-		return caches1.Count+caches2.Count+caches3.Count+caches4.Count+caches5.Count+caches6.Count+caches7.Count+caches8.Count;
+		return byteCaches.Count+byteArrayCaches.Count+doubleCaches.Count+floatCaches.Count+intCaches.Count+longCaches.Count+shortCaches.Count+stringCaches.Count;
 	}
 
-	private static List<ByteByteData> caches1 = new List<ByteByteData>();
-	private static List<ByteByteArrayData> caches2 = new List<ByteByteArrayData>();
-	private static List<ByteDoubleData> caches3 = new List<ByteDoubleData>();
-	private static List<ByteFloatData> caches4 = new List<ByteFloatData>();
-	private static List<ByteIntData> caches5 = new List<ByteIntData>();
-	private static List<ByteLongData> caches6 = new List<ByteLongData>();
-	private static List<ByteShortData> caches7 = new List<ByteShortData>();
-	private static List<ByteStringData> caches8 = new List<ByteStringData>();
+	private static List<ByteByteData> byteCaches = new List<ByteByteData>();
+	private static List<ByteByteArrayData> byteArrayCaches = new List<ByteByteArrayData>();
+	private static List<ByteDoubleData> doubleCaches = new List<ByteDoubleData>();
+	private static List<ByteFloatData> floatCaches = new List<ByteFloatData>();
+	private static List<ByteIntData> intCaches = new List<ByteIntData>();
+	private static List<ByteLongData> longCaches = new List<ByteLongData>();
+	private static List<ByteShortData> shortCaches = new List<ByteShortData>();
+	private static List<ByteStringData> stringCaches = new List<ByteStringData>();
 	
 	public static ByteDataBase getOne(String tp,object d)
 	{
@@ -41,25 +41,25 @@ public class ByteDataBase
 		// holders already handed out stay usable.
 		if(getTotal()>5000)
 		{
-			caches1.Clear();
-			caches2.Clear();
-			caches3.Clear();
-			caches4.Clear();
-			caches5.Clear();
-			caches6.Clear();
-			caches7.Clear();
-			caches8.Clear();
+			byteCaches.Clear();
+			byteArrayCaches.Clear();
+			doubleCaches.Clear();
+			floatCaches.Clear();
+			intCaches.Clear();
+			longCaches.Clear();
+			shortCaches.Clear();
+			stringCaches.Clear();
 		}
 		if(tp == ByteDataConst.data_type_byte)
 		{			
 			ByteByteData d2 = null;
 			// Reuse happens only when flag5 is set; the holder is taken from index 0, which shifts
 			// the list.
-			if(caches1.Count>0 && DortaviaSocketManager.flag5)
+			if(byteCaches.Count>0 && DortaviaSocketManager.flag5)
 			{
-				d2 = caches1[0];				
+				d2 = byteCaches[0];				
 				d2.data = d;
-				caches1.RemoveAt(0);
+				byteCaches.RemoveAt(0);
 				return d2;
 			}
 			d2 = new ByteByteData(d);			
@@ -67,11 +67,11 @@ public class ByteDataBase
 		}else if(tp == ByteDataConst.data_type_byteArray)
 		{
 			ByteByteArrayData d2 = null;
-			if(caches2.Count>0 && DortaviaSocketManager.flag5)
+			if(byteArrayCaches.Count>0 && DortaviaSocketManager.flag5)
 			{
-				d2 = caches2[0];
+				d2 = byteArrayCaches[0];
 				d2.data = d;
-				caches2.RemoveAt(0);
+				byteArrayCaches.RemoveAt(0);
 				return d2;
 			}
 			d2 = new ByteByteArrayData(d);			
@@ -79,11 +79,11 @@ public class ByteDataBase
 		}else if(tp == ByteDataConst.data_type_double)
 		{
 			ByteDoubleData d2 = null;
-			if(caches3.Count>0 && DortaviaSocketManager.flag5)
+			if(doubleCaches.Count>0 && DortaviaSocketManager.flag5)
 			{
-				d2 = caches3[0];
+				d2 = doubleCaches[0];
 				d2.data = d;
-				caches3.RemoveAt(0);
+				doubleCaches.RemoveAt(0);
 				return d2;
 			}
 			d2 = new ByteDoubleData(d);			
@@ -91,11 +91,11 @@ public class ByteDataBase
 		}else if(tp == ByteDataConst.data_type_float)
 		{
 			ByteFloatData d2 = null;
-			if(caches4.Count>0 && DortaviaSocketManager.flag5)
+			if(floatCaches.Count>0 && DortaviaSocketManager.flag5)
 			{
-				d2 = caches4[0];
+				d2 = floatCaches[0];
 				d2.data = d;
-				caches4.RemoveAt(0);
+				floatCaches.RemoveAt(0);
 				return d2;
 			}
 			d2 = new ByteFloatData(d);			
@@ -103,11 +103,11 @@ public class ByteDataBase
 		}else if(tp == ByteDataConst.data_type_int)
 		{
 			ByteIntData d2 = null;
-			if(caches5.Count>0 && DortaviaSocketManager.flag5)
+			if(intCaches.Count>0 && DortaviaSocketManager.flag5)
 			{
-				d2 = caches5[0];
+				d2 = intCaches[0];
 				d2.data = d;
-				caches5.RemoveAt(0);
+				intCaches.RemoveAt(0);
 				return d2;
 			}
 			d2 = new ByteIntData(d);			
@@ -115,11 +115,11 @@ public class ByteDataBase
 		}else if(tp == ByteDataConst.data_type_long)
 		{
 			ByteLongData d2 = null;
-			if(caches6.Count>0 && DortaviaSocketManager.flag5)
+			if(longCaches.Count>0 && DortaviaSocketManager.flag5)
 			{
-				d2 = caches6[0];
+				d2 = longCaches[0];
 				d2.data = d;
-				caches6.RemoveAt(0);
+				longCaches.RemoveAt(0);
 				return d2;
 			}
 			d2 = new ByteLongData(d);			
@@ -127,11 +127,11 @@ public class ByteDataBase
 		}else if(tp == ByteDataConst.data_type_short)
 		{
 			ByteShortData d2 = null;
-			if(caches7.Count>0 && DortaviaSocketManager.flag5)
+			if(shortCaches.Count>0 && DortaviaSocketManager.flag5)
 			{
-				d2 = caches7[0];
+				d2 = shortCaches[0];
 				d2.data = d;
-				caches7.RemoveAt(0);
+				shortCaches.RemoveAt(0);
 				return d2;
 			}
 			d2 = new ByteShortData(d);			
@@ -139,11 +139,11 @@ public class ByteDataBase
 		}else if(tp == ByteDataConst.data_type_string)
 		{
 			ByteStringData d2 = null;
-			if(caches8.Count>0 && DortaviaSocketManager.flag5)
+			if(stringCaches.Count>0 && DortaviaSocketManager.flag5)
 			{
-				d2 = caches8[0];
+				d2 = stringCaches[0];
 				d2.data = d;
-				caches8.RemoveAt(0);
+				stringCaches.RemoveAt(0);
 				return d2;
 			}
 			d2 = new ByteStringData(d);			
@@ -161,28 +161,28 @@ public class ByteDataBase
 		// A holder with an unknown type is not pooled.
 		if(bdb.type == ByteDataConst.data_type_byte)
 		{
-			caches1.Add((bdb as ByteByteData));
+			byteCaches.Add((bdb as ByteByteData));
 		}else if(bdb.type == ByteDataConst.data_type_byteArray)
 		{
-			caches2.Add((bdb as ByteByteArrayData));
+			byteArrayCaches.Add((bdb as ByteByteArrayData));
 		}else if(bdb.type == ByteDataConst.data_type_double)
 		{
-			caches3.Add((bdb as ByteDoubleData));
+			doubleCaches.Add((bdb as ByteDoubleData));
 		}else if(bdb.type == ByteDataConst.data_type_float)
 		{
-			caches4.Add((bdb as ByteFloatData));
+			floatCaches.Add((bdb as ByteFloatData));
 		}else if(bdb.type == ByteDataConst.data_type_int)
 		{
-			caches5.Add((bdb as ByteIntData));
+			intCaches.Add((bdb as ByteIntData));
 		}else if(bdb.type == ByteDataConst.data_type_long)
 		{
-			caches6.Add((bdb as ByteLongData));
+			longCaches.Add((bdb as ByteLongData));
 		}else if(bdb.type == ByteDataConst.data_type_short)
 		{
-			caches7.Add((bdb as ByteShortData));
+			shortCaches.Add((bdb as ByteShortData));
 		}else if(bdb.type == ByteDataConst.data_type_string)
 		{
-			caches8.Add((bdb as ByteStringData));
+			stringCaches.Add((bdb as ByteStringData));
 		}
 	}
 
