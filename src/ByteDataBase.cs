@@ -52,102 +52,102 @@ public class ByteDataBase
 		}
 		if(tp == ByteDataConst.data_type_byte)
 		{			
-			ByteByteData d2 = null;
+			ByteByteData holder = null;
 			// Reuse happens only when flag5 is set; the holder is taken from index 0, which shifts
 			// the list.
 			if(byteCaches.Count>0 && DortaviaSocketManager.flag5)
 			{
-				d2 = byteCaches[0];				
-				d2.data = d;
+				holder = byteCaches[0];				
+				holder.data = d;
 				byteCaches.RemoveAt(0);
-				return d2;
+				return holder;
 			}
-			d2 = new ByteByteData(d);			
-			return d2;
+			holder = new ByteByteData(d);			
+			return holder;
 		}else if(tp == ByteDataConst.data_type_byteArray)
 		{
-			ByteByteArrayData d2 = null;
+			ByteByteArrayData holder = null;
 			if(byteArrayCaches.Count>0 && DortaviaSocketManager.flag5)
 			{
-				d2 = byteArrayCaches[0];
-				d2.data = d;
+				holder = byteArrayCaches[0];
+				holder.data = d;
 				byteArrayCaches.RemoveAt(0);
-				return d2;
+				return holder;
 			}
-			d2 = new ByteByteArrayData(d);			
-			return d2;
+			holder = new ByteByteArrayData(d);			
+			return holder;
 		}else if(tp == ByteDataConst.data_type_double)
 		{
-			ByteDoubleData d2 = null;
+			ByteDoubleData holder = null;
 			if(doubleCaches.Count>0 && DortaviaSocketManager.flag5)
 			{
-				d2 = doubleCaches[0];
-				d2.data = d;
+				holder = doubleCaches[0];
+				holder.data = d;
 				doubleCaches.RemoveAt(0);
-				return d2;
+				return holder;
 			}
-			d2 = new ByteDoubleData(d);			
-			return d2;
+			holder = new ByteDoubleData(d);			
+			return holder;
 		}else if(tp == ByteDataConst.data_type_float)
 		{
-			ByteFloatData d2 = null;
+			ByteFloatData holder = null;
 			if(floatCaches.Count>0 && DortaviaSocketManager.flag5)
 			{
-				d2 = floatCaches[0];
-				d2.data = d;
+				holder = floatCaches[0];
+				holder.data = d;
 				floatCaches.RemoveAt(0);
-				return d2;
+				return holder;
 			}
-			d2 = new ByteFloatData(d);			
-			return d2;
+			holder = new ByteFloatData(d);			
+			return holder;
 		}else if(tp == ByteDataConst.data_type_int)
 		{
-			ByteIntData d2 = null;
+			ByteIntData holder = null;
 			if(intCaches.Count>0 && DortaviaSocketManager.flag5)
 			{
-				d2 = intCaches[0];
-				d2.data = d;
+				holder = intCaches[0];
+				holder.data = d;
 				intCaches.RemoveAt(0);
-				return d2;
+				return holder;
 			}
-			d2 = new ByteIntData(d);			
-			return d2;
+			holder = new ByteIntData(d);			
+			return holder;
 		}else if(tp == ByteDataConst.data_type_long)
 		{
-			ByteLongData d2 = null;
+			ByteLongData holder = null;
 			if(longCaches.Count>0 && DortaviaSocketManager.flag5)
 			{
-				d2 = longCaches[0];
-				d2.data = d;
+				holder = longCaches[0];
+				holder.data = d;
 				longCaches.RemoveAt(0);
-				return d2;
+				return holder;
 			}
-			d2 = new ByteLongData(d);			
-			return d2;
+			holder = new ByteLongData(d);			
+			return holder;
 		}else if(tp == ByteDataConst.data_type_short)
 		{
-			ByteShortData d2 = null;
+			ByteShortData holder = null;
 			if(shortCaches.Count>0 && DortaviaSocketManager.flag5)
 			{
-				d2 = shortCaches[0];
-				d2.data = d;
+				holder = shortCaches[0];
+				holder.data = d;
 				shortCaches.RemoveAt(0);
-				return d2;
+				return holder;
 			}
-			d2 = new ByteShortData(d);			
-			return d2;
+			holder = new ByteShortData(d);			
+			return holder;
 		}else if(tp == ByteDataConst.data_type_string)
 		{
-			ByteStringData d2 = null;
+			ByteStringData holder = null;
 			if(stringCaches.Count>0 && DortaviaSocketManager.flag5)
 			{
-				d2 = stringCaches[0];
-				d2.data = d;
+				holder = stringCaches[0];
+				holder.data = d;
 				stringCaches.RemoveAt(0);
-				return d2;
+				return holder;
 			}
-			d2 = new ByteStringData(d);			
-			return d2;
+			holder = new ByteStringData(d);			
+			return holder;
 		}	
 		// An unknown type string logs an error and returns null.
 		DortaviaDebug.LogError("not find socket data");
