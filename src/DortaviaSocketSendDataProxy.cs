@@ -119,14 +119,14 @@ public class DortaviaSocketSendDataProxy:DisposeData
 		object data;
 		
 		//创建压缩包
-		ByteArray bytea2 = null;
-		ByteArray bytea3 = null;
+		ByteArray zipBytea = null;
+		ByteArray bodyBytea = null;
 		// Compresses only when needCompress is set and more than 11 bytes follow the first 4; e.g.
 		// byte_total 16 compresses and 15 does not.
 		if(byte_total-4>11 && needCompress)
 		{
-			bytea2 = new ByteArray(byte_total+1);
-			bytea3 = new ByteArray(byte_total-4-1);
+			zipBytea = new ByteArray(byte_total+1);
+			bodyBytea = new ByteArray(byte_total-4-1);
 		}
 		
 		for(int i=0;i<this.data_ls.Count;i++)
@@ -139,18 +139,18 @@ public class DortaviaSocketSendDataProxy:DisposeData
 			// compressible body.
 			if(i>=2)
 			{
-				if(bytea3!=null)
+				if(bodyBytea!=null)
 				{
-					bdb.write(bytea3);
+					bdb.write(bodyBytea);
 				}else
 				{
 					bdb.write(bytea);
 				}
 			}else
 			{
-				if(bytea2!=null)
+				if(zipBytea!=null)
 				{
-					bdb.write(bytea2);
+					bdb.write(zipBytea);
 				}else
 				{
 					bdb.write(bytea);
@@ -171,9 +171,9 @@ public class DortaviaSocketSendDataProxy:DisposeData
 			// A flag byte follows the second item: 1 if the body is compressed, 0 if not.
 			if(i==1)
 			{
-				if(bytea2!=null)
+				if(zipBytea!=null)
 				{
-					bytea2.WriteByte(1);
+					zipBytea.WriteByte(1);
 				}else
 				{
 					bytea.WriteByte(0);
@@ -181,17 +181,17 @@ public class DortaviaSocketSendDataProxy:DisposeData
 			}
 		}
 		
-		if(bytea2!=null)
+		if(zipBytea!=null)
 		{
-			bytea2.WriteBytes(bytea3.compress());			
-			bytea2.format();
+			zipBytea.WriteBytes(bodyBytea.compress());			
+			zipBytea.format();
 		}
 		
 		SocketLog s = new SocketLog();
-		s.bytea = bytea2==null?bytea:bytea2;
+		s.bytea = zipBytea==null?bytea:zipBytea;
 		s.log = log;
 		// s.data gets bytes only on the uncompressed path; when compressing, all writes go to
-		// bytea2 and bytea3.
+		// zipBytea and bodyBytea.
 		s.data = bytea;
 		return s;
 	}	
