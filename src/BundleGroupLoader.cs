@@ -65,7 +65,7 @@ public class BundleGroupLoader : DortaviaDyMonoBehaviour,IlaterDispose
         clientURL = string.Empty;
         bytes = null;
         isloading = true;
-        loadTask = new Task(_loadAB(),true);
+        loadTask = new Task(_loadFromFile(),true);
     }
     public void LoadFromMemoryAsync(string s, UpdateVerFile uvf)
     {
@@ -92,7 +92,7 @@ public class BundleGroupLoader : DortaviaDyMonoBehaviour,IlaterDispose
         isCompleteBool = false;
         clientURL = string.Empty;
         isloading = true;
-        loadTask = new Task(_loadAB2(),true);
+        loadTask = new Task(_loadFromMemory(),true);
     }
     public void LoadFromWWW(string s,string c, bool compress)
     {
@@ -120,9 +120,9 @@ public class BundleGroupLoader : DortaviaDyMonoBehaviour,IlaterDispose
         clientURL = c;
         bytes = null;
         isloading = true;
-        loadTask = new Task(_loadAB3(),true);
+        loadTask = new Task(_loadFromWWW(),true);
     }
-    IEnumerator _loadAB3()
+    IEnumerator _loadFromWWW()
     {
         if (ToolUtils.isPC())DortaviaDebug.loadLog(">>>_load ab3,",newURL,clientURL);
         try
@@ -179,7 +179,7 @@ public class BundleGroupLoader : DortaviaDyMonoBehaviour,IlaterDispose
             dispatchComplete();
         }
     }
-    IEnumerator _loadAB2()
+    IEnumerator _loadFromMemory()
     {
         // Audio clips and text assets always take the in-memory branch. Everything else reads
         // straight from the package file at byteStart, so the bundle bytes are never copied into
@@ -225,7 +225,7 @@ public class BundleGroupLoader : DortaviaDyMonoBehaviour,IlaterDispose
 
     }
 
-    IEnumerator _loadAB()
+    IEnumerator _loadFromFile()
     {
         if (ToolUtils.isPC())DortaviaDebug.loadLog(">>>_load ab2,", newURL);
         assetBundleCreateRequest = AssetBundle.LoadFromFileAsync(newURL);
