@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.Networking;
 public class BundleGroupLoader : DortaviaDyMonoBehaviour,IlaterDispose
 {
-    public static bool flag1 = true;
-    public static bool flag2 = true;
+    public static bool errorOnNullBundle = true;
+    public static bool loadFromPkgFile = true;
     public string pkgPath;//包路径
 
     private ulong byteStart;
@@ -25,10 +25,10 @@ public class BundleGroupLoader : DortaviaDyMonoBehaviour,IlaterDispose
     private int dispose_n = -1;
     private bool isCompress;
     private UnityWebRequest request;
-    public static bool checkFlag2(ResTempData resd)
+    public static bool checkLoadFromPkgFile(ResTempData resd)
     {
-        if (resd == null) return flag2;
-        if (flag2 && resd.type != U3dObjectEnum.AudioClip_t && resd.type != U3dObjectEnum.TextAsset_t) return true;
+        if (resd == null) return loadFromPkgFile;
+        if (loadFromPkgFile && resd.type != U3dObjectEnum.AudioClip_t && resd.type != U3dObjectEnum.TextAsset_t) return true;
         return false;
     }
     public string log()
@@ -78,7 +78,7 @@ public class BundleGroupLoader : DortaviaDyMonoBehaviour,IlaterDispose
         loadType = LOAD_FROM_MEMORY;
         {
             newURL = s;
-            if (checkFlag2(resData))
+            if (checkLoadFromPkgFile(resData))
             {
                 pkgPath = uvf.updateFile;
                 byteStart = uvf.start;
@@ -184,7 +184,7 @@ public class BundleGroupLoader : DortaviaDyMonoBehaviour,IlaterDispose
         // Audio clips and text assets always take the in-memory branch. Everything else reads
         // straight from the package file at byteStart, so the bundle bytes are never copied into
         // managed memory.
-        if (checkFlag2(resData))
+        if (checkLoadFromPkgFile(resData))
         {
             DortaviaDebug.loadLog(">>>pkg _load ab1,",newURL,pkgPath,byteStart);
             assetBundleCreateRequest = AssetBundle.LoadFromFileAsync(pkgPath,0,byteStart);
@@ -209,9 +209,9 @@ public class BundleGroupLoader : DortaviaDyMonoBehaviour,IlaterDispose
         }
         else
         {
-            // With flag1 off, a bundle that failed to load is still reported as complete, with a
+            // With errorOnNullBundle off, a bundle that failed to load is still reported as complete, with a
             // null bundle.
-            if (flag1 && assetBundleCreateRequest.assetBundle == null)
+            if (errorOnNullBundle && assetBundleCreateRequest.assetBundle == null)
             {
                 dispatchError(); 
                 yield break;
@@ -243,7 +243,7 @@ public class BundleGroupLoader : DortaviaDyMonoBehaviour,IlaterDispose
         }
         else
         {
-            if (flag1 && assetBundleCreateRequest.assetBundle == null)
+            if (errorOnNullBundle && assetBundleCreateRequest.assetBundle == null)
             {
                 dispatchError();
                 yield break;
