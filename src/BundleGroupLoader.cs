@@ -16,7 +16,7 @@ public class BundleGroupLoader : DortaviaDyMonoBehaviour,IlaterDispose
     public int loadType;
     const int LOAD_NORMAL = 1;
     const int LOAD_FROM_MEMORY = 2;
-    const int LOAD_WWW = 3;
+    public const int LOAD_WWW = 3;
     AssetBundleCreateRequest assetBundleCreateRequest;
 
     private bool isDead;

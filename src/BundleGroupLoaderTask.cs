@@ -45,7 +45,7 @@ public class BundleGroupLoaderTask:DortaviaDyMonoBehaviour
             // path removes the dictionary entry.
             if(immdel){
                 loaders[url].Dispose(string.Empty, true);
-            }else if(loaders[url].loadType == 3){
+            }else if(loaders[url].loadType == BundleGroupLoader.LOAD_WWW){
                 loaders[url].Dispose(string.Empty, true);
             }else{
                 loaders[url].laterDispose(string.Empty);
