@@ -104,7 +104,7 @@ public class DortaviaHttp : DortaviaDyMonoBehaviour
 	/// Only when key is set: fields sorted by key are joined as "name= value" and added to bodyMap
 	/// as verifyKey, e.g. a=1, b=2 gives "a= 1b= 2".
 	/// </summary>
-	private void md5(){
+	private void setVerifyKey(){
 		if (string.IsNullOrEmpty (key))
 			return;
 		bodyMap = DortaviaMathUtils.DictionarySortByKey(bodyMap);
@@ -156,7 +156,7 @@ public class DortaviaHttp : DortaviaDyMonoBehaviour
 		// "local" is added before verifyKey is built, so it is included in it.
 		addLocal ();
 		
-		md5();
+		setVerifyKey();
 
 		startFrame ();
 		task = new Task (_post (), true);

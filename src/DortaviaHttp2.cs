@@ -102,7 +102,7 @@ public class DortaviaHttp2 : DortaviaDyMonoBehaviour
     /// Sorts bodyMap by key and sets its verifyKey entry, built from key + "= " + value per pair, e.g.
     /// {b:2, a:1} gives "a= 1b= 2". Skipped when key is empty; the entry goes into bodyMap only.
     /// </summary>
-    private void md5()
+    private void setVerifyKey()
     {
         if (string.IsNullOrEmpty(key))
         {
@@ -138,7 +138,7 @@ public class DortaviaHttp2 : DortaviaDyMonoBehaviour
         {
             AddField("local", DortaviaVer.getSDKLanguage());
         }
-        md5();
+        setVerifyKey();
         task = new Task(_post(), true);
         task.setSkipPause(true);
         DortaviaDebug.loadLog("DortaviaHttp,", host);
@@ -219,7 +219,7 @@ public class DortaviaHttp2 : DortaviaDyMonoBehaviour
         {
             task.Stop();
         }
-        md5();
+        setVerifyKey();
         task = new Task(_gett(),true);
         task.setSkipPause(true);
         DortaviaDebug.loadLog("DortaviaHttp,", host);
