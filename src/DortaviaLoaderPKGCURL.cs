@@ -212,12 +212,12 @@ public class DortaviaLoaderPKGCURL : DortaviaDyComponent,XCurlDownloader.IListen
             
             trace("DortaviaLoaderPKGCURL.OnError2");
             //磁盘满
-            if(curlCode == (int)ErrorEnum.error_fullDisk_code){
+            if(curlCode == ErrorEnum.error_fullDisk_code){
                 disposeErrorEvt(curlCode,httpCode);
                 return ;
             }
             //服务端报的错误
-            if(httpCode == (int)ErrorEnum.error_noFind_code || httpCode == (int)ErrorEnum.error_notPub_code){
+            if(httpCode == ErrorEnum.error_noFind_code || httpCode == ErrorEnum.error_notPub_code){
                 disposeErrorEvt(curlCode,httpCode);
                 return;
             }
@@ -226,11 +226,11 @@ public class DortaviaLoaderPKGCURL : DortaviaDyComponent,XCurlDownloader.IListen
             if(flag3 && curlCode == -1){
                 // An invalid URL is reported with the not-found HTTP code in place of the real
                 // one.
-                disposeErrorEvt(curlCode,(int)ErrorEnum.error_noFind_code);
+                disposeErrorEvt(curlCode,ErrorEnum.error_noFind_code);
                 return;
             }
             //域名无法解析
-            if(curlCode == (int)ErrorEnum.CURLE_COULDNT_RESOLVE_HOST){
+            if(curlCode == ErrorEnum.CURLE_COULDNT_RESOLVE_HOST){
                 disposeErrorEvt(curlCode,httpCode);
                 return;
             }
@@ -311,7 +311,7 @@ public class DortaviaLoaderPKGCURL : DortaviaDyComponent,XCurlDownloader.IListen
     public void OnPatchCrcInvalid(string patch)
     {
         DortaviaEvent evt = new DortaviaEvent(DortaviaEventEnum.onErrorEvent);
-        evt.data3 = (int)ErrorEnum.error_crc_code;
+        evt.data3 = ErrorEnum.error_crc_code;
         if(manager != null){
             manager.dispatchEvent(evt);
         }else{
