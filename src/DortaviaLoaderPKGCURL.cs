@@ -9,9 +9,9 @@ using System.IO;
 /// </summary>
 public class DortaviaLoaderPKGCURL : DortaviaDyComponent,XCurlDownloader.IListener
 {
-    public static bool flag1 = false;
-    public static bool flag2 = true;
-    public static bool flag3 = true;
+    public static bool forwardAllErrors = false;
+    public static bool forwardKnownErrors = true;
+    public static bool forwardInvalidUrl = true;
     public static bool userNewBool = true;
     public DortaviaLoadPKGManager manager;
     private uint m_TaskId = 0;
@@ -193,22 +193,22 @@ public class DortaviaLoaderPKGCURL : DortaviaDyComponent,XCurlDownloader.IListen
     }
 
     /// <summary>
-    /// With flag1 set, every error except curl code 42 is forwarded. With flag2 set, only a full
-    /// disk, the not-found or not-published HTTP codes, an invalid URL (-1, when flag3 is set) and
+    /// With forwardAllErrors set, every error except curl code 42 is forwarded. With forwardKnownErrors set, only a full
+    /// disk, the not-found or not-published HTTP codes, an invalid URL (-1, when forwardInvalidUrl is set) and
     /// an unresolved host are forwarded. Any other error dispatches nothing here.
     /// </summary>
     public void OnError(uint taskId, int curlCode, int httpCode)
     {
         DortaviaDebug.LogError("Download task error, taskId: " + taskId + " curl code: " + curlCode +" http code: " + httpCode );
         DortaviaDebug.LogError("Will auto retry after 1s...");
-        if(flag1){
+        if(forwardAllErrors){
             if(curlCode == 42){
                 DortaviaDebug.Log("DortaviaLoaderPKGCURL.OnError stop");
                 return;
             }
             disposeErrorEvt(curlCode,httpCode);
         }
-        else if(flag2){
+        else if(forwardKnownErrors){
             
             trace("DortaviaLoaderPKGCURL.OnError2");
             //磁盘满
@@ -223,7 +223,7 @@ public class DortaviaLoaderPKGCURL : DortaviaDyComponent,XCurlDownloader.IListen
             }
             
             //url不合法
-            if(flag3 && curlCode == -1){
+            if(forwardInvalidUrl && curlCode == -1){
                 // An invalid URL is reported with the not-found HTTP code in place of the real
                 // one.
                 disposeErrorEvt(curlCode,ErrorEnum.error_noFind_code);
