@@ -38,7 +38,7 @@ public class GameReport
 			return;
 		}
 
-		bool flagV = false;
+		bool needSave = false;
 
 		if (DortaviaLuaIO.isFirstInstall) {
 			if (int.Parse(id) < DortaviaCore.reportId1)
@@ -46,14 +46,14 @@ public class GameReport
 			if(DortaviaCore.haveRoled)
 				return;
 			DortaviaCore.reportId1 = int.Parse(id);
-			flagV = true;
+			needSave = true;
 		} else {
 			if (int.Parse(id) < DortaviaCore.reportId2)
 				return;
 			if(DortaviaCore.haveRoled2)
 				return;
 			DortaviaCore.reportId2 = int.Parse(id);
-			flagV = true;
+			needSave = true;
 		}
 		
 		if (string.IsNullOrEmpty (timerNum)) {
@@ -73,13 +73,13 @@ public class GameReport
 			timerNum = DortaviaTimeUtils.xDateSeconds ();
 			if (DortaviaLuaIO.isFirstInstall) {
 				DortaviaCore.timerNum1 = timerNum;
-				flagV = true;
+				needSave = true;
 			} else {
 				DortaviaCore.timerNum2 = timerNum;
-				flagV = true;
+				needSave = true;
 			}
 		} 
-		if(flagV){
+		if(needSave){
 			GameSaveData.save ();
 		}
 
