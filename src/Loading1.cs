@@ -63,19 +63,19 @@ public class Loading1 : DortaviaDyMonoBehaviour
 
 	public static int cdn_index = -1;
 
-	private int confirmWin_n = -1;
+	private int newVersionPopId = -1;
 
-	private int confirmWin_n2 = -1;
+	private int patchesErrorPopId = -1;
 
-	private int confirmWin_n3 = -1;
+	private int noCdnPopId = -1;
 
-	private int confirmWin_n4 = -1;
+	private int badPkgPopId = -1;
 
-	private int confirmWin_n5 = -1;
+	private int downloadErrorPopId = -1;
 
-	private int confirmWin_n6 = -1;
+	private int diskFullPopId = -1;
 
-	private int confirmWin_n7 = -1;
+	private int luaZipErrorPopId = -1;
 
 	private bool showPicRound_ed_bool;
 
@@ -140,18 +140,18 @@ public class Loading1 : DortaviaDyMonoBehaviour
 	public bool quitGame(object obj)
 	{
 		DortaviaLuaIO.gameFullBehaviourReport(GameCustomBehaviourEventContants.behEvt_enterGame, "Loading1.quitGame", string.Empty, string.Empty);
-		confirmWin_n = -1;
-		confirmWin_n2 = -1;
-		confirmWin_n3 = -1;
-		confirmWin_n6 = -1;
-		confirmWin_n7 = -1;
+		newVersionPopId = -1;
+		patchesErrorPopId = -1;
+		noCdnPopId = -1;
+		diskFullPopId = -1;
+		luaZipErrorPopId = -1;
 		Application.Quit();
 		return true;
 	}
 
 	private void confirmNewVerion(params object[] args)
 	{
-		if (confirmWin_n >= 0)
+		if (newVersionPopId >= 0)
 		{
 			return;
 		}
@@ -163,13 +163,13 @@ public class Loading1 : DortaviaDyMonoBehaviour
 		dortaviaConfirmWinData.okBtn_label = DortaviaLang.s12;
 		dortaviaConfirmWinData.noBtn_label = DortaviaLang.s3;
 		openConfirm(dortaviaConfirmWinData);
-		confirmWin_n = dortaviaConfirmWinData.popId;
+		newVersionPopId = dortaviaConfirmWinData.popId;
 	}
 
 	private bool haveBigVersion(object obj)
 	{
 		DortaviaLuaIO.gameFullBehaviourReport(GameCustomBehaviourEventContants.behEvt_enterGame, "Loading1.haveBigVersion", string.Empty, string.Empty);
-		confirmWin_n = -1;
+		newVersionPopId = -1;
 		Application.OpenURL(DortaviaCore.httpVersion.app_download_url);
 		Application.Quit();
 		return true;
@@ -277,7 +277,7 @@ public class Loading1 : DortaviaDyMonoBehaviour
 
 	private void showErrorCon1()
 	{
-		if (confirmWin_n2 >= 0)
+		if (patchesErrorPopId >= 0)
 		{
 			return;
 		}
@@ -289,7 +289,7 @@ public class Loading1 : DortaviaDyMonoBehaviour
 		dortaviaConfirmWinData.okBtn_label = DortaviaLang.s2;
 		dortaviaConfirmWinData.noBtn_label = DortaviaLang.s3;
 		openConfirm(dortaviaConfirmWinData);
-		confirmWin_n2 = dortaviaConfirmWinData.popId;
+		patchesErrorPopId = dortaviaConfirmWinData.popId;
 		DortaviaDyMonoBehaviour.trace("Loading1.showErrorCon1 okBtn_label : ", DortaviaLang.s2, ", noBtn_label : ", DortaviaLang.s3);
 	}
 
@@ -335,7 +335,7 @@ public class Loading1 : DortaviaDyMonoBehaviour
 	{
 		DortaviaLuaIO.gameFullBehaviourReport(GameCustomBehaviourEventContants.behEvt_enterGame, "Loading1.try_loadPatches", string.Empty, string.Empty);
 		CollectionManager.OnPatchDownloadRetry();
-		confirmWin_n2 = -1;
+		patchesErrorPopId = -1;
 		DortaviaIO.DeleteFile(DortaviaLuaUtil.getCachePath() + "/Patches.xml");
 		loadPatches_force = true;
 		loadPatches2();
@@ -546,7 +546,7 @@ public class Loading1 : DortaviaDyMonoBehaviour
 
 	public void showErrorCon2()
 	{
-		if (confirmWin_n3 >= 0)
+		if (noCdnPopId >= 0)
 		{
 			return;
 		}
@@ -557,12 +557,12 @@ public class Loading1 : DortaviaDyMonoBehaviour
 		dortaviaConfirmWinData.okBtn_label = DortaviaLang.s3;
 		dortaviaConfirmWinData.btnType = 1;
 		openConfirm(dortaviaConfirmWinData);
-		confirmWin_n3 = dortaviaConfirmWinData.popId;
+		noCdnPopId = dortaviaConfirmWinData.popId;
 	}
 
 	private void showErrorCon32()
 	{
-		if (confirmWin_n4 >= 0)
+		if (badPkgPopId >= 0)
 		{
 			return;
 		}
@@ -573,13 +573,13 @@ public class Loading1 : DortaviaDyMonoBehaviour
 		dortaviaConfirmWinData.okBtn_label = DortaviaLang.s16;
 		dortaviaConfirmWinData.btnType = 1;
 		openConfirm(dortaviaConfirmWinData);
-		confirmWin_n4 = dortaviaConfirmWinData.popId;
+		badPkgPopId = dortaviaConfirmWinData.popId;
 	}
 
 	private bool quitGame2(object obj)
 	{
 		DortaviaLuaIO.gameFullBehaviourReport(GameCustomBehaviourEventContants.behEvt_enterGame, "Loading1.quitGame2", string.Empty, string.Empty);
-		confirmWin_n4 = -1;
+		badPkgPopId = -1;
 		Loading.removeAllCache();
 		Application.Quit();
 		return true;
@@ -1131,10 +1131,10 @@ public class Loading1 : DortaviaDyMonoBehaviour
 				else
 				{
 					loading.setLabelText(DortaviaLang.s7 + "...(" + currdownloadName + ")  / " + evt.data2 + " / " + evt.data + "k/s");
-					if (confirmWin_n5 > -1)
+					if (downloadErrorPopId > -1)
 					{
-						DortaviaPopupwinManager.Instance().closePopwinByPopId(confirmWin_n5);
-						confirmWin_n5 = -1;
+						DortaviaPopupwinManager.Instance().closePopwinByPopId(downloadErrorPopId);
+						downloadErrorPopId = -1;
 					}
 				}
 				loading.setBarValue((float)evt.data3);
@@ -1181,8 +1181,8 @@ public class Loading1 : DortaviaDyMonoBehaviour
 				}
 				if ((float)evt.data3 > 0f)
 				{
-					DortaviaPopupwinManager.Instance().closePopwinByPopId(confirmWin_n5);
-					confirmWin_n5 = -1;
+					DortaviaPopupwinManager.Instance().closePopwinByPopId(downloadErrorPopId);
+					downloadErrorPopId = -1;
 				}
 			}
 			catch (Exception)
@@ -1193,7 +1193,7 @@ public class Loading1 : DortaviaDyMonoBehaviour
 
 	private void showErrorCon3(string url = "")
 	{
-		if (confirmWin_n5 >= 0)
+		if (downloadErrorPopId >= 0)
 		{
 			return;
 		}
@@ -1211,14 +1211,14 @@ public class Loading1 : DortaviaDyMonoBehaviour
 		dortaviaConfirmWinData.okBtn_label = DortaviaLang.s2;
 		dortaviaConfirmWinData.btnType = 1;
 		openConfirm(dortaviaConfirmWinData);
-		confirmWin_n5 = dortaviaConfirmWinData.popId;
+		downloadErrorPopId = dortaviaConfirmWinData.popId;
 		DortaviaLuaIO.gameCustomBehaviourReport(GameCustomBehaviourEventContants.behEvt_enterGame, GameCustomBehaviourContants.beh_downPKG_error, url, string.Empty, string.Empty);
 	}
 
 	private bool try_qonLoadError(object obj = null)
 	{
 		DortaviaLuaIO.gameFullBehaviourReport(GameCustomBehaviourEventContants.behEvt_enterGame, "Loading1.try_qonLoadError", string.Empty, string.Empty);
-		confirmWin_n5 = -1;
+		downloadErrorPopId = -1;
 		__downNewRes_total = 1;
 		_downAllRes(downAllRes_data.dataStr);
 		return true;
@@ -1232,7 +1232,7 @@ public class Loading1 : DortaviaDyMonoBehaviour
 			DortaviaUIRoot.Instance().getUILoading().RefreshXianLuPanel();
 		}
 		DortaviaLuaIO.gameFullBehaviourReport(GameCustomBehaviourEventContants.behEvt_enterGame, "Loading1.try_downNewRes", string.Empty, string.Empty);
-		confirmWin_n5 = -1;
+		downloadErrorPopId = -1;
 		__downNewRes_total = 1;
 		_downNewRes(downNewRes_data.dataStr);
 		return true;
@@ -1306,7 +1306,7 @@ public class Loading1 : DortaviaDyMonoBehaviour
 
 	private void showErrorCon1233()
 	{
-		if (confirmWin_n6 >= 0)
+		if (diskFullPopId >= 0)
 		{
 			return;
 		}
@@ -1317,7 +1317,7 @@ public class Loading1 : DortaviaDyMonoBehaviour
 		dortaviaConfirmWinData.okBtn_label = DortaviaLang.s3;
 		dortaviaConfirmWinData.btnType = 1;
 		openConfirm(dortaviaConfirmWinData);
-		confirmWin_n6 = dortaviaConfirmWinData.popId;
+		diskFullPopId = dortaviaConfirmWinData.popId;
 	}
 
 	private void qonDownloadComplete(DortaviaEvent evt)
@@ -1330,10 +1330,10 @@ public class Loading1 : DortaviaDyMonoBehaviour
 
 	private void qonAllComplete(DortaviaEvent evt)
 	{
-		if (confirmWin_n5 > -1)
+		if (downloadErrorPopId > -1)
 		{
-			DortaviaPopupwinManager.Instance().closePopwinByPopId(confirmWin_n5);
-			confirmWin_n5 = -1;
+			DortaviaPopupwinManager.Instance().closePopwinByPopId(downloadErrorPopId);
+			downloadErrorPopId = -1;
 		}
 		DortaviaLuaIO.gameFullBehaviourReport(GameCustomBehaviourEventContants.behEvt_enterGame, "Loading1.qonAllComplete", string.Empty, string.Empty);
 		long fileSize = DortaviaIO.getFileSize(Services.clientUpdatePackURL);
@@ -1458,7 +1458,7 @@ public class Loading1 : DortaviaDyMonoBehaviour
 
 	private void cacheLuaZipError(DortaviaEvent e = null)
 	{
-		if (confirmWin_n7 >= 0)
+		if (luaZipErrorPopId >= 0)
 		{
 			return;
 		}
@@ -1471,7 +1471,7 @@ public class Loading1 : DortaviaDyMonoBehaviour
 		dortaviaConfirmWinData.okBtn_label = DortaviaLang.s3;
 		dortaviaConfirmWinData.btnType = 1;
 		openConfirm(dortaviaConfirmWinData);
-		confirmWin_n7 = dortaviaConfirmWinData.popId;
+		luaZipErrorPopId = dortaviaConfirmWinData.popId;
 	}
 
 	private void onLoaderComplete4(DortaviaEvent evt)
@@ -1589,10 +1589,10 @@ public class Loading1 : DortaviaDyMonoBehaviour
 			GameMain.Instance().setUILoadingProgress(0.7f, true, 0.5f);
 			DortaviaLuaInit.Instance.RegisterFunc();
 			DortaviaDyMonoBehaviour.trace("lua register111,", DortaviaLuaInit.luacache.Count);
-			if (confirmWin_n5 > -1)
+			if (downloadErrorPopId > -1)
 			{
-				DortaviaPopupwinManager.Instance().closePopwinByPopId(confirmWin_n5);
-				confirmWin_n5 = -1;
+				DortaviaPopupwinManager.Instance().closePopwinByPopId(downloadErrorPopId);
+				downloadErrorPopId = -1;
 			}
 			loading.enterGame();
 			return;
@@ -1659,10 +1659,10 @@ public class Loading1 : DortaviaDyMonoBehaviour
 		{
 			loader.unload();
 		}
-		if (confirmWin_n5 > -1)
+		if (downloadErrorPopId > -1)
 		{
-			DortaviaPopupwinManager.Instance().closePopwinByPopId(confirmWin_n5);
-			confirmWin_n5 = -1;
+			DortaviaPopupwinManager.Instance().closePopwinByPopId(downloadErrorPopId);
+			downloadErrorPopId = -1;
 		}
 		loading.enterGame();
 	}

@@ -19,8 +19,8 @@ public class Loading4 : DortaviaDyMonoBehaviour
 	private float progressFreshTime = 1f;
 	private float preFreshTime;
 	private bool showPicRound_ed_bool;
-    private int confirmWin_n5 = -1;
-    private int confirmWin_n6 = -1;
+    private int downloadErrorPopId = -1;
+    private int diskFullPopId = -1;
 	private float nLastPatchReportTime = 0;
 	private int pkgDownSize = 0;
 	private int pkgSizeDelta = 0;
@@ -216,9 +216,9 @@ public class Loading4 : DortaviaDyMonoBehaviour
 						loading.setLabelText (DortaviaLang.s7 + "...("+currdownloadName+")  / " + percent + " / " + a_cid_hintinfo, false, "");
 					}
 				}
-				if (speed > 0 && confirmWin_n5 > -1) {
-					DortaviaPopupwinManager.Instance ().closePopwinByPopId (confirmWin_n5);
-					confirmWin_n5 = -1;
+				if (speed > 0 && downloadErrorPopId > -1) {
+					DortaviaPopupwinManager.Instance ().closePopwinByPopId (downloadErrorPopId);
+					downloadErrorPopId = -1;
 				}
 				float a_number = (float)evt.data3;
 				loading.setBarValue (a_number, false);
@@ -306,9 +306,9 @@ public class Loading4 : DortaviaDyMonoBehaviour
 				loading.setBarValue (p, false);
 				DortaviaUIRoot.root.getUILoading ().showPicRound ();
 				DortaviaUIRoot.root.getUILoading ().playBGSound ();
-				if (confirmWin_n5 > -1) {
-					DortaviaPopupwinManager.Instance ().closePopwinByPopId (confirmWin_n5);
-					confirmWin_n5 = -1;
+				if (downloadErrorPopId > -1) {
+					DortaviaPopupwinManager.Instance ().closePopwinByPopId (downloadErrorPopId);
+					downloadErrorPopId = -1;
 				}
 			} catch (Exception) {
 			}
@@ -317,7 +317,7 @@ public class Loading4 : DortaviaDyMonoBehaviour
 	
 	private void showErrorCon3 ( string url = "")
 	{
-		if (confirmWin_n5 >= 0) { // 如果已经开了错误框， 就不在开了。避免多次error，多次调用这个方法。
+		if (downloadErrorPopId >= 0) { // 如果已经开了错误框， 就不在开了。避免多次error，多次调用这个方法。
 			return;
 		}
         DortaviaLuaIO.gameFullBehaviourReport(ElviLix.GameCustomBehaviourEventContants.behEvt_enterGame, "Loading4.showErrorCon3", string.Empty, string.Empty);
@@ -327,8 +327,8 @@ public class Loading4 : DortaviaDyMonoBehaviour
 		data.okBtn_label = DortaviaLang.s2;
 		data.btnType = 1;
 		openConfirm (data);
-		confirmWin_n5 = data.popId;
-		trace ("Loading4.showErrorCon3 confirmWin_n5 : ", confirmWin_n5);
+		downloadErrorPopId = data.popId;
+		trace ("Loading4.showErrorCon3 confirmWin_n5 : ", downloadErrorPopId);
         DortaviaLuaIO.gameCustomBehaviourReport(ElviLix.GameCustomBehaviourEventContants.behEvt_enterGame, ElviLix.GameCustomBehaviourContants.beh_downPKG_error, url, string.Empty, string.Empty);
 	}
 	
@@ -343,7 +343,7 @@ public class Loading4 : DortaviaDyMonoBehaviour
 			DortaviaUIRoot.Instance ().getUILoading ().RefreshXianLuPanel ();
 		}
         DortaviaLuaIO.gameFullBehaviourReport(ElviLix.GameCustomBehaviourEventContants.behEvt_enterGame, "Loading4.try_downNewRes", string.Empty, string.Empty);
-		confirmWin_n5 = -1;
+		downloadErrorPopId = -1;
 		__downNewRes_total = 1;
 		this._downNewRes("");
 		return true;
@@ -351,7 +351,7 @@ public class Loading4 : DortaviaDyMonoBehaviour
 	
 	private void showErrorCon1233()
 	{
-		if (confirmWin_n6 >= 0) {
+		if (diskFullPopId >= 0) {
 			return;
 		}
         DortaviaLuaIO.gameFullBehaviourReport(ElviLix.GameCustomBehaviourEventContants.behEvt_enterGame, "Loading4.showErrorCon1233", string.Empty, string.Empty);
@@ -361,7 +361,7 @@ public class Loading4 : DortaviaDyMonoBehaviour
 		data.okBtn_label = DortaviaLang.s3;
 		data.btnType = 1;
 		this.openConfirm(data);
-		this.confirmWin_n6 = data.popId;
+		this.diskFullPopId = data.popId;
 	}
 
 	void qonDownloadComplete(DortaviaEvent evt)
@@ -382,9 +382,9 @@ public class Loading4 : DortaviaDyMonoBehaviour
 			return;
 		}
 		loadEndBool = true;
-		if (confirmWin_n5 > -1) {
-			DortaviaPopupwinManager.Instance().closePopwinByPopId(confirmWin_n5);
-			confirmWin_n5 = -1;
+		if (downloadErrorPopId > -1) {
+			DortaviaPopupwinManager.Instance().closePopwinByPopId(downloadErrorPopId);
+			downloadErrorPopId = -1;
 		}
         SDKEventManager.AppflyerTrackSelfDefine ("update_exp_end");
         GameReport.gameReportDataByDefault("84", "");
