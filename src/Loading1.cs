@@ -1271,7 +1271,7 @@ public class Loading1 : DortaviaDyMonoBehaviour
 				string errorDesc = evt.data3.ToString();
 				CollectionManager.OnPatchDownloadError(nameByURL, url, errorDesc);
 			}
-			if ((int)evt.data3 == 12)
+			if ((int)evt.data3 == ErrorEnum.error_fullDisk_code)
 			{
 				int num3 = StartupContants.download_fail_patches_1;
 				GameReport.gameReportData(num3.ToString());
@@ -1279,7 +1279,7 @@ public class Loading1 : DortaviaDyMonoBehaviour
 				showErrorCon1233();
 				return;
 			}
-			if ((int)evt.data3 == 13)
+			if ((int)evt.data3 == ErrorEnum.error_head_code)
 			{
 				DortaviaDyMonoBehaviour.trace("download pkg err2222333");
 				error13_total++;

@@ -267,14 +267,14 @@ public class Loading4 : DortaviaDyMonoBehaviour
 			DortaviaLuaIO.gameNetworkExceptionReport (ElviLix.NetBehaviourExceptionContants.net_cdn_request, message, file_url);
 			ElviLix.CollectionManager.OnPatchDownloadError (file_url, file_url, message);
 		}
-		if ( (int)evt.data3 == 12)
+		if ( (int)evt.data3 == ErrorEnum.error_fullDisk_code)
 		{
 			GameReport.gameReportDataByDefault("83", "");
 			DortaviaLuaIO.gameStartReport(ElviLix.StartupContants.expPkg_load_error);
 			this.showErrorCon1233();
 		} else
 		{
-			if ((int)evt.data3 == 13)
+			if ((int)evt.data3 == ErrorEnum.error_head_code)
 			{
 				trace ("download pkg2 err2222333");
 				error13_total++;
