@@ -1248,16 +1248,14 @@ public class Loading1 : DortaviaDyMonoBehaviour
 		if (evt == null)
 		{
 			DortaviaDyMonoBehaviour.trace("download pkg qonLoadError2");
-			int num = StartupContants.download_fail_patches;
-			GameReport.gameReportData(num.ToString());
+			GameReport.gameReportData(StartupContants.download_fail_patches.ToString());
 			DortaviaLuaIO.gameStartReport(StartupContants.download_fail_patches);
 			showErrorCon3(loaderPKG.url);
 		}
 		else if (evt.data3 == null)
 		{
 			DortaviaDyMonoBehaviour.trace("download pkg qonLoadError2333");
-			int num2 = StartupContants.download_fail_patches;
-			GameReport.gameReportData(num2.ToString());
+			GameReport.gameReportData(StartupContants.download_fail_patches.ToString());
 			DortaviaLuaIO.gameStartReport(StartupContants.download_fail_patches);
 			showErrorCon3(loaderPKG.url);
 		}
@@ -1273,8 +1271,7 @@ public class Loading1 : DortaviaDyMonoBehaviour
 			}
 			if ((int)evt.data3 == ErrorEnum.error_fullDisk_code)
 			{
-				int num3 = StartupContants.download_fail_patches_1;
-				GameReport.gameReportData(num3.ToString());
+				GameReport.gameReportData(StartupContants.download_fail_patches_1.ToString());
 				DortaviaLuaIO.gameStartReport(StartupContants.download_fail_patches_1);
 				showErrorCon1233();
 				return;
