@@ -368,8 +368,8 @@ public class Loading4 : DortaviaDyMonoBehaviour
 	{
 		string strDownURL = currdownloadCacheURL;
 		string strChangeUrl = currdownloadCacheURL;
-		long nTime = (long)evt.data5;
-		ElviLix.CollectionManager.OnPatchDownloadFinish(strDownURL, nTime / 1024, strChangeUrl);
+		long nFileSize = (long)evt.data5;
+		ElviLix.CollectionManager.OnPatchDownloadFinish(strDownURL, nFileSize / 1024, strChangeUrl);
 	}
 	
 	private void qonAllComplete(DortaviaEvent evt)
