@@ -1147,15 +1147,15 @@ public class Loading1 : DortaviaDyMonoBehaviour
 			try
 			{
 				DortaviaLuaIO.gameFullBehaviourReport(GameCustomBehaviourEventContants.behEvt_enterGame, "Loading1.qonLoaderProgress", string.Empty, string.Empty);
-				string text = (string)evt.data4;
-				int num = (int)((long)evt.data5 / 1024L);
-				string text2 = evt.data + ":" + Mathf.FloorToInt((float)evt.data3 * 100f) + ":" + (int)((float)num * (float)evt.data3) + ":" + num;
+				string patchId = (string)evt.data4;
+				int nPatchSize = (int)((long)evt.data5 / 1024L);
+				string strSpeedInfo = evt.data + ":" + Mathf.FloorToInt((float)evt.data3 * 100f) + ":" + (int)((float)nPatchSize * (float)evt.data3) + ":" + nPatchSize;
 				double totalSeconds = DortaviaTimeUtils.getNowMillisecond() / 1000L;
-				if (totalSeconds - nLastPatchReportTime >= 10.0 && num > 0)
+				if (totalSeconds - nLastPatchReportTime >= 10.0 && nPatchSize > 0)
 				{
 					nLastPatchReportTime = totalSeconds;
-					DortaviaDebug.Log("strPatchId : ", text, ", nPatchSize : ", num, ", strSpeedInfo : ", text2);
-					CollectionManager.OnPatchDownloadProgress(text, num, text2);
+					DortaviaDebug.Log("strPatchId : ", patchId, ", nPatchSize : ", nPatchSize, ", strSpeedInfo : ", strSpeedInfo);
+					CollectionManager.OnPatchDownloadProgress(patchId, nPatchSize, strSpeedInfo);
 				}
 			}
 			catch (Exception ex2)
