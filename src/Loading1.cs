@@ -21,7 +21,7 @@ public class Loading1 : DortaviaDyMonoBehaviour
 
 	private DortaviaLoadPKGManager loaderPKG;
 
-	private int currdownloadURL;
+	private int currdownloadPatchNum;
 
 	private bool downNewResBool;
 
@@ -910,30 +910,30 @@ public class Loading1 : DortaviaDyMonoBehaviour
 			{
 				if (__downNewRes_total == 0)
 				{
-					currdownloadCacheURL = https_str + getCDN() + "/" + DortaviaCore.httpVersion.cache_res_url + "/" + appVer + "/" + currdownloadURL + ".pkg?" + DortaviaCore.httpVersion.res_version;
+					currdownloadCacheURL = https_str + getCDN() + "/" + DortaviaCore.httpVersion.cache_res_url + "/" + appVer + "/" + currdownloadPatchNum + ".pkg?" + DortaviaCore.httpVersion.res_version;
 				}
 				else
 				{
-					currdownloadCacheURL = https_str + getCDN() + "/" + DortaviaCore.httpVersion.cache_res_url + "/" + appVer + "/" + currdownloadURL + ".pkg?" + UnityEngine.Random.Range(1, 10000);
+					currdownloadCacheURL = https_str + getCDN() + "/" + DortaviaCore.httpVersion.cache_res_url + "/" + appVer + "/" + currdownloadPatchNum + ".pkg?" + UnityEngine.Random.Range(1, 10000);
 				}
 			}
 			else
 			{
-				currdownloadCacheURL = https_str + getCDN() + "/" + appVer + "/" + currdownloadURL + ".pkg?" + UnityEngine.Random.Range(1, 10000);
+				currdownloadCacheURL = https_str + getCDN() + "/" + appVer + "/" + currdownloadPatchNum + ".pkg?" + UnityEngine.Random.Range(1, 10000);
 			}
 			if (DortaviaCore.isTest2)
 			{
 				if (ToolUtils.isAndroid())
 				{
-					currdownloadCacheURL = "http://192.168.0.96/APCG_cn_cn/S300019901/HttpRoot/9.9.8/" + currdownloadURL + ".pkg";
+					currdownloadCacheURL = "http://192.168.0.96/APCG_cn_cn/S300019901/HttpRoot/9.9.8/" + currdownloadPatchNum + ".pkg";
 				}
 				else if (ToolUtils.isIphone())
 				{
-					currdownloadCacheURL = "http://192.168.0.96/APCG_cn_cn/S300019901/HttpRoot/9.9.8/" + currdownloadURL + ".pkg";
+					currdownloadCacheURL = "http://192.168.0.96/APCG_cn_cn/S300019901/HttpRoot/9.9.8/" + currdownloadPatchNum + ".pkg";
 				}
 				else
 				{
-					currdownloadCacheURL = "http://192.168.0.96/APCG_cn_cn/S300019901/HttpRoot/9.9.8/" + currdownloadURL + ".pkg";
+					currdownloadCacheURL = "http://192.168.0.96/APCG_cn_cn/S300019901/HttpRoot/9.9.8/" + currdownloadPatchNum + ".pkg";
 				}
 			}
 			downAllRes_data.url = currdownloadCacheURL;
@@ -997,7 +997,7 @@ public class Loading1 : DortaviaDyMonoBehaviour
 		{
 			DortaviaCore.clientVersion.res_v = 0;
 		}
-		currdownloadURL = DortaviaCore.clientVersion.res_v + 1;
+		currdownloadPatchNum = DortaviaCore.clientVersion.res_v + 1;
 		if (int.Parse(DortaviaCore.httpVersion.open_https) == 1)
 		{
 			https_str = "https://";
@@ -1010,19 +1010,19 @@ public class Loading1 : DortaviaDyMonoBehaviour
 		{
 			if (__downNewRes_total == 0)
 			{
-				currdownloadCacheURL = https_str + getCDN() + "/" + DortaviaCore.httpVersion.cache_res_url + "/" + appVer + "/" + currdownloadURL + ".pkg?" + DortaviaCore.httpVersion.res_version;
+				currdownloadCacheURL = https_str + getCDN() + "/" + DortaviaCore.httpVersion.cache_res_url + "/" + appVer + "/" + currdownloadPatchNum + ".pkg?" + DortaviaCore.httpVersion.res_version;
 			}
 			else
 			{
-				currdownloadCacheURL = https_str + getCDN() + "/" + DortaviaCore.httpVersion.cache_res_url + "/" + appVer + "/" + currdownloadURL + ".pkg?" + UnityEngine.Random.Range(1, 10000);
+				currdownloadCacheURL = https_str + getCDN() + "/" + DortaviaCore.httpVersion.cache_res_url + "/" + appVer + "/" + currdownloadPatchNum + ".pkg?" + UnityEngine.Random.Range(1, 10000);
 			}
 		}
 		else
 		{
-			currdownloadCacheURL = https_str + getCDN() + "/" + appVer + "/" + currdownloadURL + ".pkg?" + UnityEngine.Random.Range(1, 10000);
+			currdownloadCacheURL = https_str + getCDN() + "/" + appVer + "/" + currdownloadPatchNum + ".pkg?" + UnityEngine.Random.Range(1, 10000);
 		}
-		currDownloadPkgSize = DortaviaCore.patches.getSize(currdownloadURL.ToString());
-		currdownloadName = currdownloadURL + ".pkg .. " + DortaviaMathUtils.toPKGSize(currDownloadPkgSize);
+		currDownloadPkgSize = DortaviaCore.patches.getSize(currdownloadPatchNum.ToString());
+		currdownloadName = currdownloadPatchNum + ".pkg .. " + DortaviaMathUtils.toPKGSize(currDownloadPkgSize);
 		if (!checkDiskFull((int)(currDownloadPkgSize / 1024f)))
 		{
 			return false;
@@ -1036,26 +1036,26 @@ public class Loading1 : DortaviaDyMonoBehaviour
 		{
 			if (ToolUtils.isAndroid())
 			{
-				currdownloadCacheURL = "http://192.168.0.96/APCG_cn_cn/S300019901/HttpRoot/9.9.8/" + currdownloadURL + ".pkg";
+				currdownloadCacheURL = "http://192.168.0.96/APCG_cn_cn/S300019901/HttpRoot/9.9.8/" + currdownloadPatchNum + ".pkg";
 			}
 			else if (ToolUtils.isIphone())
 			{
-				currdownloadCacheURL = "http://192.168.0.96/APCG_cn_cn/S300019901/HttpRoot/9.9.8/" + currdownloadURL + ".pkg";
+				currdownloadCacheURL = "http://192.168.0.96/APCG_cn_cn/S300019901/HttpRoot/9.9.8/" + currdownloadPatchNum + ".pkg";
 			}
 			else
 			{
-				currdownloadCacheURL = "http://192.168.0.96/APCG_cn_cn/S300019901/HttpRoot/9.9.8/" + currdownloadURL + ".pkg";
+				currdownloadCacheURL = "http://192.168.0.96/APCG_cn_cn/S300019901/HttpRoot/9.9.8/" + currdownloadPatchNum + ".pkg";
 			}
 		}
 		GameReport.gameReportData(StartupContants.start_download_patches.ToString());
 		DortaviaLuaIO.gameStartReport(StartupContants.start_download_patches);
-		Services.clientUpdatePackURL = DortaviaServices.cacheFold + "/update/" + appVer + "/" + currdownloadURL + ".pkg";
+		Services.clientUpdatePackURL = DortaviaServices.cacheFold + "/update/" + appVer + "/" + currdownloadPatchNum + ".pkg";
 		downAllRes_data = DortaviaUITools.createDeleteData();
-		downAllRes_data.dataStr = currdownloadURL.ToString();
+		downAllRes_data.dataStr = currdownloadPatchNum.ToString();
 		downAllRes_data.url = currdownloadCacheURL;
 		DortaviaDyMonoBehaviour.trace("downAllRes", downAllRes_data.url);
 		downAllRes_data.clientURL = Services.clientUpdatePackURL;
-		downAllRes_data.crc = DortaviaCore.patches.getCRC(currdownloadURL.ToString());
+		downAllRes_data.crc = DortaviaCore.patches.getCRC(currdownloadPatchNum.ToString());
 		downAllRes_data.checkURLBool = false;
 		DortaviaLuaIO.gameCustomBehaviourReport(GameCustomBehaviourEventContants.behEvt_enterGame, GameCustomBehaviourContants.beh_downPKG, currdownloadCacheURL, string.Empty, string.Empty);
 		progressUploadSetp = 0;
@@ -1063,7 +1063,7 @@ public class Loading1 : DortaviaDyMonoBehaviour
 		loaderPKG.load(downAllRes_data);
 		GameuiPanel.addReportURL(currdownloadCacheURL);
 		nLastPatchReportTime = 0.0;
-		CollectionManager.OnPatchDownloadStart(currdownloadURL + ".pkg", currdownloadCacheURL, 1);
+		CollectionManager.OnPatchDownloadStart(currdownloadPatchNum + ".pkg", currdownloadCacheURL, 1);
 		return true;
 	}
 
