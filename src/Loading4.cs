@@ -182,26 +182,26 @@ public class Loading4 : DortaviaDyMonoBehaviour
 	private void qonLoaderProgress (DortaviaEvent evt) {
 		int speed = (int)evt.data;
 		string percent = (int)((float)evt.data3 * 100) + "%";
-		string a_cid_hintinfo = "";
+		string remainTimeInfo = "";
 		if (evt.data6 != null) {
 			long time = (long)evt.data6;
 			int timePer = System.Convert.ToInt32(time);
 			if (timePer > 3600) {
-				a_cid_hintinfo = DortaviaLang.s703 + DortaviaLang.s700;
+				remainTimeInfo = DortaviaLang.s703 + DortaviaLang.s700;
 			} else {
 				if (timePer >= 60) {
 					int minute = timePer / 60;
 					int second = timePer - minute * 60;
-					a_cid_hintinfo = DortaviaLang.s703 + minute + DortaviaLang.s701 + second + DortaviaLang.s702;
+					remainTimeInfo = DortaviaLang.s703 + minute + DortaviaLang.s701 + second + DortaviaLang.s702;
 				} else {
-					a_cid_hintinfo = DortaviaLang.s703  + timePer + DortaviaLang.s702;
+					remainTimeInfo = DortaviaLang.s703  + timePer + DortaviaLang.s702;
 				}
 			}
 		}
 		if (speed >= 0) {
 			try {
 				float gotime = DortaviaTimeUtils.getRealTime () - preFreshTime;
-				if (!string.IsNullOrEmpty(a_cid_hintinfo)) {
+				if (!string.IsNullOrEmpty(remainTimeInfo)) {
 					if (preFreshTime == 0 || gotime > progressFreshTime) {
 						preFreshTime = DortaviaTimeUtils.getRealTime ();
 					}
@@ -213,7 +213,7 @@ public class Loading4 : DortaviaDyMonoBehaviour
 					if (speed <= 0) {
 						loading.setLabelText (DortaviaLang.s7 + "...("+currdownloadName+")  " + percent, false, "");
 					} else {
-						loading.setLabelText (DortaviaLang.s7 + "...("+currdownloadName+")  / " + percent + " / " + a_cid_hintinfo, false, "");
+						loading.setLabelText (DortaviaLang.s7 + "...("+currdownloadName+")  / " + percent + " / " + remainTimeInfo, false, "");
 					}
 				}
 				if (speed > 0 && downloadErrorPopId > -1) {
