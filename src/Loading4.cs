@@ -220,8 +220,7 @@ public class Loading4 : DortaviaDyMonoBehaviour
 					DortaviaPopupwinManager.Instance ().closePopwinByPopId (downloadErrorPopId);
 					downloadErrorPopId = -1;
 				}
-				float a_number = (float)evt.data3;
-				loading.setBarValue (a_number, false);
+				loading.setBarValue ((float)evt.data3, false);
 				DortaviaUIRoot.root.getUILoading ().showPicRound ();
 				DortaviaUIRoot.root.getUILoading ().playBGSound ();
 			} catch (Exception e) {
