@@ -51,7 +51,7 @@ public class DownloadFile2 : ThreadBase
 
 		if (startDownBool) {
 			if (startTime > 0) {
-				if (count2 == count) {
+				if (lastCheckCount == count) {
 					count_same_n++;
 					if(count_same_n >= 5){
 						startTime = 0;
@@ -61,11 +61,11 @@ public class DownloadFile2 : ThreadBase
 				} else {
 					count_same_n = 0;
 				}
-				count2 = count;
+				lastCheckCount = count;
 			} else {
 				count = 0;
 				count_same_n = 0;
-				count2 = 0;
+				lastCheckCount = 0;
 			}
 		} 
 	}
@@ -175,7 +175,7 @@ public class DownloadFile2 : ThreadBase
 		
 		
 		try {
-			count2 = 0;
+			lastCheckCount = 0;
 			count_same_n = 0;
 			count = 0;
 
@@ -435,7 +435,7 @@ public class DownloadFile2 : ThreadBase
 	private bool _stop;
 	private int retry = 0;
 	
-	private long count2 = 0;
+	private long lastCheckCount = 0;
 	private int count_same_n = 0;
 
 	/// <summary>
@@ -446,7 +446,7 @@ public class DownloadFile2 : ThreadBase
 
 		count = 0;
 		count_same_n = 0;
-		count2 = 0;
+		lastCheckCount = 0;
 		_stop = true;
 		startTime = 0;
 		httpURL = string.Empty;
