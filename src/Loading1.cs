@@ -194,8 +194,8 @@ public class Loading1 : DortaviaDyMonoBehaviour
 		GameReport.gameReportData(StartupContants.before_request_patches_xml.ToString());
 		DortaviaLuaIO.gameStartReport(StartupContants.before_request_patches_xml);
 		clearSetTimeout(patches_time_n);
-		string text = DortaviaLuaUtil.getCachePath() + "/Patches.xml";
-		text = StringUtils.remove2Line(text);
+		string patchesPath = DortaviaLuaUtil.getCachePath() + "/Patches.xml";
+		patchesPath = StringUtils.remove2Line(patchesPath);
 		DortaviaDyMonoBehaviour.trace("loadPatches2", DortaviaCore.isTest3, loadPatches_force, DortaviaCore.httpVersion.res_version, DortaviaCore.clientVersion.res_version, Patches_loadN);
 		if (DortaviaCore.httpVersion.logRec == 1)
 		{
@@ -212,11 +212,11 @@ public class Loading1 : DortaviaDyMonoBehaviour
 			}
 			if (DortaviaCore.httpVersion.res_version == DortaviaCore.clientVersion.res_version && !loadPatches_force)
 			{
-				string text2 = DortaviaIO.LoadFile(text);
-				DortaviaDyMonoBehaviour.trace("loadPatches3", text);
-				if (!string.IsNullOrEmpty(text2))
+				string patchesText = DortaviaIO.LoadFile(patchesPath);
+				DortaviaDyMonoBehaviour.trace("loadPatches3", patchesPath);
+				if (!string.IsNullOrEmpty(patchesText))
 				{
-					onLoaderComplete23(text2);
+					onLoaderComplete23(patchesText);
 					return;
 				}
 			}
@@ -227,7 +227,7 @@ public class Loading1 : DortaviaDyMonoBehaviour
 			showErrorCon1();
 			return;
 		}
-		DortaviaIO.DeleteFile(text);
+		DortaviaIO.DeleteFile(patchesPath);
 		if (loader != null)
 		{
 			loader.disposeAndDelCache();
@@ -263,7 +263,7 @@ public class Loading1 : DortaviaDyMonoBehaviour
 			}
 		}
 		loadPatches_data.type = U3dObjectEnum.TextAsset_t;
-		loadPatches_data.clientURL = text;
+		loadPatches_data.clientURL = patchesPath;
 		loadPatches_data.checkURLBool = false;
 		patches_time_n = setTimeout(later_load_patches, 10f, "Loading1");
 		loader.load(loadPatches_data);
@@ -1724,23 +1724,23 @@ public class Loading1 : DortaviaDyMonoBehaviour
 			loadServerListEnd(s);
 			return;
 		}
-		string text = DortaviaLuaUtil.getCachePath() + "/server_list.json";
-		text = StringUtils.remove2Line(text);
+		string serverListPath = DortaviaLuaUtil.getCachePath() + "/server_list.json";
+		serverListPath = StringUtils.remove2Line(serverListPath);
 		if (DortaviaCore.httpVersion.server_list_version == DortaviaCore.clientVersion.server_list_version)
 		{
-			string text2 = DortaviaIO.LoadFile(text);
-			if (!string.IsNullOrEmpty(text2))
+			string serverListText = DortaviaIO.LoadFile(serverListPath);
+			if (!string.IsNullOrEmpty(serverListText))
 			{
-				loadServerListEnd(text2);
+				loadServerListEnd(serverListText);
 				return;
 			}
 		}
-		string text3 = DortaviaLuaUtil.getCachePath() + "/server_list.zip";
-		text3 = StringUtils.remove2Line(text3);
-		DortaviaIO.DeleteFile(text3);
-		text3 = DortaviaLuaUtil.getCachePath() + "/server_list.json";
-		text3 = StringUtils.remove2Line(text3);
-		DortaviaIO.DeleteFile(text3);
+		string stalePath = DortaviaLuaUtil.getCachePath() + "/server_list.zip";
+		stalePath = StringUtils.remove2Line(stalePath);
+		DortaviaIO.DeleteFile(stalePath);
+		stalePath = DortaviaLuaUtil.getCachePath() + "/server_list.json";
+		stalePath = StringUtils.remove2Line(stalePath);
+		DortaviaIO.DeleteFile(stalePath);
 		DortaviaLuaIO.gameCustomBehaviourReport(GameCustomBehaviourEventContants.behEvt_downloadServerList, GameCustomBehaviourContants.start_download_server_list, string.Empty, string.Empty, string.Empty);
 		if (serverListLoader != null)
 		{
@@ -1757,14 +1757,14 @@ public class Loading1 : DortaviaDyMonoBehaviour
 			if (serverlist_loadn <= 3)
 			{
 				loadServerList_data.url = DortaviaServices.serverListURL + "?" + UnityEngine.Random.Range(1, 10000);
-				text = DortaviaLuaUtil.getCachePath() + "/server_list.zip";
-				text = StringUtils.remove2Line(text);
+				serverListPath = DortaviaLuaUtil.getCachePath() + "/server_list.zip";
+				serverListPath = StringUtils.remove2Line(serverListPath);
 			}
 			else
 			{
 				loadServerList_data.url = DortaviaServices.serverListURL2 + "?" + UnityEngine.Random.Range(1, 10000);
-				text = DortaviaLuaUtil.getCachePath() + "/server_list.json";
-				text = StringUtils.remove2Line(text);
+				serverListPath = DortaviaLuaUtil.getCachePath() + "/server_list.json";
+				serverListPath = StringUtils.remove2Line(serverListPath);
 			}
 			if (DortaviaCore.isTest2)
 			{
@@ -1793,12 +1793,12 @@ public class Loading1 : DortaviaDyMonoBehaviour
 					loadServerList_data.url = "http://static.gamecdn.example/version/APCG_cn_cn/client/apcg_android/1/server_list.zip?" + UnityEngine.Random.Range(1, 10000);
 				}
 			}
-			text = DortaviaLuaUtil.getCachePath() + "/server_list.zip";
-			text = StringUtils.remove2Line(text);
+			serverListPath = DortaviaLuaUtil.getCachePath() + "/server_list.zip";
+			serverListPath = StringUtils.remove2Line(serverListPath);
 		}
-		loadServerList_data.clientURL = text;
+		loadServerList_data.clientURL = serverListPath;
 		serverlist_time_n = setTimeout(later_loadServerList, 10f, "Loading1");
-		DortaviaDyMonoBehaviour.trace("loadServerList222", force_loadserverList, loadServerList_data.url, text);
+		DortaviaDyMonoBehaviour.trace("loadServerList222", force_loadserverList, loadServerList_data.url, serverListPath);
 		serverListLoader.load(loadServerList_data);
 		GameuiPanel.addReportURL(loadServerList_data.url);
 	}
