@@ -12,7 +12,7 @@ public class DortaviaLoaderPKGCURL : DortaviaDyComponent,XCurlDownloader.IListen
     public static bool forwardAllErrors = false;
     public static bool forwardKnownErrors = true;
     public static bool forwardInvalidUrl = true;
-    public static bool userNewBool = true;
+    public static bool useStartDownloadEx = true;
     public DortaviaLoadPKGManager manager;
     private uint m_TaskId = 0;
     public static XCurlDownloader downloader;
@@ -88,7 +88,7 @@ public class DortaviaLoaderPKGCURL : DortaviaDyComponent,XCurlDownloader.IListen
             // Important: remove "Accept-Encoding:" header if decompression not daired
             headers.Add("Accept-Encoding;");
             downloader.Crc = resData.crc;
-            if(userNewBool)
+            if(useStartDownloadEx)
             {
                 trace("DortaviaLoaderPKGCURL StartDownloadEx",resData.url);
                 downloader.isEXP = _resData.isEXP;
