@@ -304,10 +304,10 @@ public class DownloadFile2 : ThreadBase
 		}
 		
 		//生成文件
-		downComplete2 ();
+		downComplete ();
 	}
 	
-	private void downComplete2 ()
+	private void downComplete ()
 	{
 		if (killed)
 			return;
