@@ -1536,8 +1536,8 @@ public class Loading1 : DortaviaDyMonoBehaviour
 		}
 		directoryInfo = new DirectoryInfo(text);
 		files = directoryInfo.GetFiles();
-		int num3 = -1;
-		FileInfo fileInfo2 = null;
+		int basePkgVersion = -1;
+		FileInfo basePkgFile = null;
 		for (int j = 0; j < files.Length; j++)
 		{
 			FileInfo fileInfo3 = files[j];
@@ -1547,21 +1547,21 @@ public class Loading1 : DortaviaDyMonoBehaviour
 			}
 			if (fileInfo3.Name.IndexOf("0_") != -1)
 			{
-				fileInfo2 = fileInfo3;
+				basePkgFile = fileInfo3;
 				string[] array3 = fileInfo3.Name.Split('.');
-				num3 = int.Parse(array3[0].Split('_')[1]);
+				basePkgVersion = int.Parse(array3[0].Split('_')[1]);
 			}
 		}
-		if (fileInfo2 == null)
+		if (basePkgFile == null)
 		{
 			showErrorCon32();
 			return false;
 		}
-		if (num3 == DortaviaCore.clientVersion.res_v)
+		if (basePkgVersion == DortaviaCore.clientVersion.res_v)
 		{
 			return true;
 		}
-		for (int k = num3 + 1; k <= DortaviaCore.clientVersion.res_v; k++)
+		for (int k = basePkgVersion + 1; k <= DortaviaCore.clientVersion.res_v; k++)
 		{
 			if (!DortaviaIO.exitFile(text + "/" + k + ".pkg"))
 			{
