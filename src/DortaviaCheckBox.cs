@@ -13,7 +13,7 @@ public class DortaviaCheckBox : DortaviaComponent
 	/// <summary>
 	/// Shared by every box: when true, the Toggle's check graphic is shown or hidden to match isOn.
 	/// </summary>
-	public static bool flag1 = true;
+	public static bool syncCheckGraphic = true;
 	public Toggle _checkBox;
 	public Text _text;
 	public DortaviaCheckGroup _checkGroup;
@@ -72,7 +72,7 @@ public class DortaviaCheckBox : DortaviaComponent
 	
 	private void _onValueChangeHandle(BaseEventData bed)
 	{
-		if(flag1&&_checkBox.graphic!=null)
+		if(syncCheckGraphic&&_checkBox.graphic!=null)
 			_checkBox.graphic.gameObject.SetActive(_checkBox.isOn);
 		DortaviaEvent e = new DortaviaEvent(DortaviaEventEnum.onChangeEvent);
 		e.target = this;
@@ -150,7 +150,7 @@ public class DortaviaCheckBox : DortaviaComponent
 			if (_checkBox.isOn != bSelect) {
 				_checkBox.isOn = bSelect;
 			}
-			if(flag1&&_checkBox.graphic!=null)
+			if(syncCheckGraphic&&_checkBox.graphic!=null)
 				_checkBox.graphic.gameObject.SetActive(bSelect);
 		}
 	}

@@ -761,9 +761,9 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
             comp.dispatchEvent(evt);
         } else {
             // Fallback dispatch on this component is used only when the hovered target has no
-            // mouse-up listener and the static flag_11 is set. A new event is built because the
+            // mouse-up listener and the static mouseUpFallback is set. A new event is built because the
             // first one targets the other component.
-            if (DortaviaComponent.flag_11 && this.haveEventListener(DortaviaEventEnum.onMouseUpEvent)) {
+            if (DortaviaComponent.mouseUpFallback && this.haveEventListener(DortaviaEventEnum.onMouseUpEvent)) {
                 evt = new DortaviaEvent(DortaviaEventEnum.onMouseUpEvent);
                 evt.target = this;
                 arg = arg0 as UnityEngine.EventSystems.PointerEventData;
@@ -1268,14 +1268,14 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
     /// Static gate that turns all three alpha methods below into no-ops while false, which is the
     /// default.
     /// </summary>
-    public static bool flag1 = false;
+    public static bool renderAlphaEnabled = false;
     private Dictionary<UnityEngine.CanvasRenderer, float> m_saveAlphas;
     /// <summary>
     /// Takes a snapshot only once, while hidePopSaveAlpha is set and no snapshot exists. Inactive
     /// children are included.
     /// </summary>
     protected void saveMyAwakAlpha() {
-        if (!flag1) {
+        if (!renderAlphaEnabled) {
             return;
         }
         if (this.hidePopSaveAlpha && this.m_saveAlphas == null) {
@@ -1292,7 +1292,7 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
     /// hidePopSaveAlpha is off, get 1.
     /// </summary>
     protected void showRenderAlpha() {
-        if (!flag1) {
+        if (!renderAlphaEnabled) {
             return;
         }
         this.saveMyAwakAlpha();
@@ -1320,7 +1320,7 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
     /// at the most recent hide.
     /// </summary>
     protected void hideRenderAlpha() {
-        if (!flag1) {
+        if (!renderAlphaEnabled) {
             return;
         }
         UnityEngine.CanvasRenderer[] rs = this.transform.GetComponentsInChildren<CanvasRenderer>(true);
@@ -1460,5 +1460,5 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
     /// <summary>
     /// Static switch for the mouse-up fallback dispatch in onMouseUpHandle.
     /// </summary>
-    public static bool flag_11 = true;
+    public static bool mouseUpFallback = true;
 }

@@ -15,7 +15,7 @@ public class DortaviaImage : DortaviaComponent , IResRef
 
 	public static bool downloadNeedCompress = false;
 
-	public static bool flag6 = true;
+	public static bool strictComponentCheck = true;
 
 	private bool bNative;
 
@@ -425,9 +425,9 @@ public class DortaviaImage : DortaviaComponent , IResRef
 			return;
 		}
 
-		// With flag6 set, an asset image needs an Image and no RawImage. Its source must not name
+		// With strictComponentCheck set, an asset image needs an Image and no RawImage. Its source must not name
 		// a .jpg or .png file; those belong to the RawImage path.
-		if (flag6) {
+		if (strictComponentCheck) {
 
 			if (image == null) {
 				
@@ -1123,8 +1123,8 @@ public class DortaviaImage : DortaviaComponent , IResRef
 			return;
 		}
 
-		// With flag6 set, texture loading needs a RawImage and no Image on this object.
-		if (flag6) {
+		// With strictComponentCheck set, texture loading needs a RawImage and no Image on this object.
+		if (strictComponentCheck) {
 
 			if (texture == null) {
 				
@@ -1225,7 +1225,7 @@ public class DortaviaImage : DortaviaComponent , IResRef
 
 		string url = _source;
 
-		if (flag6) {
+		if (strictComponentCheck) {
 			// Local resource paths under res/img are loaded without their extension. For example,
 			// "res/img/bg.png" becomes "res/img/bg". HTTP URLs keep theirs.
 			if (url.LastIndexOf (".") != -1 && isImgFromResource (url)  && !StringUtils.isHTTP(url) ) {

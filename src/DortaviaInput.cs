@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class DortaviaInput:DortaviaComponent
 {
-	public static bool flag13 = true;
+	public static bool hideMobileInput = true;
 	public InputField _inputField;
 
 	public Text _textComp;
@@ -14,8 +14,8 @@ public class DortaviaInput:DortaviaComponent
 	private string _text = string.Empty;
 	private int _maxChar = -1;
 	public bool _bFilterEmoji = true;
-	public static bool flag2 = true;
-	public static bool flag3 = true;
+	public static bool reuseEndEvt = true;
+	public static bool reuseChangeEvt = true;
 
 	public DortaviaInput ()
 	{		
@@ -45,7 +45,7 @@ public class DortaviaInput:DortaviaComponent
 		});
 
 		#if UNITY_IPHONE
-		if(flag13)
+		if(hideMobileInput)
 		{
 			_inputField.shouldHideMobileInput = true;
 		}
@@ -104,7 +104,7 @@ public class DortaviaInput:DortaviaComponent
 
 		if (text != _inputField.text) {
 			_inputField.text = text;
-		}else if(flag3){
+		}else if(reuseChangeEvt){
 			if(changeEvt == null){
 				changeEvt = new DortaviaEvent(DortaviaEventEnum.onChangeEvent,null,null);
 			}
@@ -117,7 +117,7 @@ public class DortaviaInput:DortaviaComponent
 	DortaviaEvent endEvt;
 	public void onSubmit ()
 	{
-		if(flag2){
+		if(reuseEndEvt){
 			if(endEvt == null){
 				endEvt = new DortaviaEvent(DortaviaEventEnum.t_onEndEvent,null,null);
 			}
