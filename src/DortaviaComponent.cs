@@ -188,15 +188,15 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
     }
 
     private float keepMouseDownStartTime = 0;
-    int keepMouseDownStartTime_n = -1;
+    int keepMouseDownTimerId = -1;
     /// <summary>
     /// The old timer is cleared before a new one starts, so a second press before the delay ends
     /// leaves only one pending onKeepMouseDownEvent.
     /// </summary>
     private void _onKeepMouseDown(DortaviaEvent evt) {
         keepMouseDownStartTime = DortaviaTimeUtils.getRealTime();
-        clearSetTimeout(keepMouseDownStartTime_n);
-        keepMouseDownStartTime_n = setTimeout(_keepMouseDownStartTimeTimeout, keepMouseDownTime, "keepMouseDownTime");
+        clearSetTimeout(keepMouseDownTimerId);
+        keepMouseDownTimerId = setTimeout(_keepMouseDownStartTimeTimeout, keepMouseDownTime, "keepMouseDownTime");
     }
 
     private void _keepMouseDownStartTimeTimeout(params object[] args) {
@@ -208,7 +208,7 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
     /// for keepMouseDownTime.
     /// </summary>
     private void _onKeepMouseUp(DortaviaEvent evt) {
-        clearSetTimeout(keepMouseDownStartTime_n);
+        clearSetTimeout(keepMouseDownTimerId);
     }
 
     protected bool _myAwake = false;
@@ -744,7 +744,7 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
         }
         this.onMouseUpImpl();
         // The long press ends with this release even when the event goes to another component.
-        clearSetTimeout(keepMouseDownStartTime_n);
+        clearSetTimeout(keepMouseDownTimerId);
         UnityEngine.EventSystems.PointerEventData arg = arg0 as UnityEngine.EventSystems.PointerEventData;
         DortaviaEvent evt = new DortaviaEvent(DortaviaEventEnum.onMouseUpEvent);
         GameObject tar = this.getGameObject();

@@ -899,7 +899,7 @@ public class DortaviaImage : DortaviaComponent , IResRef
 			
 			_source = localURL;
 
-			bool bload2 = false;
+			bool redownload = false;
 
 			try
 			{
@@ -909,7 +909,7 @@ public class DortaviaImage : DortaviaComponent , IResRef
 				{
 					DortaviaIO.DeleteFile(localURL);
 
-					bload2 = true;
+					redownload = true;
 				}
 			}
 			catch( Exception )
@@ -917,9 +917,9 @@ public class DortaviaImage : DortaviaComponent , IResRef
 
 			}
 
-			DortaviaDebug.loadLog ("download img1111", httpUrl , localURL  , bload2);
+			DortaviaDebug.loadLog ("download img1111", httpUrl , localURL  , redownload);
 
-			if(bload2)
+			if(redownload)
 			{
 				_source = httpUrl;
 
@@ -1415,16 +1415,16 @@ public class DortaviaImage : DortaviaComponent , IResRef
 			
 			if( evt.target  != null )
 			{
-				DortaviaLoader loader2 = evt.target as DortaviaLoader;
+				DortaviaLoader evtLoader = evt.target as DortaviaLoader;
 				
-				if( loader2 != null )
+				if( evtLoader != null )
 				{
-					if( loader2.resData != null)
+					if( evtLoader.resData != null)
 					{
 						// A completion, error or progress event is kept only when its loader's
 						// request equals the current resData; older requests are dropped. When the
 						// sender cannot be checked, the event is accepted.
-						if( !loader2.resData.equal(resData))
+						if( !evtLoader.resData.equal(resData))
 						{
 							
 							DortaviaDebug.loadLog("not find" , resData.url);
@@ -1495,9 +1495,9 @@ public class DortaviaImage : DortaviaComponent , IResRef
 		}
 
 		
-		DortaviaEvent evt2 = new DortaviaEvent (DortaviaEventEnum.onCompleteEvent);
-		evt2.target = this;
-		dispatchEvent(evt2);
+		DortaviaEvent completeEvt = new DortaviaEvent (DortaviaEventEnum.onCompleteEvent);
+		completeEvt.target = this;
+		dispatchEvent(completeEvt);
 	}
 	
 	

@@ -34,8 +34,8 @@ public class DortaviaSelectWarpScroll : DortaviaSelectWarpBaseScroll {
 		}
 		float viewLeft = 0;
 		float viewRight = vpWidth;
-		int _grow = dataID / con.viewportRow;
-		float wLeft = _grow * con.itemWidth;
+		int column = dataID / con.viewportRow;
+		float wLeft = column * con.itemWidth;
 		float wRight = wLeft + con.itemWidth;
 		// anchoredPosition.x shifts the item into viewport space.
 		float itemLeft = (wLeft + rt.anchoredPosition.x);
@@ -79,8 +79,8 @@ public class DortaviaSelectWarpScroll : DortaviaSelectWarpBaseScroll {
 		}
 		float viewTop = 0;
 		float viewBottom = -vpHeight;
-		int _grow = dataID / con.viewportCol;
-		float hTop = -(_grow * con.itemHeight);
+		int row = dataID / con.viewportCol;
+		float hTop = -(row * con.itemHeight);
 		float hBottom = hTop - con.itemHeight ;
 
 		float itemTop = (hTop + rt.anchoredPosition.y);
