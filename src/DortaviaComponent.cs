@@ -1225,37 +1225,37 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
     /// (-50,25,100,50), measured in this object's own space.
     /// </summary>
     public UnityEngine.Rect getRectInParent() {
-        UnityEngine.Vector3[] worldConers = new UnityEngine.Vector3[4];
-        this.rectTransform.GetLocalCorners(worldConers);
-        UnityEngine.Vector3 sta = worldConers[1];
-        UnityEngine.Vector3 end = worldConers[2];
-        UnityEngine.Vector3 bottom = worldConers[3];
-        UnityEngine.Rect rect = new UnityEngine.Rect(sta.x, sta.y, end.x - sta.x, (end.y - bottom.y));
+        UnityEngine.Vector3[] localCorners = new UnityEngine.Vector3[4];
+        this.rectTransform.GetLocalCorners(localCorners);
+        UnityEngine.Vector3 topLeft = localCorners[1];
+        UnityEngine.Vector3 topRight = localCorners[2];
+        UnityEngine.Vector3 bottomRight = localCorners[3];
+        UnityEngine.Rect rect = new UnityEngine.Rect(topLeft.x, topLeft.y, topRight.x - topLeft.x, (topRight.y - bottomRight.y));
         return rect;
     }
 
     /// <summary>
-    /// Corners 0 to 3 are bottom-left, top-left, top-right and bottom-right, whatever the variable
+    /// Corners 0 to 3 are bottom-left, top-left, top-right and bottom-right, as the variable
     /// names say. In uiRoot space, corners (0,0), (0,40), (80,40) and (80,0) give the rect
     /// (0,40,80,40), starting at top-left.
     /// </summary>
     public UnityEngine.Rect getRectInWorld() {
         UnityEngine.Vector3[] worldConers = new UnityEngine.Vector3[4];
         this.rectTransform.GetWorldCorners(worldConers);
-        UnityEngine.Vector3 sta = worldConers[0];
-        UnityEngine.Vector3 bottom = worldConers[1];
-        UnityEngine.Vector3 end = worldConers[2];
-        UnityEngine.Vector3 top = worldConers[3];
+        UnityEngine.Vector3 bottomLeft = worldConers[0];
+        UnityEngine.Vector3 topLeft = worldConers[1];
+        UnityEngine.Vector3 topRight = worldConers[2];
+        UnityEngine.Vector3 bottomRight = worldConers[3];
 
         GameObject uiRoot = DortaviaCore.uiRoot.gameObject;
         RectTransform uiRootRectTransform = uiRoot.GetComponent<RectTransform>();
 
-        sta = uiRootRectTransform.InverseTransformPoint(sta);
-        bottom = uiRootRectTransform.InverseTransformPoint(bottom);
-        end = uiRootRectTransform.InverseTransformPoint(end);
-        top = uiRootRectTransform.InverseTransformPoint(top);
+        bottomLeft = uiRootRectTransform.InverseTransformPoint(bottomLeft);
+        topLeft = uiRootRectTransform.InverseTransformPoint(topLeft);
+        topRight = uiRootRectTransform.InverseTransformPoint(topRight);
+        bottomRight = uiRootRectTransform.InverseTransformPoint(bottomRight);
 
-        UnityEngine.Rect rect = new UnityEngine.Rect(bottom.x, bottom.y, end.x - bottom.x, (end.y - top.y));
+        UnityEngine.Rect rect = new UnityEngine.Rect(topLeft.x, topLeft.y, topRight.x - topLeft.x, (topRight.y - bottomRight.y));
         return rect;
     }
 
@@ -1448,10 +1448,10 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
     /// Text materials are swapped first, then the image pass runs.
     /// </summary>
     public void checkChildrenImageTextETCMat() {
-        Text[] images = this.GetComponentsInChildren<Text>(true);
-        foreach (Text image in images) {
-            if (image.material.name == "uiNoDepthTest") {
-                image.material = UIMaterialManager.instance.getMaterialuiNoDepthTestText();
+        Text[] texts = this.GetComponentsInChildren<Text>(true);
+        foreach (Text text in texts) {
+            if (text.material.name == "uiNoDepthTest") {
+                text.material = UIMaterialManager.instance.getMaterialuiNoDepthTestText();
             }
         }
         this.checkChildrenImageETC();

@@ -275,8 +275,8 @@ public class DortaviaTextImgItemBase : DortaviaComponent
     /// </summary>
     private string findColorLast(string value)
     {
-        string color_s = @"\<color=#[0-9A-Za-z]{6}\>";
-        MatchCollection mc = Regex.Matches(value, color_s);
+        string colorPattern = @"\<color=#[0-9A-Za-z]{6}\>";
+        MatchCollection mc = Regex.Matches(value, colorPattern);
         if (mc.Count == 0)
         {
             return string.Empty;
@@ -303,8 +303,8 @@ public class DortaviaTextImgItemBase : DortaviaComponent
         {
             return 0;
         }
-        string color_s = @"\<color=#[0-9A-Za-z]{6}\>";
-        MatchCollection mc = Regex.Matches(value, color_s);
+        string colorPattern = @"\<color=#[0-9A-Za-z]{6}\>";
+        MatchCollection mc = Regex.Matches(value, colorPattern);
         if (mc.Count == 0)
         {
             return 1;
@@ -476,8 +476,8 @@ public class DortaviaTextImgItemBase : DortaviaComponent
 
         #region 截取
         string _colorBes_str = string.Empty;          // 换行符里面基础颜色
-        string _next_str = string.Empty;             //换行合并之后内容
-        string _curr_str = string.Empty;             //换行内容
+        string _line_str = string.Empty;             //换行合并之后内容
+        string _rest_str = string.Empty;             //换行内容
         string _deleteColor_str = string.Empty;       // 如果换行不需要颜色
         ColorTextStruct struct_i;               // 单个结构体
 
@@ -496,7 +496,7 @@ public class DortaviaTextImgItemBase : DortaviaComponent
             {
                 if (!bLineFeed || (bLineFeed && !calcStr.Contains("\n")))
                 {
-                    _next_str += struct_i.realText;
+                    _line_str += struct_i.realText;
                     _colorBes_str += struct_i.delColorText;
                     continue;
                 }
@@ -513,25 +513,25 @@ public class DortaviaTextImgItemBase : DortaviaComponent
 
             // 第一行显示    前色彩 + 相同字符串 + 后色彩
             string firstLineStr = struct_i.firstColor + sameString + struct_i.endColor;
-            _next_str += firstLineStr;
+            _line_str += firstLineStr;
 
             // 下一行 先测试color值
             string lineColorStr = struct_i.firstColor + useLastStr + struct_i.endColor;
-            _curr_str += lineColorStr;
+            _rest_str += lineColorStr;
 
             // 剩余的计算大小了
             for (int k = i + 1; k < textColorArray.Count; ++k)
             {
                 struct_i = textColorArray[k];
 
-                _curr_str += struct_i.realText;
+                _rest_str += struct_i.realText;
             }
 
             break;
         }
 
-        str = _next_str;
-        firStr = _curr_str;
+        str = _line_str;
+        firStr = _rest_str;
 
         #endregion
 
@@ -684,8 +684,8 @@ public class DortaviaTextImgItemBase : DortaviaComponent
         //begin_s开始“<color=#f99e4c>”
 
         string temp = value;
-        string color_s = @"\<color=#[0-9A-Za-z]{6}\>";
-        MatchCollection mc = Regex.Matches(value, color_s);
+        string colorPattern = @"\<color=#[0-9A-Za-z]{6}\>";
+        MatchCollection mc = Regex.Matches(value, colorPattern);
         if (mc.Count == 0)
         {
             ColorTextStruct struct_s;
