@@ -35,7 +35,7 @@ public class DortaviaCheckBox : DortaviaComponent
 		base.myAwake();
 		
 		_checkBox = gameObject.GetComponent<Toggle>();
-		_text = (Text)transform.Find("Label").GetComponent<Text>();
+		_text = transform.Find("Label").GetComponent<Text>();
 		
 		_createEventDownUpOut();
 		
@@ -90,7 +90,7 @@ public class DortaviaCheckBox : DortaviaComponent
 		if (_checkBox.group == null) {
 			return null;
 		}
-		_checkGroup = (DortaviaCheckGroup)_checkBox.group.GetComponent<DortaviaCheckGroup>();
+		_checkGroup = _checkBox.group.GetComponent<DortaviaCheckGroup>();
 		return _checkGroup;
 	}
 	
@@ -213,7 +213,7 @@ public class DortaviaCheckGroup : DortaviaComponent
 		if ((bool)e.data) {
 			DortaviaEvent evt = new DortaviaEvent(DortaviaEventEnum.onChangeEvent);
 			evt.target = e.target;
-			evt.data = (bool)e.data;
+			evt.data = e.data;
 			dispatchEvent(evt);
 		}
 	}

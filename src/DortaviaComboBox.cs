@@ -29,7 +29,7 @@ public class DortaviaComboBox : DortaviaComponent
 		_dropdown = gameObject.GetComponent<Dropdown>();
 		
 		if (_textComp == null) {
-			_textComp = (Text)transform.Find("Label").GetComponent<Text>();
+			_textComp = transform.Find("Label").GetComponent<Text>();
 		}
 		// Dropdown also raises onValueChanged when its value is set in code, so a change through
 		// selectedIndex dispatches onChangeEvent too.
@@ -39,7 +39,7 @@ public class DortaviaComboBox : DortaviaComponent
 	public virtual void Start()
 	{
 		if (_textComp == null) {
-			_textComp = (Text)transform.Find("Label").GetComponent<Text>();
+			_textComp = transform.Find("Label").GetComponent<Text>();
 		}
 	}
 	
