@@ -323,8 +323,7 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
         // point at distance 0 from battleMiddleCam.
         Vector2 old = rectTransform.rect.center;
         Vector3 v3 = new UnityEngine.Vector3(old.x / Screen.width, old.y / Screen.height, 0);
-        Vector3 a = DortaviaCore.battleMiddleCam.ViewportToWorldPoint(new Vector3(v3.x, v3.y, v3.z));
-        return a;
+        return DortaviaCore.battleMiddleCam.ViewportToWorldPoint(v3);
     }
 
     /// <summary>
@@ -1230,8 +1229,7 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
         UnityEngine.Vector3 topLeft = localCorners[1];
         UnityEngine.Vector3 topRight = localCorners[2];
         UnityEngine.Vector3 bottomRight = localCorners[3];
-        UnityEngine.Rect rect = new UnityEngine.Rect(topLeft.x, topLeft.y, topRight.x - topLeft.x, (topRight.y - bottomRight.y));
-        return rect;
+        return new UnityEngine.Rect(topLeft.x, topLeft.y, topRight.x - topLeft.x, (topRight.y - bottomRight.y));
     }
 
     /// <summary>
@@ -1255,8 +1253,7 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
         topRight = uiRootRectTransform.InverseTransformPoint(topRight);
         bottomRight = uiRootRectTransform.InverseTransformPoint(bottomRight);
 
-        UnityEngine.Rect rect = new UnityEngine.Rect(topLeft.x, topLeft.y, topRight.x - topLeft.x, (topRight.y - bottomRight.y));
-        return rect;
+        return new UnityEngine.Rect(topLeft.x, topLeft.y, topRight.x - topLeft.x, (topRight.y - bottomRight.y));
     }
 
     /// <summary>

@@ -1905,9 +1905,7 @@ public class DortaviaImage : DortaviaComponent , IResRef
 			
 			
 			
-			string s = url;
-			
-			qrController.Encode( s , w , h );
+			qrController.Encode( url , w , h );
 		}
 	}
 	

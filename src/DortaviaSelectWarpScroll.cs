@@ -68,7 +68,6 @@ public class DortaviaSelectWarpScroll : DortaviaSelectWarpBaseScroll {
 	void scrollV(ScrollRect sr, int dataID){
 		DortaviaScrollContainerBase con = container as DortaviaScrollContainerBase;
 
-		RectTransform perentRect = sr.viewport;
 		RectTransform rt = sr.content;
 		// The height comes from the container, not the viewport rect.
 		float vpHeight = con.getViewHeight();

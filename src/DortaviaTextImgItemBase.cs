@@ -460,7 +460,6 @@ public class DortaviaTextImgItemBase : DortaviaComponent
             textComponent.color = textColor;
         }
 
-        string firStr = string.Empty, str = string.Empty;
         // Overflow stops the Text from wrapping on its own, because wrapping here is done by
         // splitting the string.
         textComponent.horizontalOverflow = HorizontalWrapMode.Overflow;
@@ -530,13 +529,10 @@ public class DortaviaTextImgItemBase : DortaviaComponent
             break;
         }
 
-        str = _line_str;
-        firStr = _rest_str;
-
         #endregion
 
         //对齐
-        textComponent.text = s_add_s + str + e_add_s;
+        textComponent.text = s_add_s + _line_str + e_add_s;
 
         int _myCellHeight = cellHeight;
         if (isMultLine)
@@ -550,18 +546,18 @@ public class DortaviaTextImgItemBase : DortaviaComponent
         this.labelCur.Add(textComponent);
 
         //换行提示
-        if (string.IsNullOrEmpty(firStr.Trim()))
+        if (string.IsNullOrEmpty(_rest_str.Trim()))
         {
             return;
         }
  
         // Stops when nothing was consumed, rather than recursing with unchanged text.
-        if (firStr == value)
+        if (_rest_str == value)
         {
-            DortaviaDebug.Log("errrrrrrrr,", firStr, value, maxWidth);
+            DortaviaDebug.Log("errrrrrrrr,", _rest_str, value, maxWidth);
             return;
         }
-        if (firStr.Length > 0)
+        if (_rest_str.Length > 0)
         {
             positionX = offPositionX;
             // The first wrap drops a full lineHeight and later wraps drop lineHeight - 8, while
@@ -582,7 +578,7 @@ public class DortaviaTextImgItemBase : DortaviaComponent
             isMultLine = true;
             currLine++;
 
-            createTextLabel(firStr.Trim());
+            createTextLabel(_rest_str.Trim());
         }
     }
 
@@ -875,7 +871,6 @@ public class DortaviaTextImgItemBase : DortaviaComponent
     /// </summary>
     private string checkEnd(string str)
     {
-        string newStr = str;
         e_add_s = string.Empty;
         if (!string.IsNullOrEmpty(color_s))
         {
@@ -906,7 +901,6 @@ public class DortaviaTextImgItemBase : DortaviaComponent
     /// </summary>
     private string checkStart(string str)
     {
-        string newStr = str;
         s_add_s = string.Empty;
         List<string> list = new List<string>();
         for (int i = 0; i < e_add_s.Length; ++i)
