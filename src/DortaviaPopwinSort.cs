@@ -9,8 +9,8 @@ public class DortaviaPopwinSort
 	private const int sortingOrderInit = 100;
 	private const int topsortingOrderInit = 5000;
 	private const int sortingOrderStep = 100;
-	private static int sortingOrder = 100;
-	private static int topsortingOrder = 5000;
+	private static int sortingOrder = sortingOrderInit;
+	private static int topsortingOrder = topsortingOrderInit;
 	public DortaviaPopwinSort ()
 	{
 	}
