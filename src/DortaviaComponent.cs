@@ -321,8 +321,8 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
         // The local rect centre is divided by the screen size and used as viewport coordinates.
         // For a centre of (96,54) on a 1920x1080 screen that is (0.05,0.05). A z of 0 puts the
         // point at distance 0 from battleMiddleCam.
-        Vector2 old = rectTransform.rect.center;
-        Vector3 v3 = new UnityEngine.Vector3(old.x / Screen.width, old.y / Screen.height, 0);
+        Vector2 center = rectTransform.rect.center;
+        Vector3 v3 = new UnityEngine.Vector3(center.x / Screen.width, center.y / Screen.height, 0);
         return DortaviaCore.battleMiddleCam.ViewportToWorldPoint(v3);
     }
 
