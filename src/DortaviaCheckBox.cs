@@ -13,7 +13,7 @@ public class DortaviaCheckBox : DortaviaComponent
 	/// <summary>
 	/// Shared by every box: when true, the Toggle's check graphic is shown or hidden to match isOn.
 	/// </summary>
-	public static bool flag1 = true;
+	public static bool syncCheckGraphic = true;
 	public Toggle _checkBox;
 	public Text _text;
 	public DortaviaCheckGroup _checkGroup;
@@ -35,7 +35,7 @@ public class DortaviaCheckBox : DortaviaComponent
 		base.myAwake();
 		
 		_checkBox = gameObject.GetComponent<Toggle>();
-		_text = (Text)transform.Find("Label").GetComponent<Text>();
+		_text = transform.Find("Label").GetComponent<Text>();
 		
 		_createEventDownUpOut();
 		
@@ -72,7 +72,7 @@ public class DortaviaCheckBox : DortaviaComponent
 	
 	private void _onValueChangeHandle(BaseEventData bed)
 	{
-		if(flag1&&_checkBox.graphic!=null)
+		if(syncCheckGraphic&&_checkBox.graphic!=null)
 			_checkBox.graphic.gameObject.SetActive(_checkBox.isOn);
 		DortaviaEvent e = new DortaviaEvent(DortaviaEventEnum.onChangeEvent);
 		e.target = this;
@@ -90,7 +90,7 @@ public class DortaviaCheckBox : DortaviaComponent
 		if (_checkBox.group == null) {
 			return null;
 		}
-		_checkGroup = (DortaviaCheckGroup)_checkBox.group.GetComponent<DortaviaCheckGroup>();
+		_checkGroup = _checkBox.group.GetComponent<DortaviaCheckGroup>();
 		return _checkGroup;
 	}
 	
@@ -150,7 +150,7 @@ public class DortaviaCheckBox : DortaviaComponent
 			if (_checkBox.isOn != bSelect) {
 				_checkBox.isOn = bSelect;
 			}
-			if(flag1&&_checkBox.graphic!=null)
+			if(syncCheckGraphic&&_checkBox.graphic!=null)
 				_checkBox.graphic.gameObject.SetActive(bSelect);
 		}
 	}
@@ -213,7 +213,7 @@ public class DortaviaCheckGroup : DortaviaComponent
 		if ((bool)e.data) {
 			DortaviaEvent evt = new DortaviaEvent(DortaviaEventEnum.onChangeEvent);
 			evt.target = e.target;
-			evt.data = (bool)e.data;
+			evt.data = e.data;
 			dispatchEvent(evt);
 		}
 	}

@@ -188,15 +188,15 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
     }
 
     private float keepMouseDownStartTime = 0;
-    int keepMouseDownStartTime_n = -1;
+    int keepMouseDownTimerId = -1;
     /// <summary>
     /// The old timer is cleared before a new one starts, so a second press before the delay ends
     /// leaves only one pending onKeepMouseDownEvent.
     /// </summary>
     private void _onKeepMouseDown(DortaviaEvent evt) {
         keepMouseDownStartTime = DortaviaTimeUtils.getRealTime();
-        clearSetTimeout(keepMouseDownStartTime_n);
-        keepMouseDownStartTime_n = setTimeout(_keepMouseDownStartTimeTimeout, keepMouseDownTime, "keepMouseDownTime");
+        clearSetTimeout(keepMouseDownTimerId);
+        keepMouseDownTimerId = setTimeout(_keepMouseDownStartTimeTimeout, keepMouseDownTime, "keepMouseDownTime");
     }
 
     private void _keepMouseDownStartTimeTimeout(params object[] args) {
@@ -208,7 +208,7 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
     /// for keepMouseDownTime.
     /// </summary>
     private void _onKeepMouseUp(DortaviaEvent evt) {
-        clearSetTimeout(keepMouseDownStartTime_n);
+        clearSetTimeout(keepMouseDownTimerId);
     }
 
     protected bool _myAwake = false;
@@ -321,10 +321,9 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
         // The local rect centre is divided by the screen size and used as viewport coordinates.
         // For a centre of (96,54) on a 1920x1080 screen that is (0.05,0.05). A z of 0 puts the
         // point at distance 0 from battleMiddleCam.
-        Vector2 old = rectTransform.rect.center;
-        Vector3 v3 = new UnityEngine.Vector3(old.x / Screen.width, old.y / Screen.height, 0);
-        Vector3 a = DortaviaCore.battleMiddleCam.ViewportToWorldPoint(new Vector3(v3.x, v3.y, v3.z));
-        return a;
+        Vector2 center = rectTransform.rect.center;
+        Vector3 v3 = new UnityEngine.Vector3(center.x / Screen.width, center.y / Screen.height, 0);
+        return DortaviaCore.battleMiddleCam.ViewportToWorldPoint(v3);
     }
 
     /// <summary>
@@ -744,7 +743,7 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
         }
         this.onMouseUpImpl();
         // The long press ends with this release even when the event goes to another component.
-        clearSetTimeout(keepMouseDownStartTime_n);
+        clearSetTimeout(keepMouseDownTimerId);
         UnityEngine.EventSystems.PointerEventData arg = arg0 as UnityEngine.EventSystems.PointerEventData;
         DortaviaEvent evt = new DortaviaEvent(DortaviaEventEnum.onMouseUpEvent);
         GameObject tar = this.getGameObject();
@@ -761,9 +760,9 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
             comp.dispatchEvent(evt);
         } else {
             // Fallback dispatch on this component is used only when the hovered target has no
-            // mouse-up listener and the static flag_11 is set. A new event is built because the
+            // mouse-up listener and the static mouseUpFallback is set. A new event is built because the
             // first one targets the other component.
-            if (DortaviaComponent.flag_11 && this.haveEventListener(DortaviaEventEnum.onMouseUpEvent)) {
+            if (DortaviaComponent.mouseUpFallback && this.haveEventListener(DortaviaEventEnum.onMouseUpEvent)) {
                 evt = new DortaviaEvent(DortaviaEventEnum.onMouseUpEvent);
                 evt.target = this;
                 arg = arg0 as UnityEngine.EventSystems.PointerEventData;
@@ -1225,38 +1224,36 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
     /// (-50,25,100,50), measured in this object's own space.
     /// </summary>
     public UnityEngine.Rect getRectInParent() {
-        UnityEngine.Vector3[] worldConers = new UnityEngine.Vector3[4];
-        this.rectTransform.GetLocalCorners(worldConers);
-        UnityEngine.Vector3 sta = worldConers[1];
-        UnityEngine.Vector3 end = worldConers[2];
-        UnityEngine.Vector3 bottom = worldConers[3];
-        UnityEngine.Rect rect = new UnityEngine.Rect(sta.x, sta.y, end.x - sta.x, (end.y - bottom.y));
-        return rect;
+        UnityEngine.Vector3[] localCorners = new UnityEngine.Vector3[4];
+        this.rectTransform.GetLocalCorners(localCorners);
+        UnityEngine.Vector3 topLeft = localCorners[1];
+        UnityEngine.Vector3 topRight = localCorners[2];
+        UnityEngine.Vector3 bottomRight = localCorners[3];
+        return new UnityEngine.Rect(topLeft.x, topLeft.y, topRight.x - topLeft.x, (topRight.y - bottomRight.y));
     }
 
     /// <summary>
-    /// Corners 0 to 3 are bottom-left, top-left, top-right and bottom-right, whatever the variable
+    /// Corners 0 to 3 are bottom-left, top-left, top-right and bottom-right, as the variable
     /// names say. In uiRoot space, corners (0,0), (0,40), (80,40) and (80,0) give the rect
     /// (0,40,80,40), starting at top-left.
     /// </summary>
     public UnityEngine.Rect getRectInWorld() {
         UnityEngine.Vector3[] worldConers = new UnityEngine.Vector3[4];
         this.rectTransform.GetWorldCorners(worldConers);
-        UnityEngine.Vector3 sta = worldConers[0];
-        UnityEngine.Vector3 bottom = worldConers[1];
-        UnityEngine.Vector3 end = worldConers[2];
-        UnityEngine.Vector3 top = worldConers[3];
+        UnityEngine.Vector3 bottomLeft = worldConers[0];
+        UnityEngine.Vector3 topLeft = worldConers[1];
+        UnityEngine.Vector3 topRight = worldConers[2];
+        UnityEngine.Vector3 bottomRight = worldConers[3];
 
         GameObject uiRoot = DortaviaCore.uiRoot.gameObject;
         RectTransform uiRootRectTransform = uiRoot.GetComponent<RectTransform>();
 
-        sta = uiRootRectTransform.InverseTransformPoint(sta);
-        bottom = uiRootRectTransform.InverseTransformPoint(bottom);
-        end = uiRootRectTransform.InverseTransformPoint(end);
-        top = uiRootRectTransform.InverseTransformPoint(top);
+        bottomLeft = uiRootRectTransform.InverseTransformPoint(bottomLeft);
+        topLeft = uiRootRectTransform.InverseTransformPoint(topLeft);
+        topRight = uiRootRectTransform.InverseTransformPoint(topRight);
+        bottomRight = uiRootRectTransform.InverseTransformPoint(bottomRight);
 
-        UnityEngine.Rect rect = new UnityEngine.Rect(bottom.x, bottom.y, end.x - bottom.x, (end.y - top.y));
-        return rect;
+        return new UnityEngine.Rect(topLeft.x, topLeft.y, topRight.x - topLeft.x, (topRight.y - bottomRight.y));
     }
 
     /// <summary>
@@ -1268,14 +1265,14 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
     /// Static gate that turns all three alpha methods below into no-ops while false, which is the
     /// default.
     /// </summary>
-    public static bool flag1 = false;
+    public static bool renderAlphaEnabled = false;
     private Dictionary<UnityEngine.CanvasRenderer, float> m_saveAlphas;
     /// <summary>
     /// Takes a snapshot only once, while hidePopSaveAlpha is set and no snapshot exists. Inactive
     /// children are included.
     /// </summary>
     protected void saveMyAwakAlpha() {
-        if (!flag1) {
+        if (!renderAlphaEnabled) {
             return;
         }
         if (this.hidePopSaveAlpha && this.m_saveAlphas == null) {
@@ -1292,7 +1289,7 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
     /// hidePopSaveAlpha is off, get 1.
     /// </summary>
     protected void showRenderAlpha() {
-        if (!flag1) {
+        if (!renderAlphaEnabled) {
             return;
         }
         this.saveMyAwakAlpha();
@@ -1320,7 +1317,7 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
     /// at the most recent hide.
     /// </summary>
     protected void hideRenderAlpha() {
-        if (!flag1) {
+        if (!renderAlphaEnabled) {
             return;
         }
         UnityEngine.CanvasRenderer[] rs = this.transform.GetComponentsInChildren<CanvasRenderer>(true);
@@ -1448,10 +1445,10 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
     /// Text materials are swapped first, then the image pass runs.
     /// </summary>
     public void checkChildrenImageTextETCMat() {
-        Text[] images = this.GetComponentsInChildren<Text>(true);
-        foreach (Text image in images) {
-            if (image.material.name == "uiNoDepthTest") {
-                image.material = UIMaterialManager.instance.getMaterialuiNoDepthTestText();
+        Text[] texts = this.GetComponentsInChildren<Text>(true);
+        foreach (Text text in texts) {
+            if (text.material.name == "uiNoDepthTest") {
+                text.material = UIMaterialManager.instance.getMaterialuiNoDepthTestText();
             }
         }
         this.checkChildrenImageETC();
@@ -1460,5 +1457,5 @@ public class DortaviaComponent : DortaviaMonoBehaviour, IDortaviaRenderLoader, I
     /// <summary>
     /// Static switch for the mouse-up fallback dispatch in onMouseUpHandle.
     /// </summary>
-    public static bool flag_11 = true;
+    public static bool mouseUpFallback = true;
 }

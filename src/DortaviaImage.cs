@@ -15,7 +15,7 @@ public class DortaviaImage : DortaviaComponent , IResRef
 
 	public static bool downloadNeedCompress = false;
 
-	public static bool flag6 = true;
+	public static bool strictComponentCheck = true;
 
 	private bool bNative;
 
@@ -425,9 +425,9 @@ public class DortaviaImage : DortaviaComponent , IResRef
 			return;
 		}
 
-		// With flag6 set, an asset image needs an Image and no RawImage. Its source must not name
+		// With strictComponentCheck set, an asset image needs an Image and no RawImage. Its source must not name
 		// a .jpg or .png file; those belong to the RawImage path.
-		if (flag6) {
+		if (strictComponentCheck) {
 
 			if (image == null) {
 				
@@ -899,7 +899,7 @@ public class DortaviaImage : DortaviaComponent , IResRef
 			
 			_source = localURL;
 
-			bool bload2 = false;
+			bool redownload = false;
 
 			try
 			{
@@ -909,7 +909,7 @@ public class DortaviaImage : DortaviaComponent , IResRef
 				{
 					DortaviaIO.DeleteFile(localURL);
 
-					bload2 = true;
+					redownload = true;
 				}
 			}
 			catch( Exception )
@@ -917,9 +917,9 @@ public class DortaviaImage : DortaviaComponent , IResRef
 
 			}
 
-			DortaviaDebug.loadLog ("download img1111", httpUrl , localURL  , bload2);
+			DortaviaDebug.loadLog ("download img1111", httpUrl , localURL  , redownload);
 
-			if(bload2)
+			if(redownload)
 			{
 				_source = httpUrl;
 
@@ -1123,8 +1123,8 @@ public class DortaviaImage : DortaviaComponent , IResRef
 			return;
 		}
 
-		// With flag6 set, texture loading needs a RawImage and no Image on this object.
-		if (flag6) {
+		// With strictComponentCheck set, texture loading needs a RawImage and no Image on this object.
+		if (strictComponentCheck) {
 
 			if (texture == null) {
 				
@@ -1225,7 +1225,7 @@ public class DortaviaImage : DortaviaComponent , IResRef
 
 		string url = _source;
 
-		if (flag6) {
+		if (strictComponentCheck) {
 			// Local resource paths under res/img are loaded without their extension. For example,
 			// "res/img/bg.png" becomes "res/img/bg". HTTP URLs keep theirs.
 			if (url.LastIndexOf (".") != -1 && isImgFromResource (url)  && !StringUtils.isHTTP(url) ) {
@@ -1415,16 +1415,16 @@ public class DortaviaImage : DortaviaComponent , IResRef
 			
 			if( evt.target  != null )
 			{
-				DortaviaLoader loader2 = evt.target as DortaviaLoader;
+				DortaviaLoader evtLoader = evt.target as DortaviaLoader;
 				
-				if( loader2 != null )
+				if( evtLoader != null )
 				{
-					if( loader2.resData != null)
+					if( evtLoader.resData != null)
 					{
 						// A completion, error or progress event is kept only when its loader's
 						// request equals the current resData; older requests are dropped. When the
 						// sender cannot be checked, the event is accepted.
-						if( !loader2.resData.equal(resData))
+						if( !evtLoader.resData.equal(resData))
 						{
 							
 							DortaviaDebug.loadLog("not find" , resData.url);
@@ -1495,9 +1495,9 @@ public class DortaviaImage : DortaviaComponent , IResRef
 		}
 
 		
-		DortaviaEvent evt2 = new DortaviaEvent (DortaviaEventEnum.onCompleteEvent);
-		evt2.target = this;
-		dispatchEvent(evt2);
+		DortaviaEvent completeEvt = new DortaviaEvent (DortaviaEventEnum.onCompleteEvent);
+		completeEvt.target = this;
+		dispatchEvent(completeEvt);
 	}
 	
 	
@@ -1905,9 +1905,7 @@ public class DortaviaImage : DortaviaComponent , IResRef
 			
 			
 			
-			string s = url;
-			
-			qrController.Encode( s , w , h );
+			qrController.Encode( url , w , h );
 		}
 	}
 	

@@ -275,8 +275,8 @@ public class DortaviaTextImgItemBase : DortaviaComponent
     /// </summary>
     private string findColorLast(string value)
     {
-        string color_s = @"\<color=#[0-9A-Za-z]{6}\>";
-        MatchCollection mc = Regex.Matches(value, color_s);
+        string colorPattern = @"\<color=#[0-9A-Za-z]{6}\>";
+        MatchCollection mc = Regex.Matches(value, colorPattern);
         if (mc.Count == 0)
         {
             return string.Empty;
@@ -303,8 +303,8 @@ public class DortaviaTextImgItemBase : DortaviaComponent
         {
             return 0;
         }
-        string color_s = @"\<color=#[0-9A-Za-z]{6}\>";
-        MatchCollection mc = Regex.Matches(value, color_s);
+        string colorPattern = @"\<color=#[0-9A-Za-z]{6}\>";
+        MatchCollection mc = Regex.Matches(value, colorPattern);
         if (mc.Count == 0)
         {
             return 1;
@@ -460,7 +460,6 @@ public class DortaviaTextImgItemBase : DortaviaComponent
             textComponent.color = textColor;
         }
 
-        string firStr = string.Empty, str = string.Empty;
         // Overflow stops the Text from wrapping on its own, because wrapping here is done by
         // splitting the string.
         textComponent.horizontalOverflow = HorizontalWrapMode.Overflow;
@@ -476,8 +475,8 @@ public class DortaviaTextImgItemBase : DortaviaComponent
 
         #region 截取
         string _colorBes_str = string.Empty;          // 换行符里面基础颜色
-        string _next_str = string.Empty;             //换行合并之后内容
-        string _curr_str = string.Empty;             //换行内容
+        string _line_str = string.Empty;             //换行合并之后内容
+        string _rest_str = string.Empty;             //换行内容
         string _deleteColor_str = string.Empty;       // 如果换行不需要颜色
         ColorTextStruct struct_i;               // 单个结构体
 
@@ -496,7 +495,7 @@ public class DortaviaTextImgItemBase : DortaviaComponent
             {
                 if (!bLineFeed || (bLineFeed && !calcStr.Contains("\n")))
                 {
-                    _next_str += struct_i.realText;
+                    _line_str += struct_i.realText;
                     _colorBes_str += struct_i.delColorText;
                     continue;
                 }
@@ -513,30 +512,27 @@ public class DortaviaTextImgItemBase : DortaviaComponent
 
             // 第一行显示    前色彩 + 相同字符串 + 后色彩
             string firstLineStr = struct_i.firstColor + sameString + struct_i.endColor;
-            _next_str += firstLineStr;
+            _line_str += firstLineStr;
 
             // 下一行 先测试color值
             string lineColorStr = struct_i.firstColor + useLastStr + struct_i.endColor;
-            _curr_str += lineColorStr;
+            _rest_str += lineColorStr;
 
             // 剩余的计算大小了
             for (int k = i + 1; k < textColorArray.Count; ++k)
             {
                 struct_i = textColorArray[k];
 
-                _curr_str += struct_i.realText;
+                _rest_str += struct_i.realText;
             }
 
             break;
         }
 
-        str = _next_str;
-        firStr = _curr_str;
-
         #endregion
 
         //对齐
-        textComponent.text = s_add_s + str + e_add_s;
+        textComponent.text = s_add_s + _line_str + e_add_s;
 
         int _myCellHeight = cellHeight;
         if (isMultLine)
@@ -550,18 +546,18 @@ public class DortaviaTextImgItemBase : DortaviaComponent
         this.labelCur.Add(textComponent);
 
         //换行提示
-        if (string.IsNullOrEmpty(firStr.Trim()))
+        if (string.IsNullOrEmpty(_rest_str.Trim()))
         {
             return;
         }
  
         // Stops when nothing was consumed, rather than recursing with unchanged text.
-        if (firStr == value)
+        if (_rest_str == value)
         {
-            DortaviaDebug.Log("errrrrrrrr,", firStr, value, maxWidth);
+            DortaviaDebug.Log("errrrrrrrr,", _rest_str, value, maxWidth);
             return;
         }
-        if (firStr.Length > 0)
+        if (_rest_str.Length > 0)
         {
             positionX = offPositionX;
             // The first wrap drops a full lineHeight and later wraps drop lineHeight - 8, while
@@ -582,7 +578,7 @@ public class DortaviaTextImgItemBase : DortaviaComponent
             isMultLine = true;
             currLine++;
 
-            createTextLabel(firStr.Trim());
+            createTextLabel(_rest_str.Trim());
         }
     }
 
@@ -684,8 +680,8 @@ public class DortaviaTextImgItemBase : DortaviaComponent
         //begin_s开始“<color=#f99e4c>”
 
         string temp = value;
-        string color_s = @"\<color=#[0-9A-Za-z]{6}\>";
-        MatchCollection mc = Regex.Matches(value, color_s);
+        string colorPattern = @"\<color=#[0-9A-Za-z]{6}\>";
+        MatchCollection mc = Regex.Matches(value, colorPattern);
         if (mc.Count == 0)
         {
             ColorTextStruct struct_s;
@@ -875,7 +871,6 @@ public class DortaviaTextImgItemBase : DortaviaComponent
     /// </summary>
     private string checkEnd(string str)
     {
-        string newStr = str;
         e_add_s = string.Empty;
         if (!string.IsNullOrEmpty(color_s))
         {
@@ -906,7 +901,6 @@ public class DortaviaTextImgItemBase : DortaviaComponent
     /// </summary>
     private string checkStart(string str)
     {
-        string newStr = str;
         s_add_s = string.Empty;
         List<string> list = new List<string>();
         for (int i = 0; i < e_add_s.Length; ++i)
