@@ -21,7 +21,7 @@ public class DortaviaTweenBase : DortaviaDyMonoBehaviour
     //是否需要重复
     public bool repeatBool;
     //是否循环播放动画
-    public bool repeatTeverseBool;
+    public bool repeatReverseBool;
     public int tweenIndex;
     public bool reverseBool;
 
@@ -147,14 +147,14 @@ public class DortaviaTweenBase : DortaviaDyMonoBehaviour
         DortaviaEvent evt = new DortaviaEvent(DortaviaEventEnum.onCompleteEvent);
         evt.target = this;
         // Completion is dispatched before any replay, so listeners see every cycle. repeatBool
-        // takes precedence over repeatTeverseBool.
+        // takes precedence over repeatReverseBool.
         dispatchEvent(evt);
 
         if (repeatBool)
         {
             repeatTween();
         }
-        else if (repeatTeverseBool)
+        else if (repeatReverseBool)
         {
             reverse();
         }

@@ -101,7 +101,7 @@ public class TestDOTween : MonoBehaviour {
 	public void MoveLocalTween(){
 		dotweenMove2.toPos = new Vector3(dotweenMove.target.transform.localPosition.x - 100,dotweenMove2.target.transform.localPosition.y,dotweenMove.target.transform.position.z);
 		dotweenMove2.worldSpace = false;
-		dotweenMove2.repeatTeverseBool = true;
+		dotweenMove2.repeatReverseBool = true;
 		dotweenMove2.easeType = DG.Tweening.Ease.InOutQuad;
 		dotweenMove2.play ();
 	}
@@ -117,7 +117,7 @@ public class TestDOTween : MonoBehaviour {
 		doTweenScale.fromPos = Vector3.one;
 		doTweenScale.toPos = Vector3.one * 2;
 		doTweenScale.easeType = DG.Tweening.Ease.InOutQuad;
-		doTweenScale.repeatTeverseBool = true;
+		doTweenScale.repeatReverseBool = true;
 		doTweenScale.play ();
 
 	}
@@ -129,7 +129,7 @@ public class TestDOTween : MonoBehaviour {
 		doTweenRotation.doTween.optionalRotationMode = RotateMode.FastBeyond360;
 		doTweenRotation.easeType = DG.Tweening.Ease.InOutQuad;
 		doTweenRotation.loopNum = 2;
-		doTweenRotation.repeatTeverseBool = true;
+		doTweenRotation.repeatReverseBool = true;
 		doTweenRotation.play ();
 	}
 

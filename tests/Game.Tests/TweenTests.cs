@@ -35,7 +35,7 @@ public class TweenTests
 		tw.toPos = new Vector3 (1, 0, 0);
 		tw.delay = 0.2f;
 		tw.methodType = 2;
-		tw.repeatTeverseBool = true;
+		tw.repeatReverseBool = true;
 		tw.play ();
 		PlayerLoop.Run (5);
 		Assert.Equal (0f, r.GetAlpha ());
@@ -46,7 +46,7 @@ public class TweenTests
 		Assert.Same (tw, done [0].target);
 		Assert.True (tw.reverseBool && tw.isRunning ());
 		PlayerLoop.Run (30);
-		tw.repeatTeverseBool = false;
+		tw.repeatReverseBool = false;
 		PlayerLoop.Run (30);
 		Assert.Equal (new float[] { 1, 0, 1 }, ends);
 		Assert.False (tw.isRunning ());
