@@ -33,9 +33,9 @@ public class DortaviaModelRotation : DortaviaShowCompBase{
 	public Vector3 speed2 = new Vector3(0f,-5f,0f);
 	private bool child_dispose = false;
 	private Vector3 first;
-	private Vector3 first2;
+	private Vector3 pressPos;
 	private Vector3 second;
-	private Vector3 second2;
+	private Vector3 releasePos;
 	private bool m_isPress = false;
 	private bool m_mouseUpNeedSendEvent = false;
 
@@ -117,7 +117,7 @@ public class DortaviaModelRotation : DortaviaShowCompBase{
 				if (hit.collider.name.IndexOf ("body") != -1) {
 					m_isPress = true;		
 					first = Input.mousePosition;
-					first2 = Input.mousePosition;
+					pressPos = Input.mousePosition;
 				}
 			}
 		}catch(Exception){}
@@ -131,9 +131,9 @@ public class DortaviaModelRotation : DortaviaShowCompBase{
 
 		if (m_isPress) {
 			m_isPress = false;
-			second2 = Input.mousePosition;
+			releasePos = Input.mousePosition;
 			// A release within 10 units of the press counts as a click.
-			if (DortaviaMathUtils.EqualsVector3 (first2, second2, 10f) || DortaviaMathUtils.EqualsVector3(second2)) {
+			if (DortaviaMathUtils.EqualsVector3 (pressPos, releasePos, 10f) || DortaviaMathUtils.EqualsVector3(releasePos)) {
 				DortaviaEvent se = new DortaviaEvent (DortaviaEventEnum.ModelClientEvent, null, null);
 				sendAppEvent (se);
 			}
@@ -153,7 +153,7 @@ public class DortaviaModelRotation : DortaviaShowCompBase{
 		m_mouseUpNeedSendEvent = true;
 		m_isPress = true;		
 		first = Input.mousePosition;
-		first2 = Input.mousePosition;
+		pressPos = Input.mousePosition;
 	}
 
 	protected override void onRelease ()
@@ -162,8 +162,8 @@ public class DortaviaModelRotation : DortaviaShowCompBase{
 			return;
 		}
 		m_isPress = false;
-		second2 = Input.mousePosition;
-		if (DortaviaMathUtils.EqualsVector3 (first2, second2, 10f) || DortaviaMathUtils.EqualsVector3(second2)) {
+		releasePos = Input.mousePosition;
+		if (DortaviaMathUtils.EqualsVector3 (pressPos, releasePos, 10f) || DortaviaMathUtils.EqualsVector3(releasePos)) {
 			if (m_mouseUpNeedSendEvent) {
 				DortaviaEvent se = new DortaviaEvent (DortaviaEventEnum.ModelClientEvent, null, null);
 				sendAppEvent (se);
@@ -177,14 +177,14 @@ public class DortaviaModelRotation : DortaviaShowCompBase{
 			return;
 		}
 		// Leaving the 10-unit radius cancels the pending click in trigger mode.
-		if (!DortaviaMathUtils.EqualsVector3 (first2, Input.mousePosition, 10f)) {//移动了一定的距离
+		if (!DortaviaMathUtils.EqualsVector3 (pressPos, Input.mousePosition, 10f)) {//移动了一定的距离
 			m_mouseUpNeedSendEvent = false;
 		}
 	}
 
 	protected override bool onClickHandleImpl ()
 	{
-		if (DortaviaMathUtils.EqualsVector3 (first2, second2, 10f) || DortaviaMathUtils.EqualsVector3(second2)) {
+		if (DortaviaMathUtils.EqualsVector3 (pressPos, releasePos, 10f) || DortaviaMathUtils.EqualsVector3(releasePos)) {
 			if (m_mouseUpNeedSendEvent) {
 				return true;
 			}
@@ -203,12 +203,12 @@ public class DortaviaModelRotation : DortaviaShowCompBase{
 					second = Input.mousePosition;  
 					// The horizontal delta becomes a Y rotation of its negative in degrees: 12 px
 					// right rotates by -12. Only the y of speed1 and speed2 is overwritten.
-					float verticalMove = second.x - first.x;  
-					if (verticalMove > 0) {
-						speed2.y = -verticalMove;
+					float horizontalMove = second.x - first.x;  
+					if (horizontalMove > 0) {
+						speed2.y = -horizontalMove;
 						targetModel.transform.Rotate (speed2);
-					} else if(verticalMove < 0) {
-						speed1.y = -verticalMove;
+					} else if(horizontalMove < 0) {
+						speed1.y = -horizontalMove;
 						targetModel.transform.Rotate (speed1);
 					}
 					// Moving the baseline makes each event apply only its increment.
