@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class DortaviaTweenBarValue : DortaviaTweenBase
 {
-    private DortaviaProgressBar spr;
+    private DortaviaProgressBar bar;
     private int frame_n;
     private int total_frame;
 
@@ -15,17 +15,17 @@ public class DortaviaTweenBarValue : DortaviaTweenBase
         if (!enabled)
             return;
         base.play();
-        spr = target.GetComponent<DortaviaProgressBar>();
-        spr.setValue(fromPos.x);
+        bar = target.GetComponent<DortaviaProgressBar>();
+        bar.setValue(fromPos.x);
 
         addTween(this);
         target.SetActive(true);
         total_frame = 0;
         // The old frame listener is removed before a new one is added, so a replay never runs two.
         TimeManager.Instance().removeFrameListener (frame_n);
-        frame_n = TimeManager.Instance().addFrameListener(_play3dModelframe, "DortaviaTweenBarValue", new object[] { });
+        frame_n = TimeManager.Instance().addFrameListener(_playFrame, "DortaviaTweenBarValue", new object[] { });
     }
-    private void _play3dModelframe(params object[] args)
+    private void _playFrame(params object[] args)
     {
         total_frame++;
         // Duration is counted in frames. For 0.5 s at 30 fps, play sets from.x, then it takes 14
@@ -33,19 +33,19 @@ public class DortaviaTweenBarValue : DortaviaTweenBase
         // current value.
         if (total_frame >= duration * DortaviaEngConfig.targetFrameRate)
         {
-            spr.setValue(toPos.x);
+            bar.setValue(toPos.x);
             onFinishHandle();
             return;
         }
-        float vv = spr.value;
+        float vv = bar.value;
 
         Vector3 pos = toPos;
         float n = (pos.x - fromPos.x) / ((duration * DortaviaEngConfig.targetFrameRate));
-        spr.setValue(vv + n);
+        bar.setValue(vv + n);
 
 
         DortaviaEvent evt = new DortaviaEvent(DortaviaEventEnum.onProgressEvent);
-        evt.data = spr.value;
+        evt.data = bar.value;
         dispatchEvent(evt);
     }
     protected override void onFinishHandle()
