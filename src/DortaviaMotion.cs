@@ -16,7 +16,7 @@ public class DortaviaMotion:DortaviaComponent
 	private float _alpha = 1;
 	private int cache_fps;
 	public UnityEngine.UI.Image image;
-	public static bool flag2 = true;
+	public static bool reuseEvents = true;
 
 	public string cache_source = string.Empty;
 	public string cache_animSign = string.Empty;
@@ -151,7 +151,7 @@ public class DortaviaMotion:DortaviaComponent
 		// Same resource already loaded: nothing is reloaded, but completion is still dispatched so
 		// listeners are not left waiting.
 		if (resData != null && resData.resId == d.resId) {	
-			if(flag2){
+			if(reuseEvents){
 				if(this.completeEvt == null)
 				{
 					completeEvt = new DortaviaEvent(DortaviaEventEnum.onCompleteEvent, null, null);					
@@ -191,7 +191,7 @@ public class DortaviaMotion:DortaviaComponent
 		// Also compares animSign, because one atlas filtered by another sign gives a different
 		// sprite list.
 		if (resData != null && resData.resId == d.resId && cache_animSign==animSign) {
-			if(flag2){
+			if(reuseEvents){
 				if(this.completeEvt == null)
 				{
 					completeEvt = new DortaviaEvent(DortaviaEventEnum.onCompleteEvent, null, null);					
@@ -278,7 +278,7 @@ public class DortaviaMotion:DortaviaComponent
 			this.movieCp.playEndHandle -= this.OnCallback;		
 			this.movieCp.playEndHandle += this.OnCallback;
 			
-			if(flag2){
+			if(reuseEvents){
 				if(this.completeEvt == null)
 				{
 					completeEvt = new DortaviaEvent(DortaviaEventEnum.onCompleteEvent, null, null);					
@@ -337,7 +337,7 @@ public class DortaviaMotion:DortaviaComponent
 		this.movieCp.playEndHandle -= this.OnCallback;		
 		this.movieCp.playEndHandle += this.OnCallback;
 		
-		if(flag2){
+		if(reuseEvents){
 			if(this.completeEvt == null)
 			{
 				completeEvt = new DortaviaEvent(DortaviaEventEnum.onCompleteEvent, null, null);					
@@ -363,7 +363,7 @@ public class DortaviaMotion:DortaviaComponent
         {
 		    this.forceHide ();
         }
-		if(flag2){
+		if(reuseEvents){
 			if(this.playEndEvt == null)
 			{
 				playEndEvt = new DortaviaEvent(DortaviaEventEnum.m_playEndEvent, null, null);				

@@ -20,8 +20,8 @@ public class DortaviaSound : DortaviaComponent {
 
 
     public static bool dispatchAppEventEnabled = true;
-    public static bool s_flag3 = true;
-    public static bool s_flag2 = true;
+    public static bool s_reuseCompleteEvt = true;
+    public static bool s_reusePlayEndEvt = true;
 
     private DortaviaEvent completeEvt;
 
@@ -323,9 +323,9 @@ public class DortaviaSound : DortaviaComponent {
             DortaviaMonoBehaviour.LogWarning("sound no audio", resData.url);
         }
 
-        // With s_flag3 the event object is reused across loads; without it, each load gets a fresh
+        // With s_reuseCompleteEvt the event object is reused across loads; without it, each load gets a fresh
         // one.
-        if (s_flag3)
+        if (s_reuseCompleteEvt)
         {
             if (completeEvt == null) completeEvt = new DortaviaEvent(DortaviaEventEnum.onCompleteEvent);
         }
@@ -359,7 +359,7 @@ public class DortaviaSound : DortaviaComponent {
 
         //需要页面停止声音标记
         if (disPlayEndEvt && Time.unscaledTime > this.soundEntIME) {
-            if (flag4)
+            if (stopLipOnPlayEnd)
             {
                 stopLip();
             }
@@ -372,7 +372,7 @@ public class DortaviaSound : DortaviaComponent {
                 this.audioSc.time = 0;
             }
 
-            if (s_flag2)
+            if (s_reusePlayEndEvt)
             {
                 if (playEndEvt == null) playEndEvt = new DortaviaEvent(DortaviaEventEnum.s_playEndEvent);
             }
@@ -387,11 +387,11 @@ public class DortaviaSound : DortaviaComponent {
             if (this.audioSc == null || this.resData == null)  //抛出事件后检测 可能外部会掉unload接口
                 return;
 
-            // The same playEndEvt object is sent again with data replaced by the URL. When s_flag2
+            // The same playEndEvt object is sent again with data replaced by the URL. When s_reusePlayEndEvt
             // is set, a listener that kept the first event sees that change. getURL gives an empty
             // string once the resource is no longer registered.
             if (dispatchAppEventEnabled) {
-                if (s_flag2)
+                if (s_reusePlayEndEvt)
                 {
                     if (playEndEvt == null) playEndEvt = new DortaviaEvent(DortaviaEventEnum.s_playEndEvent);
                 }
@@ -796,7 +796,7 @@ public class DortaviaSound : DortaviaComponent {
         PlayLip();
     }
 
-    public static bool flag4 = true;
+    public static bool stopLipOnPlayEnd = true;
 
     /// <summary>
     /// Only ModelInfoEditor targets are driven. A LipSync found on their "body" child is cached on
