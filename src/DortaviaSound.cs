@@ -29,7 +29,7 @@ public class DortaviaSound : DortaviaComponent {
     public bool loadAsync = true;
 
     private bool disPlayEndEvt;
-    float soundEntIME = 0;
+    float soundEndTime = 0;
     public float soundCurrTime = 0;
 
     DortaviaEvent playEndEvt;
@@ -111,7 +111,7 @@ public class DortaviaSound : DortaviaComponent {
         setSoundName();
         // The end time counts the delay and skips the offset. For example, a 10 s clip with f = 2
         // and playStartTime = 3 ends at now + 9.
-        soundEntIME = Time.unscaledTime + audioSc.clip.length + f - playStartTime;
+        soundEndTime = Time.unscaledTime + audioSc.clip.length + f - playStartTime;
     }
 
     public void pause() {
@@ -142,12 +142,12 @@ public class DortaviaSound : DortaviaComponent {
         // This pushes the end time back by the paused span. Paused at 5.0 and resumed at 8.0, the
         // end moves 3 s later.
         if (pauseTime > 0)
-            soundEntIME += (Time.unscaledTime - pauseTime);
+            soundEndTime += (Time.unscaledTime - pauseTime);
         pauseTime = 0;
     }
 
     public void stop() {
-        // This suppresses the play-end event that _update1 would otherwise raise for this clip.
+        // This suppresses the play-end event that _checkPlayEnd would otherwise raise for this clip.
         this.disPlayEndEvt = false;
         this.isStop = true;
         if (this.audioSc != null) {
@@ -307,7 +307,7 @@ public class DortaviaSound : DortaviaComponent {
                         this.PlayLip();
                         this.dispachStartPlay();
 
-                        soundEntIME = Time.unscaledTime + audioSc.clip.length - playStartTime;
+                        soundEndTime = Time.unscaledTime + audioSc.clip.length - playStartTime;
                         startTime = DortaviaTimeUtils.getTime();
                     }
                 }
@@ -343,22 +343,22 @@ public class DortaviaSound : DortaviaComponent {
         if (isStop)
             return;
 
-        _update1();
-        _update2();
-        _update3();
-        _update4();
+        _checkPlayEnd();
+        _updateFadeOut();
+        _updateFadeIn();
+        _updateFadeInOut();
 
 
         if (this.audioSc != null && this.audioSc.clip != null)
             this.soundCurrTime = this.audioSc.time;
     }
 
-    void _update1() {
+    void _checkPlayEnd() {
         if (this.audioSc == null || this.resData == null)
             return;
 
         //需要页面停止声音标记
-        if (disPlayEndEvt && Time.unscaledTime > this.soundEntIME) {
+        if (disPlayEndEvt && Time.unscaledTime > this.soundEndTime) {
             if (stopLipOnPlayEnd)
             {
                 stopLip();
@@ -407,7 +407,7 @@ public class DortaviaSound : DortaviaComponent {
         }
     }
 
-    void _update2() {
+    void _updateFadeOut() {
         if (this.resData == null)
             return;
 
@@ -443,7 +443,7 @@ public class DortaviaSound : DortaviaComponent {
         }
     }
 
-    void _update3() {
+    void _updateFadeIn() {
         if (this.resData == null)
             return;
 
@@ -480,7 +480,7 @@ public class DortaviaSound : DortaviaComponent {
         }
     }
 
-    void _update4() {
+    void _updateFadeInOut() {
         // fadeInVol of 0 means no fade is running. A fade to silence can therefore never be
         // started through fadeInOut.
         if (fadeInVol > 0 && this.audioSc != null && audioSc.clip != null) {
@@ -554,7 +554,7 @@ public class DortaviaSound : DortaviaComponent {
         this.disPlayEndEvt = true;
         this.loopToShowStep = 0;
         this.fadeTime = 0;
-        // Seconds become a frame count, matching the per-frame step in _update3.
+        // Seconds become a frame count, matching the per-frame step in _updateFadeIn.
         this.loopToShowTime = tim * DortaviaEngConfig.targetFrameRate;
         this.audioSc.enabled = true;
         if (audioSc.clip.length > playStartTime)
@@ -566,7 +566,7 @@ public class DortaviaSound : DortaviaComponent {
         this.isStop = false;
         this.dispachStartPlay();
         setSoundName();
-        soundEntIME = Time.unscaledTime + audioSc.clip.length - playStartTime;
+        soundEndTime = Time.unscaledTime + audioSc.clip.length - playStartTime;
 
         trace("sound loopToPlay", resData.resId, tim);
     }
@@ -612,7 +612,7 @@ public class DortaviaSound : DortaviaComponent {
         this.loopToHideStep = 0;
         this.fadeTime = 0;
         this.loopToHideTime = tim * DortaviaEngConfig.targetFrameRate;
-        soundEntIME = Time.unscaledTime + tim;
+        soundEndTime = Time.unscaledTime + tim;
 
         if (resData != null)
             trace("sound loopToStop",resData.resId, tim);
