@@ -161,11 +161,11 @@ public class DortaviaRoleMaterial : MonoBehaviour
 			if (_material == null) {
 				return;
 			}
-			float playSpeed = 1.2f;
+			float dissolveDuration = 1.2f;
 			float dt = Time.deltaTime;
 			_DissolvedTime = _DissolvedTime + dt;
 			_material.SetFloat (_DissolvedTimeName, _DissolvedTime);
-			if (_DissolvedTime >= playSpeed) {
+			if (_DissolvedTime >= dissolveDuration) {
 				_bPlayingDissolved = false;
 				_DissolvedTime = -1;
 			}
