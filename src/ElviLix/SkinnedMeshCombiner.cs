@@ -80,15 +80,15 @@ namespace ElviLix
 
       for (int i = 0; i < inputCount; i++)
       {
-        var combiner = inputMeshRenderers[i];
+        var meshRenderer = inputMeshRenderers[i];
         // Bounds are recomputed every frame, so culling stays correct when animated vertices leave
         // the mesh's static bounds.
-        combiner.updateWhenOffscreen = true;
+        meshRenderer.updateWhenOffscreen = true;
 
         var meshData = meshDataArray[i];
         // Bones are rebound when the mesh changed, and also whenever the part has bone groups,
         // because those groups were just recreated.
-        if ((combiner.sharedMesh != meshData.mesh) ||
+        if ((meshRenderer.sharedMesh != meshData.mesh) ||
             (meshData.additionalBoneGroups != null && meshData.additionalBoneGroups.Length > 0))
         {
           // Mesh was changed. Update mesh properties.
@@ -104,9 +104,9 @@ namespace ElviLix
             transforms[k] = targetTransform.Find(targetBonePaths[k]);
           }
 
-          combiner.bones = transforms;
-          combiner.rootBone = targetTransform;
-          combiner.sharedMesh = meshData.mesh;
+          meshRenderer.bones = transforms;
+          meshRenderer.rootBone = targetTransform;
+          meshRenderer.sharedMesh = meshData.mesh;
         }
 
         totalVertexCount += meshData.mesh.vertexCount;
@@ -118,8 +118,8 @@ namespace ElviLix
         }
 
         // Materials and skin quality are applied even when the mesh is unchanged.
-        combiner.sharedMaterials = meshData.materials;
-        combiner.quality = meshData.skinQuality;
+        meshRenderer.sharedMaterials = meshData.materials;
+        meshRenderer.quality = meshData.skinQuality;
       }
 
       manifest.MeshRenderers = inputMeshRenderers;
@@ -191,17 +191,17 @@ namespace ElviLix
           return null;
         }
 
-        var targetMesh = meshData.mesh;
+        var mesh = meshData.mesh;
 
         // Where this part's vertices begin in the merged arrays, e.g. parts of 500 and 800
         // vertices start at 0 and 500.
         int baseVertexIdx = totalVertexCount;
-        int vertexCount = targetMesh.vertexCount;
+        int vertexCount = mesh.vertexCount;
 
         totalVertexCount += vertexCount;
         maxVertexCountPerMesh = Mathf.Max(maxVertexCountPerMesh, vertexCount);
 
-        int subMeshCount = targetMesh.subMeshCount;
+        int subMeshCount = mesh.subMeshCount;
         for (int j = 0; j < subMeshCount; j++)
         {
           // materials must have at least subMeshCount entries. Submeshes using the same Material
@@ -214,7 +214,7 @@ namespace ElviLix
             materials.Add(mat);
           }
 
-          var indexCount = targetMesh.GetIndexCount(j);
+          var indexCount = mesh.GetIndexCount(j);
           // GetIndexCount returns uint, and the counts are stored in int fields.
           if (indexCount > Int32.MaxValue)
           {
@@ -236,7 +236,7 @@ namespace ElviLix
 
           subMeshRefs.Add(subMeshRef);
 
-          totalIndexCount += targetMesh.GetIndexCount(j);
+          totalIndexCount += mesh.GetIndexCount(j);
         }
       }
 
@@ -310,7 +310,7 @@ namespace ElviLix
     static void FillVerices(Mesh targetMesh, CombinerContext context, List<string> mergedBonePaths)
     {
       int baseVertexIndex = 0;
-      var bindPoseToMergedBonePath = new Dictionary<string, int>();
+      var mergedBoneIndexByPath = new Dictionary<string, int>();
 
       // Positions, UV0 and bone weights are always copied. Color, normal and tangent are copied
       // only when their attribute flag is set.
@@ -354,17 +354,17 @@ namespace ElviLix
       {
         var meshData = context.meshDataArray[i];
         var bonePaths = meshData.bonePaths;
-        var subMesh = meshData.mesh;
+        var mesh = meshData.mesh;
 
-        subMesh.GetVertices(tmpVectorBuffer);
+        mesh.GetVertices(tmpVectorBuffer);
         tmpVectorBuffer.CopyTo(vertices, baseVertexIndex);
 
         // Only UV channel 0 is carried over.
-        subMesh.GetUVs(0, tmpUvBuffer);
+        mesh.GetUVs(0, tmpUvBuffer);
         tmpUvBuffer.CopyTo(uvs, baseVertexIndex);
 
-        subMesh.GetBindposes(tmpMatrixBuffer);
-        subMesh.GetBoneWeights(tmpBoneWeightBuffer);
+        mesh.GetBindposes(tmpMatrixBuffer);
+        mesh.GetBoneWeights(tmpBoneWeightBuffer);
 
         int boneLength = bonePaths.Length;
         int[] remappedBones = new int[boneLength];
@@ -374,7 +374,7 @@ namespace ElviLix
           // Bone j uses bonePaths[j] and bindpose j. A path already seen keeps its first index and
           // bindpose, e.g. [Hips, Spine] then [Spine, Head] map to 0,1 then 1,2.
           remappedBones[j] = RemapBoneIndex(bonePaths[j], tmpMatrixBuffer[j],
-            mergedBonePaths, bindPoseToMergedBonePath, bindposes);
+            mergedBonePaths, mergedBoneIndexByPath, bindposes);
         }
 
         int tmpBoneWeightCount = tmpBoneWeightBuffer.Count;
@@ -394,22 +394,22 @@ namespace ElviLix
 
         if (colors != null)
         {
-          subMesh.GetColors(tmpColorBuffer);
+          mesh.GetColors(tmpColorBuffer);
           tmpColorBuffer.CopyTo(colors, baseVertexIndex);
         }
         if (normals != null)
         {
           // Normals reuse the position list, which has already been copied out.
-          subMesh.GetNormals(tmpVectorBuffer);
+          mesh.GetNormals(tmpVectorBuffer);
           tmpVectorBuffer.CopyTo(normals, baseVertexIndex);
         }
         if (tangents != null)
         {
-          subMesh.GetTangents(tmpVector4Buffer);
+          mesh.GetTangents(tmpVector4Buffer);
           tmpVector4Buffer.CopyTo(tangents, baseVertexIndex);
         }
 
-        baseVertexIndex += subMesh.vertexCount;
+        baseVertexIndex += mesh.vertexCount;
       }
 
       // Positions are set first, since Unity requires the other channels to match the vertex
@@ -486,16 +486,16 @@ namespace ElviLix
       if (tempIndexBuffer == null)
         tempIndexBuffer = new List<int>();
 
-      uint totalVertexCountForSubMesh = 0;
+      uint totalIndexCountForSubMesh = 0;
       int i, j;
 
       for (i = startRefIndex; i < endRefIndex; i++)
       {
-        totalVertexCountForSubMesh += (uint)(subMeshRefs[i].indexCount);
+        totalIndexCountForSubMesh += (uint)(subMeshRefs[i].indexCount);
       }
 
       // target indices
-      int[] triangleIndices = new int[totalVertexCountForSubMesh];
+      int[] triangleIndices = new int[totalIndexCountForSubMesh];
       int dstIndex = 0;
 
       int baseVertexIndex = subMeshRefs[startRefIndex].baseVertexIndex;
@@ -543,8 +543,8 @@ namespace ElviLix
       // Merged materials
       List<Material> materials = new List<Material>();
 
-      // Triangle count
-      int triangleCount = 0;
+      // Index count
+      int indexCount = 0;
 
       for (int i = 0; i < meshDataLength; i++)
       {
@@ -565,7 +565,7 @@ namespace ElviLix
           mergedBonePaths.AddRange(meshData.bonePaths);
           combineInstanceList.Add(instance);
 
-          triangleCount += (int)mesh.GetIndexCount(j);
+          indexCount += (int)mesh.GetIndexCount(j);
         }
 
         // Materials are appended per part, so output submesh k pairs with materials[k] only when
@@ -577,7 +577,7 @@ namespace ElviLix
       generatedMesh.CombineMeshes(combineInstanceList.ToArray(), false, false);
 
       var targetMeshRenderer = ApplyCombinedMesh(target, generatedMesh, mergedBonePaths,
-        materials, triangleCount / 3, meshDataArray, out manifest);
+        materials, indexCount / 3, meshDataArray, out manifest);
       if (targetMeshRenderer == null)
         return false;
       return true;
