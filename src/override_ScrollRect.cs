@@ -22,7 +22,7 @@ public class override_ScrollRect  : ScrollRect
     private Vector2 curDelta = Vector2.zero;
     private Vector2 centerPos = Vector2.zero;
     private Vector2 oldCenterPos = Vector2.zero;
-    private float _s = 1;
+    private float scaleBeforeZoom = 1;
     private Vector3 originalPos = Vector3.zero;
     protected override void Start()
     {
@@ -88,7 +88,7 @@ public class override_ScrollRect  : ScrollRect
     /// Pivot and anchoredPosition cancel out below: h = height − 670 and w = width − 670. So this
     /// is true only while both scaled sides exceed 670, which is what allows zooming out.
     /// </summary>
-    private bool isRTisSmall()
+    private bool canZoomOut()
     {
         float height;
         height = rt.rect.height * rt.localScale.y;
@@ -122,14 +122,14 @@ public class override_ScrollRect  : ScrollRect
         imageRt.position = new Vector3(m.m03, m.m13, m.m23);
     }
     /// <summary>
-    /// The factor multiplies the current x scale. _s holds the current scale for setPiovt, so the
+    /// The factor multiplies the current x scale. scaleBeforeZoom holds the current scale for setPiovt, so the
     /// pivot maths uses the size on screen before this step.
     /// </summary>
     private void ZoomAtPositon1(RectTransform imageRt, Vector2 center, float scale)
     {
         scale = rt.localScale.x * scale;
 
-        _s = rt.localScale.x;
+        scaleBeforeZoom = rt.localScale.x;
         setPiovt(center);
         rt.localScale = new Vector3(scale, scale, 1);
         horizontalNormalizedPosition -= 0.00001f;
@@ -163,8 +163,8 @@ public class override_ScrollRect  : ScrollRect
         var _rt = this.GetComponent<RectTransform>();
         float selfWitdth = _rt.rect.width;
         float selfHeight = _rt.rect.height;
-        float contentWitdth = rt.rect.width * _s;
-        float contentHeight = rt.rect.height * _s;
+        float contentWitdth = rt.rect.width * scaleBeforeZoom;
+        float contentHeight = rt.rect.height * scaleBeforeZoom;
 
         float ex = (contentWitdth - selfWitdth) * left;
         float ey = (contentHeight - selfHeight) * (1 - bottom);
@@ -178,8 +178,8 @@ public class override_ScrollRect  : ScrollRect
         float x = (dx) / contentWitdth;
         float y = 1 - (dy) / contentHeight;
 
-        var tempX = rt.rect.width * _s;
-        var tempY = rt.rect.height * _s;
+        var tempX = rt.rect.width * scaleBeforeZoom;
+        var tempY = rt.rect.height * scaleBeforeZoom;
 
         var tempAP = rt.anchoredPosition;
         var tempPV = rt.pivot;
@@ -224,7 +224,7 @@ public class override_ScrollRect  : ScrollRect
                 {
                     if (CheckMinScale())
                     {
-                        if(isRTisSmall())
+                        if(canZoomOut())
                         {
                             ZoomAtPositon1(rt, (centerPos + oldCenterPos) / 2, 0.966f);
                         }
