@@ -13,13 +13,13 @@ public class ScreenShotTools {
 	}
 
 	protected Texture2D m_curTex;
-	protected Texture2D m_curTex2;
+	protected Texture2D m_cropTex;
 	/// <summary>
 	/// Prefers the shotRect crop over the full capture.
 	/// </summary>
 	public Texture2D getSpecialScreenTex(){
-		if (m_curTex2 != null) {
-			return m_curTex2;
+		if (m_cropTex != null) {
+			return m_cropTex;
 		}
 		return m_curTex;
 	}
@@ -40,23 +40,23 @@ public class ScreenShotTools {
 		int y = (int)DortaviaUIRoot.Instance().screenTopHeight;
 		int w = (int)DortaviaUIRoot.Instance ().m_rootRT.rect.width - x - x;
 		int h = (int)DortaviaUIRoot.Instance ().m_rootRT.rect.height - y - y;
-		Rect _r ;
+		Rect readRect ;
 		if (DortaviaUIRoot.Instance ().bCanvasScalerWidth) {
 			float per = (float)h/(float)curScreenH;
 			h = curScreenH;
 			w = (int)(w/per);
 			x = (int)(x/per);
-			_r = new Rect(x,0,w,h);
+			readRect = new Rect(x,0,w,h);
 		}else{
 			float per = (float)w/(float)curScreenW;
 			w = curScreenW;
 			h = (int)(h/per); 
 			y = (int)(y/per);
-			_r = new Rect(0,y,w,h);
+			readRect = new Rect(0,y,w,h);
 		}
 		m_curTex = new Texture2D(w, h, TextureFormat.RGB24, false);  
 		m_curTex.filterMode = FilterMode.Bilinear;
-		m_curTex.ReadPixels(_r,0,0,false);  
+		m_curTex.ReadPixels(readRect,0,0,false);  
 		m_curTex.Apply();
 
 
@@ -84,18 +84,18 @@ public class ScreenShotTools {
 		if (shotRect.width > 0) {
 			int ww = ConvertUtils.floatToint (shotRect.width);
 			int hh = ConvertUtils.floatToint (shotRect.height);
-			m_curTex2 = new Texture2D(ww, hh, TextureFormat.RGB24, false);  
-			m_curTex2.filterMode = FilterMode.Bilinear;
+			m_cropTex = new Texture2D(ww, hh, TextureFormat.RGB24, false);  
+			m_cropTex.filterMode = FilterMode.Bilinear;
 			Color[] cs = m_curTex.GetPixels(ConvertUtils.floatToint(shotRect.x), ConvertUtils.floatToint(shotRect.y), ww, hh);   
-			m_curTex2.SetPixels(0,0,ww,hh,cs);
-			m_curTex2.Apply();
+			m_cropTex.SetPixels(0,0,ww,hh,cs);
+			m_cropTex.Apply();
 		}
 		// Sent once the crop exists, so a listener gets the texture getSpecialScreenTex promises.
 		DortaviaCore.game.sendAppEvent (DortaviaEventEnum.getScreenShotBackEvent);
 
 		// In the editor the crop is also written to a fixed local file.
-		if (ToolUtils.isEditor() && m_curTex2 != null) {
-			byte[] pngbytes = m_curTex2.EncodeToPNG();
+		if (ToolUtils.isEditor() && m_cropTex != null) {
+			byte[] pngbytes = m_cropTex.EncodeToPNG();
 			DortaviaIO.writePngBytes(pngbytes,"C:\\1.png");
 		}
 	}  
@@ -108,9 +108,9 @@ public class ScreenShotTools {
 			UnityEngine.Object.Destroy(m_curTex);
 			m_curTex = null;
 		}
-		if (m_curTex2) {
-			UnityEngine.Object.Destroy(m_curTex2);
-			m_curTex2 = null;
+		if (m_cropTex) {
+			UnityEngine.Object.Destroy(m_cropTex);
+			m_cropTex = null;
 		}
 	}
 
@@ -118,7 +118,7 @@ public class ScreenShotTools {
 		DortaviaDebug.Log ("genScreenTex");
 		m_Task = new Task (_getScreenTex (),true);
 	}
-	public void saveScreenTexFile(string filepath, int qulity,bool toPhoto = false){
+	public void saveScreenTexFile(string filepath, int quality,bool toPhoto = false){
 		
 		if (getSpecialScreenTex () == null) {
 			DortaviaDebug.LogWarning ("saveScreenTexFile error1");
@@ -131,10 +131,10 @@ public class ScreenShotTools {
 
 		// Write failures are logged, not thrown.
 		try{
-			byte[] btye;
-			btye = getSpecialScreenTex().EncodeToJPG(qulity);
-			File.WriteAllBytes(    filepath, btye);
-			btye = null;
+			byte[] bytes;
+			bytes = getSpecialScreenTex().EncodeToJPG(quality);
+			File.WriteAllBytes(    filepath, bytes);
+			bytes = null;
 		}catch(Exception){
 			DortaviaDebug.loadLog("get screen png error");
 		}
