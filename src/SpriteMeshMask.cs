@@ -32,16 +32,16 @@ public class SpriteMeshMask : MonoBehaviour {
 		{
 			if (_material == null) 
 			{
-				var meshMask= GetComponent<SpriteMeshInstance>();
-				if(meshMask!=null)
+				var spriteMesh= GetComponent<SpriteMeshInstance>();
+				if(spriteMesh!=null)
 				{
-					_material = meshMask.sharedMaterial;
+					_material = spriteMesh.sharedMaterial;
 					return _material;
 				}
-				var spriteMask= GetComponent<SpriteRenderer>();
-				if(spriteMask!=null)
+				var spriteRenderer= GetComponent<SpriteRenderer>();
+				if(spriteRenderer!=null)
 				{
-					_material = spriteMask.sharedMaterial;
+					_material = spriteRenderer.sharedMaterial;
 					return _material;
 				}
 				var image = GetComponent<Image>();
@@ -86,8 +86,8 @@ public class SpriteMeshMask : MonoBehaviour {
 		if (uiCamera == null) {
 			// The camera comes from the "UI Root" Canvas on first use.
 			GameObject go = GameObject.Find ("UI Root");
-			Canvas _m_Canvas = go.GetComponent<Canvas> ();
-			this.uiCamera = _m_Canvas.worldCamera;
+			Canvas canvas = go.GetComponent<Canvas> ();
+			this.uiCamera = canvas.worldCamera;
 		}
 		Vector3[] pos = new Vector3[4];
 		maskTransform.GetWorldCorners(pos);
@@ -104,14 +104,14 @@ public class SpriteMeshMask : MonoBehaviour {
 		d = matrix * d;
 		
 		// Corners 0 and 2 are bottom-left and top-right.
-		float x = a.x;
-		float y = a.y;
+		float minX = a.x;
+		float minY = a.y;
 		
-		float w = c.x;
-		float z = c.y;
+		float maxX = c.x;
+		float maxY = c.y;
 		
-		Vector4 abcd = new Vector4(x, y, w, z);
-		cacheMaterial.SetVector("_ClipRectMask", abcd);
+		Vector4 clipRect = new Vector4(minX, minY, maxX, maxY);
+		cacheMaterial.SetVector("_ClipRectMask", clipRect);
 	}
 
 	private Camera uiCamera;
