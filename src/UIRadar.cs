@@ -29,9 +29,9 @@ public class UIRadar : Graphic
     private float size = 0f;
 
     //用六个参数设置边数及各点距离
-    public void DrawPolygon(int _sizes,float f1, float f2, float f3, float f4, float f5, float f6)
+    public void DrawPolygon(int sideCount,float f1, float f2, float f3, float f4, float f5, float f6)
     {
-        this.sides = _sizes;
+        this.sides = sideCount;
         // The extra last slot is left for FillVertexDis to fill with a copy of entry 0.
         VerticesDistances = new float[Mathf.Max(sides + 1, 6)];
         VerticesDistances[0] = f1;
@@ -47,12 +47,12 @@ public class UIRadar : Graphic
     }
 
     //用数组参数告诉绘制系统需要的值
-    public void DrawPolygon(int _sizes,float[] values)
+    public void DrawPolygon(int sideCount,float[] values)
     {
-        this.sides = _sizes;
+        this.sides = sideCount;
         VerticesDistances = new float[sides + 1];
-        // values must hold at least _sizes entries.
-        for(int i = 0;i<_sizes;i++)
+        // values must hold at least sideCount entries.
+        for(int i = 0;i<sideCount;i++)
         {
             VerticesDistances[i] = values[i];
         }
@@ -79,18 +79,18 @@ public class UIRadar : Graphic
         // The array holds one entry more than there are sides. The last entry repeats the first so
         // the mesh loops can join the last corner back to the first. For example, 5 sides gives 6
         // entries, with [5] = [0].
-        int sides = this.sides + 1;
+        int entryCount = this.sides + 1;
         // If the length does not match sides + 1, every corner is reset to 1, the full radius, and
         // any earlier values are dropped.
-        if (VerticesDistances.Length != sides)
+        if (VerticesDistances.Length != entryCount)
         {
-            VerticesDistances = new float[sides];
-            for (int i = 0; i < sides - 1; i++)
+            VerticesDistances = new float[entryCount];
+            for (int i = 0; i < entryCount - 1; i++)
             {
                 VerticesDistances[i] = 1;
             }
         }
-        VerticesDistances[sides - 1] = VerticesDistances[0];
+        VerticesDistances[entryCount - 1] = VerticesDistances[0];
     }
 
     //构建网格
