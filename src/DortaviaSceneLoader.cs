@@ -41,11 +41,10 @@ public class DortaviaSceneLoader : DortaviaDyComponent
         dispatchComplete();
 	}
     private void SetLoadingPercentage(float v){
-        float rv = v;
         // 0.45 is shown as "45%".
-        string vs = ((int)(rv * 100)) + "%";
+        string vs = ((int)(v * 100)) + "%";
         DortaviaEvent evt = new DortaviaEvent(DortaviaEventEnum.onProgressEvent,null,null);
-        evt.data = rv;
+        evt.data = v;
         evt.data2 = vs;
         dispatchEvent(evt);
     }

@@ -184,13 +184,10 @@ public class override_ScrollRect  : ScrollRect
         var tempAP = rt.anchoredPosition;
         var tempPV = rt.pivot;
 
-        var tempPiovt = new Vector2(x, y);
         // Shifts anchoredPosition by pivot change × size, so changing the pivot alone does not
         // move the content.
-        var tempAchoredPosition = new Vector2(tempAP.x + (x - tempPV.x) * tempX, tempAP.y + (y - tempPV.y) * tempY);
-
-        rt.anchoredPosition = tempAchoredPosition;
-        rt.pivot = tempPiovt;
+        rt.anchoredPosition = new Vector2(tempAP.x + (x - tempPV.x) * tempX, tempAP.y + (y - tempPV.y) * tempY);
+        rt.pivot = new Vector2(x, y);
     }
 
 
