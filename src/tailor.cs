@@ -320,7 +320,7 @@ public class tailor:MonoBehaviour
         texture2.Resize(width, height);
         // Copies from the active render target into CPU memory. EncodeToJPG reads that copy, so no
         // Apply is needed.
-        texture2.ReadPixels(new Rect(0f, 0f, (float)width, (float)height), 0, 0, true);
+        texture2.ReadPixels(new Rect(0f, 0f, width, height), 0, 0, true);
         Graphics.SetRenderTarget(null);
         RenderTexture.ReleaseTemporary(rtt);
         return texture2;
