@@ -85,23 +85,23 @@ public class tailor:MonoBehaviour
         else
         {
             // LoadImage replaces this size with the image's own dimensions.
-            Texture2D _t = new Texture2D(1136, 640);
-            byte[] by;
+            Texture2D tex = new Texture2D(1136, 640);
+            byte[] bytes;
             // On iPhone, unless iosSelectImg_flag is set, path holds base64 image data, not a file
             // path.
             if (ToolUtils.isIphone() && !SDK.iosSelectImg_flag)
             {
-                by = Convert.FromBase64String(path);
+                bytes = Convert.FromBase64String(path);
             }
             else
             {
-                by = ReadPNG(path);
+                bytes = ReadPNG(path);
             }
 
-            _t.LoadImage(by);
-            by = null;
+            tex.LoadImage(bytes);
+            bytes = null;
             path = null;
-            res.texture = _t;
+            res.texture = tex;
             Color textureColor = res.color;
             textureColor.a = 1;
             res.color = textureColor;
@@ -209,16 +209,16 @@ public class tailor:MonoBehaviour
         if (height < 640)
         {
             int scaleSize = GameMain.Instance().scaleTextureType;
-            Texture2D tex2 = null;
+            Texture2D iconTex = null;
             // 2 gives 512, 3 gives 256, and any other value gives 128.
             if (scaleSize == 2)
-                tex2 = ScaleTex((Texture2D)res.texture, 512, 512, FilterMode.Bilinear);
+                iconTex = ScaleTex((Texture2D)res.texture, 512, 512, FilterMode.Bilinear);
             else
                 if (scaleSize == 3)
-                tex2 = ScaleTex((Texture2D)res.texture, 256, 256, FilterMode.Bilinear);
+                iconTex = ScaleTex((Texture2D)res.texture, 256, 256, FilterMode.Bilinear);
             else
-                tex2 = ScaleTex((Texture2D)res.texture, 128, 128, FilterMode.Bilinear);
-            byte[] _bytes = tex2.EncodeToJPG();
+                iconTex = ScaleTex((Texture2D)res.texture, 128, 128, FilterMode.Bilinear);
+            byte[] _bytes = iconTex.EncodeToJPG();
             string path = Application.persistentDataPath + "/icon_head.jpg";
             File.WriteAllBytes(path, _bytes);
             uploadingPhoto.addPhotoBytes(_bytes);
@@ -226,11 +226,11 @@ public class tailor:MonoBehaviour
                 GameMain.Instance().uploadIcon(path);
             else
                 afterTailor();
-            if (tex2 != null)
+            if (iconTex != null)
             {
-                Destroy(tex2);
+                Destroy(iconTex);
             }
-            tex2 = null;
+            iconTex = null;
             _bytes = null;
             return true;
         }
@@ -262,14 +262,14 @@ public class tailor:MonoBehaviour
         }
         scaleTexture.anisoLevel = 10;
         int scaleSize = GameMain.Instance().scaleTextureType;
-        Texture2D tex2 = null;
+        Texture2D iconTex = null;
         if (scaleSize == 2)
-            tex2 = ScaleTex(scaleTexture, 512, 512, FilterMode.Bilinear);
+            iconTex = ScaleTex(scaleTexture, 512, 512, FilterMode.Bilinear);
         else if (scaleSize == 3)
-            tex2 = ScaleTex(scaleTexture, 256, 256, FilterMode.Bilinear);
+            iconTex = ScaleTex(scaleTexture, 256, 256, FilterMode.Bilinear);
         else
-            tex2 = ScaleTex(scaleTexture, 128, 128, FilterMode.Bilinear);
-        byte[] _bytes = tex2.EncodeToJPG();
+            iconTex = ScaleTex(scaleTexture, 128, 128, FilterMode.Bilinear);
+        byte[] _bytes = iconTex.EncodeToJPG();
         string path = Application.persistentDataPath+ "/icon_head.jpg";
         File.WriteAllBytes(path, _bytes);
         uploadingPhoto.addPhotoBytes(_bytes);
@@ -282,11 +282,11 @@ public class tailor:MonoBehaviour
             Destroy(scaleTexture);
         }
         scaleTexture = null;
-        if (tex2 != null)
+        if (iconTex != null)
         {
-            Destroy(tex2);
+            Destroy(iconTex);
         }
-        tex2 = null;
+        iconTex = null;
         _bytes = null;
         colorArray = null;
     }
@@ -316,14 +316,14 @@ public class tailor:MonoBehaviour
         GL.LoadPixelMatrix(0f, 1f, 1f, 0f);
         GL.Clear(true, true, new Color(0f, 0f, 0f, 0f));
         Graphics.DrawTexture(new Rect(0f, 0f, 1f, 1f), src);
-        Texture2D texture2 = new Texture2D(width, height, TextureFormat.ARGB32, false);
-        texture2.Resize(width, height);
+        Texture2D scaledTex = new Texture2D(width, height, TextureFormat.ARGB32, false);
+        scaledTex.Resize(width, height);
         // Copies from the active render target into CPU memory. EncodeToJPG reads that copy, so no
         // Apply is needed.
-        texture2.ReadPixels(new Rect(0f, 0f, width, height), 0, 0, true);
+        scaledTex.ReadPixels(new Rect(0f, 0f, width, height), 0, 0, true);
         Graphics.SetRenderTarget(null);
         RenderTexture.ReleaseTemporary(rtt);
-        return texture2;
+        return scaledTex;
     }
     #endregion
 }
