@@ -7,7 +7,7 @@ public class DortaviaEvent
     /// <summary>
     /// When true, Lua receives a cache index instead of the event object.
     /// </summary>
-    public static bool flag1 = true;
+    public static bool sendCacheIndexToLua = true;
     /// <summary>
     /// cachelist grows to max_total + 1 entries. With 10, an eleventh entry is added, and each
     /// later add first drops the oldest, so it stays at 11.
@@ -15,12 +15,12 @@ public class DortaviaEvent
     public static int max_total = 10;
     private static int cacheEvt_total = 0;
     private static List<DortaviaEvent> cachelist = new List<DortaviaEvent>();
-    public static bool flag3 = true;
+    public static bool reuseCacheIndex = true;
     /// <summary>
     /// 后期考虑必不可少 ,
     /// 先保持原状
     /// </summary>
-    public static bool flag2 = false;
+    public static bool poolDispatchers = false;
     public delegate void EventCallback(DortaviaEvent evt);
     public EventCallback mCachedCallback = null;
     public int mCachedCallbackProxyId = 0;
@@ -72,7 +72,7 @@ public class DortaviaEvent
         else if (mCachedCallbackProxyId > 0)
         {
 
-            if (flag1)
+            if (sendCacheIndexToLua)
             {
 
                 DortaviaCallLuaTool.callLua("LuaDataProxy.callFunc_event", mCachedCallbackProxyId, cacheEvent(evt), sign);
@@ -92,11 +92,11 @@ public class DortaviaEvent
     /// <returns></returns>
     private static int cacheEvent(DortaviaEvent evt)
     {
-        if (flag3)
+        if (reuseCacheIndex)
         {
             for (int i = 0; i < cachelist.Count; i++)
             {
-                // With flag3, one event object delivered to several Lua listeners keeps one index
+                // With reuseCacheIndex, one event object delivered to several Lua listeners keeps one index
                 // instead of taking a new one each time.
                 if (cachelist[i] == evt && cachelist[i].index > 0)
                 {

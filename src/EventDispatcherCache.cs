@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Dispatcher pool, used only when DortaviaEvent.flag2 is true.
+/// Dispatcher pool, used only when DortaviaEvent.poolDispatchers is true.
 /// </summary>
 public class EventDispatcherCache
 {
@@ -16,11 +16,11 @@ public class EventDispatcherCache
     }
 
     /// <summary>
-    /// With flag2 at its initial false, every call returns a new dispatcher.
+    /// With poolDispatchers at its initial false, every call returns a new dispatcher.
     /// </summary>
     public static EventDispatcher getEvt()
     {
-        if (DortaviaEvent.flag2)
+        if (DortaviaEvent.poolDispatchers)
         {
             EventDispatcher evtdis;
             if (eventDis_cache.Count > 0)
@@ -43,7 +43,7 @@ public class EventDispatcherCache
     /// </summary>
     public static void delEvt(EventDispatcher evd)
     {
-        if (DortaviaEvent.flag2)
+        if (DortaviaEvent.poolDispatchers)
         {
             eventDis_cache.Add(evd);
         }

@@ -219,16 +219,16 @@ public class UtilTests
 	}
 
 	[Fact]
-	public void DispatcherPoolReusesOnlyWhenFlag2IsOn ()
+	public void DispatcherPoolReusesOnlyWhenPoolDispatchersIsOn ()
 	{
 		EventDispatcher a = EventDispatcherCache.getEvt ();
 		EventDispatcherCache.delEvt (a);
 		Assert.NotSame (a, EventDispatcherCache.getEvt ());
-		DortaviaEvent.flag2 = true;
+		DortaviaEvent.poolDispatchers = true;
 		EventDispatcherCache.delEvt (a);
 		Assert.Equal (1, EventDispatcherCache.getCount ());
 		Assert.Same (a, EventDispatcherCache.getEvt ());
-		DortaviaEvent.flag2 = false;
+		DortaviaEvent.poolDispatchers = false;
 	}
 
 	static void FreshLoad ()
