@@ -9,12 +9,12 @@ using System.Diagnostics;
 using System.Text;
 
 /// <summary>
-/// Static file, folder and process helpers. flag1 picks the File/Directory static checks (true) or
+/// Static file, folder and process helpers. useStaticFileChecks picks the File/Directory static checks (true) or
 /// FileInfo/DirectoryInfo (false).
 /// </summary>
 public class DortaviaIO
 {
-    public static bool flag1 = true;
+    public static bool useStaticFileChecks = true;
     
 
     /// <summary>
@@ -84,7 +84,7 @@ public class DortaviaIO
     public static bool exitFile(string path)
     {
         //WP 无法CreateDirectory，也无法File.exist无法判断
-        if (flag1)
+        if (useStaticFileChecks)
         {
             try
             {
@@ -123,7 +123,7 @@ public class DortaviaIO
 
     public static bool exitDir(string path)
     {
-        if (flag1)
+        if (useStaticFileChecks)
         {
             return Directory.Exists(path);
         }

@@ -20,7 +20,7 @@ public class StringConcat
     private static Dictionary<string, string> tolower_cache = new Dictionary<string, string>();
 
     // 字符串concat优化 开关
-    public static bool flag3 = true;
+    public static bool cacheToLower = true;
     
     public StringConcat(){
     }
@@ -222,13 +222,13 @@ public class StringConcat
     }
 
     /// <summary>
-    /// When flag3 is off, this is plain ToLower. Otherwise null and "" come back as they are, and
+    /// When cacheToLower is off, this is plain ToLower. Otherwise null and "" come back as they are, and
     /// other inputs are cached. ToLower follows the current culture, so a cached result keeps the
     /// culture that was active when it was first lowered.
     /// </summary>
     public static string ToLower(string s)
     {
-        if (!flag3)
+        if (!cacheToLower)
         {
             return s.ToLower();
         }
