@@ -6,7 +6,7 @@ public class DelayDisposeObj
 	public GameObject gameObject;	//往mono加入一个gameObject
 	public int objCollectIndex;	//缓存节点的回收标志
 	public static int delayDisposeTime=10;	//10s释放
-	private float frame=0;
+	private float recordTime=0;
 	
 	public DelayDisposeObj()
 	{
@@ -14,11 +14,11 @@ public class DelayDisposeObj
 	}
 	public void record()
 	{
-		frame=DortaviaTimeUtils.getRealTime();
+		recordTime=DortaviaTimeUtils.getRealTime();
 	}
 	public bool ClearCachedArgs(float nowTime,ObjectTranslator trans){
 		//判断时间
-		if((nowTime-frame)>=delayDisposeTime){
+		if((nowTime-recordTime)>=delayDisposeTime){
 			mono=null;
 			gameObject=null;
 			return true;

@@ -331,7 +331,7 @@ public class EventDispatcher
     /// Static, so there is one pruning timer for all dispatchers, bound to the instance that first
     /// calls startTimer.
     /// </summary>
-    private static int time_n = 0;
+    private static int pruneTimerId = 0;
 
     /**
      * dispatchEvent
@@ -412,10 +412,10 @@ public class EventDispatcher
     public void startTimer()
     {
         // Zero means no timer yet. Once an id is stored, later calls do nothing.
-        if (time_n == 0)
+        if (pruneTimerId == 0)
         {
-            time_n = TimeManager.Instance().setInterval(clearNoUseEvent, 60, "EventDispatcher");
-            TimeManager.Instance().skipPause(time_n, true);
+            pruneTimerId = TimeManager.Instance().setInterval(clearNoUseEvent, 60, "EventDispatcher");
+            TimeManager.Instance().skipPause(pruneTimerId, true);
 
         }
     }

@@ -37,24 +37,24 @@ public class WriteLog{
 		_registerLogCallback=true;
 		if (ToolUtils.isEditor()||ToolUtils.isWinPlayer()||DortaviaCore.isTest2||DortaviaDebug.enabled) {	//测试和编辑器下
 			DortaviaDebug.Log("--RegisterLogCallback--");
-			if(mfv==null){
-				mfv=new Application.LogCallback(HandleLog);
+			if(addedLogCallback==null){
+				addedLogCallback=new Application.LogCallback(HandleLog);
 			}
-			Application.logMessageReceived += mfv;
+			Application.logMessageReceived += addedLogCallback;
 		}
 	}
-	private static Application.LogCallback mfv;
-	private static Application.LogCallback mfw;
+	private static Application.LogCallback addedLogCallback;
+	private static Application.LogCallback removedLogCallback;
 	/**
 	 * Stop listening for log messages.
 	 */
 	public static void unRegisterLogCallback(){
 		DortaviaDebug.Log("--unRegisterLogCallback--");
-		if(mfw==null){
+		if(removedLogCallback==null){
 
-			mfw=new Application.LogCallback(HandleLog);
+			removedLogCallback=new Application.LogCallback(HandleLog);
 		}
-		Application.logMessageReceived -= mfw;
+		Application.logMessageReceived -= removedLogCallback;
 		_registerLogCallback = false;
 	}
 	/**

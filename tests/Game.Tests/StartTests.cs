@@ -191,7 +191,7 @@ public class StartTests
 	[Fact]
 	public void GamePrunesEmptyEventNamesEveryMinute ()
 	{
-		typeof(EventDispatcher).GetField ("time_n", BindingFlags.NonPublic | BindingFlags.Static).SetValue (null, 0);
+		typeof(EventDispatcher).GetField ("pruneTimerId", BindingFlags.NonPublic | BindingFlags.Static).SetValue (null, 0);
 		GameMain game = Engine.Start ();
 		DortaviaEvent.EventCallback cb = e => { };
 		game.eventDis.addEventListener ("gone", cb);
