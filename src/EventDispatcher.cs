@@ -243,8 +243,8 @@ public class EventDispatcher
                     string str = list[i].sign;
                     if (str.IndexOf("_") != -1)
                     {
-                        string[] s2 = StringUtils.split(str, '_');
-                        if (s2[1] == sign)
+                        string[] parts = StringUtils.split(str, '_');
+                        if (parts[1] == sign)
                         {
                             templist.Add(list[i]);
                         }
@@ -288,8 +288,8 @@ public class EventDispatcher
                     string str = list[i].sign;
                     if (str.IndexOf("_") != -1)
                     {
-                        string[] s2 = StringUtils.split(str, '_');
-                        if (s2[s2.Length - 1] == "lua")
+                        string[] parts = StringUtils.split(str, '_');
+                        if (parts[parts.Length - 1] == "lua")
                         {
                             templist.Add(list[i]);
                         }
@@ -345,7 +345,7 @@ public class EventDispatcher
         {
             List<DortaviaEvent> list = registedCallbacksPending[evt.name];
             // Listeners whose time is later than this stamp are skipped with a warning.
-            long t1 = DortaviaTimeUtils.getNowMillisecond2();
+            long dispatchTime = DortaviaTimeUtils.getNowMillisecond2();
             bool state = false;
             // This branch snapshots into a fresh list on each call instead of the shared cache.
             // Both paths run the same listeners in the same order.
@@ -354,13 +354,13 @@ public class EventDispatcher
                 List<DortaviaEvent> templist = new List<DortaviaEvent>();
                 for (int i = 0; i < list.Count; i++)
                 {
-                    if (list[i].time <= t1)
+                    if (list[i].time <= dispatchTime)
                     {
                         templist.Add(list[i]);
                     }
                     else
                     {
-                        DortaviaDebug.LogWarning("event pass time", list[i].time, t1, evt.name);
+                        DortaviaDebug.LogWarning("event pass time", list[i].time, dispatchTime, evt.name);
                     }
                 }
                 // Runs the snapshot, so listeners added or removed by a callback do not change who
@@ -376,22 +376,22 @@ public class EventDispatcher
             }
 
             int count = 0;
-            int caches_s = dispatchEvent_cache_ls.Count;
+            int cacheStart = dispatchEvent_cache_ls.Count;
             for (int i = 0; i < list.Count; i++)
             {
-                if (list[i].time <= t1)
+                if (list[i].time <= dispatchTime)
                 {
                     dispatchEvent_cache_ls.Add(list[i]);
                     count++;
                 }
                 else
                 {
-                    DortaviaDebug.LogWarning("event pass time", list[i].time, t1, evt.name);
+                    DortaviaDebug.LogWarning("event pass time", list[i].time, dispatchTime, evt.name);
                 }
             }
             try
             {
-                for (int i = caches_s; i < caches_s + count; i++)
+                for (int i = cacheStart; i < cacheStart + count; i++)
                 {
                     dispatchEvent_cache_ls[i].Execute(evt);
                     state = true;
@@ -401,7 +401,7 @@ public class EventDispatcher
             {
                 // Drops exactly this call's range, also when a listener throws. Nested dispatches
                 // have already removed theirs above it.
-                dispatchEvent_cache_ls.RemoveRange(caches_s, count);
+                dispatchEvent_cache_ls.RemoveRange(cacheStart, count);
             }
 
             return state;
