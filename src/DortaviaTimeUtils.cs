@@ -320,8 +320,8 @@ public class DortaviaTimeUtils
 		long HOUR = 3600;
 		long DAY = 86400;
 		long STARTYEAR = 1970;
-		var monthsOfSecond = new long[] { 0, 31, 59, 90, 120, 151, 181, 212, 243, 273, 304, 334 };
-		var YearsOfSecond = new long[] { 365, 366 };
+		var daysBeforeMonth = new long[] { 0, 31, 59, 90, 120, 151, 181, 212, 243, 273, 304, 334 };
+		var daysInYear = new long[] { 365, 366 };
 		long count = 0;
 		seconds += now.Second;
 		seconds += now.Minute * MIN;
@@ -329,11 +329,11 @@ public class DortaviaTimeUtils
 		seconds += (now.Day - 1) * DAY;
 		if (DateTime.IsLeapYear(now.Year) && now.Month > 2)
 		{
-			seconds += (monthsOfSecond[now.Month - 1] + 1) * DAY;
+			seconds += (daysBeforeMonth[now.Month - 1] + 1) * DAY;
 		}
 		else
 		{
-			seconds += monthsOfSecond[now.Month - 1] * DAY;
+			seconds += daysBeforeMonth[now.Month - 1] * DAY;
 		}
 		long yearsLat = now.Year - STARTYEAR;
 		for (var i = 0; i < yearsLat; i++)
@@ -343,7 +343,7 @@ public class DortaviaTimeUtils
 				count++;
 			}
 		}
-		seconds += ((yearsLat - count) * YearsOfSecond[0] + count * YearsOfSecond[1]) * DAY;
+		seconds += ((yearsLat - count) * daysInYear[0] + count * daysInYear[1]) * DAY;
 		return seconds.ToString();
 	}
 

@@ -34,7 +34,7 @@ public class GameSaveData
 		string s = SharedObject.getGameInfo ();
 		Debug.Log("2");
 
-		string av = GetAppVersion();
+		string appVersion = GetAppVersion();
 
 		//new version get data
 		if(string.IsNullOrEmpty(s)){
@@ -61,20 +61,20 @@ public class GameSaveData
 			Debug.Log("7");
 			DortaviaDebug.Log ("GameSaveData.parser1", s);
 			//旧版本
-			string strjs = string.Empty;
+			string roles = string.Empty;
 			// Older '@' format: uid@roles@app@timer1@timer2@reportId1@reportId2, trailing parts
 			// optional. Roles is "1"/"0" for both flags or "a#b" for each, e.g. "1#0" sets only
 			// haveRoled.
 			if (s.IndexOf ('@') != -1) {
 				Debug.Log("8");
 				DortaviaDebug.Log ("GameSaveData.parser1");
-				string[] nums = s.Split ('@');
-				uid = nums [0];
-				if (nums.Length >= 2)
-					strjs = nums [1];
+				string[] parts = s.Split ('@');
+				uid = parts [0];
+				if (parts.Length >= 2)
+					roles = parts [1];
 				
-				if (strjs.IndexOf("#") == -1) {
-					if (strjs == "1") {
+				if (roles.IndexOf("#") == -1) {
+					if (roles == "1") {
 						DortaviaCore.haveRoled = true;
 						DortaviaCore.haveRoled2 = true;
 					} else {
@@ -82,33 +82,33 @@ public class GameSaveData
 						DortaviaCore.haveRoled2 = false;
 					}
 				} else {
-					string[] str = strjs.Split('#');
-					if(str[0] == "1"){
+					string[] roleFlags = roles.Split('#');
+					if(roleFlags[0] == "1"){
 						DortaviaCore.haveRoled = true;
 					}else{
 						DortaviaCore.haveRoled = false;
 					}
-					if(str[1] == "1"){
+					if(roleFlags[1] == "1"){
 						DortaviaCore.haveRoled2 = true;
 					}else{
 						DortaviaCore.haveRoled2 = false;
 					}
 				}
 
-				if(nums.Length >= 4){
-					DortaviaCore.timerNum1 = nums[3];
+				if(parts.Length >= 4){
+					DortaviaCore.timerNum1 = parts[3];
 				}
 				
-				if(nums.Length >= 5){
-					DortaviaCore.timerNum2 = nums[4];
+				if(parts.Length >= 5){
+					DortaviaCore.timerNum2 = parts[4];
 				}
 
-				if(nums.Length >= 6){
-					DortaviaCore.reportId1 = int.Parse(nums[5]);
+				if(parts.Length >= 6){
+					DortaviaCore.reportId1 = int.Parse(parts[5]);
 				}
 
-				if(nums.Length >= 7){
-					DortaviaCore.reportId2 = int.Parse(nums[6]);
+				if(parts.Length >= 7){
+					DortaviaCore.reportId2 = int.Parse(parts[6]);
 				}
 
 				if (string.IsNullOrEmpty(DortaviaCore.timerNum1)) {
@@ -117,7 +117,7 @@ public class GameSaveData
 
 				// A stored version different from the current one resets to a new user; clear()
 				// already saves, and the save below rewrites the data in JSON form.
-				if(nums.Length >= 3 && nums[2] != av ){
+				if(parts.Length >= 3 && parts[2] != appVersion ){
 					firstSaveDataBool = true;
 					clear();
 				}
@@ -192,7 +192,7 @@ public class GameSaveData
 				}
 
 				// With no "app" key, app stays empty unless set earlier, so a reset follows.
-				if(app != av){
+				if(app != appVersion){
 					firstSaveDataBool = true;
 					clear();
 				}
