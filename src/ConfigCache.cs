@@ -23,9 +23,9 @@ public class ConfigCache:DortaviaXMLCache {
 			return;
 		xmlas = new TextAsset[xmlTotal];
 		int idx = 0;
-		Dictionary<string, UnityEngine.TextAsset>.Enumerator eumator = xmls.GetEnumerator ();
-		while (eumator.MoveNext() ) {
-			KeyValuePair<string, UnityEngine.TextAsset> current = eumator.Current;
+		Dictionary<string, UnityEngine.TextAsset>.Enumerator enumerator = xmls.GetEnumerator ();
+		while (enumerator.MoveNext() ) {
+			KeyValuePair<string, UnityEngine.TextAsset> current = enumerator.Current;
 			xmlas [idx] = current.Value;
 			idx++;
 		}

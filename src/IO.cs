@@ -152,15 +152,15 @@ public class DortaviaIO
         try
         {
             StreamWriter writer;
-            FileInfo info1 = new FileInfo(path);
+            FileInfo fileInfo = new FileInfo(path);
 
-            if (!info1.Exists)
+            if (!fileInfo.Exists)
             {
-                if (!info1.Directory.Exists)
+                if (!fileInfo.Directory.Exists)
                 {
-                    Directory.CreateDirectory(info1.Directory.FullName);
+                    Directory.CreateDirectory(fileInfo.Directory.FullName);
                 }
-                writer = info1.CreateText();
+                writer = fileInfo.CreateText();
             }
             else
             {
@@ -171,11 +171,11 @@ public class DortaviaIO
                 }
                 if (append)
                 {
-                    writer = info1.AppendText();
+                    writer = fileInfo.AppendText();
                 }
                 else
                 {
-                    writer = info1.CreateText();
+                    writer = fileInfo.CreateText();
                 }
             }
 
@@ -217,10 +217,10 @@ public class DortaviaIO
     {
         try
         {
-            FileInfo info1 = new FileInfo(path);
-            if (!info1.Directory.Exists)
+            FileInfo fileInfo = new FileInfo(path);
+            if (!fileInfo.Directory.Exists)
             {
-                createDirectory(info1.Directory.FullName);
+                createDirectory(fileInfo.Directory.FullName);
             }
 
             // File.Create truncates an existing file before writing.
@@ -380,25 +380,25 @@ public class DortaviaIO
         // args are extensions with the leading dot, e.g. ".png", matched case-sensitively against
         // FileInfo.Extension; no args means every file. Names containing ".meta" anywhere are
         // always left out.
-        ArrayList tp = new ArrayList();
+        ArrayList extensions = new ArrayList();
         if (args.Length == 1)
         {
-            tp.Add(args[0]);
-            ListFiles(info, tp);
+            extensions.Add(args[0]);
+            ListFiles(info, extensions);
         }
         else
         {
             for (int i = 0; i < args.Length; i++)
             {
-                tp.Add(args[i]);
+                extensions.Add(args[i]);
             }
-            ListFiles(info, tp);
+            ListFiles(info, extensions);
         }
         return allFile_a;
 
     }
 
-    static void ListFiles(FileSystemInfo info, ArrayList tp)
+    static void ListFiles(FileSystemInfo info, ArrayList extensions)
     {
         if (!info.Exists)
         {
@@ -407,9 +407,9 @@ public class DortaviaIO
         // A folder's files are listed before its subfolders, depth first.
         foreach (FileInfo i in ((DirectoryInfo)info).GetFiles())
         {
-            if (tp.Count > 0)
+            if (extensions.Count > 0)
             {
-                if (tp.IndexOf(i.Extension) != -1 && i.Name.IndexOf(".meta") == -1)
+                if (extensions.IndexOf(i.Extension) != -1 && i.Name.IndexOf(".meta") == -1)
                 {
                     allFile_a.Add(i);
                 }
@@ -423,7 +423,7 @@ public class DortaviaIO
 
         foreach (DirectoryInfo dirInfo in ((DirectoryInfo)info).GetDirectories())
         {
-            ListFiles(dirInfo, tp);
+            ListFiles(dirInfo, extensions);
         }
     }
     
@@ -593,11 +593,11 @@ public class DortaviaIO
         CreateFile(outpath, string.Empty);
         // CreateFile has already written one line break, so the output starts with an empty line
         // before a[0].
-        using (StreamWriter sw3 = new StreamWriter(outpath, true, System.Text.Encoding.UTF8))
+        using (StreamWriter writer = new StreamWriter(outpath, true, System.Text.Encoding.UTF8))
         {
             for (int i = 0; i < a.Count; i++)
             {
-                sw3.WriteLine(a[i]);
+                writer.WriteLine(a[i]);
             }
         }
     }
@@ -1158,8 +1158,8 @@ public class UnzipToCache : ThreadBase
                                 // '.': "ui/main.lua" becomes "ui.main", and "a/b.c/d.lua" becomes
                                 // "a.b". Two entries that map to one key make Add throw, and the
                                 // whole unzip is reported as an error.
-                                string[] tmp_a = ze.Name.Split(new char[] { '.' });
-                                luacache.Add(tmp_a[0].Replace('/', '.'), ms.ToArray());
+                                string[] nameParts = ze.Name.Split(new char[] { '.' });
+                                luacache.Add(nameParts[0].Replace('/', '.'), ms.ToArray());
                                 break;
                             }
                         }
