@@ -135,8 +135,7 @@ public class DortaviaTimeUtils
 	*/
 	public static int getMin()
 	{
-		int res = Mathf.FloorToInt(Time.time/60);
-		return res;
+		return Mathf.FloorToInt(Time.time/60);
 	}
 
 	/// <summary>
@@ -205,18 +204,13 @@ public class DortaviaTimeUtils
 	/// </summary>
 	public static DateTime getDateTimeFromMillisecond(long time)
 	{
-		DateTime dt = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddSeconds(time);
-
-		return dt;
+		return TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddSeconds(time);
 	}
 
 	public static double ConvertDateTimeInt(System.DateTime time)
 	{
-		double intResult = 0;
 		DateTime start = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-		intResult = (time - start).TotalSeconds;
-
-		return intResult;
+		return (time - start).TotalSeconds;
 	}
 
 	/// <summary>

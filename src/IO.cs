@@ -805,9 +805,7 @@ public class DortaviaIO
     {
 
         Crc32 crc32 = new Crc32();
-        string crcstr = crc32.createCRC(clientURL);
-
-        return crcstr;
+        return crc32.createCRC(clientURL);
     }
 }
 

@@ -147,8 +147,7 @@ public class ToolUtils
 	{ 
 		string[] s = Application.dataPath.Split('/');
 		
-		string projctName = s[s.Length - 2];
-		return projctName;
+		return s[s.Length - 2];
 	}
 	
 	public static void openURL(string url)
@@ -159,7 +158,6 @@ public class ToolUtils
 	public static string base64Encode(string value)
 	{
 		var plainTextBytes = System.Text.Encoding.UTF8.GetBytes(value);
-		var outStr = System.Convert.ToBase64String(plainTextBytes);
-		return outStr;
+		return System.Convert.ToBase64String(plainTextBytes);
 	}
 }
