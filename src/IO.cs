@@ -994,7 +994,7 @@ public class SharedObject
     /// Returns 0 for a missing or unparsable value; float.Parse follows the current culture's
     /// decimal separator.
     /// </summary>
-    public static float getValueReInt(string k)
+    public static float getValueReFloat(string k)
     {
         string v = getValue(k);
         if(string.IsNullOrEmpty(v))
