@@ -6,13 +6,13 @@ public class StringConcatData{
     public string concatstr;
 
     // 是否一致
-    public bool check(string[] tmp_a){
-        if(array.Length == tmp_a.Length)
+    public bool check(string[] args){
+        if(array.Length == args.Length)
         {
             bool isSame = true;
             for (int i = 0; i < array.Length; i++)
             {
-                if (array[i] != tmp_a[i])
+                if (array[i] != args[i])
                 {
                     isSame = false;
                     break;
