@@ -135,8 +135,7 @@ public class DortaviaTimeUtils
 	*/
 	public static int getMin()
 	{
-		int res = Mathf.FloorToInt(Time.time/60);
-		return res;
+		return Mathf.FloorToInt(Time.time/60);
 	}
 
 	/// <summary>
@@ -205,18 +204,13 @@ public class DortaviaTimeUtils
 	/// </summary>
 	public static DateTime getDateTimeFromMillisecond(long time)
 	{
-		DateTime dt = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddSeconds(time);
-
-		return dt;
+		return TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddSeconds(time);
 	}
 
 	public static double ConvertDateTimeInt(System.DateTime time)
 	{
-		double intResult = 0;
 		DateTime start = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-		intResult = (time - start).TotalSeconds;
-
-		return intResult;
+		return (time - start).TotalSeconds;
 	}
 
 	/// <summary>
@@ -320,8 +314,8 @@ public class DortaviaTimeUtils
 		long HOUR = 3600;
 		long DAY = 86400;
 		long STARTYEAR = 1970;
-		var monthsOfSecond = new long[] { 0, 31, 59, 90, 120, 151, 181, 212, 243, 273, 304, 334 };
-		var YearsOfSecond = new long[] { 365, 366 };
+		var daysBeforeMonth = new long[] { 0, 31, 59, 90, 120, 151, 181, 212, 243, 273, 304, 334 };
+		var daysInYear = new long[] { 365, 366 };
 		long count = 0;
 		seconds += now.Second;
 		seconds += now.Minute * MIN;
@@ -329,11 +323,11 @@ public class DortaviaTimeUtils
 		seconds += (now.Day - 1) * DAY;
 		if (DateTime.IsLeapYear(now.Year) && now.Month > 2)
 		{
-			seconds += (monthsOfSecond[now.Month - 1] + 1) * DAY;
+			seconds += (daysBeforeMonth[now.Month - 1] + 1) * DAY;
 		}
 		else
 		{
-			seconds += monthsOfSecond[now.Month - 1] * DAY;
+			seconds += daysBeforeMonth[now.Month - 1] * DAY;
 		}
 		long yearsLat = now.Year - STARTYEAR;
 		for (var i = 0; i < yearsLat; i++)
@@ -343,7 +337,7 @@ public class DortaviaTimeUtils
 				count++;
 			}
 		}
-		seconds += ((yearsLat - count) * YearsOfSecond[0] + count * YearsOfSecond[1]) * DAY;
+		seconds += ((yearsLat - count) * daysInYear[0] + count * daysInYear[1]) * DAY;
 		return seconds.ToString();
 	}
 
